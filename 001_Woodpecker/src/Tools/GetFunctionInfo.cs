@@ -1,0 +1,12 @@
+namespace Woodpecker.Tools
+{
+    /// <summary>
+    /// Has no members beyond an empty constructor.
+    /// </summary>
+    class GetFunctionInfo
+    {
+        public GetFunctionInfo()
+        {
+        }
+    }
+}

@@ -1,0 +1,67 @@
+using System;
+using DrataVel.Reader.Api.Utils;
+
+namespace DrataVel.Reader.Api.Protocol.Gx
+{
+    public class LogAppIoKey:Message
+    {
+        public ushort KeyCode
+        {
+            get { return this.keyCode; }
+            set { this.keyCode = value; }
+        }
+
+        public ushort KeyValue
+        {
+            get { return this.keyValue; }
+            set { this.keyValue = value; }
+        }
+
+        public DateTime TriggerTime
+        {
+            //add 1970-1-1 00:00:00
+            get { return this.triggerTime; }
+            set { this.triggerTime = value; }
+        }
+
+        private ushort keyCode;
+        private ushort keyValue;
+        /// <summary>
+        /// Until a payload has been unpacked, TriggerTime holds the time this object was created.
+        /// </summary>
+        private DateTime triggerTime = DateTime.Now;
+
+        public LogAppIoKey()
+        {
+        }
+
+        public override void pack()
+        {
+
+        }
+
+
+        /// <summary>
+        /// Layout: 16-bit key code, 16-bit key value, then two 32-bit time fields. A null or empty
+        /// payload leaves every field and RtCode unchanged.
+        /// </summary>
+        public override void ackUnpack()
+        {
+            if (this.cData != null && this.cData.Length != 0)
+            {
+                int offset = 0;
+                var adata = Util.ConvertByteArrayToBitArray(cData);
+                keyCode = (ushort)Util.CalculateVal(ref adata, ref offset, 16);
+                keyValue = (ushort)Util.CalculateVal(ref adata, ref offset, 16);
+                var s = (uint)Util.CalculateVal(ref adata, ref offset, 32);
+                var ms = (uint)Util.CalculateVal(ref adata, ref offset, 32);
+                DateTime dt1970 = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
+                // The second time field is divided by 1000 and written as three fraction digits,
+                // so s=1600000000 and ms=24000 give 1600000000.024 seconds after the local-time
+                // epoch.
+                triggerTime = dt1970.AddSeconds(Double.Parse(s.ToString() + "." + (ms / 1000).ToString("D3")));
+                RtCode = 0;
+            }
+        }
+    }
+}

@@ -1,0 +1,84 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using DrataVel.Reader.Api.Utils;
+
+namespace DrataVel.Reader.Api.Protocol.Gx
+{
+    /// <summary>
+    /// Reads or sets the watchdog; RwType 1 writes OnOff, any other value sends only the type byte.
+    /// </summary>
+    public class MsgAppWatchDog : Message
+    {
+        private byte rwType;
+        private byte onOff;
+
+        public byte RwType { get => rwType; set => rwType = value; }
+        /// <summary>
+        /// On/off byte
+        /// </summary>
+        public byte OnOff { get => onOff; set => onOff = value; }
+
+        public MsgAppWatchDog()
+        {
+            msgType = new MsgType();
+            msgType.mt_8_11 = 3;
+            msgType.msgId = 0x4b;
+            ag = 0;
+        }
+
+        public override void pack()
+        {
+            bool[] bitBuffer = new bool[8 * Message.BUFFER_SIZE];
+            int bitPos = 0;
+
+            BitArray sD = Util.ConvertIntToBitArray(rwType, 8);
+            sD.CopyTo(bitBuffer, bitPos);
+            bitPos += 8;
+            // With RwType 1 the body is RwType, a constant 1 and OnOff, three bytes in all.
+            if (1 == rwType)
+            {
+                sD = Util.ConvertIntToBitArray(1, 8);
+                sD.CopyTo(bitBuffer, bitPos);
+                bitPos += 8;
+                sD = Util.ConvertIntToBitArray(onOff, 8);
+                sD.CopyTo(bitBuffer, bitPos);
+                bitPos += 8;
+            }
+
+            // Keeps only the bits written, giving a one- or three-byte body.
+            bool[] valByte = new bool[bitPos];
+            Array.Copy(bitBuffer, 0, valByte, 0, bitPos);
+            cData = Util.ConvertBitArrayToByteArray(valByte);
+            ag = cData.Length;
+        }
+
+        public override void ackUnpack()
+        {
+            Dictionary<byte, string> map;
+
+            var o1 = new Dictionary<byte, string>();
+            o1.Add(0x00, "Success!");
+            o1.Add(0x01, "Failure!");
+            map = o1;
+            if (cData != null && cData.Length > 0)
+            {
+                RtCode = cData[0];
+                if (map.ContainsKey(RtCode))
+                {
+                    RtMsg = map[RtCode];
+                }
+                // A reply of three or more bytes returns the current setting in byte 2, which
+                // replaces OnOff.
+                if (cData.Length >= 3)
+                {
+                    var sD = Util.ConvertByteArrayToBitArray(cData);
+                    var iPos = 8;
+                    // Byte 1 is read and discarded so that iPos moves from 8 to 16.
+                    Util.CalculateVal(ref sD, ref iPos, 8);
+                    onOff = (byte)Util.CalculateVal(ref sD, ref iPos, 8);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using DrataVel.Reader.Api.Utils;
+
+
+namespace DrataVel.Reader.Api.Protocol.Gx
+{
+    /// <summary>
+    /// Start TL-FM0 inventory
+    /// </summary>
+    [Serializable]
+    public class MsgBaseInventoryTlFm0 : Message
+    {
+        private uint antennaEnable;
+        /// <summary>
+        /// Antenna enable, consistent with the ISO18000-6B
+        /// </summary>
+        public uint AntennaEnable
+        {
+            get { return antennaEnable; }
+            set { antennaEnable = value; }
+        }
+        private byte inventoryMode;
+        /// <summary>
+        /// Continuous mode or the answer mode, ISO18000-6B consistent
+        /// </summary>
+        public byte InventoryMode
+        {
+            get { return inventoryMode; }
+            set { inventoryMode = value; }
+        }
+        private uint timeout;
+        /// <summary>
+        /// Timeout
+        /// </summary>
+        public uint Timeout
+        {
+            get { return timeout; }
+            set { timeout = value; }
+        }
+
+        /// <summary>
+        /// This is constructor.
+        /// </summary>
+        public MsgBaseInventoryTlFm0()
+        {
+            try
+            {
+                msgType = new MsgType();
+                msgType.mt_8_11 = "0010";
+                msgType.msgId = (byte)0x71;
+                m = 0;
+
+            }
+            catch
+            {
+            }
+        }
+        /// <summary>
+        /// This is pack.
+        /// </summary>
+        public override void pack()
+        {
+            bool[] bufferBit = new bool[Message.BUFFER_SIZE * 8];
+            int position = 0;
+
+            Util.ConvertIntToBitArray(this.antennaEnable, 32).CopyTo(bufferBit, position);
+            position = position + 32;
+            Util.ConvertIntToBitArray(this.inventoryMode, 8).CopyTo(bufferBit, position);
+            position = position + 8;
+            if (timeout != 0)
+            {
+                Util.ConvertIntToBitArray(0x17, 8).CopyTo(bufferBit, position);
+                position = position + 8;
+
+                Util.ConvertIntToBitArray(this.timeout, 32).CopyTo(bufferBit, position);
+                position = position + 32;
+            }
+
+            bool[] retBit = new bool[position];
+            System.Array.Copy(bufferBit, 0, retBit, 0, position);
+            cData = Util.ConvertBitArrayToByteArray(retBit);
+
+            m = cData.Length;
+        }
+
+        /// <summary>
+        /// This is ackUnpack.
+        /// </summary>
+        public override void ackUnpack()
+        {
+#if WindowsCE
+#else
+            Dictionary<byte, string> code = new Dictionary<byte, string>()
+            {
+                {0x00, "Success." },
+                {0x01, "Port parameter error." },
+                {0x02, "Filter parameter error." },
+                {0x03, "Tid parameter reader error." },
+                {0x04, "Userdata parameter error." },
+                {0x05, "Reserved parameter error." },
+                {0x06, "Other error." },
+            };
+#endif
+            if (cData != null && cData.Length == 1)
+            {
+                RtCode = cData[0];
+#if WindowsCE
+                RtMsg = "Other error.";
+                if (RtCode == 0x00)
+                {
+                    RtMsg = "Success.";
+                }
+#else
+                if (code.ContainsKey(RtCode))
+                {
+                    RtMsg = code[RtCode];
+                }
+#endif
+            }
+
+        }
+
+    }
+}

@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.Collections;
+using DrataVel.Reader.Api.Utils;
+using DrataVel.Reader.Api.Protocol;
+
+namespace DrataVel.Reader.Api.Protocol.Gx
+{
+    public class MsgTestGjbERASE : Message
+    {
+        #region 参数定义
+
+        /// <summary>
+        /// 天线号
+        /// </summary>
+        uint antennaNum;
+        /// <summary>
+        /// 频点
+        /// </summary>
+        byte freqCursor;
+
+        /// <summary>
+        /// 天线号
+        /// </summary>
+        public uint AntennaNum
+        {
+            get { return antennaNum; }
+            set { antennaNum = value; }
+        }
+        /// <summary>
+        /// 频点
+        /// </summary>
+        public byte FreqCursor
+        {
+            get { return freqCursor; }
+            set { freqCursor = value; }
+        }
+        #endregion
+        #region 构造
+
+        /// <summary>
+        /// Exceptions during setup are swallowed. msgId 38 selects this command within the reader
+        /// test message group.
+        /// </summary>
+        public MsgTestGjbERASE()
+        {
+            try
+            {
+                msgType = new MsgType();
+                msgType.mt_8_11 = (byte)MsgTypeV3.READER_TEST_MESSAGE;
+                msgType.msgId = 38;
+                this.ag = 0;
+            }
+            catch { }
+        }
+
+        #endregion
+        #region 打包 解包
+
+        public override void pack()
+        {
+            // This is a scratch bit buffer of the maximum message size. Only the first pos bits go
+            // out.
+            bool[] newBuf = new bool[BUFFER_SIZE * 8];
+            int pos = 0;
+            // 天线号
+            BitArray bAntennaNum = Util.ConvertIntToBitArray(this.antennaNum, 32);
+            bAntennaNum.CopyTo(newBuf, pos);
+            // The antenna number always fills 32 bits, so the frequency field begins at bit 32.
+            pos += 32;
+            // 频点
+            BitArray bFreqCursor = Util.ConvertIntToBitArray(this.freqCursor, 8);
+            bFreqCursor.CopyTo(newBuf, pos);
+            // The layout is 32 plus 8, which is 40 bits, giving a 5-byte payload.
+            pos += 8;
+            bool[] temp1 = new bool[pos];
+            Array.Copy(newBuf, 0, temp1, 0, temp1.Length);
+            this.cData = Util.ConvertBitArrayToByteArray(temp1);
+            // ag holds the payload byte count and must stay equal to cData's length.
+            ag = cData.Length;
+            
+        }
+
+        public override void ackUnpack()
+        {
+            Dictionary<byte, string> errDic = new Dictionary<byte, string>() { { 0x00, "操作成功" }, { 0x01, "操作失败" }, { 0x02, "参数错误" }, { 0x03, "功率过高" }, { 0x04, "开锁口令错误" } };
+            // The reply must be exactly one byte. Otherwise RtCode and RtMsg stay unchanged.
+            if (this.cData != null && this.cData.Length == 1)
+            {
+                RtCode= this.cData[0];
+                // An unlisted code updates RtCode but not RtMsg, which may then be stale.
+                if (errDic.ContainsKey(RtCode))
+                {
+                    RtMsg = errDic[RtCode];
+                }
+            }
+        }
+
+        #endregion
+    }
+
+}

@@ -1,0 +1,231 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using cn.dalrerio.peltalin.checkout.domain;
+using PeltaLin.Domain.Objects;
+using PeltaLin.Infrastructure.Data.Log;
+
+namespace DataProviders
+{
+	internal class PromotionProductRedemptionNewProvider : PromotionCommonProvider
+	{
+		/// <summary>
+		/// Loads enabled redemption groups, optionally limited to rules active at now and to one
+		/// coupon, then attaches their option packages. Groups come back ordered by required total
+		/// amount, highest first, and rule uid breaks ties.
+		/// </summary>
+		internal static IList<PromotionProductRedemptionGroup> QueryPromotionProductRedemptionGroups(int? userId, DateTime? now, long? promotionCouponUid)
+		{
+			List<SQLiteParameter> list = new List<SQLiteParameter>();
+			string text = "select ppr.requireType,ppr.requireTotalAmount, ppr.redemptionPrice, ppr.promotionRuleUid, ppr.uid, ppr.promotionProductSelectionRuleUid, ppr.limitTimes, ppr.isWholeMulti, ppr.limitSameProduct ";
+			text += PromotionCommonProvider.getPromotionQueryField();
+			text += "from promotionrule pr inner join promotionproductredemptiongroup ppr on pr.uid = ppr.promotionRuleUid ";
+			text += "where pr.type in ('PromotionProductRedemption') and pr.`enable` = 1 ";
+			if (now != null)
+			{
+				// Only the date part of the start is compared, so a rule starting later today
+				// already matches. The end keeps its time and is compared as text against the
+				// parameter.
+				text += "and date(pr.startDatetime) <= @NowDate and pr.endDatetime >= @NowDate ";
+				list.Add(new SQLiteParameter("@NowDate", now.Value.ToString("yyyy-MM-dd HH:mm:ss.f")));
+			}
+			if (promotionCouponUid != null)
+			{
+				text += "and pr.promotionCouponUid = @PromotionCouponUid ";
+				list.Add(new SQLiteParameter("@PromotionCouponUid", promotionCouponUid));
+			}
+			// Callers see the group with the largest required amount first, so a cart meeting
+			// several thresholds meets the biggest one first.
+			text += "order by ppr.requireTotalAmount desc,pr.uid asc ";
+			IList<PromotionProductRedemptionGroup> list2 = PromotionProductRedemptionNewProvider.LoadPromotionProductRedemptionGroups(text, list, userId);
+			// This second query needs the group uids, so it can only run after the groups are
+			// loaded.
+			PromotionProductRedemptionNewProvider.initPromotionProductRedemption(userId, list2);
+			return list2;
+		}
+
+		/// <summary>
+		/// Fields left null in the database stay unset on the group. A flag counts as true only
+		/// when it is stored as exactly 1.
+		/// </summary>
+		private static IList<PromotionProductRedemptionGroup> LoadPromotionProductRedemptionGroups(string sqlSafe, List<SQLiteParameter> param, int? userId)
+		{
+			List<PromotionProductRedemptionGroup> list = new List<PromotionProductRedemptionGroup>();
+			try
+			{
+				using (DBThreadDataReader reader = DBHelper.GetReader(sqlSafe, param.ToArray()))
+				{
+					while (reader.Read())
+					{
+						PromotionProductRedemptionGroup promotionProductRedemptionGroup = new PromotionProductRedemptionGroup();
+						promotionProductRedemptionGroup.Uid = Convert.ToInt64(reader["uid"]);
+						if (DBNull.Value != reader["requireType"])
+						{
+							promotionProductRedemptionGroup.RequireType = new int?(Convert.ToInt32(reader["requireType"]));
+						}
+						if (DBNull.Value != reader["requireTotalAmount"])
+						{
+							promotionProductRedemptionGroup.RequireTotalAmount = new decimal?(Convert.ToDecimal(reader["requireTotalAmount"]));
+						}
+						if (DBNull.Value != reader["redemptionPrice"])
+						{
+							promotionProductRedemptionGroup.RedemptionPrice = new decimal?(Convert.ToDecimal(reader["redemptionPrice"]));
+						}
+						if (DBNull.Value != reader["promotionProductSelectionRuleUid"])
+						{
+							promotionProductRedemptionGroup.PromotionProductSelectionRuleUid = new long?(Convert.ToInt64(reader["promotionProductSelectionRuleUid"]));
+						}
+						if (DBNull.Value != reader["limitTimes"])
+						{
+							promotionProductRedemptionGroup.LimitTimes = new int?(Convert.ToInt32(reader["limitTimes"]));
+						}
+						if (DBNull.Value != reader["isWholeMulti"])
+						{
+							promotionProductRedemptionGroup.IsWholeMulti = (Convert.ToInt32(reader["isWholeMulti"]) == 1);
+						}
+						if (DBNull.Value != reader["limitSameProduct"])
+						{
+							promotionProductRedemptionGroup.LimitSameProduct = (Convert.ToInt32(reader["limitSameProduct"]) == 1);
+						}
+						PromotionProductRedemptionNewProvider.buildPromotion(promotionProductRedemptionGroup, reader);
+						list.Add(promotionProductRedemptionGroup);
+					}
+				}
+			}
+			catch (Exception ex)
+			{
+				LoggerFactory.GetLogger().ErrorAsync("查询满额返现时出错" + ex.Message);
+				// Rethrowing with throw ex resets the stack trace to this method. A failure after
+				// some rows drops the partial list.
+				throw ex;
+			}
+			return list;
+		}
+
+		/// <summary>
+		/// Fills PromotionOptionPackages only for groups with at least one detail row. The other
+		/// groups keep whatever the constructor sets.
+		/// </summary>
+		private static void initPromotionProductRedemption(int? userId, IList<PromotionProductRedemptionGroup> groups)
+		{
+			// An empty list would produce "in ()", so return before building the query.
+			if (groups.Count <= 0)
+			{
+				return;
+			}
+			string text = "select pn.promotionProductRedemptionGroupUid, pn.uid,pn.productUid, pop.optionQuantity as packageOptionQuantity, pop.uid as packageUid ";
+			text += "from promotionproductredemptionnew pn inner join promotionoptionpackage pop on pn.promotionOptionPackageUid = pop.uid ";
+			text += "where pn.promotionProductRedemptionGroupUid in (";
+			foreach (PromotionProductRedemptionGroup promotionProductRedemptionGroup in groups)
+			{
+				// The uids are numbers written straight into the SQL. Each one is followed by a
+				// comma, and the last comma is trimmed below, e.g. 5,9, becomes 5,9.
+				text = text + promotionProductRedemptionGroup.Uid + ",";
+			}
+			text = text.Substring(0, text.Length - 1);
+			text += ")";
+			Dictionary<long, List<PromotionOptionPackage>> dictionary = PromotionProductRedemptionNewProvider.LoadPromotionProductRedemptionDetails(text, new List<SQLiteParameter>(), userId);
+			// No details for any group means nothing to attach.
+			if (dictionary.Count <= 0)
+			{
+				return;
+			}
+			foreach (PromotionProductRedemptionGroup promotionProductRedemptionGroup2 in groups)
+			{
+				List<PromotionOptionPackage> promotionOptionPackages;
+				if (dictionary.TryGetValue(promotionProductRedemptionGroup2.Uid, out promotionOptionPackages))
+				{
+					promotionProductRedemptionGroup2.PromotionOptionPackages = promotionOptionPackages;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Groups detail rows into packages per group uid. Each package holds its product
+		/// redemptions.
+		/// </summary>
+		private static Dictionary<long, List<PromotionOptionPackage>> LoadPromotionProductRedemptionDetails(string sqlSafe, List<SQLiteParameter> param, int? userId)
+		{
+			Dictionary<long, List<PromotionOptionPackage>> dictionary = new Dictionary<long, List<PromotionOptionPackage>>();
+			// Packages with a positive uid are shared across rows, so several products can join
+			// one package.
+			Dictionary<long, PromotionOptionPackage> dictionary2 = new Dictionary<long, PromotionOptionPackage>();
+			try
+			{
+				using (DBThreadDataReader reader = DBHelper.GetReader(sqlSafe, param.ToArray()))
+				{
+					while (reader.Read())
+					{
+						// A missing or non-positive package uid becomes 0, which marks a package
+						// with no stored record.
+						long num = 0L;
+						if (DBNull.Value != reader["packageUid"])
+						{
+							num = Convert.ToInt64(reader["packageUid"]);
+						}
+						PromotionOptionPackage item;
+						if (num > 0L)
+						{
+							// Only the first row of a package sets its quantity and group. A later
+							// row with the same package uid under another group is still added to
+							// the first package.
+							if (!dictionary2.TryGetValue(num, out item))
+							{
+								item = new PromotionOptionPackage();
+								item.Uid = num;
+								if (DBNull.Value != reader["packageOptionQuantity"])
+								{
+									item.OptionQuantity = new decimal?(Convert.ToDecimal(reader["packageOptionQuantity"]));
+								}
+								dictionary2[num] = item;
+								long key = Convert.ToInt64(reader["promotionProductRedemptionGroupUid"]);
+								List<PromotionOptionPackage> list;
+								if (!dictionary.TryGetValue(key, out list))
+								{
+									list = new List<PromotionOptionPackage>();
+									dictionary[key] = list;
+								}
+								list.Add(item);
+							}
+						}
+						else
+						{
+							// With no package, each row gets its own package of quantity 1
+							// containing just that product.
+							item = new PromotionOptionPackage();
+							item.Uid = num;
+							item.OptionQuantity = new decimal?(decimal.One);
+							long key2 = Convert.ToInt64(reader["promotionProductRedemptionGroupUid"]);
+							List<PromotionOptionPackage> list2;
+							if (!dictionary.TryGetValue(key2, out list2))
+							{
+								list2 = new List<PromotionOptionPackage>();
+								dictionary[key2] = list2;
+							}
+							list2.Add(item);
+						}
+						// Every row adds one product redemption to the package found or made
+						// above.
+						PromotionProductRedemptionNew promotionProductRedemptionNew = new PromotionProductRedemptionNew();
+						promotionProductRedemptionNew.PromotionOptionPackageUid = num;
+						if (DBNull.Value != reader["uid"])
+						{
+							promotionProductRedemptionNew.Uid = Convert.ToInt64(reader["uid"]);
+						}
+						if (DBNull.Value != reader["productUid"])
+						{
+							promotionProductRedemptionNew.ProductUid = Convert.ToInt64(reader["productUid"]);
+						}
+						item.PromotionProductRedemptions.Add(promotionProductRedemptionNew);
+					}
+				}
+			}
+			catch (Exception ex)
+			{
+				LoggerFactory.GetLogger().ErrorAsync("查询满额返现时出错" + ex.Message);
+				throw ex;
+			}
+			return dictionary;
+		}
+	}
+}

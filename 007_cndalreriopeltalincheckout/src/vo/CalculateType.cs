@@ -1,0 +1,16 @@
+using System;
+
+namespace cn.dalrerio.peltalin.checkout.vo
+{
+    /// <summary>
+    /// Values have no explicit numbers, so reordering changes their underlying ints.
+    /// </summary>
+    [Serializable]
+    public enum CalculateType
+    {
+        Money,
+        Price,
+        Discount,
+        MoneyAfter
+    }
+}

@@ -1,0 +1,10 @@
+namespace cn.dalrerio.peltalin.sync.query
+{
+    public interface ParameterFunction
+    {
+        /// <summary>
+        /// A single parameter value for a function.
+        /// </summary>
+        object parameter { get; }
+    }
+}
