@@ -92,7 +92,7 @@ namespace DBLogCustomPlugin
                 {
                     string zipFileName = "temp.zip";
                     string zipFilePath = Path.Combine(PosClientContext.ApplicationPath, zipFileName);
-                    ZipHelper.CompressFolder(Path.Combine(PosClientContext.ApplicationPath, "Logs"), zipFileName);
+                    ZipHelper.CompressFolder(Path.Combine(PosClientContext.ApplicationPath, "Logs"), zipFilePath);
                     string hosturl = "";
                     var log = InstanceFactory.Current.GetInstance<IAreaDomainServices>();
                     var urls = log.DispatchAreaDomains("/storeapi/");

@@ -1,0 +1,71 @@
+// Stand-in for the POS client (PosTouch.exe): loads the plug-in and module assemblies by reflection, initialises
+// them, raises the application states, runs menus and hands server notices to their subscribers.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using PeltaLin.Domain.Events;
+using PeltaLin.Domain.Objects;
+using PeltaLin.PluginManage;
+using PeltaLinNetwork.Entity;
+
+namespace PosTouch
+{
+    public class PosTouchHost
+    {
+        public List<object> Loaded { get; } = new List<object>();
+
+        /// <summary>Creates every IPlugin and IModule of the assemblies and calls Init on each.</summary>
+        public void Load(IEnumerable<string> assemblyPaths)
+        {
+            foreach (var path in assemblyPaths)
+            {
+                var assembly = Assembly.LoadFrom(Path.GetFullPath(path));
+                Type[] types;
+                try
+                {
+                    types = assembly.GetTypes();
+                }
+                catch (ReflectionTypeLoadException ex)
+                {
+                    types = ex.Types.Where(t => t != null).ToArray();
+                }
+                foreach (var type in types.Where(t => t.IsClass && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null
+                                                      && (typeof(IPlugin).IsAssignableFrom(t) || typeof(IModule).IsAssignableFrom(t))))
+                {
+                    var instance = Activator.CreateInstance(type);
+                    var ok = instance is IPlugin plugin ? plugin.Init() : ((IModule)instance).Init();
+                    Console.WriteLine("loaded {0}: Init {1}", type.FullName, ok);
+                    Loaded.Add(instance);
+                }
+            }
+        }
+
+        /// <summary>Raises AppLoaded, StartupFinished and AppMain in turn.</summary>
+        public void Start()
+        {
+            foreach (var state in new[] { ApplicationState.AppLoaded, ApplicationState.StartupFinished, ApplicationState.AppMain })
+            {
+                new ApplicationEvent().RaiseEvent(new ApplicationEventArgs { ApplicationState = state });
+            }
+        }
+
+        public bool RunMenu(string caption)
+        {
+            var menu = MenuRegisterManager.Menus.FirstOrDefault(m => m.Caption == caption);
+            if (menu?.Command == null)
+            {
+                return false;
+            }
+            menu.Command.Execute(null);
+            return true;
+        }
+
+        /// <summary>Delivers a server notice to the subscribers of its type; returns how many took it.</summary>
+        public int DeliverNotice(int type, string content)
+        {
+            return NotifyConfiguration.Dispatch(new NotifyMessage { MessageType = type, MessageContent = content });
+        }
+    }
+}
