@@ -18,6 +18,10 @@ namespace DrataVel.Reader.Api.Protocol.Gx
         /// m is the body length in bytes. It must equal cData.Length for toBytes to write the body.
         /// </summary>
         protected int m;
+        /// <summary>
+        /// The body length under the name some messages use; the same field as m.
+        /// </summary>
+        protected int len { get => m; set => m = value; }
         public byte[] cData;
         protected byte[] n;
         private byte[] crcData;
@@ -26,6 +30,10 @@ namespace DrataVel.Reader.Api.Protocol.Gx
         /// Size in bytes of the bit buffers used for packing. A body must fit within it.
         /// </summary>
         public static int BUFFER_SIZE = 1056;
+        /// <summary>
+        /// Bytes before the body when there is no RS-485 address: head, 4 type bytes, 2 length bytes.
+        /// </summary>
+        public const int HEAD_PACKAGE_COUNT = 7;
 
         private byte rtCode = 0xff;
         private string rtMsg = "unkonw error.";
