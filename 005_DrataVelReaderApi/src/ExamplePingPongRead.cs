@@ -14,7 +14,7 @@ namespace DrataVel.Reader.Api
             GClient clientConn = new GClient();
             eConnectionAttemptEventStatusType attemptEventStatus;
 
-            if (clientConn.OpenSerial("COM14:115200", 3* 1000, out attemptEventStatus))
+            if (clientConn.OpenSerial(Example.ExampleSettings.Address("COM14:115200"), 3* 1000, out attemptEventStatus))
             {               
                 clientConn.OnEncapedTagEpcLog += new DrataVel.Reader.Api.DAL.delegateEncapedTagEpcLog(OnEncapedTagEpcLog);
                 clientConn.OnEncapedTagEpcOver += new delegateEncapedTagEpcOver(OnEncapedTagEpcOver);

@@ -17,7 +17,7 @@ namespace DrataVel.Reader.Api
             GClient clientConn = new GClient();
 
             eConnectionAttemptEventStatusType attemptEventStatus;
-            if (clientConn.OpenSerial("COM16:115200", 3 * 1000, out attemptEventStatus))
+            if (clientConn.OpenSerial(Example.ExampleSettings.Address("COM16:115200"), 3 * 1000, out attemptEventStatus))
             {
                 //停止指令类声明，调用此类可构造完整的停止指令
                 //Stop command statement class, call this class can construct a complete stop command      

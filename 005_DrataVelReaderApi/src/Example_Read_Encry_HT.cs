@@ -17,7 +17,7 @@ namespace DrataVel.Reader.Api
             GClient clientConn = new GClient();
                               
             eConnectionAttemptEventStatusType attemptEventStatus;
-            if (clientConn.OpenSerial("COM16:115200", 3* 1000,out attemptEventStatus))
+            if (clientConn.OpenSerial(Example.ExampleSettings.Address("COM16:115200"), 3* 1000,out attemptEventStatus))
             {
                 //监听盘存标签的命令响应事件
                 //Monitor the command response event of inventory tags

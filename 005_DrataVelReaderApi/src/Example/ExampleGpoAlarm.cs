@@ -16,7 +16,7 @@ namespace DrataVel.Reader.Api.Example
         {
             GClient _client = new GClient();
             eConnectionAttemptEventStatusType rtype;
-            if (_client.OpenTcp("192.168.1.168:8160", 3000, out rtype))
+            if (_client.OpenTcp(Example.ExampleSettings.Address("192.168.1.168:8160"), 3000, out rtype))
             {
                 Console.WriteLine("Connect successful.");
                 // The constructor starts the alarm worker on a pool thread.

@@ -7,7 +7,7 @@ namespace DrataVel.Reader.Api.Example
 {
     public class Example_MutiTcpConnect
     {
-        static List<string> lsDevices = new List<string>() { "192.168.1.168:8160", "192.168.1.169:8160", "192.168.1.170:8160", "192.168.1.171:8160" }; 
+        static List<string> lsDevices = new List<string>() { ExampleSettings.Address("192.168.1.168:8160"), ExampleSettings.Address("192.168.1.169:8160"), ExampleSettings.Address("192.168.1.170:8160"), ExampleSettings.Address("192.168.1.171:8160") }; 
         static Dictionary<string, GClient> dicClient = new Dictionary<string, GClient>();
         static int totalcount = 0;
         static void Main()

@@ -167,9 +167,10 @@ namespace DrataVel.Reader.Api.DAL.Communication
                         else
                         {
                             // When zero bytes arrive, the loop sleeps 10 ms and then treats a
-                            // socket that reports not connected as lost.
+                            // socket that reports not connected as lost; on a blocking socket zero
+                            // bytes means the reader closed the connection.
                             Thread.Sleep(10);
-                            if (sConn == null || !sConn.Connected)
+                            if (sConn == null || !sConn.Connected || IsBlocking)
                             {
                                 throw new Exception("socket error.");
                             }

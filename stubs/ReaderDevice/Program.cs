@@ -1,0 +1,78 @@
+// Stands in for the RFID reader device: a console reader on 127.0.0.1.
+//   ReaderDevice.exe --epc E1,E2,E3 [--tcp 19010[,19011...]] [--dial 127.0.0.1:19020] [--serial /tmp/dvreader/COM]
+//                    [--imei SN] [--heartbeat ms]
+// Commands on stdin: "heartbeat" uploads one heartbeat on every link, "close" drops every link, "quit".
+using System;
+using System.Collections.Generic;
+using System.Threading;
+
+namespace ReaderDevice
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            List<string> epcs = new List<string>();
+            List<int> tcp = new List<int>();
+            string dial = null, serial = null, imei = null;
+            int heartbeat = 0;
+            for (int i = 0; i + 1 < args.Length; i += 2)
+            {
+                string v = args[i + 1];
+                switch (args[i])
+                {
+                    case "--epc": epcs.AddRange(v.Split(',')); break;
+                    case "--tcp": foreach (string p in v.Split(',')) tcp.Add(int.Parse(p)); break;
+                    case "--dial": dial = v; break;
+                    case "--serial": serial = v; break;
+                    case "--imei": imei = v; break;
+                    case "--heartbeat": heartbeat = int.Parse(v); break;
+                    default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
+                }
+            }
+            if (tcp.Count == 0 && dial == null && serial == null)
+            {
+                Console.Error.WriteLine("usage: ReaderDevice --epc E1,E2,E3 [--tcp port[,port]] [--dial host:port] [--serial path] [--imei SN] [--heartbeat ms]");
+                return 2;
+            }
+            Device device = new Device(epcs);
+            if (imei != null) device.Imei = imei;
+            device.OnLog += t => Console.WriteLine(DateTime.Now.ToString("HH:mm:ss.fff") + " " + t);
+            Console.WriteLine("reader stand-in, serial number " + device.Imei + ", tags " + string.Join(" ", epcs));
+            foreach (int p in tcp) device.ListenTcp(p);
+            if (serial != null) device.ServeSerial(serial);
+            if (dial != null)
+            {
+                string[] hp = dial.Split(':');
+                device.DialIn(hp[0], int.Parse(hp[1]));
+            }
+            uint beat = 0;
+            if (heartbeat > 0)
+            {
+                new Thread(() =>
+                {
+                    while (true)
+                    {
+                        Thread.Sleep(heartbeat);
+                        foreach (DeviceSession s in device.Sessions) s.SendHeartbeat(++beat);
+                    }
+                }) { IsBackground = true }.Start();
+            }
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                line = line.Trim();
+                if (line == "quit") break;
+                if (line == "heartbeat") foreach (DeviceSession s in device.Sessions) s.SendHeartbeat(++beat);
+                if (line == "close") foreach (DeviceSession s in device.Sessions) s.Close();
+            }
+            if (line == null)
+            {
+                // No console (started in the background): run until killed.
+                Thread.Sleep(Timeout.Infinite);
+            }
+            device.Dispose();
+            return 0;
+        }
+    }
+}
