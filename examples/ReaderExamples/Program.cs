@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using DrataVel.Reader.Api.DAL;
 
 namespace ReaderExamples
@@ -29,9 +30,18 @@ namespace ReaderExamples
                 return 2;
             }
             example.GetMethod("Main", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, null);
-            // The API's receive loops keep pool threads blocked, so end the process here.
+            // The API's receive loops keep pool threads blocked, so end the process here. On Mono,
+            // Environment.Exit waits forever for a thread inside a serial read, so Unix ends at once.
+            Console.Out.Flush();
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                _exit(0);
+            }
             Environment.Exit(0);
             return 0;
         }
+
+        [DllImport("libc")]
+        private static extern void _exit(int status);
     }
 }

@@ -177,6 +177,24 @@ namespace ReaderDevice
                     Reply(req, new byte[] { 0 });
                     StartInventory(access);
                     break;
+                case 0x11:
+                    // Write EPC: u32 antennas, u8 area, u16 start word, u16 length + data. Written
+                    // from word 1 of the EPC bank (PC + EPC), it gives the first tag a new EPC.
+                    device.Log(Name + ": write EPC [" + Util.ConvertByteArrayToHexString(body) + "]");
+                    if (body.Length >= 11 && body[4] == 1 && body[5] == 0 && body[6] == 1)
+                    {
+                        int len = (body[7] << 8) | body[8];
+                        int epcLen = Math.Min((body[9] >> 3) * 2, len - 2);
+                        if (epcLen > 0 && device.Tags.Count > 0 && body.Length >= 11 + epcLen)
+                        {
+                            byte[] epc = new byte[epcLen];
+                            Array.Copy(body, 11, epc, 0, epcLen);
+                            device.Tags[0] = epc;
+                            device.Log(Name + ": tag 1 is now " + Util.ConvertByteArrayToHexString(epc));
+                        }
+                    }
+                    Reply(req, new byte[] { 0 });
+                    break;
                 default:
                     device.Log(Name + ": base command 0x" + mid.ToString("X2") + " [" + Util.ConvertByteArrayToHexString(body) + "]");
                     Reply(req, new byte[] { 0 });

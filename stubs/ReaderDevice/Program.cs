@@ -37,6 +37,9 @@ namespace ReaderDevice
             }
             Device device = new Device(epcs);
             if (imei != null) device.Imei = imei;
+            // Ctrl+C (SIGINT) ends the stand-in and the socat it started.
+            Console.CancelKeyPress += (o, e) => { device.Dispose(); Environment.Exit(0); };
+            AppDomain.CurrentDomain.ProcessExit += (o, e) => device.Dispose();
             device.OnLog += t => Console.WriteLine(DateTime.Now.ToString("HH:mm:ss.fff") + " " + t);
             Console.WriteLine("reader stand-in, serial number " + device.Imei + ", tags " + string.Join(" ", epcs));
             foreach (int p in tcp) device.ListenTcp(p);
@@ -72,6 +75,8 @@ namespace ReaderDevice
                 Thread.Sleep(Timeout.Infinite);
             }
             device.Dispose();
+            // A link thread blocked in a read would keep Mono from exiting.
+            Environment.Exit(0);
             return 0;
         }
     }
