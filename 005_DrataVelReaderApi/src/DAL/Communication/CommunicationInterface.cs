@@ -266,10 +266,10 @@ namespace DrataVel.Reader.Api.DAL.Communication
                             try
                             {
                                 ushort msgLen = 0;
-                                // No byte is judged until more than the header plus two bytes is
-                                // buffered. Until then the thread sleeps until a receive loop
-                                // pulses.
-                                if (receviceBuffer.DataCount <= Message.HEAD_PACKAGE_COUNT+2)
+                                // No byte is judged until at least the header plus two bytes (a
+                                // frame with an empty body) is buffered. Until then the thread
+                                // sleeps until a receive loop pulses.
+                                if (receviceBuffer.DataCount < Message.HEAD_PACKAGE_COUNT+2)
                                 {
                                     Monitor.Wait(lockReceiveBuffer);
                                    continue;

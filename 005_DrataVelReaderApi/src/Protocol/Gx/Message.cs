@@ -4,13 +4,13 @@ using System.Collections;
 namespace DrataVel.Reader.Api.Protocol.Gx
 {
     /// <summary>
-    /// Base frame layout: head byte 0xC5, 4 message-type bytes, an optional RS-485 address byte, a
+    /// Base frame layout: head byte 0x5A, 4 message-type bytes, an optional RS-485 address byte, a
     /// 16-bit body length m, m body bytes, then a 2-byte CRC.
     /// </summary>
     [Serializable()]
     public class Message
     {
-        public static byte head = 0xC5;
+        public static byte head = 0x5A;
 
         public MsgType msgType;
         private byte rs485Address = 0;

@@ -1,0 +1,65 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+namespace PeltaLin.Tests.ReaderApi
+{
+    /// <summary>
+    /// The serial link, as a user runs it: the ReaderExamples launcher runs an example in its own
+    /// Mono process (which needs ptyshim.so preloaded to open a pty) against the stand-in's socat pty.
+    /// </summary>
+    [Collection("reader api")]
+    public class SerialExampleTests
+    {
+        private static string RepoFile(string relative)
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (dir != null && !File.Exists(Path.Combine(dir, "PeltaLin.sln")))
+            {
+                dir = Path.GetDirectoryName(dir);
+            }
+            Assert.NotNull(dir);
+            return Path.Combine(dir, relative);
+        }
+
+        [Fact]
+        public void ThePingPongExampleReadsTheTagsOverSerial()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "dvreader-" + Guid.NewGuid().ToString("N"));
+            string pty = Path.Combine(dir, "COM");
+            using (var device = new ReaderDevice.Device(ReaderHarness.Epcs))
+            {
+                device.ServeSerial(pty);
+                Assert.True(ReaderHarness.Until(() => File.Exists(pty)));
+                string bin = RepoFile("examples/ReaderExamples/bin/Debug/net48");
+                foreach (string f in new[] { "ReaderExamples.exe", "DrataVel.Reader.Api.dll" })
+                {
+                    File.Copy(Path.Combine(bin, f), Path.Combine(dir, f));
+                }
+                File.WriteAllText(Path.Combine(dir, "ReaderExamples.exe.config"),
+                    "<configuration><appSettings><add key=\"COM14:115200\" value=\"" + pty + ":115200\" /></appSettings></configuration>");
+
+                var start = new ProcessStartInfo("mono", Path.Combine(dir, "ReaderExamples.exe") + " ExamplePingPongRead")
+                {
+                    UseShellExecute = false,
+                    RedirectStandardInput = true,
+                    RedirectStandardOutput = true,
+                };
+                start.EnvironmentVariables["LD_PRELOAD"] = RepoFile("stubs/ReaderDevice/bin/Debug/net48/ptyshim.so");
+                using (Process p = Process.Start(start))
+                {
+                    string output = p.StandardOutput.ReadToEnd();
+                    Assert.True(p.WaitForExit(30000));
+                    foreach (string epc in ReaderHarness.Epcs)
+                    {
+                        Assert.Contains(pty + ":115200:ant[1]" + epc, output);
+                        Assert.Contains(pty + ":115200:ant[4]" + epc, output);
+                    }
+                    Assert.Contains("Epc log over.", output);
+                }
+            }
+            Directory.Delete(dir, true);
+        }
+    }
+}
