@@ -17,7 +17,6 @@ namespace ReaderDevice
         public readonly List<byte[]> Tags = new List<byte[]>();
         public string Imei = "RDR0123456789";
         public event Action<string> OnLog;
-        public event Action<DeviceSession> OnSession;
 
         private readonly List<DeviceSession> sessions = new List<DeviceSession>();
         private readonly List<TcpListener> listeners = new List<TcpListener>();
@@ -133,11 +132,6 @@ namespace ReaderDevice
             lock (sessions) { sessions.Add(s); }
             Log(name + ": link open");
             s.Start();
-            Action<DeviceSession> h = OnSession;
-            if (h != null)
-            {
-                h(s);
-            }
             return s;
         }
 
