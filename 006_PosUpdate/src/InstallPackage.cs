@@ -644,10 +644,10 @@ namespace PosUpdate
         /// <param name="logType"></param>
         private void RequestUploadStep(string account, string fromVersion, string toVersion, int installSuccess, int upgradeCost, int migrateCost, string upgradeTime, string randomCode, string remark, int logType)
         {
-            // The step log always goes to a fixed host with a 3000 ms request timeout, whatever
-            // domain was read from the database.
+            // The step log always goes to a fixed host (setting upgradeLogAddress, by default the
+            // upgrade API) with a 3000 ms request timeout, whatever domain was read from the database.
             PosUpdateLogStepRequestModel model = new PosUpdateLogStepRequestModel(account, fromVersion, toVersion, installSuccess, upgradeCost, migrateCost, upgradeTime, randomCode, remark, logType);
-            string requestUrl = "https://newupgrade78.example:443" + "/clientUpgrade/uploadUpgradeLog";
+            string requestUrl = (System.Configuration.ConfigurationManager.AppSettings["upgradeLogAddress"] ?? "https://newupgrade78.example:443") + "/clientUpgrade/uploadUpgradeLog";
             try
             {
                 if (string.IsNullOrEmpty(requestUrl))

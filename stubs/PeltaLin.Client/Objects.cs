@@ -21,10 +21,30 @@ namespace PeltaLin.Domain.Objects
         public static Owner Account { get; set; } = new Owner();
     }
 
+    /// <summary>The store account a client is signed in with: one row of the owner table.</summary>
     public class Owner
     {
         public string UserId { get; set; }
         public string Account { get; set; }
+        public string Version { get; set; }
+        public bool IsMaster { get; set; }
+        public string Password { get; set; }
+        public bool UseFreeTrialMode { get; set; }
+        public IndustryVersion IndustryVersion { get; set; }
+        public string Address { get; set; }
+        public int Enable { get; set; }
+        public string Ip { get; set; }
+        public string Company { get; set; }
+        public DateTime CreatedDatetime { get; set; }
+        public string Email { get; set; }
+        public bool IsChainStore { get; set; }
+        public int IsUserGroupParent { get; set; }
+        public string ManageSiteIndustry { get; set; }
+        public string ParentUserId { get; set; }
+        public string Tel { get; set; }
+        public int Vip { get; set; }
+        public string Number { get; set; }
+        public string SecondIndustry { get; set; }
     }
 
     /// <summary>What came with a server notice.</summary>

@@ -1,0 +1,7 @@
+// Stand-in for the POS client (PosTouch): the repository of the client's SyncImage table; no member is called by the parts yet.
+namespace PeltaLin.Domain.Repositories
+{
+    public interface ISyncImageRepository
+    {
+    }
+}

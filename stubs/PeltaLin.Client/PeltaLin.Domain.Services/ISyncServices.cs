@@ -1,0 +1,7 @@
+// Stand-in for the POS client (PosTouch): the client's Sync services; no member is called by the parts yet.
+namespace PeltaLin.Domain.Services
+{
+    public interface ISyncServices : IBaseServices
+    {
+    }
+}
