@@ -1,10 +1,15 @@
-// Stand-in for the store API server: on 127.0.0.1 it accepts POST pos/v1/Log/SendFile and saves the uploaded
-// file with its query string, answering as the store API does.
+// Stand-in for the store API server and the upgrade API: on 127.0.0.1 it accepts POST pos/v1/Log/SendFile and
+// saves the uploaded file with its query string, and POST clientUpgrade/uploadTableData and
+// clientUpgrade/uploadUpgradeLog and saves their JSON, answering as those APIs do. The paths are served under any
+// prefix (e.g. {domain}:8443/pos/v1/Log/SendFile with a domain "127.0.0.1:18210/store"). Over https it uses the
+// certificate made by setup-https.sh.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Text;
 using System.Threading;
+using System.Web.Script.Serialization;
 
 namespace StoreApi
 {
@@ -21,6 +26,26 @@ namespace StoreApi
             this.folder = folder;
             Directory.CreateDirectory(folder);
             listener.Prefixes.Add(prefix);
+            if (prefix.StartsWith("https:", StringComparison.OrdinalIgnoreCase))
+            {
+                UseCertificate(new Uri(prefix.Replace("*", "localhost").Replace("+", "localhost")).Port);
+            }
+        }
+
+        /// <summary>Mono's HttpListener takes the certificate of a port from .mono/httplistener/{port}.cer and .pvk
+        /// under the user's application data; they are copied there from the one setup-https.sh made.</summary>
+        private static void UseCertificate(int port)
+        {
+            var store = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "httplistener");
+            foreach (var extension in new[] { ".cer", ".pvk" })
+            {
+                var made = Path.Combine(store, "storeapi" + extension);
+                if (!File.Exists(made))
+                {
+                    throw new InvalidOperationException("no certificate for https: run stubs/StoreApi/setup-https.sh");
+                }
+                File.Copy(made, Path.Combine(store, port + extension), true);
+            }
         }
 
         public void Start()
@@ -71,7 +96,30 @@ namespace StoreApi
                 Answer(context.Response, 200, "{\"status\":\"success\",\"result\":\"" + Path.GetFileName(name) + "\"}");
                 return;
             }
+            if (request.HttpMethod == "POST" && request.Url.AbsolutePath.EndsWith("/clientUpgrade/uploadTableData"))
+            {
+                SaveJson("uploadTableData", body, "userId", context.Response);
+                return;
+            }
+            if (request.HttpMethod == "POST" && request.Url.AbsolutePath.EndsWith("/clientUpgrade/uploadUpgradeLog"))
+            {
+                SaveJson("uploadUpgradeLog", body, "account", context.Response);
+                return;
+            }
             Answer(context.Response, 404, "{\"status\":\"fail\",\"message\":\"not found\"}");
+        }
+
+        /// <summary>Saves a JSON upload as {n}-{api}.json; refuses one without the account field it belongs to.</summary>
+        private void SaveJson(string api, byte[] body, string accountField, HttpListenerResponse response)
+        {
+            var fields = new JavaScriptSerializer().Deserialize<Dictionary<string, object>>(Encoding.UTF8.GetString(body));
+            if (!fields.TryGetValue(accountField, out var account) || string.IsNullOrWhiteSpace(account as string))
+            {
+                Answer(response, 400, "{\"status\":\"fail\",\"messages\":[\"" + accountField + " is required\"]}");
+                return;
+            }
+            File.WriteAllBytes(Path.Combine(folder, Interlocked.Increment(ref received) + "-" + api + ".json"), body);
+            Answer(response, 200, "{\"status\":\"success\",\"messages\":[]}");
         }
 
         /// <summary>Saves the first file part of a multipart/form-data body; returns its path.</summary>
