@@ -56,7 +56,6 @@ namespace PeltaLin.Tests.PosUpdate
                 Assert.False(File.Exists(Path.Combine(install.Old, "PosDB", "posDB.db")));
                 var moved = Directory.GetDirectories(install.New + "_PreDB").Single();
                 Assert.True(File.Exists(Path.Combine(moved, "posDB.db")));
-                Directory.Delete(install.New + "_PreDB", true);
             }
         }
 
