@@ -1,0 +1,17 @@
+// Stand-in for the POS client (PosTouch): asks the client to open its recharge (top-up / card upgrade) screen.
+using PeltaLin.Domain.Objects;
+
+namespace PeltaLin.Domain.Events
+{
+    public class RequestRechargeArgs
+    {
+        public Customer Customer { get; set; }
+
+        /// <summary>The privilege card to upgrade, when the recharge is one.</summary>
+        public CustomerPrivilegeCard customerPirvilegeCard { get; set; }
+    }
+
+    public class RequestRechargeEvent : PeltaLinEvent<RequestRechargeArgs>
+    {
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for the POS client (PosTouch): the signed-in cashier.
+namespace PeltaLin.Domain.Objects
+{
+    public class Cashier
+    {
+        public static Cashier Current { get; set; } = new Cashier();
+
+        public long UId { get; set; }
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the POS client (PosTouch): a member (customer).
+namespace PeltaLin.Domain.Objects
+{
+    public class Customer
+    {
+        public long UId { get; set; }
+        public string Name { get; set; }
+        public string Tel { get; set; }
+    }
+}
