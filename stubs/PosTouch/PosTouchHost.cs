@@ -31,14 +31,30 @@ namespace PosTouch
                 {
                     types = ex.Types.Where(t => t != null).ToArray();
                 }
-                foreach (var type in types.Where(t => t.IsClass && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null
-                                                      && (typeof(IPlugin).IsAssignableFrom(t) || typeof(IModule).IsAssignableFrom(t))))
+                foreach (var type in types.Where(IsEntryType))
                 {
                     var instance = Activator.CreateInstance(type);
                     var ok = instance is IPlugin plugin ? plugin.Init() : ((IModule)instance).Init();
                     Console.WriteLine("loaded {0}: Init {1}", type.FullName, ok);
                     Loaded.Add(instance);
                 }
+            }
+        }
+
+        /// <summary>
+        /// A class with a parameterless constructor that is an IPlugin or IModule. A type this runtime cannot set up
+        /// (e.g. a WPF page under Mono, which has no WPF) is no entry point and is skipped.
+        /// </summary>
+        private static bool IsEntryType(Type t)
+        {
+            try
+            {
+                return t.IsClass && !t.IsAbstract && (typeof(IPlugin).IsAssignableFrom(t) || typeof(IModule).IsAssignableFrom(t))
+                       && t.GetConstructor(Type.EmptyTypes) != null;
+            }
+            catch (TypeLoadException)
+            {
+                return false;
             }
         }
 
