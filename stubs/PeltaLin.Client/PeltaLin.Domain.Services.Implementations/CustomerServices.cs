@@ -28,7 +28,7 @@ namespace PeltaLin.Domain.Services.Implementations
         public List<PrivilegeCardRule> GetPrivilegeCardRules(out string msg)
         {
             msg = "";
-            return PrivilegeCardRules.Where(r => r.enable == 1).ToList();
+            return PrivilegeCardRules.ToList();
         }
 
         public bool ActivatePrivilegeCard(ActivatePrivilegeCardRequestModel requestModel, out string msg)

@@ -9,7 +9,7 @@ namespace PeltaLin.Domain.Services
         /// <summary>The member's privilege cards (refunded ones excluded); null and a message on failure.</summary>
         List<CustomerPrivilegeCard> GetCustomerPrivilegeCards(long customerUid, out string msg);
 
-        /// <summary>The privilege card rules on sale; null and a message on failure.</summary>
+        /// <summary>The privilege card rules, on sale or not (cards sold earlier name theirs); null and a message on failure.</summary>
         List<PrivilegeCardRule> GetPrivilegeCardRules(out string msg);
 
         bool ActivatePrivilegeCard(ActivatePrivilegeCardRequestModel requestModel, out string msg);
