@@ -22,6 +22,7 @@ namespace PeltaLin.Core
         {
             MapDelegate<ILogger>(() => new FileLogger());
             MapDelegate<IAreaDomainServices>(() => new AreaDomainServices());
+            InstanceFactoryDefaults.Map(this);
         }
 
         public void MapDelegate<T>(Func<T> factory, string name = null, bool isSingleton = true)

@@ -18,7 +18,22 @@ namespace PeltaLin.Domain.Objects
     public enum IndustryVersion
     {
         None_n2,
-        BeautyMedical
+        BeautyMedical,
+        通用,
+        商超,
+        烟酒,
+        宠物服务,
+        美发,
+        餐饮,
+        汽车服务,
+        美容,
+        Pet,
+        Pet_FC,
+        Default,
+        Dog,
+        PetArt,
+        solvilia,
+        XinFengPetIndustry
     }
 }
 

@@ -13,18 +13,28 @@ namespace PeltaLin.Domain.Objects
         public static string ApplicationVersion { get; set; } = "1.0.0.0";
         public static bool UseTestMode { get; set; }
         public static string DeviceId { get; set; } = Environment.MachineName;
+        public static IndustryVersion IndustryVersion { get; set; } = IndustryVersion.宠物服务;
+        /// <summary>Where the print templates (DPT) are kept; empty for the client's folder.</summary>
+        public static string DptPrintTemplatePath { get; set; }
     }
 
     /// <summary>The signed-in store account.</summary>
     public static class SecurityContext
     {
         public static Owner Account { get; set; } = new Owner();
+
+        public static Cashier Cashier
+        {
+            get { return Cashier.Current; }
+        }
     }
 
     public class Owner
     {
         public string UserId { get; set; }
         public string Account { get; set; }
+        public string Company { get; set; }
+        public string Tel { get; set; }
     }
 
     /// <summary>What came with a server notice.</summary>

@@ -791,7 +791,7 @@ namespace PeltaLin.PetFosterageModule.ViewModels
                     SettlementTime = DateTime.Now,
                     MergeCurrentShoppingcartItems = mergeCurrentShoppingcartItems
                 };
-                if (!shoppingcartBridge.Apply(request, ref msg))
+                if (!shoppingcartBridge.Apply(request, out msg))
                 {
                     return false;
                 }

@@ -1,0 +1,30 @@
+// Stand-in for the POS client (PosTouch): the ticket (shopping cart) being sold, and its lines.
+using System;
+using System.Collections.Generic;
+
+namespace PeltaLin.Domain.Objects
+{
+    public class V_Ticket
+    {
+        public long AppointmentUid { get; set; }
+        public decimal? Deposit { get; set; }
+        public string Remark { get; set; }
+        public string pickerName { get; set; }
+        public string pickerTel { get; set; }
+        public string pickupStoreName { get; set; }
+        public DateTime? ReservationBeginTime { get; set; }
+        public DateTime? ReservationEndTime { get; set; }
+        public int? ReservationDeliveryType { get; set; }
+        public List<V_TicketItem> Items { get; set; }
+    }
+
+    public class V_TicketItem
+    {
+        public Product BelongProduct { get; set; }
+        public decimal Quantity { get; set; }
+        public List<ProductAttribute> Attributes { get; set; }
+        public long? GroupUId { get; set; }
+        public long? GroupBatchUId { get; set; }
+        public List<SaleGuider> GuiderList { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for the POS client (PosTouch): the other stores of the same company.
+using System.Collections.Generic;
+
+namespace PeltaLin.Domain.Services
+{
+    public interface IBrotherUserServices
+    {
+        IEnumerable<BrotherUser> QueryAllBrotherUsers();
+    }
+
+    public class BrotherUser
+    {
+        public long UserId { get; set; }
+        public string Company { get; set; }
+    }
+}
