@@ -896,7 +896,7 @@ namespace PeltaLin.PetFosterageModule.ViewModels
         /// <summary>
         /// 恢复宠物寄养接口数据
         /// </summary>
-        private void RestorePetFosterageAppointment()
+        internal void RestorePetFosterageAppointment()
         {
             if (CurrentAppointment == null) return;
             AppointmentTime = CurrentAppointment.beginDateTime;
