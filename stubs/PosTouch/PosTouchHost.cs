@@ -31,14 +31,32 @@ namespace PosTouch
                 {
                     types = ex.Types.Where(t => t != null).ToArray();
                 }
-                foreach (var type in types.Where(t => t.IsClass && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null
-                                                      && (typeof(IPlugin).IsAssignableFrom(t) || typeof(IModule).IsAssignableFrom(t))))
+                foreach (var type in types.Where(IsPluginOrModule))
                 {
                     var instance = Activator.CreateInstance(type);
                     var ok = instance is IPlugin plugin ? plugin.Init() : ((IModule)instance).Init();
                     Console.WriteLine("loaded {0}: Init {1}", type.FullName, ok);
                     Loaded.Add(instance);
                 }
+            }
+        }
+
+        /// <summary>A concrete IPlugin or IModule with a parameterless constructor. A type that cannot be loaded here
+        /// (e.g. a WPF window under Mono, which has no WPF) is none.</summary>
+        private static bool IsPluginOrModule(Type t)
+        {
+            try
+            {
+                return t.IsClass && !t.IsAbstract && (typeof(IPlugin).IsAssignableFrom(t) || typeof(IModule).IsAssignableFrom(t))
+                       && t.GetConstructor(Type.EmptyTypes) != null;
+            }
+            catch (TypeLoadException)
+            {
+                return false;
+            }
+            catch (System.IO.FileNotFoundException)
+            {
+                return false;
             }
         }
 
