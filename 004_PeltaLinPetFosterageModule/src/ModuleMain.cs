@@ -26,6 +26,8 @@ namespace PeltaLin.PetFosterageModule
     {
         private const int PetFosterageAreaType = 1;
 
+        private readonly object subscriptionLock = new object();
+
         public bool Init()
         {
             //主程序加载完成后，注册预定金收银并订阅宠物寄养模块事件
@@ -51,8 +53,13 @@ namespace PeltaLin.PetFosterageModule
             InstanceFactory.Current.MapDelegate<AppointmentDepositContextFactory>(
                 () => (appointment, customer) => new AppointmentDepositPaymentCaculateContext(appointment, customer));
 
-            //订阅宠物寄养模块事件
-            new PetFosterageModuleEvent().AddEventHandler(NotifyPetFosterageModuleEvent, ThreadOption.UIThread, false);
+            //订阅宠物寄养模块事件（只订阅一次，即使再次收到 AppLoaded）
+            lock (subscriptionLock)
+            {
+                var moduleEvent = new PetFosterageModuleEvent();
+                moduleEvent.RemoveEventHandler(NotifyPetFosterageModuleEvent);
+                moduleEvent.AddEventHandler(NotifyPetFosterageModuleEvent, ThreadOption.UIThread, false);
+            }
         }
 
         private void NotifyPetFosterageModuleEvent(PetFosterageModuleArgs args)

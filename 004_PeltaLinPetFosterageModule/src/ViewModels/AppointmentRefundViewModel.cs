@@ -92,10 +92,9 @@ namespace PeltaLin.PetFosterageModule.ViewModels
                                                 };
                                                 new RequestThirdPaymentRefundEvent().RaiseEvent(eventArgs);
                                                 // IsSuccessful is nullable. A null or false result
-                                                // counts as a failure. Each pass overwrites result,
-                                                // so only the last refunded payment decides what is
-                                                // returned.
-                                                result = eventArgs.IsSuccessful == true ? eventArgs.IsSuccessful.HasValue : false;
+                                                // counts as a failure, and one failed refund fails the
+                                                // whole run.
+                                                result = eventArgs.IsSuccessful == true ? result : false;
                                             }
                                         }
                                     }
@@ -125,10 +124,7 @@ namespace PeltaLin.PetFosterageModule.ViewModels
                         }
                         if (!string.IsNullOrEmpty(no) && totalAmount > 0)
                         {
-                            // This checks the first payment's code, not the matched payItem's. If
-                            // the first payment is code 7 or 4, the refund is skipped even when
-                            // payItem has another code.
-                            if (AppointmentPayments?.FirstOrDefault()?.payMethodCode != 7 && AppointmentPayments?.FirstOrDefault()?.payMethodCode != 4)
+                            if (payItem.payMethodCode != 7 && payItem.payMethodCode != 4)
                             {
                                 var eventArgs = new RequestThirdPaymentRefundArgs()
                                 {

@@ -1,7 +1,9 @@
-// Stand-in for the POS client (PosTouch): its appointment service over an in-memory list instead of the server.
+// Stand-in for the POS client (PosTouch): its appointment service over an in-memory list instead of the server. Like
+// the server it keeps and hands out copies, so the client's objects and the server's stay apart.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Newtonsoft.Json;
 using PeltaLin.Domain.Objects;
 
 namespace PeltaLin.Domain.Services.Implementations
@@ -28,11 +30,11 @@ namespace PeltaLin.Domain.Services.Implementations
                 }
                 if (isAdd)
                 {
-                    Appointments.Add(appointment);
+                    Appointments.Add(Copy(appointment));
                 }
                 else
                 {
-                    Appointments[index] = appointment;
+                    Appointments[index] = Copy(appointment);
                 }
             }
             msg = string.Empty;
@@ -64,14 +66,15 @@ namespace PeltaLin.Domain.Services.Implementations
                 matching = Appointments.Where(o => IsMatch(o, request.condition)).OrderBy(o => o.beginDateTime).ToList();
             }
             totalCount = matching.Count;
-            return matching.Skip((request.currentPage - 1) * request.pageSize).Take(request.pageSize).ToList();
+            return matching.Skip((request.currentPage - 1) * request.pageSize).Take(request.pageSize).Select(Copy).ToList();
         }
 
         public AppointmentModel QueryAppointmentDetail(long appointmentUid)
         {
             lock (Appointments)
             {
-                return Appointments.FirstOrDefault(o => o.uid == appointmentUid);
+                var appointment = Appointments.FirstOrDefault(o => o.uid == appointmentUid);
+                return appointment == null ? null : Copy(appointment);
             }
         }
 
@@ -94,6 +97,11 @@ namespace PeltaLin.Domain.Services.Implementations
             }
             msg = string.Empty;
             return true;
+        }
+
+        private static AppointmentModel Copy(AppointmentModel appointment)
+        {
+            return JsonConvert.DeserializeObject<AppointmentModel>(JsonConvert.SerializeObject(appointment));
         }
 
         /// <summary>The server's condition: type, overlap with [begin, end), area, table state and search text;

@@ -1,0 +1,113 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Reflection;
+using PeltaLin.Domain.Objects;
+using PeltaLin.Domain.Repositories.Implementations;
+using PeltaLin.Domain.Services.Implementations;
+using PeltaLin.PetFosterageModule;
+using PeltaLin.PetFosterageModule.ViewModels;
+using PosTouch;
+using PosTouch.DAL;
+using Xunit;
+using static PeltaLin.Tests.PetFosterage.PetFosterageFixture;
+
+namespace PeltaLin.Tests.PetFosterage
+{
+    /// <summary>Jobs 3 and 5: a stay as the module's opener sets it up from a board, its checks before saving, the
+    /// deposit at the client's cashier. (The page's commands also touch the WPF window, which Mono lacks, so the
+    /// checks they run are called directly.)</summary>
+    [Collection("pet fosterage")]
+    public class StayTests
+    {
+        private static readonly DateTime Day = DateTime.Today.AddDays(10);
+        private static readonly RestaurantTable C1 = new RestaurantTable { UId = 1001, Name = "C1", RestaurantAreaUId = 101 };
+
+        private static AppointmentModel SavedStay()
+        {
+            var stay = Stay(7, 1001, 101, Day.AddHours(12), Day.AddDays(2).AddHours(12), "张三", 9001, "咪咪");
+            stay.serviceObjectEntityKey = "71";
+            stay.prepayAount = 100m;
+            stay.remarks = "每天梳毛";
+            stay.products.Add(new AppointmentProduct(601, 1) { productType = 2, ProductName = "猫粮", sellPrice = 15m });
+            return stay;
+        }
+
+        private static AddAppointmentViewModel Open(RestaurantTable table, AppointmentModel stay)
+        {
+            return ModuleMain.CreateAppointmentViewModel(table, stay, Day, AppointmentServices.Appointments.ToList());
+        }
+
+        private static object Call(AddAppointmentViewModel stay, string method, params object[] args)
+        {
+            return typeof(AddAppointmentViewModel).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(stay, args);
+        }
+
+        [Fact]
+        public void ANewStayIsCheckedBeforeSaving()
+        {
+            Reset(SavedStay());
+            var stay = Open(null, null);
+            stay.ShowCustomerNumber = "13900001111";
+            stay.ShowCustomerName = "钱七";
+            Func<string> check = () => (bool)Call(stay, "isValidate") ? "ok" : ViewController.Current.Messages.Last();
+
+            Assert.Equal("未选择商品,请添加商品！", check());
+            stay.CurrentProducts = new ObservableCollection<AppointmentProductViewModel>();
+            var line = new AppointmentProductViewModel(ProductRepository.Products.First(o => o.uId == 501), null, false, stay);
+            stay.CurrentProducts.Add(line);
+            line.IsSelect = true;
+            line.Quantity = 2;
+            Assert.Equal(120m, stay.TotalAount);
+
+            Assert.Equal("请选择寄养房间", check());
+            stay.SelectedPetFosterageTableUid = 1002;
+            Assert.Equal("请选择寄养宠物", check());
+            stay.PetFosteragePetName = "豆豆";
+            stay.AppointmentEndTime = stay.AppointmentTime;
+            Assert.Equal("预约的开始时间大于结束时间,请重新选择！", check());
+            stay.AppointmentEndTime = Day.AddDays(1).AddHours(12);
+            stay.SelectedPetFosterageTableUid = 1001;
+            Assert.Equal("该寄养房间在所选时间段已有预约，请重新选择！", check());
+            stay.SelectedPetFosterageTableUid = 1002;
+            Assert.Equal("ok", check());
+            Assert.Equal(Day.AddHours(12), stay.AppointmentTime);
+        }
+
+        [Fact]
+        public void TheClientsCashierTakesTheDepositOnly()
+        {
+            Reset();
+            var stay = SavedStay();
+            stay.appointAmount = 135m;
+
+            Assert.True(CashierDeposit.Pay(stay, null, out var msg), msg);
+
+            var deposit = Assert.IsType<AppointmentDepositPaymentCaculateContext>(CashierDeposit.LastContext);
+            Assert.Equal(new[] { 100m, 135m }, new[] { deposit.PayableAmount, deposit.OrderAmount });
+            Assert.False(deposit.SetUseCoupons(new CouponCost[0], out _, out msg));
+            Assert.True(AppointmentService.IsExist(7));
+        }
+
+        [Fact]
+        public void ASavedStayOpensInViewModeWithItsMemberPetAndLines()
+        {
+            Reset(SavedStay());
+            var stay = Open(C1, SavedStay());
+
+            Assert.Equal("寄养详情", stay.PageTitle);
+            Assert.Equal(new[] { "张三", "咪咪", "英短", "2" }, new[] { stay.CurrentCustomer.Name, stay.PetFosteragePetName, stay.PetFosteragePetTypeName, stay.PetFosteragePetSex });
+            Assert.Equal(2m, stay.CurrentProducts.Single().Quantity);
+            Assert.Equal("猫粮", stay.CurrentSaleProducts.Single().Product.name);
+            Assert.False(stay.CanEditAppointment);
+
+            stay.BeginPetFosterageEditCommand.Execute(null);
+            // With a deposit taken, the service lines stay locked; sale lines can change.
+            Assert.Equal(new[] { false, true }, new[] { stay.CurrentProducts[0].IsShowClose, stay.CurrentSaleProducts[0].IsShowClose });
+            stay.Remark = "改过";
+            stay.CancelPetFosterageEditCommand.Execute(null);
+            Assert.Equal("每天梳毛", stay.Remark);
+            Assert.True(stay.IsPetFosterageViewMode);
+        }
+    }
+}
