@@ -5,6 +5,8 @@ using System.IO;
 using System.IO.Compression;
 using PeltaLin.Core.Log;
 using PeltaLin.Domain.Objects;
+using PeltaLin.Domain.Repositories;
+using PeltaLin.Domain.Repositories.Implementations;
 using PeltaLin.Domain.Services;
 using PeltaLin.Domain.Services.Implementations;
 
@@ -22,6 +24,11 @@ namespace PeltaLin.Core
         {
             MapDelegate<ILogger>(() => new FileLogger());
             MapDelegate<IAreaDomainServices>(() => new AreaDomainServices());
+            MapDelegate<ICustomerServices>(() => new CustomerServices());
+            MapDelegate<ICashierServices>(() => new CashierServices());
+            MapDelegate<ILocalDeviceServices>(() => new LocalDeviceServices());
+            MapDelegate<IUserConfigRepository>(() => new UserConfigRepository());
+            MapDelegate<ISystemSettingRepository>(() => new SystemSettingRepository());
         }
 
         public void MapDelegate<T>(Func<T> factory, string name = null, bool isSingleton = true)

@@ -18,7 +18,8 @@ namespace PeltaLin.Domain.Objects
     public enum IndustryVersion
     {
         None_n2,
-        BeautyMedical
+        BeautyMedical,
+        Leisure
     }
 }
 

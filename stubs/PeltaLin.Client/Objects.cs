@@ -13,6 +13,8 @@ namespace PeltaLin.Domain.Objects
         public static string ApplicationVersion { get; set; } = "1.0.0.0";
         public static bool UseTestMode { get; set; }
         public static string DeviceId { get; set; } = Environment.MachineName;
+        /// <summary>The edition (trade) of the account, which decides what the client offers.</summary>
+        public static IndustryVersion IndustryVersion { get; set; }
     }
 
     /// <summary>The signed-in store account.</summary>

@@ -1,0 +1,9 @@
+// Stand-in for the POS client (PosTouch): the cashier permissions.
+namespace PeltaLin.Domain.Objects
+{
+    public enum CashierAuthKey
+    {
+        CustomerCardMaintenance,
+        CreativeVirtualCardSwip
+    }
+}

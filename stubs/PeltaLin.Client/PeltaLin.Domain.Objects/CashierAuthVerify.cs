@@ -1,0 +1,15 @@
+// Stand-in for the POS client (PosTouch): a permission to check for the cashier.
+namespace PeltaLin.Domain.Objects
+{
+    public class CashierAuthVerify
+    {
+        public CashierAuthVerify(CashierAuthKey authKey, bool isShowMessage = true)
+        {
+            AuthKey = authKey;
+            IsShowMessage = isShowMessage;
+        }
+
+        public CashierAuthKey AuthKey { get; }
+        public bool IsShowMessage { get; }
+    }
+}

@@ -1,0 +1,20 @@
+// Stand-in for the POS client (PosTouch): a member (customer) as the client's services hand it out.
+using System;
+
+namespace PeltaLin.Domain.Objects
+{
+    public class Customer
+    {
+        public long UId { get; set; }
+        /// <summary>The member's card number.</summary>
+        public string Number { get; set; }
+        public string Name { get; set; }
+        public string Tel { get; set; }
+        /// <summary>1 male, 0 female.</summary>
+        public int? Sex { get; set; }
+        public DateTime? Birthday { get; set; }
+        public string Remarks { get; set; }
+        /// <summary>The sales guiders who brought the member in.</summary>
+        public string GuiderUids { get; set; }
+    }
+}

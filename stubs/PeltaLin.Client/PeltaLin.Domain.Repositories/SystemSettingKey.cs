@@ -1,0 +1,9 @@
+// Stand-in for the POS client (PosTouch): the keys of the settings of this machine.
+namespace PeltaLin.Domain.Repositories
+{
+    public enum SystemSettingKey
+    {
+        IsCustomerCardReaderDirectRead,
+        IsEnableScreenKeyboard
+    }
+}

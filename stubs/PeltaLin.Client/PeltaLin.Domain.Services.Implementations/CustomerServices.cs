@@ -1,0 +1,74 @@
+// Stand-in for the POS client (PosTouch): the member services. The client asks its server; the stand-in answers from the lists it
+// holds (filled by the host or a test), with the server's paging and order.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using PeltaLin.Domain.Objects;
+
+namespace PeltaLin.Domain.Services.Implementations
+{
+    public class CustomerServices : ICustomerServices
+    {
+        public List<Customer> Customers { get; } = new List<Customer>();
+        public List<CustomerKinShip> KinShips { get; } = new List<CustomerKinShip>();
+        public List<CustomerRechargeLog> RechargeLogs { get; } = new List<CustomerRechargeLog>();
+        public List<CustomerTicket> Tickets { get; } = new List<CustomerTicket>();
+        public List<CustomerPayUpgradeLog> PayUpgradeLogs { get; } = new List<CustomerPayUpgradeLog>();
+
+        public List<Customer> SearchCustomers(string key, out string errorMessage)
+        {
+            errorMessage = null;
+            return Customers.Where(c => !string.IsNullOrEmpty(key) && (c.Number == key || c.Tel == key)).ToList();
+        }
+
+        public Customer AddCustomer(Customer customer, out string errorMessage)
+        {
+            if (Customers.Any(c => c.Number == customer.Number))
+            {
+                errorMessage = "会员卡号已存在";
+                return null;
+            }
+            errorMessage = null;
+            customer.UId = Customers.Count == 0 ? 1 : Customers.Max(c => c.UId) + 1;
+            Customers.Add(customer);
+            return customer;
+        }
+
+        public bool SaveCustomerKinShip(CustomerKinShip kinShip, out string errorMessage)
+        {
+            errorMessage = null;
+            KinShips.RemoveAll(k => kinShip.Uid != 0 && k.Uid == kinShip.Uid);
+            if (kinShip.Uid == 0)
+            {
+                kinShip.Uid = KinShips.Count == 0 ? 1 : KinShips.Max(k => k.Uid) + 1;
+            }
+            KinShips.Add(kinShip);
+            return true;
+        }
+
+        public List<CustomerRechargeLog> QueryRechargeLogs(long customerUid, DateTime? startDate, int pageIndex, int pageSize, out string errorMessage)
+        {
+            errorMessage = null;
+            return Page(RechargeLogs.Where(l => l.CustomerUid == customerUid && (startDate == null || l.DateTime >= startDate))
+                                    .OrderByDescending(l => l.DateTime), pageIndex, pageSize);
+        }
+
+        public List<CustomerTicket> QueryTickets(long customerUid, DateTime? startDate, int pageIndex, int pageSize, out string errorMessage)
+        {
+            errorMessage = null;
+            return Page(Tickets.Where(t => t.CustomerUid == customerUid && (startDate == null || t.DateTime >= startDate))
+                               .OrderByDescending(t => t.DateTime), pageIndex, pageSize);
+        }
+
+        public List<CustomerPayUpgradeLog> QueryPayUpgradeLogs(long customerUid, out string errorMessage)
+        {
+            errorMessage = null;
+            return PayUpgradeLogs.Where(l => l.CustomerUid == customerUid).OrderByDescending(l => l.DateTime).ToList();
+        }
+
+        private static List<T> Page<T>(IEnumerable<T> items, int pageIndex, int pageSize)
+        {
+            return items.Skip((pageIndex - 1) * pageSize).Take(pageSize).ToList();
+        }
+    }
+}

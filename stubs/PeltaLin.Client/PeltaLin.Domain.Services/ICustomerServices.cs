@@ -1,0 +1,27 @@
+// Stand-in for the POS client (PosTouch): the member services (the client asks its server; each call reports failure through errorMessage).
+using System;
+using System.Collections.Generic;
+using PeltaLin.Domain.Objects;
+
+namespace PeltaLin.Domain.Services
+{
+    public interface ICustomerServices
+    {
+        /// <summary>The members whose card number or phone is the key.</summary>
+        List<Customer> SearchCustomers(string key, out string errorMessage);
+
+        /// <summary>Saves a new member; returns it with its uid, or null.</summary>
+        Customer AddCustomer(Customer customer, out string errorMessage);
+
+        bool SaveCustomerKinShip(CustomerKinShip kinShip, out string errorMessage);
+
+        /// <summary>One page (pageIndex from 1) of the member's recharges since startDate, newest first.</summary>
+        List<CustomerRechargeLog> QueryRechargeLogs(long customerUid, DateTime? startDate, int pageIndex, int pageSize, out string errorMessage);
+
+        /// <summary>One page (pageIndex from 1) of the member's purchase tickets since startDate, newest first.</summary>
+        List<CustomerTicket> QueryTickets(long customerUid, DateTime? startDate, int pageIndex, int pageSize, out string errorMessage);
+
+        /// <summary>The member's paid level upgrades, newest first.</summary>
+        List<CustomerPayUpgradeLog> QueryPayUpgradeLogs(long customerUid, out string errorMessage);
+    }
+}

@@ -1,0 +1,38 @@
+// Stand-in for the POS client's WPF kit: the year and month ranges the date picker offers.
+using System;
+
+namespace PeltaLin.UIKit.Controls
+{
+    public class DateTimeRange
+    {
+        public class Year
+        {
+            public int From { get; private set; }
+            public int To { get; private set; }
+            /// <summary>How many years one page of the picker shows.</summary>
+            public int Step { get; private set; }
+
+            /// <summary>A hundred years up to this one, sixteen a page.</summary>
+            public static Year BirthDay_PageSize16
+            {
+                get { return Create(DateTime.Now.Year - 100, DateTime.Now.Year, step: 16); }
+            }
+
+            public static Year Create(int from, int to, int step = 1)
+            {
+                return new Year { From = from, To = to, Step = step };
+            }
+        }
+
+        public class Month
+        {
+            public int From { get; private set; }
+            public int To { get; private set; }
+
+            public static Month All
+            {
+                get { return new Month { From = 1, To = 12 }; }
+            }
+        }
+    }
+}
