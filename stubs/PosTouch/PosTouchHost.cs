@@ -31,14 +31,30 @@ namespace PosTouch
                 {
                     types = ex.Types.Where(t => t != null).ToArray();
                 }
-                foreach (var type in types.Where(t => t.IsClass && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null
-                                                      && (typeof(IPlugin).IsAssignableFrom(t) || typeof(IModule).IsAssignableFrom(t))))
+                foreach (var type in types.Where(IsPluginOrModule))
                 {
                     var instance = Activator.CreateInstance(type);
                     var ok = instance is IPlugin plugin ? plugin.Init() : ((IModule)instance).Init();
                     Console.WriteLine("loaded {0}: Init {1}", type.FullName, ok);
                     Loaded.Add(instance);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Whether the type is an IPlugin or IModule the host can create. Under Mono, which has no WPF, a type
+        /// with WPF fields cannot be inspected; it is no plug-in and is passed over.
+        /// </summary>
+        private static bool IsPluginOrModule(Type t)
+        {
+            try
+            {
+                return t.IsClass && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null
+                       && (typeof(IPlugin).IsAssignableFrom(t) || typeof(IModule).IsAssignableFrom(t));
+            }
+            catch (TypeLoadException)
+            {
+                return false;
             }
         }
 

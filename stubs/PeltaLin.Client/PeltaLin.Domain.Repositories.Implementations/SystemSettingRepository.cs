@@ -17,5 +17,10 @@ namespace PeltaLin.Domain.Repositories.Implementations
         {
             return Values.TryGetValue(key, out var stored) ? stored : defaultValue;
         }
+
+        public void Set(SystemSettingKey key, string value, string remark)
+        {
+            Values[key] = value;
+        }
     }
 }

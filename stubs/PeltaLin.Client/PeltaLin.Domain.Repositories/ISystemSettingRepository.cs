@@ -6,5 +6,7 @@ namespace PeltaLin.Domain.Repositories
         bool EqualsValue(SystemSettingKey key, string value);
 
         string GetValue(SystemSettingKey key, string defaultValue);
+
+        void Set(SystemSettingKey key, string value, string remark);
     }
 }

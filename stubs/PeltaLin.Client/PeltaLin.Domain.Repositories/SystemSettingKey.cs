@@ -4,6 +4,8 @@ namespace PeltaLin.Domain.Repositories
     public enum SystemSettingKey
     {
         IsCustomerCardReaderDirectRead,
-        IsEnableScreenKeyboard
+        IsEnableScreenKeyboard,
+        /// <summary>The columns the member's purchase history shows, comma-separated.</summary>
+        CustomerTicketHistoryColumns
     }
 }
