@@ -16,6 +16,11 @@ namespace PosTouch
     {
         public List<object> Loaded { get; } = new List<object>();
 
+        public PosTouchHost()
+        {
+            CashierManager.Subscribe();
+        }
+
         /// <summary>Creates every IPlugin and IModule of the assemblies and calls Init on each.</summary>
         public void Load(IEnumerable<string> assemblyPaths)
         {

@@ -14,7 +14,9 @@ namespace PeltaLin.Domain.Objects
         public int? Sex { get; set; }
         public DateTime? Birthday { get; set; }
         public string Remarks { get; set; }
-        /// <summary>The sales guiders who brought the member in.</summary>
-        public string GuiderUids { get; set; }
+        /// <summary>The end of the card's validity; null: no end.</summary>
+        public DateTime? ExpiryDate { get; set; }
+        /// <summary>The member who recommended this one.</summary>
+        public long? RecommendCustomerUid { get; set; }
     }
 }
