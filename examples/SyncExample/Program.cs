@@ -21,9 +21,11 @@ namespace SyncExample
         public static int Main(string[] args)
         {
             var work = args.Length > 0 ? args[0] : Path.Combine(Path.GetTempPath(), "sync-example");
-            if (Directory.Exists(work)) Directory.Delete(work, true);
-            var server = Directory.CreateDirectory(Path.Combine(work, "server")).FullName;
+            var server = Path.Combine(work, "server");
             var database = Path.Combine(work, "Sync.db");
+            if (Directory.Exists(server)) Directory.Delete(server, true);
+            if (File.Exists(database)) File.Delete(database);
+            Directory.CreateDirectory(server);
             Console.WriteLine("local database: " + database);
             Console.WriteLine("sync server stand-in: " + server);
 

@@ -32,6 +32,18 @@ namespace PeltaLin.Tests.Sync
             public void logError(Exception expression) { logged.Add(expression); }
         }
 
+        /// <summary>A second consumer, registered after the client's: what it finds in the shared result.</summary>
+        private class LaterConsumer : Consumer
+        {
+            public ConsumptionResult Seen;
+            public int ItemsSeen;
+            public void consume(SyncDefinition syncDefinition, ConsumptionResult consumptionResult)
+            {
+                Seen = consumptionResult;
+                ItemsSeen = consumptionResult.syncDefinitionItemExecuteResult.Count;
+            }
+        }
+
         private string Server => Path.Combine(work, "server");
 
         private void Join(params Type[] entityTypes)
@@ -88,12 +100,17 @@ namespace PeltaLin.Tests.Sync
         }
 
         [Fact]
-        public void ConsumeRunsTheClientsConsumerAndReturnsItsResult()
+        public void ConsumeRunsTheRegisteredConsumersInTurnOnOneResult()
         {
             Join(typeof(SyncProduct));
+            var later = new LaterConsumer();
+            SyncConfigurationContainer.instance.addConsumer(later);
             ServerRows<SyncProduct>("[{\"uid\":1001,\"name\":\"Green tea\",\"sellPrice\":3.5},{\"uid\":1002,\"name\":\"Rice ball\",\"sellPrice\":6}]");
 
             var result = SyncService.consume(SyncService.buildSyncDefinition("1", SyncDSL.select<SyncProduct>()));
+
+            Assert.Same(result, later.Seen);
+            Assert.Equal(1, later.ItemsSeen);
 
             var item = Assert.Single(result.syncDefinitionItemExecuteResult);
             Assert.Equal(1, item.itemId);
