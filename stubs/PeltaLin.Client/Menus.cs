@@ -19,6 +19,7 @@ namespace PeltaLin.Domain.Objects
     {
         None_n2,
         BeautyMedical,
+        Leisure,
         通用,
         商超,
         烟酒,

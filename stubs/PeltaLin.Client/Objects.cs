@@ -13,7 +13,8 @@ namespace PeltaLin.Domain.Objects
         public static string ApplicationVersion { get; set; } = "1.0.0.0";
         public static bool UseTestMode { get; set; }
         public static string DeviceId { get; set; } = Environment.MachineName;
-        public static IndustryVersion IndustryVersion { get; set; } = IndustryVersion.宠物服务;
+        /// <summary>The edition (trade) of the account, which decides what the client offers.</summary>
+        public static IndustryVersion IndustryVersion { get; set; }
         /// <summary>Where the print templates (DPT) are kept; empty for the client's folder.</summary>
         public static string DptPrintTemplatePath { get; set; }
     }

@@ -16,6 +16,11 @@ namespace PosTouch
     {
         public List<object> Loaded { get; } = new List<object>();
 
+        public PosTouchHost()
+        {
+            CashierManager.Subscribe();
+        }
+
         /// <summary>Creates every IPlugin and IModule of the assemblies and calls Init on each.</summary>
         public void Load(IEnumerable<string> assemblyPaths)
         {
@@ -41,20 +46,18 @@ namespace PosTouch
             }
         }
 
-        /// <summary>A concrete IPlugin or IModule with a parameterless constructor. A type that cannot be loaded here
-        /// (e.g. a WPF window under Mono, which has no WPF) is none.</summary>
+        /// <summary>
+        /// Whether the type is an IPlugin or IModule the host can create. Under Mono, which has no WPF, a type
+        /// with WPF fields cannot be inspected; it is no plug-in and is passed over.
+        /// </summary>
         private static bool IsPluginOrModule(Type t)
         {
             try
             {
-                return t.IsClass && !t.IsAbstract && (typeof(IPlugin).IsAssignableFrom(t) || typeof(IModule).IsAssignableFrom(t))
-                       && t.GetConstructor(Type.EmptyTypes) != null;
+                return t.IsClass && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null
+                       && (typeof(IPlugin).IsAssignableFrom(t) || typeof(IModule).IsAssignableFrom(t));
             }
             catch (TypeLoadException)
-            {
-                return false;
-            }
-            catch (System.IO.FileNotFoundException)
             {
                 return false;
             }

@@ -69,8 +69,9 @@ namespace PeltaLin.Tests.PetFosterage
         }
     }
 
-    [CollectionDefinition("pet fosterage")]
-    public class PetFosterageCollection : ICollectionFixture<PetFosterageFixture>
+    /// <summary>The tests that change the client stand-in's services run one after another.</summary>
+    [CollectionDefinition("pos client services")]
+    public class PosClientServicesCollection : ICollectionFixture<PetFosterageFixture>
     {
     }
 }

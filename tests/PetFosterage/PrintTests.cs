@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Reflection;
+using PeltaLin.Core;
 using PeltaLin.Domain.Objects;
+using PeltaLin.Domain.Repositories;
 using PeltaLin.Domain.Repositories.Implementations;
 using PeltaLin.PetFosterageModule.Printing;
 using PosTouch.P;
@@ -11,11 +13,13 @@ using static PeltaLin.Tests.PetFosterage.PetFosterageFixture;
 namespace PeltaLin.Tests.PetFosterage
 {
     /// <summary>Job 6: the printed texts (the printer-type window is WPF; the texts it prints are built without it).</summary>
-    [Collection("pet fosterage")]
+    [Collection("pos client services")]
     public class PrintTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "petfosterage-" + Guid.NewGuid().ToString("N"));
         private readonly AppointmentModel stay = Stay(9, 1001, 101, new DateTime(2030, 5, 1, 12, 0, 0), new DateTime(2030, 5, 3, 12, 0, 0), "张三", 9001, "咪咪");
+
+        private readonly UserConfigRepository UserConfig = (UserConfigRepository)InstanceFactory.Current.GetInstance<IUserConfigRepository>();
 
         public PrintTests()
         {
@@ -29,7 +33,7 @@ namespace PeltaLin.Tests.PetFosterage
         public void Dispose()
         {
             PosClientContext.DptPrintTemplatePath = null;
-            UserConfigRepository.Values.Remove(UserConfigKeys.Appointment_Hide_Custom_Info);
+            UserConfig.Values.Remove(UserConfigKeys.Appointment_Hide_Custom_Info);
             if (Directory.Exists(folder))
             {
                 Directory.Delete(folder, true);
@@ -49,7 +53,7 @@ namespace PeltaLin.Tests.PetFosterage
             Assert.True(File.Exists(Path.Combine(folder, "PetFosterTemp.dpt")));
 
             File.WriteAllText(Path.Combine(folder, "PetFosterTemp.dpt"), "[[#{店名}]]|#{电话}|#{寄养开始时间}|#{共计几天}|[%#{备注}%]");
-            UserConfigRepository.Values[UserConfigKeys.Appointment_Hide_Custom_Info] = "1";
+            UserConfig.Values[UserConfigKeys.Appointment_Hide_Custom_Info] = "1";
             Assert.Equal(TicketPrinter.bigFont + "爱宠店" + TicketPrinter.normalFont + "|138****0009|2030年05月01日|2|" + TicketPrinter.blodFont + "每天梳毛" + TicketPrinter.normalFont,
                          Build("BuildAgreementContent", stay));
         }

@@ -9,7 +9,7 @@ namespace PeltaLin.Tests.PetFosterage
 {
     /// <summary>Job 2: the realtime board, through the PeltaLin API stand-in (counts and open stays per area)
     /// and the appointment service (search).</summary>
-    [Collection("pet fosterage")]
+    [Collection("pos client services")]
     public class RealtimeBoardTests
     {
         private readonly PetFosterageRealtimeViewModel board;

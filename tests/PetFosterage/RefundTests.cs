@@ -12,7 +12,7 @@ namespace PeltaLin.Tests.PetFosterage
 {
     /// <summary>Job 4: voiding a stay through the client's PetFosterageModuleEvent, which the module handles
     /// (coupons, third-party refunds through the client's refund event, server and local delete).</summary>
-    [Collection("pet fosterage")]
+    [Collection("pos client services")]
     public class RefundTests : IDisposable
     {
         private readonly List<string> refunds = new List<string>();

@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reflection;
+using PeltaLin.Core;
 using PeltaLin.Domain.Objects;
+using PeltaLin.Domain.Services;
 using PeltaLin.Domain.Repositories.Implementations;
 using PeltaLin.Domain.Services.Implementations;
 using PeltaLin.PetFosterageModule;
@@ -17,11 +20,22 @@ namespace PeltaLin.Tests.PetFosterage
     /// <summary>Jobs 3 and 5: a stay as the module's opener sets it up from a board, its checks before saving, the
     /// deposit at the client's cashier. (The page's commands also touch the WPF window, which Mono lacks, so the
     /// checks they run are called directly.)</summary>
-    [Collection("pet fosterage")]
+    [Collection("pos client services")]
     public class StayTests
     {
         private static readonly DateTime Day = DateTime.Today.AddDays(10);
         private static readonly RestaurantTable C1 = new RestaurantTable { UId = 1001, Name = "C1", RestaurantAreaUId = 101 };
+
+        public StayTests()
+        {
+            var members = new CustomerServices();
+            members.Customers.Add(new Customer
+            {
+                UId = 9001, Name = "张三", Tel = "13900009001",
+                AttachedInfoResult = new CustomerAttachedInfo { customerPets = new List<CustomerPet> { new CustomerPet { uid = 71, petName = "咪咪", petSex = 2, petType = 1 } } }
+            });
+            InstanceFactory.Current.MapDelegate<ICustomerServices>(() => members);
+        }
 
         private static AppointmentModel SavedStay()
         {

@@ -1,4 +1,4 @@
-// Stand-in for the POS client (PosTouch): a command that runs a delegate, always executable.
+// Stand-in for the POS client (PosTouch): a command that runs an action, always executable.
 using System;
 
 namespace PeltaLin.Core
@@ -7,17 +7,21 @@ namespace PeltaLin.Core
     {
         private readonly Action<object> action;
 
+        public ActionCommand(Action action)
+        {
+            this.action = parameter => action();
+        }
+
         public ActionCommand(Action<object> action)
         {
             this.action = action;
         }
 
-        public ActionCommand(Action action)
+        public event EventHandler CanExecuteChanged
         {
-            this.action = o => action();
+            add { }
+            remove { }
         }
-
-        public event EventHandler CanExecuteChanged;
 
         public bool CanExecute(object parameter)
         {

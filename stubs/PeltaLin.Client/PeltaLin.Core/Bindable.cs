@@ -1,13 +1,13 @@
-// Stand-in for the POS client (PosTouch): the base of its view models, raising PropertyChanged by name.
+// Stand-in for the POS client (PosTouch): the base of its view models, which tells bound views of changed values.
 using System.ComponentModel;
 
 namespace PeltaLin.Core
 {
-    public class Bindable : INotifyPropertyChanged
+    public abstract class Bindable : INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;
 
-        protected void RaiseNotifyPropertyChanged(string propertyName)
+        public void RaiseNotifyPropertyChanged(string propertyName)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }

@@ -1,4 +1,4 @@
-// Stand-in for the POS client (PosTouch): the command a view binds to.
+// Stand-in for the POS client (PosTouch): a command a view binds to.
 using System.Windows.Input;
 
 namespace PeltaLin.Core

@@ -1,5 +1,5 @@
 // Stand-in for the POS client (PosTouch): what the client registers in its instance factory at start-up — here
-// the in-memory repositories and services of the stand-in.
+// the in-memory repositories and services of the stand-in (what is mapped already stays).
 using PeltaLin.Domain.Repositories;
 using PeltaLin.Domain.Repositories.Implementations;
 using PeltaLin.Domain.Services;
@@ -11,22 +11,19 @@ namespace PeltaLin.Core
     {
         public static void Map(InstanceFactory factory)
         {
-            factory.MapDelegate<IAppointmentServices>(() => new AppointmentServices());
-            factory.MapDelegate<ICustomerServices>(() => new CustomerServices());
-            factory.MapDelegate<IPetAppointmentShoppingcartBridge>(() => new PetAppointmentShoppingcartBridge());
-            factory.MapDelegate<IThirdPartyCouponServices>(() => new ThirdPartyCouponServices());
-            factory.MapDelegate<IThirdCouponServices>(() => new ThirdCouponServices());
-            factory.MapDelegate<IProductRepository>(() => new ProductRepository());
-            factory.MapDelegate<ISystemSettingRepository>(() => new SystemSettingRepository());
-            factory.MapDelegate<IUserConfigRepository>(() => new UserConfigRepository());
-            factory.MapDelegate<IUserOptionRepository>(() => new UserOptionRepository());
-            factory.MapDelegate<IHangOrderRepository>(() => new HangOrderRepository());
-            factory.MapDelegate<IGuiderRepository>(() => new GuiderRepository());
-            factory.MapDelegate<IAppointmentPlanRepository>(() => new AppointmentPlanRepository());
-            factory.MapDelegate<IPaymentRepository>(() => new PaymentRepository());
-            factory.MapDelegate<IRestaurantAreaRepsoitory>(() => new RestaurantAreaRepsoitory());
-            factory.MapDelegate<IRestaurantTableRepository>(() => new RestaurantTableRepository());
-            factory.MapDelegate<IPetRepository>(() => new PetRepository());
+            factory.MapDelegateIfNotExit<IAppointmentServices>(() => new AppointmentServices());
+            factory.MapDelegateIfNotExit<IPetAppointmentShoppingcartBridge>(() => new PetAppointmentShoppingcartBridge());
+            factory.MapDelegateIfNotExit<IThirdPartyCouponServices>(() => new ThirdPartyCouponServices());
+            factory.MapDelegateIfNotExit<IThirdCouponServices>(() => new ThirdCouponServices());
+            factory.MapDelegateIfNotExit<IProductRepository>(() => new ProductRepository());
+            factory.MapDelegateIfNotExit<IUserOptionRepository>(() => new UserOptionRepository());
+            factory.MapDelegateIfNotExit<IHangOrderRepository>(() => new HangOrderRepository());
+            factory.MapDelegateIfNotExit<IGuiderRepository>(() => new GuiderRepository());
+            factory.MapDelegateIfNotExit<IAppointmentPlanRepository>(() => new AppointmentPlanRepository());
+            factory.MapDelegateIfNotExit<IPaymentRepository>(() => new PaymentRepository());
+            factory.MapDelegateIfNotExit<IRestaurantAreaRepsoitory>(() => new RestaurantAreaRepsoitory());
+            factory.MapDelegateIfNotExit<IRestaurantTableRepository>(() => new RestaurantTableRepository());
+            factory.MapDelegateIfNotExit<IPetRepository>(() => new PetRepository());
         }
     }
 }

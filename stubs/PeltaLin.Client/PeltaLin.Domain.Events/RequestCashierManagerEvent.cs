@@ -1,4 +1,5 @@
-// Stand-in for the POS client (PosTouch): asks the client's permission module to verify a cashier permission.
+// Stand-in for the POS client (PosTouch): asks the client's cashier-manager module whether the cashier holds a permission (it may let a manager
+// sign in for it); the answer comes back in IsSuccessed.
 using PeltaLin.Domain.Objects;
 
 namespace PeltaLin.Domain.Events

@@ -1,17 +1,21 @@
-// Stand-in for the POS client (PosTouch): a permission to verify for the signed-in cashier.
+// Stand-in for the POS client (PosTouch): a permission to check for the cashier.
 namespace PeltaLin.Domain.Objects
 {
     public class CashierAuthVerify
     {
-        public CashierAuthVerify(CashierAuthKey authKey, bool showMessage = true, int authType = 0)
+        public CashierAuthVerify(CashierAuthKey authKey, bool isShowMessage = true)
         {
             AuthKey = authKey;
-            ShowMessage = showMessage;
+            IsShowMessage = isShowMessage;
+        }
+
+        public CashierAuthVerify(CashierAuthKey authKey, bool isShowMessage, int authType) : this(authKey, isShowMessage)
+        {
             AuthType = authType;
         }
 
-        public CashierAuthKey AuthKey { get; private set; }
-        public bool ShowMessage { get; private set; }
-        public int AuthType { get; private set; }
+        public CashierAuthKey AuthKey { get; }
+        public int AuthType { get; }
+        public bool IsShowMessage { get; }
     }
 }

@@ -1,45 +1,11 @@
-// Stand-in for the POS client (PosTouch): its local settings, the back office's configuration and options, the
-// held orders, guides, plans and pay methods, all in memory.
+// Stand-in for the POS client (PosTouch): the back office's options, the held orders, guides, appointment plans and
+// pay methods, all in memory.
 using System.Collections.Generic;
 using System.Linq;
 using PeltaLin.Domain.Objects;
 
 namespace PeltaLin.Domain.Repositories.Implementations
 {
-    public class SystemSettingRepository : ISystemSettingRepository
-    {
-        public static Dictionary<SystemSettingKey, string> Values { get; } = new Dictionary<SystemSettingKey, string>();
-
-        public string GetValue(SystemSettingKey key, string defaultValue)
-        {
-            lock (Values)
-            {
-                return Values.TryGetValue(key, out var value) ? value : defaultValue;
-            }
-        }
-
-        public void Set(SystemSettingKey key, string value, string remark)
-        {
-            lock (Values)
-            {
-                Values[key] = value;
-            }
-        }
-    }
-
-    public class UserConfigRepository : IUserConfigRepository
-    {
-        public static Dictionary<UserConfigKeys, string> Values { get; } = new Dictionary<UserConfigKeys, string>();
-
-        public bool EqualsValue(UserConfigKeys key, string value)
-        {
-            lock (Values)
-            {
-                return Values.TryGetValue(key, out var stored) && stored == value;
-            }
-        }
-    }
-
     public class UserOptionRepository : IUserOptionRepository
     {
         public static UserOption Option { get; set; } = new UserOption { showcustomersecretinfoatterminal = 1 };

@@ -1,10 +1,10 @@
-// Stand-in for the POS client (PosTouch): the till's local settings.
-using PeltaLin.Domain.Objects;
-
+// Stand-in for the POS client (PosTouch): the settings of this machine.
 namespace PeltaLin.Domain.Repositories
 {
     public interface ISystemSettingRepository
     {
+        bool EqualsValue(SystemSettingKey key, string value);
+
         string GetValue(SystemSettingKey key, string defaultValue);
 
         void Set(SystemSettingKey key, string value, string remark);

@@ -1,6 +1,4 @@
-// Stand-in for the POS client (PosTouch): the store's configuration from the back office.
-using PeltaLin.Domain.Objects;
-
+// Stand-in for the POS client (PosTouch): the back-office switches of the account.
 namespace PeltaLin.Domain.Repositories
 {
     public interface IUserConfigRepository

@@ -1,20 +1,15 @@
-// Stand-in for the POS client (PosTouch): its object container, read through the client's instance factory.
-using System;
+// Stand-in for the POS client (PosTouch): the object container, which hands out what the instance factory maps.
 using PeltaLin.Core;
 
 namespace PeltaLin.Infrastructure
 {
     public static class ObjectsContainer
     {
-        /// <summary>The object mapped for T; when nothing is mapped, null if allowNull, else an exception.</summary>
+        /// <param name="allowNull">the client's flag that null may come back; the stand-in hands out null for an
+        /// unmapped type either way</param>
         public static T GetObject<T>(bool allowNull = false)
         {
-            var instance = InstanceFactory.Current.GetInstance<T>();
-            if (instance == null && !allowNull)
-            {
-                throw new InvalidOperationException("No " + typeof(T).Name + " is registered.");
-            }
-            return instance;
+            return InstanceFactory.Current.GetInstance<T>();
         }
     }
 }

@@ -1,8 +1,8 @@
-// Stand-in for the POS client (PosTouch): member lookup by number, name or phone.
+// Stand-in for the POS client (PosTouch): member lookup by card number or phone, through the member services.
 using System.Collections.Generic;
-using System.Linq;
 using PeltaLin.Domain.Objects;
-using PeltaLin.Domain.Services.Implementations;
+using PeltaLin.Domain.Services;
+using PeltaLin.Infrastructure;
 
 namespace PosTouch
 {
@@ -10,11 +10,8 @@ namespace PosTouch
     {
         public static CustomerPage QueryCustomer(Owner account, string key, out string msg, bool exact)
         {
-            msg = string.Empty;
-            var result = CustomerServices.Customers
-                .Where(o => !string.IsNullOrEmpty(key) && ((o.Tel ?? "").Contains(key) || (o.Name ?? "").Contains(key)))
-                .ToList();
-            return new CustomerPage { result = result };
+            var result = ObjectsContainer.GetObject<ICustomerServices>().SearchCustomers(key, out msg);
+            return result == null ? null : new CustomerPage { result = result };
         }
     }
 

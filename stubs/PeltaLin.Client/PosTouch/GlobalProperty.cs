@@ -1,4 +1,4 @@
-// Stand-in for the POS client (PosTouch): the client's current sale state (member, ticket, line) and print width.
+// Stand-in for the POS client (PosTouch): its global state.
 using System.Collections.Generic;
 using PeltaLin.Domain.Objects;
 
@@ -6,6 +6,10 @@ namespace PosTouch
 {
     public static class GlobalProperty
     {
+        /// <summary>Whether the cashier switched the on-screen keyboard on; pages reopen it when they load.</summary>
+        public static bool IsKeyboard { get; set; }
+
+        /// <summary>The current sale's member, ticket (shopping cart) and ticket line.</summary>
         public static Customer CURRENTCUSTOMER { get; set; } = new Customer();
         public static V_Ticket CURRENTTICKET { get; set; } = new V_Ticket();
         public static V_TicketItem CURRENTTICKETITEM { get; set; }

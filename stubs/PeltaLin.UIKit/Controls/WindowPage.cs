@@ -8,18 +8,23 @@ namespace PeltaLin.UIKit.Controls
     {
         public WindowPage()
         {
-            Loaded += (s, e) => OnLoaded();
+            Loaded += (sender, e) => OnLoaded();
+            Unloaded += (sender, e) => OnUnloaded();
         }
 
-        /// <summary>The window service showing this page; set before the page is shown.</summary>
+        /// <summary>The window service that shows this page; set when the page is shown.</summary>
         public INavigationWindowService NavigationWindowService { get; set; }
 
         public Window CurrentWindow
         {
-            get { return NavigationWindowService?.CurrentWindow; }
+            get { return NavigationWindowService?.CurrentWindow ?? Window.GetWindow(this); }
         }
 
         protected virtual void OnLoaded()
+        {
+        }
+
+        protected virtual void OnUnloaded()
         {
         }
     }

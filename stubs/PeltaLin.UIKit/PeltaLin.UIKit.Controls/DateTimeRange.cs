@@ -1,4 +1,5 @@
-// Stand-in for the POS client's WPF kit: the values a date/time picker offers for each part (years, months, ...).
+// Stand-in for the POS client's WPF kit: the year, month, hour and minute ranges the date and time pickers offer.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -6,34 +7,66 @@ namespace PeltaLin.UIKit.Controls
 {
     public class DateTimeRange
     {
-        private DateTimeRange(IEnumerable<int> values)
+        public class Year
         {
-            Values = values.ToArray();
-        }
+            public int From { get; private set; }
+            public int To { get; private set; }
+            /// <summary>How many years one page of the picker shows.</summary>
+            public int Step { get; private set; }
 
-        public int[] Values { get; private set; }
-
-        public static class Year
-        {
-            public static DateTimeRange Create(int from, int to)
+            /// <summary>A hundred years up to this one, sixteen a page.</summary>
+            public static Year BirthDay_PageSize16
             {
-                return new DateTimeRange(Enumerable.Range(from, to - from + 1));
+                get { return Create(DateTime.Now.Year - 100, DateTime.Now.Year, step: 16); }
+            }
+
+            public static Year Create(int from, int to, int step = 1)
+            {
+                return new Year { From = from, To = to, Step = step };
             }
         }
 
-        public static class Month
+        public class Month
         {
-            public static readonly DateTimeRange All = new DateTimeRange(Enumerable.Range(1, 12));
+            public int From { get; private set; }
+            public int To { get; private set; }
+
+            public static Month All
+            {
+                get { return new Month { From = 1, To = 12 }; }
+            }
         }
 
-        public static class Hour
+        public class Hour
         {
-            public static readonly DateTimeRange All = new DateTimeRange(Enumerable.Range(0, 24));
+            public int From { get; private set; }
+            public int To { get; private set; }
+
+            public static Hour All
+            {
+                get { return new Hour { From = 0, To = 23 }; }
+            }
+
+            public IEnumerable<int> Values
+            {
+                get { return Enumerable.Range(From, To - From + 1); }
+            }
         }
 
-        public static class Minute
+        public class Minute
         {
-            public static readonly DateTimeRange All_Interval15Minutes = new DateTimeRange(new[] { 0, 15, 30, 45 });
+            public int Step { get; private set; }
+
+            /// <summary>0, 15, 30 and 45.</summary>
+            public static Minute All_Interval15Minutes
+            {
+                get { return new Minute { Step = 15 }; }
+            }
+
+            public IEnumerable<int> Values
+            {
+                get { return Enumerable.Range(0, 60 / Step).Select(o => o * Step); }
+            }
         }
     }
 }

@@ -1,6 +1,5 @@
-// Stand-in for the POS client's WPF kit: the window a page is shown in, as the page sees it.
+// Stand-in for the POS client's WPF kit: the window that shows a page, as the page sees it.
 using System.Windows;
-using System.Windows.Controls;
 
 namespace PeltaLin.UIKit.Controls
 {
@@ -12,7 +11,7 @@ namespace PeltaLin.UIKit.Controls
 
         bool IsWindowClosed();
 
-        /// <summary>Shows a page in a child window of this one (modal when isDialog).</summary>
-        void ShowChildWindow(Page page, bool isDialog);
+        /// <summary>Shows a page in a child window of this one.</summary>
+        void ShowChildWindow(WindowPage page, bool isModal);
     }
 }

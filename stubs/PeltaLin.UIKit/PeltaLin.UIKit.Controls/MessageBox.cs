@@ -1,38 +1,52 @@
-// Stand-in for the POS client's WPF kit: its message box (the system message box, with the kit's button texts as
-// the message's choices).
+// Stand-in for the POS client's WPF kit: the client's message box (here WPF's own), with its buttons and results.
 using System.Windows;
 
 namespace PeltaLin.UIKit.Controls
 {
+    public enum MessageBoxButton
+    {
+        OK,
+        OKCancel,
+        YesNo
+    }
+
     public enum MessageBoxResult
     {
-        None = 0,
-        OK = 1,
-        Cancel = 2
+        None,
+        OK,
+        Cancel,
+        Yes,
+        No
     }
 
     public static class MessageBox
     {
-        public static MessageBoxResult OKCancelShow(Window owner, string message, string title, string okText, string cancelText)
+        public static MessageBoxResult Show(Window owner, string messageText, string caption, MessageBoxButton button = MessageBoxButton.OK)
         {
-            var text = message + "\n\n" + okText + " / " + cancelText;
-            var result = owner == null
-                ? System.Windows.MessageBox.Show(text, title, MessageBoxButton.OKCancel)
-                : System.Windows.MessageBox.Show(owner, text, title, MessageBoxButton.OKCancel);
-            return result == System.Windows.MessageBoxResult.OK ? MessageBoxResult.OK : MessageBoxResult.Cancel;
+            var wpfButton = button == MessageBoxButton.OKCancel ? System.Windows.MessageBoxButton.OKCancel
+                          : button == MessageBoxButton.YesNo ? System.Windows.MessageBoxButton.YesNo
+                          : System.Windows.MessageBoxButton.OK;
+            var result = owner != null ? System.Windows.MessageBox.Show(owner, messageText, caption, wpfButton)
+                                       : System.Windows.MessageBox.Show(messageText, caption, wpfButton);
+            switch (result)
+            {
+                case System.Windows.MessageBoxResult.OK: return MessageBoxResult.OK;
+                case System.Windows.MessageBoxResult.Cancel: return MessageBoxResult.Cancel;
+                case System.Windows.MessageBoxResult.Yes: return MessageBoxResult.Yes;
+                case System.Windows.MessageBoxResult.No: return MessageBoxResult.No;
+                default: return MessageBoxResult.None;
+            }
         }
 
-        public static MessageBoxResult OKShow(Window owner, string message, string title)
+        /// <summary>OK and Cancel, with the client's texts for the two buttons (WPF's box shows its own).</summary>
+        public static MessageBoxResult OKCancelShow(Window owner, string messageText, string caption, string okText, string cancelText)
         {
-            if (owner == null)
-            {
-                System.Windows.MessageBox.Show(message, title);
-            }
-            else
-            {
-                System.Windows.MessageBox.Show(owner, message, title);
-            }
-            return MessageBoxResult.OK;
+            return Show(owner, messageText, caption, MessageBoxButton.OKCancel);
+        }
+
+        public static MessageBoxResult OKShow(Window owner, string messageText, string caption)
+        {
+            return Show(owner, messageText, caption, MessageBoxButton.OK);
         }
     }
 }

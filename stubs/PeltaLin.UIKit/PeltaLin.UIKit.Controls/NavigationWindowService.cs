@@ -1,6 +1,8 @@
-// Stand-in for the POS client's WPF kit: shows a page in a window of its own (a plain window holding the page).
+// Stand-in for the POS client's WPF kit: shows a page in a window of its own.
+using System;
 using System.Windows;
-using System.Windows.Controls;
+using System.Windows.Interop;
+using PeltaLin.Domain.Events;
 
 namespace PeltaLin.UIKit.Controls
 {
@@ -8,40 +10,13 @@ namespace PeltaLin.UIKit.Controls
     {
         private bool isClosed;
 
-        private NavigationWindowService(Page page, Window owner)
+        private NavigationWindowService(Window window)
         {
-            CurrentWindow = new Window
-            {
-                Content = page,
-                Title = page.Title,
-                Owner = owner,
-                SizeToContent = SizeToContent.WidthAndHeight,
-                WindowStartupLocation = owner == null ? WindowStartupLocation.CenterScreen : WindowStartupLocation.CenterOwner
-            };
-            CurrentWindow.Closed += (s, e) => isClosed = true;
-            if (page is WindowPage windowPage)
-            {
-                windowPage.NavigationWindowService = this;
-            }
+            CurrentWindow = window;
+            window.Closed += (sender, e) => isClosed = true;
         }
 
-        public Window CurrentWindow { get; private set; }
-
-        /// <summary>Shows the page in a modal window over the owner; returns the window's DialogResult.</summary>
-        public static bool? ShowDialogWindow(Page page, Window owner, out INavigationWindowService navigationWindowService)
-        {
-            var service = new NavigationWindowService(page, owner);
-            navigationWindowService = service;
-            return service.CurrentWindow.ShowDialog();
-        }
-
-        /// <summary>Shows the page in a window that does not block.</summary>
-        public static INavigationWindowService ShowWindow(Page page, Window owner)
-        {
-            var service = new NavigationWindowService(page, owner);
-            service.CurrentWindow.Show();
-            return service;
-        }
+        public Window CurrentWindow { get; }
 
         public void CloseWindow()
         {
@@ -56,17 +31,46 @@ namespace PeltaLin.UIKit.Controls
             return isClosed;
         }
 
-        public void ShowChildWindow(Page page, bool isDialog)
+        /// <summary>Shows the page in a window owned by this one (modal here either way).</summary>
+        public void ShowChildWindow(WindowPage page, bool isModal)
         {
-            var child = new NavigationWindowService(page, CurrentWindow);
-            if (isDialog)
+            INavigationWindowService child;
+            ShowDialogWindow(page, CurrentWindow, out child);
+        }
+
+        /// <summary>Shows the page in a modal window owned by the owner window; returns the window's result.</summary>
+        public static bool? ShowDialogWindow(WindowPage page, Window owner, out INavigationWindowService navigationWindowService)
+        {
+            return ShowDialogWindow(page, owner, IntPtr.Zero, out navigationWindowService);
+        }
+
+        /// <summary>Shows the page in a modal window owned by the window the module's event names.</summary>
+        public static bool? ShowDialogWindow(WindowPage page, ModuleArgs moduleArgs, out INavigationWindowService navigationWindowService)
+        {
+            return ShowDialogWindow(page, moduleArgs?.OwnerWindow, moduleArgs?.OwnerHandle ?? IntPtr.Zero, out navigationWindowService);
+        }
+
+        private static bool? ShowDialogWindow(WindowPage page, Window owner, IntPtr ownerHandle, out INavigationWindowService navigationWindowService)
+        {
+            var window = new Window
             {
-                child.CurrentWindow.ShowDialog();
-            }
-            else
+                Content = page,
+                Title = page.Title,
+                SizeToContent = SizeToContent.WidthAndHeight,
+                WindowStartupLocation = owner != null || ownerHandle != IntPtr.Zero ? WindowStartupLocation.CenterOwner : WindowStartupLocation.CenterScreen
+            };
+            if (owner != null)
             {
-                child.CurrentWindow.Show();
+                window.Owner = owner;
             }
+            else if (ownerHandle != IntPtr.Zero)
+            {
+                new WindowInteropHelper(window).Owner = ownerHandle;
+            }
+            var service = new NavigationWindowService(window);
+            page.NavigationWindowService = service;
+            navigationWindowService = service;
+            return window.ShowDialog();
         }
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for the POS client's WPF kit: date/time pickers shown as a small modal window (a calendar and/or
-// hour and minute lists from the given ranges).
+// Stand-in for the POS client's WPF kit: the date and time pickers: a window with a calendar over the offered years and
+// months, and hour and minute lists.
 using System;
 using System.Linq;
 using System.Windows;
@@ -9,52 +9,80 @@ namespace PeltaLin.UIKit.Controls
 {
     public static class SelectDateTimeService
     {
-        public static DateTime? SelectTime(DateTime? value, DateTimeRange hours, DateTimeRange minutes, Window owner, string style)
+        /// <summary>The day picked, or null when the picker was closed without one.</summary>
+        public static DateTime? SelectDay(DateTime? now, DateTimeRange.Year DataRange, DateTimeRange.Month monthRange,
+                                          Func<DateTime, bool> filter, Window parent, string style, string title = null)
         {
-            return Show(value, false, true, hours, minutes, owner);
+            var calendar = new Calendar
+            {
+                DisplayDateStart = new DateTime(DataRange.From, monthRange.From, 1),
+                DisplayDateEnd = new DateTime(DataRange.To, monthRange.To, 1).AddMonths(1).AddDays(-1),
+                SelectedDate = now,
+                DisplayDate = now ?? DateTime.Now
+            };
+            var window = new Window { Title = title ?? "", Content = calendar, SizeToContent = SizeToContent.WidthAndHeight, Owner = parent };
+            if (!string.IsNullOrEmpty(style) && Application.Current?.TryFindResource(style) is Style windowStyle)
+            {
+                window.Style = windowStyle;
+            }
+            DateTime? picked = null;
+            calendar.SelectedDatesChanged += (sender, e) =>
+            {
+                if (calendar.SelectedDate != null && (filter == null || filter(calendar.SelectedDate.Value)))
+                {
+                    picked = calendar.SelectedDate;
+                    window.DialogResult = true;
+                }
+            };
+            window.ShowDialog();
+            return picked;
         }
 
-        public static DateTime? SelectDayTime(DateTime? value, DateTimeRange years, DateTimeRange months, DateTimeRange days,
-                                              DateTimeRange hours, DateTimeRange minutes, Window owner, string style)
+        /// <summary>A time of the day (the value's day is kept), or null when closed without one.</summary>
+        public static DateTime? SelectTime(DateTime? now, DateTimeRange.Hour hourRange, DateTimeRange.Minute minuteRange, Window parent, string style)
         {
-            return Show(value, true, true, hours, minutes, owner);
+            return Show(now, null, hourRange, minuteRange, parent);
         }
 
-        public static DateTime? SelectDay(DateTime? value, DateTimeRange years, DateTimeRange months, DateTimeRange days, Window owner, string style)
+        /// <summary>A day and a time of it, or null when closed without one.</summary>
+        public static DateTime? SelectDayTime(DateTime? now, DateTimeRange.Year dataRange, DateTimeRange.Month monthRange, Func<DateTime, bool> filter,
+                                              DateTimeRange.Hour hourRange, DateTimeRange.Minute minuteRange, Window parent, string style)
         {
-            var picked = Show(value, true, false, null, null, owner);
-            return picked?.Date;
+            var calendar = new Calendar
+            {
+                DisplayDateStart = new DateTime(dataRange.From, monthRange.From, 1),
+                DisplayDateEnd = new DateTime(dataRange.To, monthRange.To, 1).AddMonths(1).AddDays(-1),
+                SelectedDate = now?.Date,
+                DisplayDate = now ?? DateTime.Now
+            };
+            return Show(now, calendar, hourRange, minuteRange, parent);
         }
 
-        private static DateTime? Show(DateTime? value, bool withDay, bool withTime, DateTimeRange hours, DateTimeRange minutes, Window owner)
+        private static DateTime? Show(DateTime? now, Calendar calendar, DateTimeRange.Hour hourRange, DateTimeRange.Minute minuteRange, Window parent)
         {
-            var start = value ?? DateTime.Now;
-            var calendar = new Calendar { SelectedDate = start.Date, DisplayDate = start.Date };
-            var hourBox = new ComboBox { ItemsSource = hours?.Values, SelectedItem = start.Hour, MinWidth = 60 };
-            var minuteBox = new ComboBox { ItemsSource = minutes?.Values, SelectedItem = minutes?.Values.LastOrDefault(m => m <= start.Minute), MinWidth = 60 };
-            var ok = new Button { Content = "确定", IsDefault = true, MinWidth = 80 };
+            var start = now ?? DateTime.Now;
+            var hours = new ComboBox { ItemsSource = hourRange.Values.ToList(), SelectedItem = start.Hour, MinWidth = 60 };
+            var minutes = new ComboBox { ItemsSource = minuteRange.Values.ToList(), SelectedItem = minuteRange.Values.LastOrDefault(m => m <= start.Minute), MinWidth = 60 };
+            var ok = new Button { Content = "确定", IsDefault = true, MinWidth = 80, Margin = new Thickness(0, 8, 0, 0) };
+            var time = new StackPanel { Orientation = Orientation.Horizontal };
+            time.Children.Add(hours);
+            time.Children.Add(new TextBlock { Text = ":", Margin = new Thickness(4, 0, 4, 0) });
+            time.Children.Add(minutes);
             var panel = new StackPanel { Margin = new Thickness(12) };
-            if (withDay)
+            if (calendar != null)
             {
                 panel.Children.Add(calendar);
             }
-            if (withTime)
-            {
-                var time = new StackPanel { Orientation = Orientation.Horizontal };
-                time.Children.Add(hourBox);
-                time.Children.Add(new TextBlock { Text = ":", Margin = new Thickness(4, 0, 4, 0) });
-                time.Children.Add(minuteBox);
-                panel.Children.Add(time);
-            }
+            panel.Children.Add(time);
             panel.Children.Add(ok);
-            var window = new Window { Content = panel, Owner = owner, SizeToContent = SizeToContent.WidthAndHeight, WindowStartupLocation = WindowStartupLocation.CenterOwner };
-            ok.Click += (s, e) => window.DialogResult = true;
+            var window = new Window { Content = panel, SizeToContent = SizeToContent.WidthAndHeight, Owner = parent, WindowStartupLocation = WindowStartupLocation.CenterOwner };
+            ok.Click += (sender, e) => window.DialogResult = true;
             if (window.ShowDialog() != true)
             {
                 return null;
             }
-            var day = calendar.SelectedDate ?? start.Date;
-            return withTime ? day.AddHours((int)(hourBox.SelectedItem ?? 0)).AddMinutes((int)(minuteBox.SelectedItem ?? 0)) : day;
+            var day = calendar?.SelectedDate ?? start.Date;
+            return day.AddHours((int)(hours.SelectedItem ?? 0)).AddMinutes((int)(minutes.SelectedItem ?? 0));
         }
     }
 }
