@@ -27,15 +27,4 @@ namespace PeltaLin.Domain.Objects
         public long? groupBatchUid { get; set; }
         public List<AppointmentProductAttribute> attributes { get; set; }
     }
-
-    public class AppointmentProductAttribute
-    {
-        public long? productAttributeUid { get; set; }
-        public string attributeGroup { get; set; }
-        public string attributeName { get; set; }
-        public string attributeValue { get; set; }
-        public decimal? discountPrice { get; set; }
-        public long? packageUid { get; set; }
-        public int? enjoyDiscount { get; set; }
-    }
 }

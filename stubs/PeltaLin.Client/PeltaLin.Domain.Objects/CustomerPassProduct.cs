@@ -11,22 +11,4 @@ namespace PeltaLin.Domain.Objects
         public decimal? AvailableTimes { get; set; }
         public List<CustomerPassProductItem> customerPassProductItems { get; set; } = new List<CustomerPassProductItem>();
     }
-
-    public class CustomerPassProductItem
-    {
-        public long customerPassProductUid { get; set; }
-        public long passProductUid { get; set; }
-        public long productUid { get; set; }
-        public string productName { get; set; }
-        public decimal? availableTimes { get; set; }
-        public decimal? optionQuantity { get; set; }
-    }
-
-    public class PassProduct
-    {
-        public string Name { get; set; }
-        /// <summary>1 = a combo pass (its items come from the combo of PromotionRuleUid).</summary>
-        public int PassProductType { get; set; }
-        public long? PromotionRuleUid { get; set; }
-    }
 }

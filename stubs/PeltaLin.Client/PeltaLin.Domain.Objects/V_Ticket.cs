@@ -17,14 +17,4 @@ namespace PeltaLin.Domain.Objects
         public int? ReservationDeliveryType { get; set; }
         public List<V_TicketItem> Items { get; set; }
     }
-
-    public class V_TicketItem
-    {
-        public Product BelongProduct { get; set; }
-        public decimal Quantity { get; set; }
-        public List<ProductAttribute> Attributes { get; set; }
-        public long? GroupUId { get; set; }
-        public long? GroupBatchUId { get; set; }
-        public List<SaleGuider> GuiderList { get; set; }
-    }
 }

@@ -5,10 +5,4 @@ namespace PeltaLin.Domain.Repositories
     {
         UserOption Get();
     }
-
-    public class UserOption
-    {
-        /// <summary>0 hides members' private data on the till.</summary>
-        public int? showcustomersecretinfoatterminal { get; set; }
-    }
 }

@@ -7,10 +7,4 @@ namespace PeltaLin.Domain.Services
     {
         IEnumerable<BrotherUser> QueryAllBrotherUsers();
     }
-
-    public class BrotherUser
-    {
-        public long UserId { get; set; }
-        public string Company { get; set; }
-    }
 }

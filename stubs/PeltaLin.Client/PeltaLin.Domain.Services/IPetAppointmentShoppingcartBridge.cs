@@ -11,22 +11,4 @@ namespace PeltaLin.Domain.Services
 
         bool Apply(PetAppointmentShoppingcartRequest request, out string msg);
     }
-
-    public enum PetAppointmentShoppingcartMode
-    {
-        /// <summary>One stay to check out.</summary>
-        Checkout,
-        /// <summary>Several stays of one member checked out together.</summary>
-        Merge
-    }
-
-    public class PetAppointmentShoppingcartRequest
-    {
-        public List<AppointmentModel> Appointments { get; set; }
-        public long AppointmentTicketUId { get; set; }
-        public PetAppointmentShoppingcartMode Mode { get; set; }
-        public DateTime SettlementTime { get; set; }
-        /// <summary>Keep what is already on the cart and check it out with the stays.</summary>
-        public bool MergeCurrentShoppingcartItems { get; set; }
-    }
 }

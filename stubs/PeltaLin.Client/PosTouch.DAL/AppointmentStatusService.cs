@@ -4,14 +4,6 @@ using System.Linq;
 
 namespace PosTouch.DAL
 {
-    public class AppointmentStatus
-    {
-        public int Id { get; set; }
-        public long? AppointmentUId { get; set; }
-        public long AppointmentTicketUId { get; set; }
-        public int Status { get; set; }
-    }
-
     public static class AppointmentStatusService
     {
         public static List<AppointmentStatus> Rows { get; } = new List<AppointmentStatus>();

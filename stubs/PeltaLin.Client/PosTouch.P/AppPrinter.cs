@@ -25,43 +25,4 @@ namespace PosTouch.P
             Console.WriteLine("print {0} x{1}:{2}{3}", title, copies, Environment.NewLine, content?.Text);
         }
     }
-
-    public class PrintedTicket
-    {
-        public string Title { get; set; }
-        public string Text { get; set; }
-        public int Copies { get; set; }
-    }
-
-    /// <summary>A text receipt.</summary>
-    public class TextTemp
-    {
-        public TextTemp(string text)
-        {
-            Text = text;
-        }
-
-        public string Text { get; private set; }
-    }
-
-    /// <summary>The printer's font switches (ESC/POS: ESC ! n).</summary>
-    public static class TicketPrinter
-    {
-        public static string bigFont = "\u001b!\u0030";
-        public static string normalFont = "\u001b!\u0000";
-        public static string blodFont = "\u001b!\u0008";
-    }
-
-    public static class AppConvert
-    {
-        public static string ToString(decimal value)
-        {
-            return value.ToString("0.00");
-        }
-
-        public static string ToMoney(decimal value, bool withSymbol)
-        {
-            return (withSymbol ? "¥" : "") + value.ToString("0.00");
-        }
-    }
 }

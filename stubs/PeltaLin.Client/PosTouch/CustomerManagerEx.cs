@@ -14,9 +14,4 @@ namespace PosTouch
             return result == null ? null : new CustomerPage { result = result };
         }
     }
-
-    public class CustomerPage
-    {
-        public List<Customer> result { get; set; }
-    }
 }

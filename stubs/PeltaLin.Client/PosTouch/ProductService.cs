@@ -15,26 +15,4 @@ namespace PosTouch
             return ComboProducts.TryGetValue(comboUid, out var products) ? new List<Product>(products) : new List<Product>();
         }
     }
-
-    public static class ProductSettingManager
-    {
-        /// <summary>Product uid to its timing setting.</summary>
-        public static Dictionary<long, TimingProduct> TimingProducts { get; } = new Dictionary<long, TimingProduct>();
-
-        public static TimingProduct GetTimingProduct(long productUid, object setting)
-        {
-            return TimingProducts.TryGetValue(productUid, out var timing) ? timing : null;
-        }
-    }
-
-    /// <summary>A product billed by time: one copy per started unit of minutes.</summary>
-    public class TimingProduct
-    {
-        public int UnitMinutes { get; set; } = 60;
-
-        public decimal getCopies(int minutes)
-        {
-            return minutes <= 0 ? 1 : (minutes + UnitMinutes - 1) / UnitMinutes;
-        }
-    }
 }

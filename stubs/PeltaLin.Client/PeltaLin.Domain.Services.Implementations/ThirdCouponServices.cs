@@ -1,26 +1,10 @@
-// Stand-in for the POS client (PosTouch): its coupon services. They cancel every code they are given and keep
-// what they cancelled, as the platforms would answer for valid codes.
+// Stand-in for the POS client (PosTouch): third-party platform coupon cancelling; it cancels what it is given and keeps it.
 using System.Collections.Generic;
 using System.Linq;
 using PeltaLin.Domain.Objects;
 
 namespace PeltaLin.Domain.Services.Implementations
 {
-    public class ThirdPartyCouponServices : IThirdPartyCouponServices
-    {
-        public static List<string> Cancelled { get; } = new List<string>();
-
-        public bool Cancel(ThirdPartyCouponCancelV2RequestModel request, ref ThirdPartyCouponCancelV2ResponseModel response, ref string msg)
-        {
-            lock (Cancelled)
-            {
-                Cancelled.Add(request.localOrderNo + "/" + request.payMethodCode);
-            }
-            response = new ThirdPartyCouponCancelV2ResponseModel { success = true };
-            return true;
-        }
-    }
-
     public class ThirdCouponServices : IThirdCouponServices
     {
         public static List<string> Cancelled { get; } = new List<string>();

@@ -1,0 +1,7 @@
+// Stand-in for the POS client (PosTouch): a namespace of the client that the parts import but take nothing from.
+namespace PeltaLin.Domain.Appointment
+{
+    internal static class DomainAppointmentNamespace
+    {
+    }
+}

@@ -1,0 +1,21 @@
+// Stand-in for the POS client (PosTouch): the store's pay methods, in memory.
+using System.Collections.Generic;
+using System.Linq;
+using PeltaLin.Domain.Objects;
+
+namespace PeltaLin.Domain.Repositories.Implementations
+{
+    public class PaymentRepository : IPaymentRepository
+    {
+        public static List<PayMethod> ThirdPayments { get; } = new List<PayMethod>
+        {
+            new PayMethod { PayMethodCode = 13, Name = "微信" },
+            new PayMethod { PayMethodCode = 14, Name = "支付宝" }
+        };
+
+        public IEnumerable<PayMethod> GetThirdPayments(bool enabledOnly)
+        {
+            return ThirdPayments.ToList();
+        }
+    }
+}
