@@ -6,6 +6,7 @@ using System.Reflection;
 using PeltaLin.Core;
 using PeltaLin.Domain.Objects;
 using PeltaLin.Domain.Services;
+using PeltaLin.Infrastructure;
 using PeltaLin.Domain.Repositories.Implementations;
 using PeltaLin.Domain.Services.Implementations;
 using PeltaLin.PetFosterageModule;
@@ -32,7 +33,18 @@ namespace PeltaLin.Tests.PetFosterage
             members.Customers.Add(new Customer
             {
                 UId = 9001, Name = "张三", Tel = "13900009001",
-                AttachedInfoResult = new CustomerAttachedInfo { customerPets = new List<CustomerPet> { new CustomerPet { uid = 71, petName = "咪咪", petSex = 2, petType = 1 } } }
+                AttachedInfoResult = new CustomerAttachedInfo
+                {
+                    customerPets = new List<CustomerPet> { new CustomerPet { uid = 71, petName = "咪咪", petSex = 2, petType = 1 } },
+                    customerPassProducts = new List<CustomerPassProduct>
+                    {
+                        new CustomerPassProduct
+                        {
+                            Uid = 31, PassProductUid = 3, AvailableTimes = 5, BelongPassProduct = new PassProduct { Name = "洗澡卡" },
+                            customerPassProductItems = new List<CustomerPassProductItem> { new CustomerPassProductItem { customerPassProductUid = 31, productUid = 503, productName = "洗澡", availableTimes = 5 } }
+                        }
+                    }
+                }
             });
             InstanceFactory.Current.MapDelegate<ICustomerServices>(() => members);
         }
@@ -122,6 +134,35 @@ namespace PeltaLin.Tests.PetFosterage
             stay.CancelPetFosterageEditCommand.Execute(null);
             Assert.Equal("每天梳毛", stay.Remark);
             Assert.True(stay.IsPetFosterageViewMode);
+        }
+
+        [Fact]
+        public void ThePickerPagesFiltersAndTakesPassItems()
+        {
+            var products = Enumerable.Range(1, 25).Select(o => new Product { uId = 700 + o, name = "项目" + o, sellPrice = o }).ToList();
+            var chosen = new AppointmentProductViewModel(products[0], null, false) { IsSelect = true, Quantity = 3 };
+            var member = ObjectsContainer.GetObject<ICustomerServices>().QueryCustomerByUid(9001, 1).data;
+            var picker = new AppointmentSearchProductViewModel(member, true, null, new List<AppointmentProductViewModel> { chosen }, products, false);
+
+            picker.EnsureFirstPageProductsBound();
+            Assert.Equal(10, picker.AppointmentProducts.Count);
+            Assert.Equal(3m, picker.AppointmentProducts[0].Quantity);
+            picker.AddProduct();
+            Assert.Equal(20, picker.AppointmentProducts.Count);
+            picker.SearchNo = "项目2";
+            Assert.Equal(new[] { "项目2", "项目20", "项目21", "项目22", "项目23", "项目24", "项目25" }, picker.AppointmentProducts.Select(o => o.Product.name));
+
+            // Single choice: picking one drops the other.
+            picker.AppointmentProducts[1].IsSelect = true;
+            Assert.Equal(new[] { "项目20" }, picker.AllAppointmentProducts.Where(o => o.IsSelect).Select(o => o.Product.name));
+            Assert.Equal(1m, picker.AppointmentProducts[1].Quantity);
+
+            var pass = picker.AppointmentPassProducts.Single();
+            pass.SelectItemCommand.Execute(pass.CustomerPassProductItems.Single());
+            Assert.True(pass.IsChecked);
+            Assert.Equal(new long?[] { 31 }, pass.CurrentProducts.Select(o => o.CustomerPassProductUid));
+            pass.SelectItemCommand.Execute(pass.CustomerPassProductItems.Single());
+            Assert.False(pass.IsChecked);
         }
     }
 }
