@@ -16,6 +16,11 @@ namespace PosTouch
     {
         public List<object> Loaded { get; } = new List<object>();
 
+        public PosTouchHost()
+        {
+            CashierManager.Subscribe();
+        }
+
         /// <summary>Creates every IPlugin and IModule of the assemblies and calls Init on each.</summary>
         public void Load(IEnumerable<string> assemblyPaths)
         {
@@ -31,7 +36,7 @@ namespace PosTouch
                 {
                     types = ex.Types.Where(t => t != null).ToArray();
                 }
-                foreach (var type in types.Where(IsEntryType))
+                foreach (var type in types.Where(IsPluginOrModule))
                 {
                     var instance = Activator.CreateInstance(type);
                     var ok = instance is IPlugin plugin ? plugin.Init() : ((IModule)instance).Init();
@@ -42,15 +47,15 @@ namespace PosTouch
         }
 
         /// <summary>
-        /// A class with a parameterless constructor that is an IPlugin or IModule. A type this runtime cannot set up
-        /// (e.g. a WPF page under Mono, which has no WPF) is no entry point and is skipped.
+        /// Whether the type is an IPlugin or IModule the host can create. Under Mono, which has no WPF, a type
+        /// with WPF fields cannot be inspected; it is no plug-in and is passed over.
         /// </summary>
-        private static bool IsEntryType(Type t)
+        private static bool IsPluginOrModule(Type t)
         {
             try
             {
-                return t.IsClass && !t.IsAbstract && (typeof(IPlugin).IsAssignableFrom(t) || typeof(IModule).IsAssignableFrom(t))
-                       && t.GetConstructor(Type.EmptyTypes) != null;
+                return t.IsClass && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null
+                       && (typeof(IPlugin).IsAssignableFrom(t) || typeof(IModule).IsAssignableFrom(t));
             }
             catch (TypeLoadException)
             {

@@ -7,6 +7,7 @@ using PeltaLin.CustomerPrivilegeCardModule;
 using PeltaLin.CustomerPrivilegeCardModule.ViewModels;
 using PeltaLin.Domain.Events;
 using PeltaLin.Domain.Objects;
+using PeltaLin.Domain.Repositories.Implementations;
 using PeltaLin.Domain.Services;
 using PeltaLin.Domain.Services.Implementations;
 using PosTouch;
@@ -67,6 +68,7 @@ namespace PeltaLin.Tests.PrivilegeCard
 
         public void Dispose()
         {
+            GuiderRepository.Guiders.RemoveAll(g => g.UId == 32);
             InstanceFactory.Current.MapDelegate<ICustomerServices>(() => new CustomerServices());
             PosClientContext.ApplicationPath = oldAppPath;
             if (Directory.Exists(appPath))
@@ -102,21 +104,21 @@ namespace PeltaLin.Tests.PrivilegeCard
         [Fact]
         public void BuyingACardPaysTheRulesPriceAndCreditsTheCheckedGuiders()
         {
-            GuiderManager.Guiders = new List<Guider> { new Guider { UId = 31, Name = "小王" }, new Guider { UId = 32, Name = "小李" } };
+            GuiderRepository.Guiders.Add(new Guider { UId = 32, Name = "小李" });
             var rule = new PrivilegeCardRuleViewModel(services.PrivilegeCardRules[0], customer);
             rule.LoadGuiders();
-            rule.Guiders[1].IsSelected = true;
+            rule.Guiders.Single(g => g.UId == 32).IsSelected = true;
             string msg;
 
             Assert.False(rule.SavePrivilegeCard(null, out msg));
             Assert.Empty(services.Requests);
 
-            Assert.True(rule.SavePrivilegeCard(new PaymentMethod { Code = "cash", Name = "现金" }, out msg));
+            Assert.True(rule.SavePrivilegeCard(new PayMethod { PayMethodCode = 1, Name = "现金" }, out msg));
             var request = (BuyPrivilegeCardRequestModel)services.Requests.Single();
             Assert.Equal(7, request.customerUid);
             Assert.Equal(1, request.privilegeCardRuleUid);
             Assert.Equal(100m, request.payAmount);
-            Assert.Equal("cash", request.payMethodCode);
+            Assert.Equal(1, request.payMethodCode);
             Assert.Equal(new long[] { 32 }, request.guiderUids);
             Assert.Equal(3, services.CustomerPrivilegeCards[7].Count);
         }
@@ -156,7 +158,7 @@ namespace PeltaLin.Tests.PrivilegeCard
             Assert.True(refund.SaveRefund(out msg));
             var request = (RefundPrivilegeCardRequestModel)services.Requests.Single();
             Assert.Equal(80m, request.refundAmount);
-            Assert.Equal(refund.RefundMethods.Last().Code, request.refundMethodCode);
+            Assert.Equal(refund.RefundMethods.Last().PayMethodCode, request.refundMethodCode);
             Assert.Null(Card(11));
         }
 

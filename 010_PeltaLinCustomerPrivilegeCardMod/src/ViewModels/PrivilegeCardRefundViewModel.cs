@@ -1,9 +1,9 @@
 using PeltaLin.Core;
 using PeltaLin.Domain.Objects;
+using PeltaLin.Domain.Repositories;
 using PeltaLin.Domain.Services;
 using PeltaLin.Infrastructure;
 using PeltaLin.UIKit.Controls;
-using PosTouch;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -18,7 +18,7 @@ namespace PeltaLin.CustomerPrivilegeCardModule.ViewModels
         private string name;
         private Customer currentCustomer;
         private decimal refundAmount;
-        private PaymentMethod refundMethod;
+        private PayMethod refundMethod;
         /// <summary>
         /// Set by the refund window once it has loaded.
         /// </summary>
@@ -29,7 +29,7 @@ namespace PeltaLin.CustomerPrivilegeCardModule.ViewModels
             this.customerPrivilegeCard = customerPrivilegeCard;
             // The refund is the price paid for the card unless the cashier lowers it.
             RefundAmount = BuyPrice;
-            RefundMethods = PaymentMethodManager.GetPaymentMethods();
+            RefundMethods = ObjectsContainer.GetObject<IPaymentRepository>().GetPayMethods(true).ToList();
             RefundMethod = RefundMethods.FirstOrDefault();
             SureCommand = new ActionCommand(() => { Sure(); });
             CloseCommand = new ActionCommand(() => { Close(); });
@@ -76,9 +76,9 @@ namespace PeltaLin.CustomerPrivilegeCardModule.ViewModels
         /// <summary>
         /// 退款方式
         /// </summary>
-        public List<PaymentMethod> RefundMethods { get; }
+        public List<PayMethod> RefundMethods { get; }
 
-        public PaymentMethod RefundMethod
+        public PayMethod RefundMethod
         {
             get { return refundMethod; }
             set
@@ -116,7 +116,7 @@ namespace PeltaLin.CustomerPrivilegeCardModule.ViewModels
                 privilegeCardUid = customerPrivilegeCard.uid,
                 customerUid = CurrentCustomer.UId,
                 refundAmount = RefundAmount,
-                refundMethodCode = RefundMethod.Code,
+                refundMethodCode = RefundMethod.PayMethodCode,
                 cashierUid = Cashier.Current.UId
             };
             return ObjectsContainer.GetObject<ICustomerServices>().RefundPrivilegeCard(requestModel, out msg);

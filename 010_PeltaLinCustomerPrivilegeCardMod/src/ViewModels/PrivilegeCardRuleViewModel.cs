@@ -1,10 +1,10 @@
 using PeltaLin.Core;
 using PeltaLin.CustomerPrivilegeCardModule.Views;
 using PeltaLin.Domain.Objects;
+using PeltaLin.Domain.Repositories;
 using PeltaLin.Domain.Services;
 using PeltaLin.Infrastructure;
 using PeltaLin.UIKit.Controls;
-using PosTouch;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -95,7 +95,7 @@ namespace PeltaLin.CustomerPrivilegeCardModule.ViewModels
         public void LoadGuiders()
         {
             Guiders.Clear();
-            foreach (var guider in GuiderManager.GetGuiders())
+            foreach (var guider in ObjectsContainer.GetObject<IGuiderRepository>().GetGuiders())
             {
                 Guiders.Add(new GuiderItemViewModel(guider));
             }
@@ -105,14 +105,14 @@ namespace PeltaLin.CustomerPrivilegeCardModule.ViewModels
         /// 保存购买：sells a card of this rule to the current member at the rule's price, paid by the given
         /// method and credited to the checked guiders.
         /// </summary>
-        public bool SavePrivilegeCard(PaymentMethod paymentMethod, out string msg)
+        public bool SavePrivilegeCard(PayMethod payMethod, out string msg)
         {
             if (privilegeCardRule == null || CurrentCustomer == null)
             {
                 msg = "请先选择会员！".Localize();
                 return false;
             }
-            if (paymentMethod == null)
+            if (payMethod == null)
             {
                 msg = "请选择支付方式！".Localize();
                 return false;
@@ -122,7 +122,7 @@ namespace PeltaLin.CustomerPrivilegeCardModule.ViewModels
                 customerUid = CurrentCustomer.UId,
                 privilegeCardRuleUid = privilegeCardRule.uid,
                 payAmount = SellPrice,
-                payMethodCode = paymentMethod.Code,
+                payMethodCode = payMethod.PayMethodCode,
                 guiderUids = Guiders.Where(g => g.IsSelected).Select(g => g.UId).ToList(),
                 cashierUid = Cashier.Current.UId
             };
@@ -152,7 +152,7 @@ namespace PeltaLin.CustomerPrivilegeCardModule.ViewModels
         private void Pay()
         {
             string msg;
-            if (!SavePrivilegeCard(PaymentModuleProxy?.SelectedPaymentMethod, out msg))
+            if (!SavePrivilegeCard(PaymentModuleProxy?.SelectedPayMethod, out msg))
             {
                 MessageBox.Show(navigationPayService?.CurrentWindow, msg, "提醒".Localize());
                 return;

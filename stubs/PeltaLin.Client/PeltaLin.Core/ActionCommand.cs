@@ -1,4 +1,4 @@
-// Stand-in for the POS client (PosTouch): a command that runs an action (always executable).
+// Stand-in for the POS client (PosTouch): a command that runs an action, always executable.
 using System;
 
 namespace PeltaLin.Core

@@ -1,9 +1,9 @@
-// Stand-in for the POS client (PosTouch): the base of its view models (property change notification).
+// Stand-in for the POS client (PosTouch): the base of its view models, which tells bound views of changed values.
 using System.ComponentModel;
 
 namespace PeltaLin.Core
 {
-    public class Bindable : INotifyPropertyChanged
+    public abstract class Bindable : INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;
 

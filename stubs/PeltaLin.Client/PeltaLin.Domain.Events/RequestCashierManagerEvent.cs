@@ -1,5 +1,5 @@
-// Stand-in for the POS client (PosTouch): asks the client's cashier-manager module whether the cashier holds a
-// permission; the handler sets IsSuccessed before RaiseEvent returns (no handler: refused).
+// Stand-in for the POS client (PosTouch): asks the client's cashier-manager module whether the cashier holds a permission (it may let a manager
+// sign in for it); the answer comes back in IsSuccessed.
 using PeltaLin.Domain.Objects;
 
 namespace PeltaLin.Domain.Events
@@ -7,10 +7,7 @@ namespace PeltaLin.Domain.Events
     public class RequestCashierManagerEventArgs
     {
         public CashierAuthVerify CashierAuthVerify { get; set; }
-
-        /// <summary>Whether a manager may sign in to grant what the cashier lacks.</summary>
         public bool EnableUseCashierManagerAuth { get; set; }
-
         public bool IsSuccessed { get; set; }
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for the POS client (PosTouch): asks the client to open its recharge (top-up / card upgrade) screen.
+// Stand-in for the POS client (PosTouch): asks the client to open its recharge screen for a member (or to upgrade a member's privilege card).
 using PeltaLin.Domain.Objects;
 
 namespace PeltaLin.Domain.Events

@@ -8,7 +8,7 @@ namespace PeltaLin.Domain.Objects
         public long customerUid { get; set; }
         public long privilegeCardRuleUid { get; set; }
         public decimal payAmount { get; set; }
-        public string payMethodCode { get; set; }
+        public long payMethodCode { get; set; }
         public List<long> guiderUids { get; set; }
         public long cashierUid { get; set; }
     }

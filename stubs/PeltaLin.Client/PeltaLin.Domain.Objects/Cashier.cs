@@ -3,9 +3,10 @@ namespace PeltaLin.Domain.Objects
 {
     public class Cashier
     {
-        public static Cashier Current { get; set; } = new Cashier();
+        public static Cashier Current { get; set; } = new Cashier { UId = 1, Name = "Cashier", JobNumber = "001" };
 
         public long UId { get; set; }
         public string Name { get; set; }
+        public string JobNumber { get; set; }
     }
 }

@@ -1,17 +1,21 @@
-// Stand-in for the POS client (PosTouch): a permission to verify for the cashier.
+// Stand-in for the POS client (PosTouch): a permission to check for the cashier.
 namespace PeltaLin.Domain.Objects
 {
     public class CashierAuthVerify
     {
-        public CashierAuthVerify(CashierAuthKey authKey, bool showMessage = true)
+        public CashierAuthVerify(CashierAuthKey authKey, bool isShowMessage = true)
         {
             AuthKey = authKey;
-            ShowMessage = showMessage;
+            IsShowMessage = isShowMessage;
+        }
+
+        public CashierAuthVerify(CashierAuthKey authKey, bool isShowMessage, int authType) : this(authKey, isShowMessage)
+        {
+            AuthType = authType;
         }
 
         public CashierAuthKey AuthKey { get; }
-
-        /// <summary>Whether the verifier tells the cashier of a refusal itself.</summary>
-        public bool ShowMessage { get; }
+        public int AuthType { get; }
+        public bool IsShowMessage { get; }
     }
 }

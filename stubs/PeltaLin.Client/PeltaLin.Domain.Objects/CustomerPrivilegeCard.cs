@@ -1,4 +1,6 @@
-// Stand-in for the POS client (PosTouch): a member's privilege card (fields as the checkout's card, plus status).
+// Stand-in for the POS client (PosTouch): a member's privilege card, as the member services hand it out (the fields
+// of the checkout's card, plus its status) and as the cashier's payment context hands it around (the deposit
+// context refuses cards, so nothing reads them there).
 using System;
 
 namespace PeltaLin.Domain.Objects

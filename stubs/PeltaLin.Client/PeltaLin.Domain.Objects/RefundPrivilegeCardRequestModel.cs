@@ -6,7 +6,7 @@ namespace PeltaLin.Domain.Objects
         public long privilegeCardUid { get; set; }
         public long customerUid { get; set; }
         public decimal refundAmount { get; set; }
-        public string refundMethodCode { get; set; }
+        public long refundMethodCode { get; set; }
         public long cashierUid { get; set; }
     }
 }

@@ -1,9 +1,10 @@
-// Stand-in for the POS client (PosTouch): its text localisation (plain: the text as given, the client's own language).
+// Stand-in for the POS client (PosTouch): its translation lookup. The client shows the text in the chosen
+// language; the stand-in has no translations and gives the text back as it is.
 namespace PeltaLin
 {
     public static class LocalizeExtensions
     {
-        public static string Localize(this string text, string type = "Full", bool isFormat = false, object args = null)
+        public static string Localize(this string text, string category = "Full", bool isFormat = false, object args = null)
         {
             return text;
         }

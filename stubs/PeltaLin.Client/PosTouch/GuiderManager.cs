@@ -1,22 +1,15 @@
-// Stand-in for the POS client (PosTouch): the store's guiders (plain: the list set in Guiders).
-using System.Collections.Generic;
-using System.Linq;
+// Stand-in for the POS client (PosTouch): the guides (technicians) cached by the client.
 using PeltaLin.Domain.Objects;
+using PeltaLin.Domain.Repositories;
+using PeltaLin.Infrastructure;
 
 namespace PosTouch
 {
     public static class GuiderManager
     {
-        public static List<Guider> Guiders { get; set; } = new List<Guider>();
-
         public static Guider GetGuiderByUId(long uid)
         {
-            return Guiders.FirstOrDefault(g => g.UId == uid);
-        }
-
-        public static List<Guider> GetGuiders()
-        {
-            return Guiders.ToList();
+            return ObjectsContainer.GetObject<IGuiderRepository>().GetGuiderByUId(uid);
         }
     }
 }

@@ -1,10 +1,11 @@
-// Stand-in for the POS client's WPF kit: a read-only box showing a date (plain: the date as yyyy-MM-dd).
+// Stand-in for the POS client's WPF kit: a read-only box that shows a date; tapping it opens the client's date picker.
 using System;
 using System.Windows;
+using System.Windows.Controls;
 
 namespace PeltaLin.UIKit.Controls
 {
-    public class DateTimePickerTextBox : TextBoxEx
+    public class DateTimePickerTextBox : TextBox
     {
         public static readonly DependencyProperty DateTimeProperty =
             DependencyProperty.Register("DateTime", typeof(DateTime?), typeof(DateTimePickerTextBox),

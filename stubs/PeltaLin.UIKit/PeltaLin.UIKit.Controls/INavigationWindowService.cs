@@ -1,16 +1,17 @@
-// Stand-in for the POS client's WPF kit: the handle a page gets on the window it is shown in.
+// Stand-in for the POS client's WPF kit: the window that shows a page, as the page sees it.
 using System.Windows;
 
 namespace PeltaLin.UIKit.Controls
 {
     public interface INavigationWindowService
     {
-        /// <summary>The window the page is shown in.</summary>
         Window CurrentWindow { get; }
 
-        /// <summary>Closes the window; does nothing when it has closed already.</summary>
         void CloseWindow();
 
         bool IsWindowClosed();
+
+        /// <summary>Shows a page in a child window of this one.</summary>
+        void ShowChildWindow(WindowPage page, bool isModal);
     }
 }

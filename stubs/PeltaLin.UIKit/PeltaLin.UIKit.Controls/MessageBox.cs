@@ -1,14 +1,13 @@
-// Stand-in for the POS client's WPF kit: its message box (plain: the WPF message box) with its own button and result enums.
+// Stand-in for the POS client's WPF kit: the client's message box (here WPF's own), with its buttons and results.
 using System.Windows;
 
 namespace PeltaLin.UIKit.Controls
 {
     public enum MessageBoxButton
     {
-        OK = 0,
-        OKCancel = 1,
-        YesNoCancel = 3,
-        YesNo = 4
+        OK,
+        OKCancel,
+        YesNo
     }
 
     public enum MessageBoxResult
@@ -22,38 +21,32 @@ namespace PeltaLin.UIKit.Controls
 
     public static class MessageBox
     {
-        /// <summary>owner is the window to show over (a Window, or null for none).</summary>
-        public static MessageBoxResult Show(object owner, string message, string caption, MessageBoxButton button = MessageBoxButton.OK)
+        public static MessageBoxResult Show(Window owner, string messageText, string caption, MessageBoxButton button = MessageBoxButton.OK)
         {
-            var window = owner as Window;
-            var wpfButton = (System.Windows.MessageBoxButton)(int)button;
-            var result = window != null
-                ? System.Windows.MessageBox.Show(window, message ?? "", caption ?? "", wpfButton)
-                : System.Windows.MessageBox.Show(message ?? "", caption ?? "", wpfButton);
+            var wpfButton = button == MessageBoxButton.OKCancel ? System.Windows.MessageBoxButton.OKCancel
+                          : button == MessageBoxButton.YesNo ? System.Windows.MessageBoxButton.YesNo
+                          : System.Windows.MessageBoxButton.OK;
+            var result = owner != null ? System.Windows.MessageBox.Show(owner, messageText, caption, wpfButton)
+                                       : System.Windows.MessageBox.Show(messageText, caption, wpfButton);
             switch (result)
             {
-                case System.Windows.MessageBoxResult.OK:
-                    return MessageBoxResult.OK;
-                case System.Windows.MessageBoxResult.Cancel:
-                    return MessageBoxResult.Cancel;
-                case System.Windows.MessageBoxResult.Yes:
-                    return MessageBoxResult.Yes;
-                case System.Windows.MessageBoxResult.No:
-                    return MessageBoxResult.No;
-                default:
-                    return MessageBoxResult.None;
+                case System.Windows.MessageBoxResult.OK: return MessageBoxResult.OK;
+                case System.Windows.MessageBoxResult.Cancel: return MessageBoxResult.Cancel;
+                case System.Windows.MessageBoxResult.Yes: return MessageBoxResult.Yes;
+                case System.Windows.MessageBoxResult.No: return MessageBoxResult.No;
+                default: return MessageBoxResult.None;
             }
         }
 
-        public static MessageBoxResult OKShow(object owner, string message, string caption)
+        /// <summary>OK and Cancel, with the client's texts for the two buttons (WPF's box shows its own).</summary>
+        public static MessageBoxResult OKCancelShow(Window owner, string messageText, string caption, string okText, string cancelText)
         {
-            return Show(owner, message, caption, MessageBoxButton.OK);
+            return Show(owner, messageText, caption, MessageBoxButton.OKCancel);
         }
 
-        /// <summary>The plain box keeps its own OK/Cancel captions; okText and cancelText are not shown.</summary>
-        public static MessageBoxResult OKCancelShow(object owner, string message, string caption, string okText = null, string cancelText = null)
+        public static MessageBoxResult OKShow(Window owner, string messageText, string caption)
         {
-            return Show(owner, message, caption, MessageBoxButton.OKCancel);
+            return Show(owner, messageText, caption, MessageBoxButton.OK);
         }
     }
 }

@@ -1,22 +1,22 @@
-// Stand-in for the POS client's WPF kit: a box showing several chosen items (plain: a toggle button whose text
-// joins the chosen items; IsChecked is on while its drop-down should show).
+// Stand-in for the POS client's WPF kit: a combo box that shows several chosen items (SelectedItems) at once.
 using System.Collections;
 using System.Linq;
 using System.Windows;
-using System.Windows.Controls.Primitives;
+using System.Windows.Controls;
 
 namespace PeltaLin.UIKit.Controls
 {
-    public class MultiComboBox : ToggleButton
+    public class MultiComboBox : ComboBox
     {
         public static readonly DependencyProperty SelectedItemsProperty =
             DependencyProperty.Register("SelectedItems", typeof(IEnumerable), typeof(MultiComboBox),
-                                        new PropertyMetadata(null, (d, e) => ((MultiComboBox)d).ShowSelectedItems()));
+                                        new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault,
+                                                                      (d, e) => ((MultiComboBox)d).ShowSelectedItems()));
 
         public MultiComboBox()
         {
-            HorizontalContentAlignment = HorizontalAlignment.Left;
-            MinWidth = 120;
+            IsEditable = true;
+            IsReadOnly = true;
         }
 
         public IEnumerable SelectedItems
@@ -27,7 +27,9 @@ namespace PeltaLin.UIKit.Controls
 
         private void ShowSelectedItems()
         {
-            Content = SelectedItems == null ? "" : string.Join(", ", SelectedItems.Cast<object>());
+            var path = DisplayMemberPath;
+            Text = SelectedItems == null ? "" : string.Join(",", SelectedItems.Cast<object>().Select(item =>
+                string.IsNullOrEmpty(path) ? item?.ToString() : item?.GetType().GetProperty(path)?.GetValue(item)?.ToString()));
         }
     }
 }

@@ -1,23 +1,26 @@
-// Stand-in for the POS client's WPF kit: shows a page in a window of its own (plain: a WindowEx sized to the page).
+// Stand-in for the POS client's WPF kit: shows a page in a window of its own.
+using System;
 using System.Windows;
+using System.Windows.Interop;
+using PeltaLin.Domain.Events;
 
 namespace PeltaLin.UIKit.Controls
 {
     public class NavigationWindowService : INavigationWindowService
     {
-        private bool closed;
+        private bool isClosed;
 
         private NavigationWindowService(Window window)
         {
             CurrentWindow = window;
-            window.Closed += (sender, e) => closed = true;
+            window.Closed += (sender, e) => isClosed = true;
         }
 
         public Window CurrentWindow { get; }
 
         public void CloseWindow()
         {
-            if (!closed)
+            if (!isClosed)
             {
                 CurrentWindow.Close();
             }
@@ -25,27 +28,48 @@ namespace PeltaLin.UIKit.Controls
 
         public bool IsWindowClosed()
         {
-            return closed;
+            return isClosed;
         }
 
-        /// <summary>Shows the page as a modal window over owner; returns the window's DialogResult once it has closed.</summary>
+        /// <summary>Shows the page in a window owned by this one (modal here either way).</summary>
+        public void ShowChildWindow(WindowPage page, bool isModal)
+        {
+            INavigationWindowService child;
+            ShowDialogWindow(page, CurrentWindow, out child);
+        }
+
+        /// <summary>Shows the page in a modal window owned by the owner window; returns the window's result.</summary>
         public static bool? ShowDialogWindow(WindowPage page, Window owner, out INavigationWindowService navigationWindowService)
         {
-            var window = new WindowEx
+            return ShowDialogWindow(page, owner, IntPtr.Zero, out navigationWindowService);
+        }
+
+        /// <summary>Shows the page in a modal window owned by the window the module's event names.</summary>
+        public static bool? ShowDialogWindow(WindowPage page, ModuleArgs moduleArgs, out INavigationWindowService navigationWindowService)
+        {
+            return ShowDialogWindow(page, moduleArgs?.OwnerWindow, moduleArgs?.OwnerHandle ?? IntPtr.Zero, out navigationWindowService);
+        }
+
+        private static bool? ShowDialogWindow(WindowPage page, Window owner, IntPtr ownerHandle, out INavigationWindowService navigationWindowService)
+        {
+            var window = new Window
             {
-                Title = page.Title,
                 Content = page,
+                Title = page.Title,
                 SizeToContent = SizeToContent.WidthAndHeight,
-                WindowStartupLocation = owner != null ? WindowStartupLocation.CenterOwner : WindowStartupLocation.CenterScreen
+                WindowStartupLocation = owner != null || ownerHandle != IntPtr.Zero ? WindowStartupLocation.CenterOwner : WindowStartupLocation.CenterScreen
             };
-            if (owner != null && owner.IsLoaded)
+            if (owner != null)
             {
                 window.Owner = owner;
             }
+            else if (ownerHandle != IntPtr.Zero)
+            {
+                new WindowInteropHelper(window).Owner = ownerHandle;
+            }
             var service = new NavigationWindowService(window);
-            navigationWindowService = service;
             page.NavigationWindowService = service;
-            page.CurrentWindow = window;
+            navigationWindowService = service;
             return window.ShowDialog();
         }
     }

@@ -1,6 +1,4 @@
-// Stand-in for the POS client's WPF kit: the on-screen keyboard (plain: the system's on-screen keyboard program,
-// "osk"; IsRunning while the program started here runs).
-using System;
+// Stand-in for the POS client's WPF kit: the on-screen keyboard (the system's osk).
 using System.Diagnostics;
 
 namespace PeltaLin.UIKit.Controls
@@ -16,17 +14,9 @@ namespace PeltaLin.UIKit.Controls
 
         public static void Show()
         {
-            if (IsRunning)
+            if (!IsRunning)
             {
-                return;
-            }
-            try
-            {
-                process = Process.Start(new ProcessStartInfo("osk") { UseShellExecute = true });
-            }
-            catch (Exception)
-            {
-                process = null;
+                process = Process.Start("osk.exe");
             }
         }
 

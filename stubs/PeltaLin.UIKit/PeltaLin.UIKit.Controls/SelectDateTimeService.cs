@@ -1,4 +1,5 @@
-// Stand-in for the POS client's WPF kit: the date picker dialog (plain: a calendar with OK and Cancel).
+// Stand-in for the POS client's WPF kit: the date and time pickers: a window with a calendar over the offered years and
+// months, and hour and minute lists.
 using System;
 using System.Linq;
 using System.Windows;
@@ -8,51 +9,80 @@ namespace PeltaLin.UIKit.Controls
 {
     public static class SelectDateTimeService
     {
-        /// <summary>
-        /// Lets the user pick a day within the years and months offered (and, when filter is given, one it accepts);
-        /// returns it, or null when the picker was cancelled. style names the client's look and is not used here.
-        /// </summary>
+        /// <summary>The day picked, or null when the picker was closed without one.</summary>
         public static DateTime? SelectDay(DateTime? now, DateTimeRange.Year DataRange, DateTimeRange.Month monthRange,
                                           Func<DateTime, bool> filter, Window parent, string style, string title = null)
         {
-            var calendar = new Calendar { SelectedDate = now?.Date, DisplayDate = (now ?? DateTime.Now).Date };
-            if (DataRange != null)
+            var calendar = new Calendar
             {
-                calendar.DisplayDateStart = new DateTime(DataRange.From, 1, 1);
-                calendar.DisplayDateEnd = new DateTime(DataRange.To, 12, 31);
-            }
-            var ok = new Button { Content = "确定", MinWidth = 80, Margin = new Thickness(4), IsDefault = true };
-            var cancel = new Button { Content = "取消", MinWidth = 80, Margin = new Thickness(4), IsCancel = true };
-            var buttons = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right };
-            buttons.Children.Add(cancel);
-            buttons.Children.Add(ok);
-            var panel = new StackPanel { Margin = new Thickness(8) };
-            panel.Children.Add(calendar);
-            panel.Children.Add(buttons);
-            var window = new WindowEx
-            {
-                Title = title ?? "",
-                Content = panel,
-                SizeToContent = SizeToContent.WidthAndHeight,
-                ResizeMode = ResizeMode.NoResize,
-                WindowStartupLocation = parent != null ? WindowStartupLocation.CenterOwner : WindowStartupLocation.CenterScreen
+                DisplayDateStart = new DateTime(DataRange.From, monthRange.From, 1),
+                DisplayDateEnd = new DateTime(DataRange.To, monthRange.To, 1).AddMonths(1).AddDays(-1),
+                SelectedDate = now,
+                DisplayDate = now ?? DateTime.Now
             };
-            if (parent != null && parent.IsLoaded)
+            var window = new Window { Title = title ?? "", Content = calendar, SizeToContent = SizeToContent.WidthAndHeight, Owner = parent };
+            if (!string.IsNullOrEmpty(style) && Application.Current?.TryFindResource(style) is Style windowStyle)
             {
-                window.Owner = parent;
+                window.Style = windowStyle;
             }
-            ok.Click += (sender, e) =>
+            DateTime? picked = null;
+            calendar.SelectedDatesChanged += (sender, e) =>
             {
-                var day = calendar.SelectedDate;
-                if (day == null
-                    || (monthRange?.Months != null && !monthRange.Months.Contains(day.Value.Month))
-                    || (filter != null && !filter(day.Value)))
+                if (calendar.SelectedDate != null && (filter == null || filter(calendar.SelectedDate.Value)))
                 {
-                    return;
+                    picked = calendar.SelectedDate;
+                    window.DialogResult = true;
                 }
-                window.DialogResult = true;
             };
-            return window.ShowDialog() == true ? calendar.SelectedDate : null;
+            window.ShowDialog();
+            return picked;
+        }
+
+        /// <summary>A time of the day (the value's day is kept), or null when closed without one.</summary>
+        public static DateTime? SelectTime(DateTime? now, DateTimeRange.Hour hourRange, DateTimeRange.Minute minuteRange, Window parent, string style)
+        {
+            return Show(now, null, hourRange, minuteRange, parent);
+        }
+
+        /// <summary>A day and a time of it, or null when closed without one.</summary>
+        public static DateTime? SelectDayTime(DateTime? now, DateTimeRange.Year dataRange, DateTimeRange.Month monthRange, Func<DateTime, bool> filter,
+                                              DateTimeRange.Hour hourRange, DateTimeRange.Minute minuteRange, Window parent, string style)
+        {
+            var calendar = new Calendar
+            {
+                DisplayDateStart = new DateTime(dataRange.From, monthRange.From, 1),
+                DisplayDateEnd = new DateTime(dataRange.To, monthRange.To, 1).AddMonths(1).AddDays(-1),
+                SelectedDate = now?.Date,
+                DisplayDate = now ?? DateTime.Now
+            };
+            return Show(now, calendar, hourRange, minuteRange, parent);
+        }
+
+        private static DateTime? Show(DateTime? now, Calendar calendar, DateTimeRange.Hour hourRange, DateTimeRange.Minute minuteRange, Window parent)
+        {
+            var start = now ?? DateTime.Now;
+            var hours = new ComboBox { ItemsSource = hourRange.Values.ToList(), SelectedItem = start.Hour, MinWidth = 60 };
+            var minutes = new ComboBox { ItemsSource = minuteRange.Values.ToList(), SelectedItem = minuteRange.Values.LastOrDefault(m => m <= start.Minute), MinWidth = 60 };
+            var ok = new Button { Content = "确定", IsDefault = true, MinWidth = 80, Margin = new Thickness(0, 8, 0, 0) };
+            var time = new StackPanel { Orientation = Orientation.Horizontal };
+            time.Children.Add(hours);
+            time.Children.Add(new TextBlock { Text = ":", Margin = new Thickness(4, 0, 4, 0) });
+            time.Children.Add(minutes);
+            var panel = new StackPanel { Margin = new Thickness(12) };
+            if (calendar != null)
+            {
+                panel.Children.Add(calendar);
+            }
+            panel.Children.Add(time);
+            panel.Children.Add(ok);
+            var window = new Window { Content = panel, SizeToContent = SizeToContent.WidthAndHeight, Owner = parent, WindowStartupLocation = WindowStartupLocation.CenterOwner };
+            ok.Click += (sender, e) => window.DialogResult = true;
+            if (window.ShowDialog() != true)
+            {
+                return null;
+            }
+            var day = calendar?.SelectedDate ?? start.Date;
+            return day.AddHours((int)(hours.SelectedItem ?? 0)).AddMinutes((int)(minutes.SelectedItem ?? 0));
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the POS client's WPF kit: the client's text box (plain: a TextBox).
+// Stand-in for the POS client's WPF kit: the client's text box.
 using System.Windows.Controls;
 
 namespace PeltaLin.UIKit.Controls

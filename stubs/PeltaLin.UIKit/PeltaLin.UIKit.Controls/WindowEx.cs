@@ -1,4 +1,4 @@
-// Stand-in for the POS client's WPF kit: the client's window with a load hook and a native owner.
+// Stand-in for the POS client's WPF kit: the client's window.
 using System;
 using System.Windows;
 using System.Windows.Interop;
@@ -16,10 +16,13 @@ namespace PeltaLin.UIKit.Controls
         {
         }
 
-        /// <summary>Makes the native window handle the owner of this window.</summary>
+        /// <summary>Makes the window with this handle (e.g. the client's main window) the owner.</summary>
         public void SetOwner(IntPtr ownerHandle)
         {
-            new WindowInteropHelper(this).Owner = ownerHandle;
+            if (ownerHandle != IntPtr.Zero)
+            {
+                new WindowInteropHelper(this).Owner = ownerHandle;
+            }
         }
     }
 }
