@@ -11,9 +11,7 @@ namespace PeltaLin.Domain.Objects
         public long cardRuleUid { get; set; }
         public DateTime? avaliableStartTime { get; set; }
         public DateTime? avaliableEndTime { get; set; }
-        public decimal? originalPrice { get; set; }
         public decimal? buyPrice { get; set; }
-        public int? avaliableTimes { get; set; }
         /// <summary>5 once activated.</summary>
         public int? status { get; set; }
     }

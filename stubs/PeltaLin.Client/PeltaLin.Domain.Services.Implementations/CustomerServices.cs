@@ -131,7 +131,6 @@ namespace PeltaLin.Domain.Services.Implementations
             var card = new CustomerPrivilegeCard
             {
                 cardRuleUid = rule.uid,
-                originalPrice = rule.sellPrice,
                 buyPrice = requestModel.payAmount,
                 avaliableStartTime = DateTime.Now.Date,
                 avaliableEndTime = rule.avaliableDays.HasValue ? DateTime.Now.Date.AddDays(rule.avaliableDays.Value) : (DateTime?)null,
