@@ -13,12 +13,21 @@ namespace PeltaLin.Domain.Objects
         public static string ApplicationVersion { get; set; } = "1.0.0.0";
         public static bool UseTestMode { get; set; }
         public static string DeviceId { get; set; } = Environment.MachineName;
+        /// <summary>The edition (trade) of the account, which decides what the client offers.</summary>
+        public static IndustryVersion IndustryVersion { get; set; }
+        /// <summary>Where the print templates (DPT) are kept; empty for the client's folder.</summary>
+        public static string DptPrintTemplatePath { get; set; }
     }
 
     /// <summary>The signed-in store account.</summary>
     public static class SecurityContext
     {
         public static Owner Account { get; set; } = new Owner();
+
+        public static Cashier Cashier
+        {
+            get { return Cashier.Current; }
+        }
     }
 
     /// <summary>The store account a client is signed in with: one row of the owner table.</summary>

@@ -1,7 +1,8 @@
-// Stand-in for the POS client (PosTouch): the repository of the client's UserConfig table; no member is called by the parts yet.
+// Stand-in for the POS client (PosTouch): the back-office switches of the account.
 namespace PeltaLin.Domain.Repositories
 {
     public interface IUserConfigRepository
     {
+        bool EqualsValue(UserConfigKeys key, string value);
     }
 }
