@@ -14,11 +14,17 @@ namespace PeltaLin.Tests.PosUpdate
     /// <summary>The upgrade library as the installer calls it, on an old installation made for each test. Its
     /// Windows paths need the MONO_IOMAP shim preloaded (see README); the store API stand-in serves https on 18201.</summary>
     [Collection("store api")]
-    public class InstallPackageTests
+    public class InstallPackageTests : IDisposable
     {
         private const string Store = "https://127.0.0.1:18201/";
         private static readonly MemoryAppender Log = StartLog();
         private readonly InstallPackage package = new InstallPackage();
+        private readonly string appPath = PosClientContext.ApplicationPath;
+
+        public void Dispose()
+        {
+            PosClientContext.ApplicationPath = appPath;
+        }
 
         private static MemoryAppender StartLog()
         {

@@ -5,11 +5,11 @@ namespace PeltaLin.Infrastructure
 {
     public static class ObjectsContainer
     {
-        /// <summary>Maps TInterface to a new TImplementation, handed out as one shared instance; mapping again
-        /// replaces it.</summary>
+        /// <summary>Maps TInterface to a new TImplementation, handed out as one shared instance. The client maps its
+        /// objects once: an interface that is already mapped keeps its mapping.</summary>
         public static void Map<TInterface, TImplementation>(string name = null) where TImplementation : TInterface, new()
         {
-            InstanceFactory.Current.MapDelegate<TInterface>(() => new TImplementation(), name);
+            InstanceFactory.Current.MapDelegateIfNotExit<TInterface>(() => new TImplementation(), name);
         }
 
         /// <param name="allowNull">the client's flag that null may come back; the stand-in hands out null for an
