@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.SQLite;
 using System.Linq;
 using cn.dalrerio.peltalin.checkout.domain;
+using PeltaLin.Domain.Objects;
 using PeltaLin.Infrastructure.Extensions;
 
 namespace DataProviders

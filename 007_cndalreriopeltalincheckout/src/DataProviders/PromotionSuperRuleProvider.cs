@@ -1,5 +1,6 @@
 using cn.dalrerio.peltalin.checkout.domain;
 using System;
+using PeltaLin.Domain.Objects;
 using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Linq;

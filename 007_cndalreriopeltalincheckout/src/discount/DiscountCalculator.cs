@@ -223,7 +223,7 @@ namespace cn.dalrerio.peltalin.checkout.discount
         /// types do not stop points when DiscountNoPoint is 1.
         /// </summary>
         private bool hasDiscountTypeExceptTarget(BasketItem item) {
-            DiscountComposite[] discountComposites = item.DiscountComposites;
+            DiscountComposite[] discountComposites = item.DiscountComposites.ToArray();
             foreach (var discountComposite in discountComposites) {
                 switch (discountComposite.DiscountType) {
                     case DiscountType.CUSTOMER_DISCOUNT:

@@ -534,7 +534,7 @@ namespace cn.dalrerio.peltalin.checkout.discount
             // The rounding item is added or updated only when rounding is shared, a rounding type
             // is set, and the rounding amount is not zero. In every other case an existing
             // rounding item is just deselected.
-            if (context.IsShareRounding && context.RoundingType != RoundingType.None && result.Rounding != 0)
+            if (context.IsShareRounding && context.RoundingType != RoundingType.NONE && result.Rounding != 0)
             {
                 ExpectedMatchingRuleItem  ruleItem= selectGroup.addIfNotMatch(DiscountModelType.ROUNDING, 0L);
                 ruleItem.RuleName = "抹零";

@@ -123,7 +123,7 @@ namespace cn.dalrerio.peltalin.checkout.discount
                         // Other composites get income in proportion to their discount; e.g. 6.00
                         // coupon cost over discounts 4.00 and 8.00 gives 2.00, then the last takes
                         // 4.00.
-                        income = totalDiscountMoney == 0 ? 0 : (NumberUtil.getMoneyAfterRound((totalCouponMoney * (dc.DiscountMoney) / totalDiscountMoney)).Value);
+                        income = totalDiscountMoney == 0 ? 0 : (NumberUtil.getMoneyAfterRound((totalCouponMoney * (dc.DiscountMoney) / totalDiscountMoney)));
                     }
                     calComposite(dc, income);
                     remainBilling = remainBilling - saleActualMoney;//总计费减此次计费金额后的剩余金额（此次计费金额）
@@ -196,10 +196,10 @@ namespace cn.dalrerio.peltalin.checkout.discount
             d.BusiDiscount = d.Discount;
 
             d.DiscountMoney = d.BusiDiscountMoney - couponMoney;//开启收入后优惠后金额=开启财务之前的优惠金额-财务优惠券分摊金额
-            d.DiscountPrice = NumberUtil.getPriceAfterRound(d.DiscountMoney / d.Quantity).Value;//开启收入后优惠单价=优惠后金额/数量
+            d.DiscountPrice = NumberUtil.getPriceAfterRound(d.DiscountMoney / d.Quantity);//开启收入后优惠单价=优惠后金额/数量
             // Discount here is the income share of the prior discount money as a percentage; a
             // zero base gives 100.
-            d.Discount = d.BusiDiscountMoney == 0 ? 100 : NumberUtil.getRateAfterRound((couponMoney) / d.BusiDiscountMoney * 100).Value;//开启收入后折扣率=财务优惠券分摊金额/财务优惠后的优惠金额
+            d.Discount = d.BusiDiscountMoney == 0 ? 100 : NumberUtil.getRateAfterRound((couponMoney) / d.BusiDiscountMoney * 100);//开启收入后折扣率=财务优惠券分摊金额/财务优惠后的优惠金额
             // Passes the negative difference so the basket item's totals drop by the income
             // portion.
             d.BasketItem.shareDiscount(d.DiscountCompositeGroup.DiscountModel, d.DiscountMode, d.SubjectType, d.DiscountMoney - d.BusiDiscountMoney, d.DiscountPrice - d.BusiDiscountPrice);

@@ -117,7 +117,7 @@ namespace cn.dalrerio.peltalin.checkout.discount
                 }
                 else
                 {
-                    entryRounding = NumberUtil.getMoneyAfterRound(totalRounding * entryAmount / totalAmount).Value;
+                    entryRounding = NumberUtil.getMoneyAfterRound(totalRounding * entryAmount / totalAmount);
                 }
                 doDiscount(bi, dcg, entryRounding);
                 calRounding -= entryRounding;
@@ -144,10 +144,10 @@ namespace cn.dalrerio.peltalin.checkout.discount
             dc.Quantity = bi.Quantity;
             dc.CalculateType = CalculateType.Money;
             dc.SubjectType = SubjectType.Goods;
-            dc.DiscountPrice = NumberUtil.getPriceAfterRound(rounding / bi.Quantity).Value;
+            dc.DiscountPrice = NumberUtil.getPriceAfterRound(rounding / bi.Quantity);
             // Discount is a percentage kept; a zero base is treated as 100, meaning no discount.
             // E.g. 0.30 rounding on 10.00 gives 97.
-            dc.Discount = origianlMoney == 0 ? 100 : NumberUtil.getRateAfterRound(100 - (rounding / origianlMoney) * 100).Value;
+            dc.Discount = origianlMoney == 0 ? 100 : NumberUtil.getRateAfterRound(100 - (rounding / origianlMoney) * 100);
             dc.DiscountMoney = rounding;
             dc.CredentialPrice = originalPrice;
             dc.CredentialMoney = origianlMoney;

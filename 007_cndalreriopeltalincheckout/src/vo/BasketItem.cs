@@ -260,47 +260,47 @@ namespace cn.dalrerio.peltalin.checkout.vo
         /**
          * 未结账总金额
          */
-        public abstract decimal getTotalMoneyWithoutPaid(DiscountModel model, DiscountMode? discount, SubjectType? subject);
+        public abstract decimal getTotalMoneyWithoutPaid(DiscountModel model, DiscountMode? discount = null, SubjectType? subject = null);
 
         /**
          * 总金额
          */
-        public abstract decimal getTotalMoney(DiscountModel model, DiscountMode? discount, SubjectType? subject);
+        public abstract decimal getTotalMoney(DiscountModel model, DiscountMode? discount = null, SubjectType? subject = null);
 
         /**
          * 总价
          */
-        public abstract decimal getTotalPrice(DiscountModel model, DiscountMode? discount, SubjectType? subject);
+        public abstract decimal getTotalPrice(DiscountModel model, DiscountMode? discount = null, SubjectType? subject = null);
 
         /**
          * 原始总金额
          */
-        public abstract decimal getTotalOriginalMoney(DiscountModel model, DiscountMode? discount, SubjectType? subject);
+        public abstract decimal getTotalOriginalMoney(DiscountModel model, DiscountMode? discount = null, SubjectType? subject = null);
 
         /**
          * 原始总价
          */
-        public abstract decimal getTotalOriginalPrice(DiscountModel model, DiscountMode? discount, SubjectType? subject);
+        public abstract decimal getTotalOriginalPrice(DiscountModel model, DiscountMode? discount = null, SubjectType? subject = null);
 
         /**
          * 总税额
          */
-        public abstract decimal getTotalTaxMoney(DiscountModel model, DiscountMode? discount, SubjectType? subject);
+        public abstract decimal getTotalTaxMoney(DiscountModel model, DiscountMode? discount = null, SubjectType? subject = null);
 
         /**
          * 总税价
          */
-        public abstract decimal getTotalTaxPrice(DiscountModel model, DiscountMode? discount, SubjectType? subject);
+        public abstract decimal getTotalTaxPrice(DiscountModel model, DiscountMode? discount = null, SubjectType? subject = null);
 
         /**
          * 原始可用总金额
          */
-        public abstract decimal getTotalOriginalUsableMoney(DiscountModel discountModel, DiscountMode? discountMode, SubjectType? subjectType);
+        public abstract decimal getTotalOriginalUsableMoney(DiscountModel discountModel, DiscountMode? discountMode = null, SubjectType? subjectType = null);
 
         /**
          * 可用总金额
          */
-        public abstract decimal getTotalUsableMoney(DiscountModel discountModel, DiscountMode? discountMode, SubjectType? subjectType);
+        public abstract decimal getTotalUsableMoney(DiscountModel discountModel, DiscountMode? discountMode = null, SubjectType? subjectType = null);
 
         /**
          * 商品匹配标识

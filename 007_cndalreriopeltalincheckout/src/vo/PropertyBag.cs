@@ -117,7 +117,7 @@ namespace cn.dalrerio.peltalin.checkout.vo
 
             if (data is ICheckoutKey)
             {
-                target.Append(((ICheckoutKey)data).ToMatchDataEx());
+                target.Append(((ICheckoutKey)data).ToMatchData());
             }
             else
             {

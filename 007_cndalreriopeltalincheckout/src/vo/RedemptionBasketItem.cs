@@ -3,7 +3,7 @@ namespace cn.dalrerio.peltalin.checkout.vo
     /// <summary>
     /// A basket item that also carries the uid of a promotion rule.
     /// </summary>
-    public class RedemptionBasketItem : BasketItem
+    public class RedemptionBasketItem : NormalBasketItem
     {
         private long promotionRuleUid;
 

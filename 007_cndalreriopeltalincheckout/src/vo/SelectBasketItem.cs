@@ -16,6 +16,8 @@ namespace cn.dalrerio.peltalin.checkout.vo
 
         public Dictionary<CustomerPrivilegeCardItem, int> SelectPrivilegeCards { get; set; } = new Dictionary<CustomerPrivilegeCardItem, int>();
 
+        public long CustomerPrivilegeCardItemId { get { return SelectPrivilegeCards.Count > 0 ? SelectPrivilegeCards.Keys.First().id : 0; } }
+
         public decimal UseQuantity { get; set; } = 0;
 
         public decimal DiscountMoney { get; set; } = 0;

@@ -36,7 +36,7 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule {
                 // Later coupons in the list never unlock a promotion here, even if the first one
                 // fails.
                 long coupondPromotionCouponUid = coupons[0].PromotionCouponUid;
-                List<PromotionCoupon> promotionCoupons = DataProviderManager.DataProvider.getPromotionCoupons(context.UserId, null, coupondPromotionCouponUid);
+                IList<PromotionCoupon> promotionCoupons = DataProviderManager.DataProvider.getPromotionCoupons(context.UserId, null, coupondPromotionCouponUid);
                 if (promotionCoupons.Count > 0) {
                     PromotionCoupon promotionCoupon = promotionCoupons[0];
                     DiscountModelType discountModelType = DiscountModelTypeUtil.getDiscountModelType(promotionCoupon.PromotionRule.Type);

@@ -18,7 +18,7 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule.point
 			DiscountRegistrator.Instance.addRule(this);
 		}
 
-		public override DiscountModelType getDiscountModelType()
+		public DiscountModelType getDiscountModelType()
 		{
 			return DiscountModelType.CUSTOMER_POINT_EXCHANGE_MONEY;
 		}
@@ -57,7 +57,7 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule.point
 			return basketItems;
 		}
 
-		public override bool calculate(DiscountContext context, DiscountResult result)
+		public bool calculate(DiscountContext context, DiscountResult result)
 		{
 
 			// Points can only be spent when the context asks for them; otherwise this rule

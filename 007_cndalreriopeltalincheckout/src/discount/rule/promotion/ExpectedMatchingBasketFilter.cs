@@ -406,7 +406,7 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule.promotion
         {
             foreach (ExpectedMatchingBindItem bindItem in expectedItem.BindItems)
             {
-                Dictionary<string, ExpectedMatchingBasketItem> bindBasketItems = bindItem.BasketItems;
+                SortedList<string, ExpectedMatchingBasketItem> bindBasketItems = bindItem.BasketItems;
                 foreach (var bindBasketItem in bindBasketItems)
                 {
                     List<BasketItem> selectItems;

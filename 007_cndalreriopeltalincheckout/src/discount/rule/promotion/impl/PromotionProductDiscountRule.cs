@@ -65,7 +65,7 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule.promotion.impl
 
 
             //各商品对应的当前现价进行排序
-            result.HandlerContext.SortCalculator.sort(basketItems, promotion.DiscountHighPriceProductFirst.GetValueOrDefault() < 1 ? BasketItemSortType.asc : BasketItemSortType.desc);
+            result.HandlerContext.SortCalculator.sort(basketItems, promotion.DiscountHighPriceProductFirst.GetValueOrDefault() < 1 ? BasketItemSortType.ASC : BasketItemSortType.DESC);
 
             ProductDiscountGroupContext promotionContext = new ProductDiscountGroupContext(context, result, promotion, expectedItem);
             initPromotionContext(promotionContext);
@@ -1200,7 +1200,7 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule.promotion.impl
                 List<BasketItem> basketItems = context.Basket.BasketItems;
                 basketItems = getPromotionGroupAvailableBasketItems(context, group, basketItems);
                 //各商品对应的当前现价进行排序
-                handlerContext.SortCalculator.sort(basketItems, group.DiscountHighPriceProductFirst.GetValueOrDefault() < 1 ? BasketItemSortType.asc : BasketItemSortType.desc);
+                handlerContext.SortCalculator.sort(basketItems, group.DiscountHighPriceProductFirst.GetValueOrDefault() < 1 ? BasketItemSortType.ASC : BasketItemSortType.DESC);
                 DiscountModel dm = new DiscountModel(getDiscountModelType(), group);
                 foreach (PromotionProductDiscount discount in group.PromotionProductDiscounts)
                 {

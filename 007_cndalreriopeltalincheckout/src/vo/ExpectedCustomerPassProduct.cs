@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using cn.dalrerio.peltalin.checkout.vo;
+using cn.dalrerio.peltalin.checkout.domain;
+using cn.dalrerio.peltalin.checkout.util;
+using cn.dalrerio.peltalin.checkout.data;
+
+namespace cn.dalrerio.peltalin.checkout.vo
+{
+    public class ExpectedCustomerPassProduct
+    {
+    }
+}
