@@ -1,14 +1,16 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
-using cn.dalrerio.peltalin.checkout.vo;
-using cn.dalrerio.peltalin.checkout.domain;
-using cn.dalrerio.peltalin.checkout.util;
-using cn.dalrerio.peltalin.checkout.data;
 
 namespace cn.dalrerio.peltalin.checkout.domain
 {
-    public class PrepaidCardRule
+    /// <summary>
+    /// 预付卡规则: the products it pays for, and whether the customer discount still applies.
+    /// </summary>
+    [Serializable]
+    public class PrepaidCardRule : ProductSelectRule
     {
+        public virtual long UserId { get; set; }
+        public virtual string Name { get; set; }
+        public virtual bool EnjoyCustomerDiscount { get; set; }
+        public virtual long? ShoppingCardRuleUid { get; set; }
     }
 }

@@ -1,14 +1,18 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
-using cn.dalrerio.peltalin.checkout.vo;
-using cn.dalrerio.peltalin.checkout.domain;
-using cn.dalrerio.peltalin.checkout.util;
-using cn.dalrerio.peltalin.checkout.data;
 
 namespace cn.dalrerio.peltalin.checkout.domain
 {
-    public class PromotionProductScope
+    /// <summary>
+    /// 促销商品范围: the products a promotion covers, for showing which coupon fits which goods.
+    /// </summary>
+    [Serializable]
+    public class PromotionProductScope : ProductSelectRule
     {
+        public virtual PromotionRuleConfiguration Promotion { get; set; }
+
+        public PromotionProductScope(PromotionRuleConfiguration promotion)
+        {
+            Promotion = promotion;
+        }
     }
 }

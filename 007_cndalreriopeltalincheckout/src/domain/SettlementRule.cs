@@ -1,14 +1,15 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
-using cn.dalrerio.peltalin.checkout.vo;
-using cn.dalrerio.peltalin.checkout.domain;
-using cn.dalrerio.peltalin.checkout.util;
-using cn.dalrerio.peltalin.checkout.data;
 
 namespace cn.dalrerio.peltalin.checkout.domain
 {
+    /// <summary>
+    /// 结算规则
+    /// </summary>
+    [Serializable]
     public class SettlementRule
     {
+        public virtual long Uid { get; set; }
+        public virtual string DiscountName { get; set; }
+        public virtual string DiscountType { get; set; }
     }
 }

@@ -1,14 +1,15 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
-using cn.dalrerio.peltalin.checkout.vo;
-using cn.dalrerio.peltalin.checkout.domain;
-using cn.dalrerio.peltalin.checkout.util;
-using cn.dalrerio.peltalin.checkout.data;
 
 namespace cn.dalrerio.peltalin.checkout.domain
 {
+    /// <summary>
+    /// 未使用的优惠券及原因
+    /// </summary>
+    [Serializable]
     public class UnusedCouponItem
     {
+        public virtual string Code { get; set; }
+        public virtual string Reason { get; set; }
+        public virtual string RuleName { get; set; }
     }
 }

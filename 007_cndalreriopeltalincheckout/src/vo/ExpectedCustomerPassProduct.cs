@@ -1,14 +1,15 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
-using cn.dalrerio.peltalin.checkout.vo;
-using cn.dalrerio.peltalin.checkout.domain;
-using cn.dalrerio.peltalin.checkout.util;
-using cn.dalrerio.peltalin.checkout.data;
 
 namespace cn.dalrerio.peltalin.checkout.vo
 {
+    /// <summary>
+    /// 指定使用的客户次卡: the pass the cashier chose and the basket items it is to cover.
+    /// </summary>
+    [Serializable]
     public class ExpectedCustomerPassProduct
     {
+        public long CustomerPassProductUid { get; set; }
+        public List<BasketItem> BasketItems { get; set; } = new List<BasketItem>();
     }
 }
