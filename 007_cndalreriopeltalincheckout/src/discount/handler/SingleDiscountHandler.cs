@@ -1,14 +1,25 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
+using cn.dalrerio.peltalin.checkout.discount.rule;
 using cn.dalrerio.peltalin.checkout.vo;
-using cn.dalrerio.peltalin.checkout.domain;
-using cn.dalrerio.peltalin.checkout.util;
-using cn.dalrerio.peltalin.checkout.data;
 
 namespace cn.dalrerio.peltalin.checkout.discount.handler
 {
-    public class SingleDiscountHandler
+    /// <summary>
+    /// Runs a rule that works on the whole basket at once.
+    /// </summary>
+    public class SingleDiscountHandler : DiscountHandler
     {
+        public SingleDiscountHandler(DiscountContext context, DiscountRule discountRule) : base(context, discountRule)
+        {
+        }
+
+        public override bool calculate(DiscountResult result)
+        {
+            return ((SingleDiscountRule)discountRule).calculate(context, result);
+        }
+
+        public override bool calculateExpected(DiscountResult result, ExpectedMatchingRuleItem item)
+        {
+            return calculate(result);
+        }
     }
 }
