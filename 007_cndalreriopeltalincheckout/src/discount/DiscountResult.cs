@@ -230,7 +230,7 @@ namespace cn.dalrerio.peltalin.checkout.discount
 
         #region 合计
 
-        public decimal getTotalMoney(DiscountModel model, DiscountMode? discountMode, SubjectType? subjectType)
+        public decimal getTotalMoney(DiscountModel model = null, DiscountMode? discountMode = null, SubjectType? subjectType = null)
         {
             return DiscountBasketItems.Sum(i => i.getTotalMoney(model, discountMode, subjectType));
         }

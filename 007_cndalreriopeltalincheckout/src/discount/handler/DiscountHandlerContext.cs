@@ -184,6 +184,44 @@ namespace cn.dalrerio.peltalin.checkout.discount.handler
         }
 
         /// <summary>
+        /// The place of a rule (of a promotion, for the promotion rules; ruleUid 0 for any) in the
+        /// order of calculation, or -1.
+        /// </summary>
+        public virtual int getPosition(DiscountModelType discountModelType, long ruleUid)
+        {
+            int position = 0;
+            foreach (DiscountHandler handler in BeforeAdjustableHandlers.Concat(AdjustableHandlers).Concat(AfterAdjustableHandlers))
+            {
+                bool sameType = handler.DiscountRule.getDiscountModelType() == discountModelType;
+                if (handler is PromotionTypeDiscountHandler)
+                {
+                    foreach (PromotionRuleConfiguration promotion in ((PromotionTypeDiscountHandler)handler).Promotions)
+                    {
+                        if (sameType && (ruleUid == 0 || promotion.PromotionRule.Uid == ruleUid))
+                        {
+                            return position;
+                        }
+                        position++;
+                    }
+                    continue;
+                }
+                if (handler is PromotionRuleDiscountHandler)
+                {
+                    if (sameType && (ruleUid == 0 || ((PromotionRuleDiscountHandler)handler).PromotionUid == ruleUid))
+                    {
+                        return position;
+                    }
+                }
+                else if (sameType)
+                {
+                    return position;
+                }
+                position++;
+            }
+            return -1;
+        }
+
+        /// <summary>
         /// 记录促销未生效原因; the last reason of a rule is kept.
         /// </summary>
         public virtual void addPromotionReason(PromotionReason reason)
