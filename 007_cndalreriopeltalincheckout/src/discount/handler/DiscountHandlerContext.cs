@@ -34,7 +34,8 @@ namespace cn.dalrerio.peltalin.checkout.discount.handler
         /// <summary>
         /// Sets up the stacking filter (config 1088: "1" the super rules, "2" the share rules, else
         /// plain combinability) and, before each promotion type, a handler for every promotion
-        /// that the cashier bound to basket items.
+        /// that the cashier bound to basket items, and loads the promotions for an automatic
+        /// calculation.
         /// </summary>
         public virtual void init(DiscountContext context)
         {
@@ -55,17 +56,13 @@ namespace cn.dalrerio.peltalin.checkout.discount.handler
             }
             SortCalculator = new BasketItemSortCalculator();
 
-            if (context.ExpectedRule == null)
-            {
-                return;
-            }
             List<DiscountHandler> handlers = new List<DiscountHandler>();
             foreach (DiscountHandler handler in AdjustableHandlers)
             {
                 if (handler is PromotionTypeDiscountHandler)
                 {
                     DiscountModelType modelType = handler.DiscountRule.getDiscountModelType();
-                    foreach (ExpectedMatchingRuleItem ruleItem in context.ExpectedRule.ExpectedRuleItems)
+                    foreach (ExpectedMatchingRuleItem ruleItem in context.ExpectedRule == null ? new List<ExpectedMatchingRuleItem>() : context.ExpectedRule.ExpectedRuleItems)
                     {
                         if (ruleItem.DiscountType != modelType || ruleItem.RuleUid <= 0 || ruleItem.BindItems.Count == 0)
                         {
@@ -79,6 +76,7 @@ namespace cn.dalrerio.peltalin.checkout.discount.handler
                 handlers.Add(handler);
             }
             AdjustableHandlers = handlers;
+            loadPromotions(context);
         }
 
         /// <summary>
