@@ -114,7 +114,7 @@ namespace DataProviders
 				return;
 			}
 			string text = "select pn.promotionProductRedemptionGroupUid, pn.uid,pn.productUid, pop.optionQuantity as packageOptionQuantity, pop.uid as packageUid ";
-			text += "from promotionproductredemptionnew pn inner join promotionoptionpackage pop on pn.promotionOptionPackageUid = pop.uid ";
+			text += "from promotionproductredemptionnew pn left join promotionoptionpackage pop on pn.promotionOptionPackageUid = pop.uid ";
 			text += "where pn.promotionProductRedemptionGroupUid in (";
 			foreach (PromotionProductRedemptionGroup promotionProductRedemptionGroup in groups)
 			{
