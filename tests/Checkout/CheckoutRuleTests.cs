@@ -149,6 +149,22 @@ namespace PeltaLin.Tests.Checkout
             Assert.Equal(13.00m, Calculate(Context(Item(1, 10m, 2))).TotalAmount);
         }
 
+        [Theory]
+        [InlineData("2026-01-01 00:00:00")]
+        [InlineData("2026-12-13 09:00:00")]
+        public void Sharing_SuperRuleLetsCashBackStackOnTheProductDiscount(string cashBackStart)
+        {
+            db.Rule(49, "PromotionProductDiscount", "coffee");
+            db.Rule(50, "PromotionCashBack", "cashback");
+            db.Execute("update promotionrule set startDatetime = '" + cashBackStart + "' where uid = 50;" +
+                       "insert into promotionproductdiscount (promotionRuleUid, productUid, discount, discountType, requireAmount) values (49, 1, 80, 1, 0);" +
+                       "insert into promotioncashback (uid, promotionRuleUid, requireAmount, backAmount, stackableQuantity) values (60, 50, 10, 3, 1);" +
+                       "insert into userconfig (userId, configTypeNumber, configValue) values (1, 1088, '1');" +
+                       "insert into promotionsuperrule (uid, userId, promotionType, promotionRuleUid, promotionRuleUserId, superPromotionType, levelType, superType) values (70, 1, 'PromotionCashBack', 50, 1, 'PromotionProductDiscount', 2, 1);");
+            // The rule starts before the sale's time, on the sale's day or before it.
+            Assert.Equal(13.00m, Calculate(Context(Item(1, 10m, 2))).TotalAmount);
+        }
+
         #endregion
 
         #region rounding

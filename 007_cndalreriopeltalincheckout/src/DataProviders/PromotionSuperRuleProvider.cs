@@ -27,7 +27,7 @@ namespace DataProviders
             sqlSafe += "where pr.enable = 1 ";
             if (date != null)
             {
-                sqlSafe += "and pr.startDatetime <= @NowDate and pr.endDatetime >= @NowDate ";
+                sqlSafe += "and date(pr.startDatetime) <= @NowDate and pr.endDatetime >= @NowDate ";
                 // Dates are compared as text, so this format has to match how startDatetime and
                 // endDatetime are stored for the comparison to order correctly.
                 sqlParams.Add(new SQLiteParameter("@NowDate", date.Value.ToString("yyyy-MM-dd HH:mm:ss.f")));
