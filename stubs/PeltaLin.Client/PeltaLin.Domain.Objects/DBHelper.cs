@@ -64,15 +64,5 @@ namespace PeltaLin.Domain.Objects
             }
             return list;
         }
-
-        /// <summary>Runs a statement (the client uses it to write its tables).</summary>
-        public static int ExecuteNonQuery(string sql, params SQLiteParameter[] parameters)
-        {
-            using (var connection = Open())
-            using (var command = Command(connection, sql, parameters))
-            {
-                return command.ExecuteNonQuery();
-            }
-        }
     }
 }
