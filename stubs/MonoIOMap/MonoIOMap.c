@@ -4,8 +4,9 @@
  * - When a path is not found as written, each of its parts is matched without regard to case (PosDB\PosDB.db
  *   finds PosDB/posDB.db); a part that does not exist yet keeps its name, so new files can still be created.
  * - mkdir of a path with a backslash creates the folders before it, as Directory.CreateDirectory does on Windows.
- * Only the file calls that Mono, its System.Native and SQLite make are wrapped; a path found as written, and
- * every path while MONO_IOMAP is not set, goes through unchanged. */
+ * Only the calls the upgrade library's paths go through (in Mono, SQLite and SetupPackageTool) are wrapped: stat,
+ * open, opendir, unlink, rename and mkdir; a path found as written, and every path while MONO_IOMAP is not set,
+ * goes through unchanged. */
 #define _GNU_SOURCE
 #include <dirent.h>
 #include <dlfcn.h>
@@ -13,17 +14,11 @@
 #include <fcntl.h>
 #include <limits.h>
 #include <stdarg.h>
-#include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
 #include <strings.h>
 #include <sys/stat.h>
-#include <sys/statfs.h>
-#include <sys/statvfs.h>
-#include <sys/time.h>
 #include <sys/types.h>
-#include <unistd.h>
-#include <utime.h>
 
 #define REAL(name) \
     static __typeof__(&name) real = NULL; \
@@ -124,23 +119,8 @@ static const char *second(const char *path, char *buffer)
     return r
 
 int stat(const char *path, struct stat *st) { REAL(stat); MAPPED(path, int, r != 0, real(p, st)); }
-int lstat(const char *path, struct stat *st) { REAL(lstat); MAPPED(path, int, r != 0, real(p, st)); }
-int stat64(const char *path, struct stat64 *st) { REAL(stat64); MAPPED(path, int, r != 0, real(p, st)); }
-int lstat64(const char *path, struct stat64 *st) { REAL(lstat64); MAPPED(path, int, r != 0, real(p, st)); }
-int access(const char *path, int mode) { REAL(access); MAPPED(path, int, r != 0, real(p, mode)); }
-int chdir(const char *path) { REAL(chdir); MAPPED(path, int, r != 0, real(p)); }
-int chmod(const char *path, mode_t mode) { REAL(chmod); MAPPED(path, int, r != 0, real(p, mode)); }
 int unlink(const char *path) { REAL(unlink); MAPPED(path, int, r != 0, real(p)); }
-int rmdir(const char *path) { REAL(rmdir); MAPPED(path, int, r != 0, real(p)); }
-int utime(const char *path, const struct utimbuf *times) { REAL(utime); MAPPED(path, int, r != 0, real(p, times)); }
-int utimes(const char *path, const struct timeval times[2]) { REAL(utimes); MAPPED(path, int, r != 0, real(p, times)); }
-int statfs(const char *path, struct statfs *buf) { REAL(statfs); MAPPED(path, int, r != 0, real(p, buf)); }
-int statvfs(const char *path, struct statvfs *buf) { REAL(statvfs); MAPPED(path, int, r != 0, real(p, buf)); }
-ssize_t readlink(const char *path, char *buf, size_t size) { REAL(readlink); MAPPED(path, ssize_t, r < 0, real(p, buf, size)); }
-char *realpath(const char *path, char *resolved) { REAL(realpath); MAPPED(path, char *, r == NULL, real(p, resolved)); }
 DIR *opendir(const char *path) { REAL(opendir); MAPPED(path, DIR *, r == NULL, real(p)); }
-FILE *fopen(const char *path, const char *mode) { REAL(fopen); MAPPED(path, FILE *, r == NULL, real(p, mode)); }
-FILE *fopen64(const char *path, const char *mode) { REAL(fopen64); MAPPED(path, FILE *, r == NULL, real(p, mode)); }
 
 static mode_t open_mode(int flags, va_list args)
 {
@@ -167,7 +147,7 @@ int open64(const char *path, int flags, ...)
     MAPPED(path, int, r < 0, real(p, flags, mode));
 }
 
-/* The two-path calls: both paths as written, then both case-matched. */
+/* rename: both paths as written, then both case-matched. */
 #define MAPPED2(from, to, call) \
     char a1[PATH_MAX], a2[PATH_MAX], b1[PATH_MAX], b2[PATH_MAX]; \
     const char *p = first(from, a1), *q = first(to, b1); \
@@ -185,9 +165,7 @@ int open64(const char *path, int flags, ...)
     return r
 
 int rename(const char *from, const char *to) { REAL(rename); MAPPED2(from, to, real(p, q)); }
-int link(const char *from, const char *to) { REAL(link); MAPPED2(from, to, real(p, q)); }
 
-int symlink(const char *target, const char *path) { REAL(symlink); MAPPED(path, int, r != 0, real(target, p)); }
 
 int mkdir(const char *path, mode_t mode)
 {
