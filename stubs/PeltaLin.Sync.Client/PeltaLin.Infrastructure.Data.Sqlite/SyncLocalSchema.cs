@@ -28,7 +28,7 @@ namespace PeltaLin.Infrastructure.Data.Sqlite
         private static string SqlType(Type type)
         {
             type = Nullable.GetUnderlyingType(type) ?? type;
-            if (type == typeof(string) || type == typeof(DateTime)) return "TEXT";
+            if (type == typeof(string) || type == typeof(DateTime) || type == typeof(TimeSpan)) return "TEXT";
             if (type == typeof(decimal) || type == typeof(double) || type == typeof(float)) return "NUMERIC";
             return "INTEGER";
         }

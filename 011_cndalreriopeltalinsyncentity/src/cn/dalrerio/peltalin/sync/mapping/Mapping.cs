@@ -63,7 +63,7 @@ namespace cn.dalrerio.peltalin.sync.mapping
         private static Boolean isColumnType(Type type)
         {
             type = Nullable.GetUnderlyingType(type) ?? type;
-            return type.IsPrimitive || type.IsEnum || type == typeof(String) || type == typeof(Decimal) || type == typeof(DateTime);
+            return type.IsPrimitive || type.IsEnum || type == typeof(String) || type == typeof(Decimal) || type == typeof(DateTime) || type == typeof(TimeSpan);
         }
 
         public virtual String entityName
