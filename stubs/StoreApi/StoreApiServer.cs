@@ -188,7 +188,7 @@ namespace StoreApi
 
     public static class Program
     {
-        /// <summary>StoreApi.exe [prefix] [folder]: serves until it reads a line "quit" is read.</summary>
+        /// <summary>StoreApi.exe [prefix] [folder]: serves until it reads the line "quit".</summary>
         public static void Main(string[] args)
         {
             var prefix = args.Length > 0 ? args[0] : "http://127.0.0.1:18080/";

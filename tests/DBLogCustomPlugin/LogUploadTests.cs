@@ -22,10 +22,11 @@ namespace PeltaLin.Tests.DBLogCustomPlugin
     }
 
     [Collection("store api")]
-    public class LogUploadTests : IClassFixture<LogUploadHost>
+    public class LogUploadTests : IClassFixture<LogUploadHost>, IDisposable
     {
         private readonly LogUploadHost fixture;
         private readonly string appPath = Path.Combine(Path.GetTempPath(), "dblog-" + Guid.NewGuid().ToString("N"));
+        private readonly string clientPath = PosClientContext.ApplicationPath;
 
         public LogUploadTests(LogUploadHost fixture)
         {
@@ -34,6 +35,12 @@ namespace PeltaLin.Tests.DBLogCustomPlugin
             Directory.CreateDirectory(Path.Combine(appPath, "Logs"));
             File.WriteAllText(Path.Combine(appPath, "Logs", "a.log"), "first");
             File.WriteAllText(Path.Combine(appPath, "Logs", "b.log"), "second");
+        }
+
+        public void Dispose()
+        {
+            PosClientContext.ApplicationPath = clientPath;
+            Directory.Delete(appPath, true);
         }
 
         [Fact]
