@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using PeltaLin.Core;
 using PeltaLin.CustomerHistoryModule.Views;
@@ -10,23 +11,17 @@ namespace PeltaLin.CustomerHistoryModule.ViewModels
 {
     /// <summary>
     /// 会员充值历史
-    /// The member's recharges since StartDateTime, newest first, a page at a time: the view asks for
-    /// the next page (SearchNext) when its list is scrolled to the bottom.
+    /// The member's recharges since StartDateTime, newest first, a page at a time.
     /// </summary>
-    public class CustomerRechargeHistoryViewModel : Bindable
+    public class CustomerRechargeHistoryViewModel : PagedHistoryViewModel<CustomerRechargeLog, CustomerRechargeLog>
     {
         public const int PageSize = 20;
 
-        private readonly Customer customer;
-        private int pageIndex;
-        private bool isLoaded;
-
-        public CustomerRechargeHistoryViewModel(Customer customer)
+        public CustomerRechargeHistoryViewModel(Customer customer) : base(customer, PageSize)
         {
-            this.customer = customer;
         }
 
-        public ObservableCollection<CustomerRechargeLog> RechargeLogs { get; } = new ObservableCollection<CustomerRechargeLog>();
+        public ObservableCollection<CustomerRechargeLog> RechargeLogs { get { return Rows; } }
 
         private bool isRecharge;
         /// <summary>
@@ -39,84 +34,18 @@ namespace PeltaLin.CustomerHistoryModule.ViewModels
             {
                 isRecharge = value;
                 RaiseNotifyPropertyChanged("IsRecharge");
-                if (isRecharge && !isLoaded)
-                {
-                    Search();
-                }
+                OnShown(isRecharge);
             }
         }
 
-        private DateTime? startDateTime;
-        /// <summary>
-        /// 开始日期; a new date loads the list again from its first page.
-        /// </summary>
-        public DateTime? StartDateTime
+        protected override List<CustomerRechargeLog> QueryPage(long customerUid, DateTime? startDate, int pageIndex, int pageSize, out string message)
         {
-            get { return startDateTime; }
-            set
-            {
-                if (startDateTime == value)
-                {
-                    return;
-                }
-                startDateTime = value;
-                RaiseNotifyPropertyChanged("StartDateTime");
-                Search();
-            }
+            return ObjectsContainer.GetObject<ICustomerServices>().QueryRechargeLogs(customerUid, startDate, pageIndex, pageSize, out message);
         }
 
-        private bool hasMore = true;
-        /// <summary>
-        /// False once a page came back short: there is nothing more to load.
-        /// </summary>
-        public bool HasMore
+        protected override IEnumerable<CustomerRechargeLog> ToRows(CustomerRechargeLog log)
         {
-            get { return hasMore; }
-            private set { hasMore = value; RaiseNotifyPropertyChanged("HasMore"); }
-        }
-
-        private string errorMessage;
-        public string ErrorMessage
-        {
-            get { return errorMessage; }
-            private set { errorMessage = value; RaiseNotifyPropertyChanged("ErrorMessage"); }
-        }
-
-        /// <summary>
-        /// 查询: the list from its first page.
-        /// </summary>
-        public void Search()
-        {
-            isLoaded = true;
-            pageIndex = 0;
-            RechargeLogs.Clear();
-            HasMore = true;
-            SearchNext();
-        }
-
-        /// <summary>
-        /// 下一页: appends the next page; a failed query keeps the page to ask for again.
-        /// </summary>
-        public void SearchNext()
-        {
-            if (customer == null || !HasMore)
-            {
-                return;
-            }
-            var logs = ObjectsContainer.GetObject<ICustomerServices>()
-                                       .QueryRechargeLogs(customer.UId, StartDateTime, pageIndex + 1, PageSize, out string message);
-            if (logs == null)
-            {
-                ErrorMessage = message;
-                return;
-            }
-            ErrorMessage = null;
-            pageIndex++;
-            foreach (var log in logs)
-            {
-                RechargeLogs.Add(log);
-            }
-            HasMore = logs.Count == PageSize;
+            return new[] { log };
         }
 
         /// <summary>
@@ -138,7 +67,7 @@ namespace PeltaLin.CustomerHistoryModule.ViewModels
 
         private void ShowDetail(CustomerRechargeLog log)
         {
-            CustomerRechargeLogDetailView.ShowDialog(new CustomerRechargeLogDetailViewModel(log, customer),
+            CustomerRechargeLogDetailView.ShowDialog(new CustomerRechargeLogDetailViewModel(log, Customer),
                                                      CustomerHistoryViewModel.Current.Window);
         }
     }

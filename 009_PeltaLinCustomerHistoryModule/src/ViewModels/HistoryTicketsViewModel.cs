@@ -1,6 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using PeltaLin.Core;
+using System.Linq;
 using PeltaLin.Domain.Objects;
 using PeltaLin.Domain.Services;
 using PeltaLin.Infrastructure;
@@ -11,22 +12,17 @@ namespace PeltaLin.CustomerHistoryModule.ViewModels
     /// 会员消费历史
     /// The member's purchase tickets since StartDateTime, newest first, a page of tickets at a time;
     /// each product line of a ticket is one row (CustomerTicketItemViewModel), the first carrying the
-    /// ticket's head. The view asks for the next page when its list is scrolled to the bottom.
+    /// ticket's head.
     /// </summary>
-    public class HistoryTicketsViewModel : Bindable
+    public class HistoryTicketsViewModel : PagedHistoryViewModel<CustomerTicket, CustomerTicketItemViewModel>
     {
         public const int PageSize = 10;
 
-        private readonly Customer customer;
-        private int pageIndex;
-        private bool isLoaded;
-
-        public HistoryTicketsViewModel(Customer customer)
+        public HistoryTicketsViewModel(Customer customer) : base(customer, PageSize)
         {
-            this.customer = customer;
         }
 
-        public ObservableCollection<CustomerTicketItemViewModel> TicketItems { get; } = new ObservableCollection<CustomerTicketItemViewModel>();
+        public ObservableCollection<CustomerTicketItemViewModel> TicketItems { get { return Rows; } }
 
         private bool isTicket;
         /// <summary>
@@ -39,87 +35,26 @@ namespace PeltaLin.CustomerHistoryModule.ViewModels
             {
                 isTicket = value;
                 RaiseNotifyPropertyChanged("IsTicket");
-                if (isTicket && !isLoaded)
-                {
-                    queryTicketDataHistory();
-                }
+                OnShown(isTicket);
             }
         }
 
-        private DateTime? startDateTime;
         /// <summary>
-        /// 开始日期; a new date loads the list again from its first page.
-        /// </summary>
-        public DateTime? StartDateTime
-        {
-            get { return startDateTime; }
-            set
-            {
-                if (startDateTime == value)
-                {
-                    return;
-                }
-                startDateTime = value;
-                RaiseNotifyPropertyChanged("StartDateTime");
-                queryTicketDataHistory();
-            }
-        }
-
-        private bool hasMore = true;
-        /// <summary>
-        /// False once a page came back short: there is nothing more to load.
-        /// </summary>
-        public bool HasMore
-        {
-            get { return hasMore; }
-            private set { hasMore = value; RaiseNotifyPropertyChanged("HasMore"); }
-        }
-
-        private string errorMessage;
-        public string ErrorMessage
-        {
-            get { return errorMessage; }
-            private set { errorMessage = value; RaiseNotifyPropertyChanged("ErrorMessage"); }
-        }
-
-        /// <summary>
-        /// 查询消费历史: the list from its first page.
-        /// </summary>
-        public void queryTicketDataHistory()
-        {
-            isLoaded = true;
-            pageIndex = 0;
-            TicketItems.Clear();
-            HasMore = true;
-            queryNextTicketDataHistory();
-        }
-
-        /// <summary>
-        /// 下一页: appends the next page of tickets; a failed query keeps the page to ask for again.
+        /// 下一页 of the purchase list.
         /// </summary>
         public void queryNextTicketDataHistory()
         {
-            if (customer == null || !HasMore)
-            {
-                return;
-            }
-            var tickets = ObjectsContainer.GetObject<ICustomerServices>()
-                                          .QueryTickets(customer.UId, StartDateTime, pageIndex + 1, PageSize, out string message);
-            if (tickets == null)
-            {
-                ErrorMessage = message;
-                return;
-            }
-            ErrorMessage = null;
-            pageIndex++;
-            foreach (var ticket in tickets)
-            {
-                for (int i = 0; i < ticket.Items.Count; i++)
-                {
-                    TicketItems.Add(new CustomerTicketItemViewModel(ticket, ticket.Items[i], i == 0));
-                }
-            }
-            HasMore = tickets.Count == PageSize;
+            SearchNext();
+        }
+
+        protected override List<CustomerTicket> QueryPage(long customerUid, DateTime? startDate, int pageIndex, int pageSize, out string message)
+        {
+            return ObjectsContainer.GetObject<ICustomerServices>().QueryTickets(customerUid, startDate, pageIndex, pageSize, out message);
+        }
+
+        protected override IEnumerable<CustomerTicketItemViewModel> ToRows(CustomerTicket ticket)
+        {
+            return ticket.Items.Select((item, i) => new CustomerTicketItemViewModel(ticket, item, i == 0));
         }
     }
 }

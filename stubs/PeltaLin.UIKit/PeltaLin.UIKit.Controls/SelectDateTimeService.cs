@@ -13,13 +13,7 @@ namespace PeltaLin.UIKit.Controls
         public static DateTime? SelectDay(DateTime? now, DateTimeRange.Year DataRange, DateTimeRange.Month monthRange,
                                           Func<DateTime, bool> filter, Window parent, string style, string title = null)
         {
-            var calendar = new Calendar
-            {
-                DisplayDateStart = new DateTime(DataRange.From, monthRange.From, 1),
-                DisplayDateEnd = new DateTime(DataRange.To, monthRange.To, 1).AddMonths(1).AddDays(-1),
-                SelectedDate = now,
-                DisplayDate = now ?? DateTime.Now
-            };
+            var calendar = NewCalendar(now, DataRange, monthRange);
             var window = new Window { Title = title ?? "", Content = calendar, SizeToContent = SizeToContent.WidthAndHeight, Owner = parent };
             if (!string.IsNullOrEmpty(style) && Application.Current?.TryFindResource(style) is Style windowStyle)
             {
@@ -48,14 +42,19 @@ namespace PeltaLin.UIKit.Controls
         public static DateTime? SelectDayTime(DateTime? now, DateTimeRange.Year dataRange, DateTimeRange.Month monthRange, Func<DateTime, bool> filter,
                                               DateTimeRange.Hour hourRange, DateTimeRange.Minute minuteRange, Window parent, string style)
         {
-            var calendar = new Calendar
+            return Show(now, NewCalendar(now, dataRange, monthRange), hourRange, minuteRange, parent);
+        }
+
+        /// <summary>A calendar over the offered years and months, on the given day.</summary>
+        private static Calendar NewCalendar(DateTime? now, DateTimeRange.Year yearRange, DateTimeRange.Month monthRange)
+        {
+            return new Calendar
             {
-                DisplayDateStart = new DateTime(dataRange.From, monthRange.From, 1),
-                DisplayDateEnd = new DateTime(dataRange.To, monthRange.To, 1).AddMonths(1).AddDays(-1),
+                DisplayDateStart = new DateTime(yearRange.From, monthRange.From, 1),
+                DisplayDateEnd = new DateTime(yearRange.To, monthRange.To, 1).AddMonths(1).AddDays(-1),
                 SelectedDate = now?.Date,
                 DisplayDate = now ?? DateTime.Now
             };
-            return Show(now, calendar, hourRange, minuteRange, parent);
         }
 
         private static DateTime? Show(DateTime? now, Calendar calendar, DateTimeRange.Hour hourRange, DateTimeRange.Minute minuteRange, Window parent)
