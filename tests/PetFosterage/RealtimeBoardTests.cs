@@ -1,7 +1,11 @@
 using System;
 using System.Linq;
+using System.Reflection;
+using PeltaLin.Domain.Services;
+using PeltaLin.Infrastructure;
 using PeltaLin.PetFosterageModule.ViewModels;
 using PosTouch;
+using PosTouch.DAL;
 using Xunit;
 using static PeltaLin.Tests.PetFosterage.PetFosterageFixture;
 
@@ -48,7 +52,7 @@ namespace PeltaLin.Tests.PetFosterage
         }
 
         [Fact]
-        public void MergeTakesTheStaysOfOneMemberOnly()
+        public void MergeTakesTheStaysOfOneMemberIntoOneCheckout()
         {
             board.SearchKey = "张三";
             board.Refresh(out _);
@@ -64,6 +68,14 @@ namespace PeltaLin.Tests.PetFosterage
             board.RoomRows.Single(o => o.RoomName == "C2").OpenCommand.Execute(null);
             Assert.Contains("所选宠物不属于同一个会员，请重新选择", ViewController.Current.Messages);
             Assert.Equal("已选2只：咪咪、大黄", board.SelectedOperatePetNames);
+
+            // One checkout: both stays' lines on the client's cart, tied to one ticket (MergeConfirmCommand does
+            // this, then closes the client's WPF appointment window, which Mono lacks).
+            var ticket = new object[] { ObjectsContainer.GetObject<IPetAppointmentShoppingcartBridge>(true), false, null };
+            Assert.True((bool)typeof(PetFosterageRealtimeViewModel).GetMethod("BuildMergeTicket", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(board, ticket), (string)ticket[2]);
+            Assert.Equal(new[] { 501L, 501L }, GlobalProperty.CURRENTTICKET.Items.Select(o => o.BelongProduct.uId));
+            Assert.Equal(new long?[] { 1, 3 }, AppointmentStatusService.Rows.Select(o => o.AppointmentUId));
+            Assert.Single(AppointmentStatusService.Rows.Select(o => o.AppointmentTicketUId).Distinct());
 
             board.MergeCancelCommand.Execute(null);
             Assert.Equal("", board.SelectedOperatePetNames);

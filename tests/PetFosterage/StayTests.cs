@@ -119,7 +119,8 @@ namespace PeltaLin.Tests.PetFosterage
         public void ASavedStayOpensInViewModeWithItsMemberPetAndLines()
         {
             Reset(SavedStay());
-            var stay = Open(C1, SavedStay());
+            var saved = SavedStay();
+            var stay = Open(C1, saved);
 
             Assert.Equal("寄养详情", stay.PageTitle);
             Assert.Equal(new[] { "张三", "咪咪", "英短", "2" }, new[] { stay.CurrentCustomer.Name, stay.PetFosteragePetName, stay.PetFosteragePetTypeName, stay.PetFosteragePetSex });
@@ -134,6 +135,13 @@ namespace PeltaLin.Tests.PetFosterage
             stay.CancelPetFosterageEditCommand.Execute(null);
             Assert.Equal("每天梳毛", stay.Remark);
             Assert.True(stay.IsPetFosterageViewMode);
+
+            // A top-up while editing is sent to the PeltaLin API and raises the deposit (the save that sends it
+            // closes the WPF window).
+            stay.BeginPetFosterageEditCommand.Execute(null);
+            stay.SupplementPrepayAmount = 50m;
+            Assert.True((bool)Call(stay, "AddSupplementPrepayAmount", saved, null));
+            Assert.Equal(new decimal?[] { 150m, 150m, null }, new[] { stay.PrepayAount, AppointmentServices.Appointments.Single().prepayAount, stay.SupplementPrepayAmount });
         }
 
         [Fact]
