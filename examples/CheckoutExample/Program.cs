@@ -13,7 +13,8 @@ namespace CheckoutExample
     /// <summary>
     /// Does the client's part of a checkout: fills a database with a few rules, sets the engine's
     /// data provider, builds a basket of three products for a member and runs the library calls
-    /// the client makes: the offers, the discount, the offers still claimable and the points.
+    /// the client makes: the offers, the discount, the offers still claimable, the points, a stop
+    /// and the amounts each rule used.
     /// Usage: CheckoutExample [database file]
     /// </summary>
     internal static class Program
@@ -41,11 +42,35 @@ namespace CheckoutExample
                 Console.WriteLine("  {0,-30} {1,-28} selected={2} discount={3:0.00}", offer.RuleName, offer.DiscountType, offer.Selected, offer.DiscountMoney);
             }
 
+            // Job 2: the cashier switches the gift off and on again, then the combinations.
+            ExpectedMatchingRuleItem gift = offers.matchRuleItem(DiscountModelType.PROMOTION_GIFT, 12);
+            foreach (bool selected in new[] { false, true })
+            {
+                context = NewContext();
+                context.ExpectedRule = offers;
+                gift.Selected = selected;
+                offers.OperateExpectedRuleItem = gift;
+                DiscountSelector.Instance.setEffectDiscountRules(context);
+                Console.WriteLine("Gift {0}: total {1:0.00}", selected ? "on" : "off", offers.TotalAmount);
+            }
+            context = NewContext();
+            context.ExpectedRule = offers;
+            bool overLimit;
+            foreach (CombineResult combination in DiscountSelector.Instance.getCombineExpectedRules(context, out overLimit))
+            {
+                Console.WriteLine("  Combination {0,-60} {1,6:0.00}", string.Join(" + ", combination.ExpectedItems.Select(i => i.RuleName)), combination.TotalMoney);
+            }
+            // The back office's exchange: the member's points pay part of the sale.
+            context = NewContext();
+            context.ApplyCustomerPoint = true;
+            context.ApplyPointExchangeMoney = true;
+            context.ExpectedRule.addIfNotMatch(DiscountModelType.CUSTOMER_POINT_EXCHANGE_PRODUCT, 0L);
+            DiscountSelector.Instance.exchangeDiscountRules(context);
+            Console.WriteLine("With the back office's point exchange: total {0:0.00}", context.ExpectedRule.TotalAmount);
+
             // Job 1: the discount.
             context = NewContext();
-            AttachCalculator.Instance.attachBeforeCalculate(context);
-            DiscountResult result = DiscountService.Instance.calculateWithRules(context, DiscountRegistrator.Instance.initDiscountHandlerContext(context));
-            AttachCalculator.Instance.attachAfterCalculate(context, result);
+            DiscountResult result = Calculate(context);
             Console.WriteLine("Lines:");
             foreach (BasketItem item in result.DiscountBasketItems)
             {
@@ -65,7 +90,42 @@ namespace CheckoutExample
 
             // Job 4: points earned.
             Console.WriteLine("Points earned: {0:0.##}", new CustomerPointCalculator(context, result).calculatePoint());
+            DiscountContext pointContext = NewContext();
+            pointContext.ApplyCustomerPoint = true;
+            CustomerPointUseResult use = CustomerPointExchangeCalculator.Instance.getCustomerPointUseResult(DiscountModelType.CUSTOMER_POINT_EXCHANGE_MONEY, pointContext);
+            Console.WriteLine("Points usable: {0:0.##} pay {1:0.00}", use.UsePoint, use.DeductMoney);
+
+            // Job 5: the client stops a running calculation of its session.
+            DiscountContext stopped = NewContext();
+            stopped.SessionId = 77;
+            DiscountController.Instance.AddContext(stopped);
+            DiscountController.Instance.StopBySessionId(77);
+            try
+            {
+                Calculate(stopped);
+                Console.WriteLine("Session 77 not stopped");
+            }
+            catch (StopCalculateException)
+            {
+                Console.WriteLine("Session 77 stopped");
+            }
+            DiscountController.Instance.RemoveContext(stopped);
+
+            // Job 6: the amounts each rule used.
+            foreach (DiscountConfiguration configuration in result.getPromotionRuleConfigurationCount().Where(c => c.getUsedDiscountMoney(null) != 0))
+            {
+                Console.WriteLine("Used by {0,-30} {1,6:0.00} ({2} times)", configuration.Configuration.PromotionRule.Name ?? configuration.DiscountModelType.ToString(),
+                    configuration.getUsedDiscountMoney(null), configuration.UsedCount);
+            }
             return 0;
+        }
+
+        private static DiscountResult Calculate(DiscountContext context)
+        {
+            AttachCalculator.Instance.attachBeforeCalculate(context);
+            DiscountResult result = DiscountService.Instance.calculateWithRules(context, DiscountRegistrator.Instance.initDiscountHandlerContext(context));
+            AttachCalculator.Instance.attachAfterCalculate(context, result);
+            return result;
         }
 
         private static DiscountContext NewContext()
@@ -97,7 +157,7 @@ namespace CheckoutExample
 
         /// <summary>
         /// The rules: coffee at 80 percent, buy two breads and get a cake free, 5.00 back for
-        /// 15.00 spent (once), and a point per 10.00 for members.
+        /// 15.00 spent (once), and for members a point per 10.00 and 100 points worth 1.00.
         /// </summary>
         private static void Seed(string database)
         {
@@ -114,7 +174,7 @@ namespace CheckoutExample
                     "insert into promotionproductdiscount (uid, userId, promotionRuleUid, productUid, discount, discountType, requireAmount) values (21, 1, 11, 1, 80, 1, 0);" +
                     "insert into promotiongift (uid, userId, promotionRuleUid, basketProductsAndCount, giftProductsAndCount, basketProductOptionQuantity, giftProductOptionQuantity, limitTimes, promotionType) values (22, 1, 12, '2:2', '3:1', null, null, 1, 0);" +
                     "insert into promotioncashback (uid, userId, promotionRuleUid, requireAmount, backAmount, stackableQuantity) values (23, 1, 13, 15, 5, 1);" +
-                    "insert into customerpointrule (uid, userId, enablePointReward, pointRewardType, amountExchangePoint, discountNoPoint, barcodeProductPoint, lessDiscountNotPoint) values (31, 1, 1, 1, 10, 0, 0, 0);");
+                    "insert into customerpointrule (uid, userId, enablePointReward, pointRewardType, amountExchangePoint, enablePointExchange, pointExchangeType, pointExchangeAmount, amountToExchange, discountNoPoint, barcodeProductPoint, lessDiscountNotPoint) values (31, 1, 1, 1, 10, 1, 1, 100, 1, 0, 0, 0);");
             }
         }
 

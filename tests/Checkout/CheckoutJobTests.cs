@@ -148,5 +148,20 @@ namespace PeltaLin.Tests.Checkout
             Assert.Equal(15.55m, used[12]);
             Assert.Equal(5.00m, used[13]);
         }
+
+        [Fact]
+        public void Job6_AmountsUsedPerCoupon()
+        {
+            db.Rule(95, "PromotionProductDiscount", "tea coupon", "promotionCouponUid=900");
+            db.Execute("insert into promotioncoupon (uid, enable, name, startDate, endDate) values (900, 1, 'tea coupon', '2026-01-01', '2027-01-01');" +
+                       "insert into promotionproductdiscount (promotionRuleUid, productUid, discount, discountType, requireAmount) values (95, 4, 50, 1, 0);");
+            DiscountContext context = Context(Item(4, 10.00m, 2));
+            Coupon coupon = new Coupon { Code = "C1", PromotionCouponUid = 900 };
+            context.DiscountCredential.Coupons.Add(coupon);
+            DiscountResult result = Calculate(context);
+            // The coupon halves the two teas: 10.00 of 20.00.
+            var used = result.getPromotionRuleConfigurationCount().Single(c => c.Configuration.PromotionRule.Uid == 95).getUsedCouponDiscountMoneys();
+            Assert.Equal(10.00m, used[coupon]);
+        }
     }
 }

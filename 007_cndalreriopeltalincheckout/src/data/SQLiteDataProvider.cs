@@ -123,9 +123,13 @@ namespace cn.dalrerio.peltalin.checkout.data
             return text != null && DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out date) ? date : (DateTime?)null;
         }
 
-        private static string inList(IEnumerable<long> uids)
+        /// <summary>
+        /// The uids as parameters @Uid0, @Uid1, ... for an "in (...)" list.
+        /// </summary>
+        private static string inList(IEnumerable<long> uids, out SQLiteParameter[] param)
         {
-            return string.Join(",", uids.Select(u => u.ToString(CultureInfo.InvariantCulture)));
+            param = uids.Select((u, i) => new SQLiteParameter("@Uid" + i, u)).ToArray();
+            return string.Join(",", param.Select(p => p.ParameterName));
         }
 
         #endregion
@@ -197,7 +201,7 @@ namespace cn.dalrerio.peltalin.checkout.data
                         group.PromotionSecondProductHalfPrices.Add(new PromotionSecondProductHalfPrice { ProductUid = row.GetValue<long>("productUid") });
                     }
                     return 0;
-                }, "select promotionSecondProductHalfPriceGroupUid, productUid from promotionsecondproducthalfprice where promotionSecondProductHalfPriceGroupUid in (" + inList(dict.Keys) + ")");
+                }, "select promotionSecondProductHalfPriceGroupUid, productUid from promotionsecondproducthalfprice where promotionSecondProductHalfPriceGroupUid in (" + inList(dict.Keys, out SQLiteParameter[] uidParam) + ")", uidParam);
             }
             return groups;
         }
@@ -255,7 +259,7 @@ namespace cn.dalrerio.peltalin.checkout.data
                 return 0;
             }, "select c.uid, c.groupUid, c.productUid, c.productQuantity, c.additionMoney, pop.uid as packageUid, pop.optionQuantity "
                + "from promotioncombo c left join promotionoptionpackage pop on c.promotionOptionPackageUid = pop.uid "
-               + "where c.groupUid in (" + inList(dict.Keys) + ") order by c.uid");
+               + "where c.groupUid in (" + inList(dict.Keys, out SQLiteParameter[] uidParam) + ") order by c.uid", uidParam);
             return groups;
         }
 
@@ -303,7 +307,7 @@ namespace cn.dalrerio.peltalin.checkout.data
                         });
                     }
                     return 0;
-                }, "select promotiongradientdiscountUid, requireQuantity, discount, deductAmount, specialAmount, overRequireQuantity from promotiongradientdiscountitem where promotiongradientdiscountUid in (" + inList(dict.Keys) + ") order by requireQuantity");
+                }, "select promotiongradientdiscountUid, requireQuantity, discount, deductAmount, specialAmount, overRequireQuantity from promotiongradientdiscountitem where promotiongradientdiscountUid in (" + inList(dict.Keys, out SQLiteParameter[] uidParam) + ") order by requireQuantity", uidParam);
             }
             return promotions;
         }
@@ -710,7 +714,7 @@ namespace cn.dalrerio.peltalin.checkout.data
                         });
                     }
                     return 0;
-                }, "select * from customerpointexchangeruleitem where customerPointExchangeRuleUid in (" + inList(dict.Keys) + ")");
+                }, "select * from customerpointexchangeruleitem where customerPointExchangeRuleUid in (" + inList(dict.Keys, out SQLiteParameter[] uidParam) + ")", uidParam);
             }
             return rules;
         }

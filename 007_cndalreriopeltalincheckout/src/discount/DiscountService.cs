@@ -28,16 +28,6 @@ namespace cn.dalrerio.peltalin.checkout.discount
             get { return instance; }
         }
 
-        /// <summary>
-        /// Computes the discounts of the context's basket with the registered rules.
-        /// </summary>
-        public virtual DiscountResult calculate(DiscountContext context)
-        {
-            DiscountHandlerContext handlerContext = DiscountRegistrator.Instance.initDiscountHandlerContext(context);
-            handlerContext.initNormalPromotionHandlers(context);
-            return calculateWithRules(context, handlerContext);
-        }
-
         public virtual DiscountResult calculateWithRules(DiscountContext context, DiscountHandlerContext handlerContext)
         {
             DiscountController.Instance.AddContext(context);

@@ -253,10 +253,5 @@ namespace cn.dalrerio.peltalin.checkout.discount.handler
         {
             promotionReasons.Remove(configuration.PromotionRule.Uid);
         }
-
-        public virtual List<PromotionReason> PromotionReasons
-        {
-            get { return promotionReasons.Values.ToList(); }
-        }
     }
 }
