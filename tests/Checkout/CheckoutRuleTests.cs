@@ -197,6 +197,28 @@ namespace PeltaLin.Tests.Checkout
 
         #endregion
 
+        #region service fee
+
+        [Theory]
+        [InlineData(null, 1.60, 17.60)]
+        [InlineData("1", 2.00, 18.00)]
+        public void ServiceFee_OnTheDiscountedLinesUnlessConfig151(string config151, double fee, double total)
+        {
+            db.Rule(91, "PromotionProductDiscount", "coffee");
+            db.Execute("insert into promotionproductdiscount (promotionRuleUid, productUid, discount, discountType, requireAmount) values (91, 1, 80, 1, 0);");
+            if (config151 != null)
+            {
+                db.Execute("insert into userconfig (userId, configTypeNumber, configValue) values (1, 151, '" + config151 + "');");
+            }
+            DiscountContext context = Context(Item(1, 10m, 2));
+            context.ServiceFeeRate = 10;
+            DiscountResult result = Calculate(context);
+            Assert.Equal((decimal)fee, result.ServiceFee);
+            Assert.Equal((decimal)total, result.TotalAmount);
+        }
+
+        #endregion
+
         #region time
 
         [Theory]
