@@ -82,11 +82,12 @@ namespace CheckoutExample
             Console.WriteLine("Total {0:0.00} (before rounding {1:0.00}, rounding {2:0.00}, service fee {3:0.00})",
                 result.TotalAmount, result.TotalAmountWithoutRounding, result.Rounding, result.ServiceFee);
 
-            // Job 3: offers still claimable.
+            // Job 3: offers still claimable, on the basket alone and after the discount above.
             foreach (PromotionMatch match in PromotionMatchCalculator.Instance.calculate(NewContext(), null))
             {
                 Console.WriteLine("Claimable: {0} (shown: {1})", match.GetTitle(), match.IsDisplay());
             }
+            Console.WriteLine("Claimable after the discount: {0}", PromotionMatchCalculator.Instance.calculate(context, result).Count);
 
             // Job 4: points earned.
             Console.WriteLine("Points earned: {0:0.##}", new CustomerPointCalculator(context, result).calculatePoint());
