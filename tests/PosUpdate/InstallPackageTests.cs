@@ -65,6 +65,27 @@ namespace PeltaLin.Tests.PosUpdate
             }
         }
 
+        [Fact]
+        public void InitUpgradesTheHostDatabasesIntoNewOnesAndMovesTheOldAside()
+        {
+            using (var install = new OldInstallation("4.66.2.300"))
+            {
+                install.Write("old/host/Data/poscomm.db", "");
+                Directory.Move(Path.Combine(install.Old, "PosDB"), Path.Combine(install.Old, "host", "PosDB"));
+                PosClientContext.ApplicationPath = install.New;
+
+                Assert.True(package.Init(install.Old, install.New));
+
+                Assert.Equal("4.66.2.346", install.Scalar("host/PosDB/posDB.db", "SELECT version FROM owner"));
+                Assert.Equal("Tea", install.Scalar("host/PosDB/posDB.db", "SELECT name FROM product"));
+                // created afresh in the new schema (the copied old file was deleted), then filled
+                Assert.Equal(1L, install.Scalar("host/PosDB/posDB.db", "SELECT count(*) FROM pragma_table_info('owner') WHERE name = 'email'"));
+                var moved = Directory.GetDirectories(install.New + "_PreDB").Single();
+                Assert.True(File.Exists(Path.Combine(moved, "host", "PosDB", "posDB.db")));
+                Assert.True(File.Exists(Path.Combine(moved, "host", "Data", "poscomm.db")));
+            }
+        }
+
         [Theory]
         [InlineData("4.66.2.346")]
         [InlineData("4.66.2.400")]

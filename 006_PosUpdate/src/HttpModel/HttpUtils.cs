@@ -11,7 +11,7 @@ namespace PosUpdate.HttpModel
     {
         /// <summary>
         /// Sends json as the body of a request with the given method and timeout (ms). A reply with an
-        /// error status is returned like any other, so its body can be read; null when no reply came.
+        /// error status is returned like any other, so its body can be read; without a reply the WebException is thrown.
         /// </summary>
         public static HttpWebResponse HttpRequest(string url, string json, string method, int timeout)
         {
