@@ -13,18 +13,47 @@ namespace PeltaLin.Domain.Objects
         public static string ApplicationVersion { get; set; } = "1.0.0.0";
         public static bool UseTestMode { get; set; }
         public static string DeviceId { get; set; } = Environment.MachineName;
+        /// <summary>The edition (trade) of the account, which decides what the client offers.</summary>
+        public static IndustryVersion IndustryVersion { get; set; }
+        /// <summary>Where the print templates (DPT) are kept; empty for the client's folder.</summary>
+        public static string DptPrintTemplatePath { get; set; }
     }
 
     /// <summary>The signed-in store account.</summary>
     public static class SecurityContext
     {
         public static Owner Account { get; set; } = new Owner();
+
+        public static Cashier Cashier
+        {
+            get { return Cashier.Current; }
+        }
     }
 
+    /// <summary>The store account a client is signed in with: one row of the owner table.</summary>
     public class Owner
     {
         public string UserId { get; set; }
         public string Account { get; set; }
+        public string Version { get; set; }
+        public bool IsMaster { get; set; }
+        public string Password { get; set; }
+        public bool UseFreeTrialMode { get; set; }
+        public IndustryVersion IndustryVersion { get; set; }
+        public string Address { get; set; }
+        public int Enable { get; set; }
+        public string Ip { get; set; }
+        public string Company { get; set; }
+        public DateTime CreatedDatetime { get; set; }
+        public string Email { get; set; }
+        public bool IsChainStore { get; set; }
+        public int IsUserGroupParent { get; set; }
+        public string ManageSiteIndustry { get; set; }
+        public string ParentUserId { get; set; }
+        public string Tel { get; set; }
+        public int Vip { get; set; }
+        public string Number { get; set; }
+        public string SecondIndustry { get; set; }
     }
 
     /// <summary>What came with a server notice.</summary>
