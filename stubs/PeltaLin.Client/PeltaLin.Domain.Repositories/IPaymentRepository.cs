@@ -1,0 +1,12 @@
+// Stand-in for the POS client (PosTouch): the store's pay methods.
+using System.Collections.Generic;
+using PeltaLin.Domain.Objects;
+
+namespace PeltaLin.Domain.Repositories
+{
+    public interface IPaymentRepository
+    {
+        /// <summary>The third-party (WeChat, Alipay, ...) pay methods.</summary>
+        IEnumerable<PayMethodSwitch> GetThirdPayments(bool enabledOnly);
+    }
+}
