@@ -1,20 +1,21 @@
-// Stand-in for the POS client (PosTouch): the store's pay methods, which the client keeps in its database; here
-// a list that starts empty.
+// Stand-in for the POS client (PosTouch): the store's pay methods, in memory.
 using System.Collections.Generic;
+using System.Linq;
 using PeltaLin.Domain.Objects;
 
 namespace PeltaLin.Domain.Repositories.Implementations
 {
     public class PaymentRepository : IPaymentRepository
     {
-        public static List<PayMethodSwitch> ThirdPayments { get; } = new List<PayMethodSwitch>();
+        public static List<PayMethodSwitch> ThirdPayments { get; } = new List<PayMethodSwitch>
+        {
+            new PayMethodSwitch { PayMethodCode = 13, Name = "微信", PayChannel = PayChannel.微信, ThirdPayMode = ThirdPayMode.整单模式 },
+            new PayMethodSwitch { PayMethodCode = 14, Name = "支付宝", PayChannel = PayChannel.支付宝, ThirdPayMode = ThirdPayMode.整单模式 }
+        };
 
         public IEnumerable<PayMethodSwitch> GetThirdPayments(bool enabledOnly)
         {
-            lock (ThirdPayments)
-            {
-                return ThirdPayments.ToArray();
-            }
+            return ThirdPayments.ToList();
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the POS client (PosTouch): one of its repositories; the parts only map it, so it has no members here.
+// Stand-in for the POS client (PosTouch): the cash coupons on the till.
 namespace PeltaLin.Domain.Repositories
 {
     public interface ICashCouponRepository

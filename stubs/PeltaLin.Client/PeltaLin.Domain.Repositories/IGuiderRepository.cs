@@ -1,7 +1,10 @@
-// Stand-in for the POS client (PosTouch): one of its repositories; the parts only map it, so it has no members here.
+// Stand-in for the POS client (PosTouch): the store's guides and technicians.
+using PeltaLin.Domain.Objects;
+
 namespace PeltaLin.Domain.Repositories
 {
     public interface IGuiderRepository
     {
+        Guider GetGuiderByUId(long uid);
     }
 }

@@ -1,7 +1,10 @@
-// Stand-in for the POS client (PosTouch): one of its repositories; the parts only map it, so it has no members here.
+// Stand-in for the POS client (PosTouch): the held (hung) orders kept on the till.
 namespace PeltaLin.Domain.Repositories
 {
     public interface IHangOrderRepository
     {
+        string GetHangOrderTableNameByAppointmentUid(long appointmentUid);
+
+        bool IsExistHangOrderByAppointmentUid(long? appointmentUid);
     }
 }

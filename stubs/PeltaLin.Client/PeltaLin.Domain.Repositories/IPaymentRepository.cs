@@ -6,7 +6,7 @@ namespace PeltaLin.Domain.Repositories
 {
     public interface IPaymentRepository
     {
-        /// <summary>The third-party (WeChat, Alipay, ...) pay methods.</summary>
+        /// <summary>The third-party (WeChat, Alipay, ...) pay methods, with their channel and mode.</summary>
         IEnumerable<PayMethodSwitch> GetThirdPayments(bool enabledOnly);
     }
 }

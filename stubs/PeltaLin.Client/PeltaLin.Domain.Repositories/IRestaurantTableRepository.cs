@@ -1,7 +1,11 @@
-// Stand-in for the POS client (PosTouch): one of its repositories; the parts only map it, so it has no members here.
+// Stand-in for the POS client (PosTouch): rooms (tables) of areas.
+using System.Collections.Generic;
+using PeltaLin.Domain.Objects;
+
 namespace PeltaLin.Domain.Repositories
 {
     public interface IRestaurantTableRepository
     {
+        IEnumerable<RestaurantTable> GetRangesByAreaSort(int sortNo, long[] areaUids);
     }
 }

@@ -1,7 +1,8 @@
-// Stand-in for the POS client (PosTouch): one of its repositories; the parts only map it, so it has no members here.
+// Stand-in for the POS client (PosTouch): the store's options.
 namespace PeltaLin.Domain.Repositories
 {
     public interface IUserOptionRepository
     {
+        UserOption Get();
     }
 }
