@@ -24,6 +24,7 @@ namespace PosTouch
                 Console.WriteLine("menu {0}: {1}", (int)menu.MenuId, menu.Caption);
             }
             Console.WriteLine("commands: menu <caption> | notice <type> [content] | quit");
+            UiThread ui = null;
             string line;
             while ((line = Console.ReadLine()) != null)
             {
@@ -31,7 +32,18 @@ namespace PosTouch
                 switch (parts[0])
                 {
                     case "menu" when parts.Length > 1:
-                        Console.WriteLine(host.RunMenu(string.Join(" ", parts.Skip(1))) ? "menu done" : "no such menu");
+                        // On the UI thread, as a click in the client would; the console stays free meanwhile.
+                        var caption = string.Join(" ", parts.Skip(1));
+                        try
+                        {
+                            ui = ui ?? new UiThread();
+                            ui.Post(() => Console.WriteLine(host.RunMenu(caption) ? "menu done" : "no such menu"));
+                        }
+                        catch (InvalidOperationException)
+                        {
+                            // No display for windows: the menu runs on the console thread.
+                            Console.WriteLine(host.RunMenu(caption) ? "menu done" : "no such menu");
+                        }
                         break;
                     case "notice" when parts.Length > 1 && int.TryParse(parts[1], out var type):
                         Console.WriteLine("notice {0} taken by {1} subscriber(s)", type, host.DeliverNotice(type, parts.Length > 2 ? parts[2] : ""));

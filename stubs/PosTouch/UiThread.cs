@@ -1,0 +1,65 @@
+// Stand-in for the POS client (PosTouch.exe): its UI thread. The client runs its menus on the UI thread, whose
+// message loop keeps running for the windows the plug-ins open (also while a modal one is open, and after it is
+// hidden), while server notices arrive on other threads.
+using System;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace PosTouch
+{
+    public sealed class UiThread : IDisposable
+    {
+        private readonly Thread thread;
+        private SynchronizationContext context;
+
+        public UiThread()
+        {
+            using (var ready = new ManualResetEventSlim())
+            {
+                Exception failure = null;
+                thread = new Thread(() =>
+                {
+                    try
+                    {
+                        context = new WindowsFormsSynchronizationContext();
+                        SynchronizationContext.SetSynchronizationContext(context);
+                    }
+                    catch (Exception ex)
+                    {
+                        failure = ex;
+                        ready.Set();
+                        return;
+                    }
+                    ready.Set();
+                    Application.Run();
+                }) { IsBackground = true, Name = "PosTouch UI" };
+                thread.SetApartmentState(ApartmentState.STA);
+                thread.Start();
+                ready.Wait();
+                if (failure != null)
+                {
+                    throw new InvalidOperationException("no UI thread: " + failure.Message, failure);
+                }
+            }
+        }
+
+        /// <summary>Runs the action on the UI thread and returns at once.</summary>
+        public void Post(Action action)
+        {
+            context.Post(_ => action(), null);
+        }
+
+        /// <summary>Runs the function on the UI thread and waits for its result.</summary>
+        public T Send<T>(Func<T> function)
+        {
+            T result = default(T);
+            context.Send(_ => result = function(), null);
+            return result;
+        }
+
+        public void Dispose()
+        {
+            context?.Post(_ => Application.ExitThread(), null);
+        }
+    }
+}
