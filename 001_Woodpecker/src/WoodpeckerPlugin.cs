@@ -75,7 +75,7 @@ namespace Woodpecker
         {
             // A running cashier process takes priority over the registry and yields a single
             // entry.
-            var peltalinProcess = System.Diagnostics.Process.GetProcessesByName(PELTALIN_PROCESS_NAME);
+            var peltalinProcess = System.Diagnostics.Process.GetProcessesByName(Path.GetFileNameWithoutExtension(PELTALIN_PROCESS_NAME));
             if (peltalinProcess.Count() > 0)
             {
                 var fileName = peltalinProcess.First().StartInfo.FileName;

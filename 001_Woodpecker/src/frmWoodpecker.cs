@@ -91,6 +91,7 @@ namespace Woodpecker
         {
             set
             {                
+                pwdTextBox.Text += " " + value;
             }
         }
 
@@ -268,7 +269,7 @@ namespace Woodpecker
             LogHelper.LogInfo(string.Format("## 前端页面修改: {0} | Info: {1} ".Localize(), status, info), null);
             if (status == WoodPeckerMsgManage.MsgManageState.CONNECTED)
             {
-                // pwdTextBox shows the uid, and pbtnSure_Click copies that text.
+                // pwdTextBox shows the uid and then the passcode, and pbtnSure_Click copies that text.
                 this.uid = m_woodPeckerMsgManage.m_uid;
                 this.passcode = m_woodPeckerMsgManage.m_passcode;
                 this.outDatePanel.Hide();

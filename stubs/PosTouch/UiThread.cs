@@ -10,7 +10,9 @@ namespace PosTouch
     public sealed class UiThread : IDisposable
     {
         private readonly Thread thread;
-        private SynchronizationContext context;
+        // Calls are marshalled through a control made on the UI thread (Mono's WindowsFormsSynchronizationContext
+        // is shared by all threads, so it would not reach this one).
+        private Control invoker;
 
         public UiThread()
         {
@@ -21,8 +23,9 @@ namespace PosTouch
                 {
                     try
                     {
-                        context = new WindowsFormsSynchronizationContext();
-                        SynchronizationContext.SetSynchronizationContext(context);
+                        invoker = new Control();
+                        invoker.CreateControl();
+                        var handle = invoker.Handle;
                     }
                     catch (Exception ex)
                     {
@@ -46,20 +49,18 @@ namespace PosTouch
         /// <summary>Runs the action on the UI thread and returns at once.</summary>
         public void Post(Action action)
         {
-            context.Post(_ => action(), null);
+            invoker.BeginInvoke(action);
         }
 
         /// <summary>Runs the function on the UI thread and waits for its result.</summary>
         public T Send<T>(Func<T> function)
         {
-            T result = default(T);
-            context.Send(_ => result = function(), null);
-            return result;
+            return (T)invoker.Invoke(function);
         }
 
         public void Dispose()
         {
-            context?.Post(_ => Application.ExitThread(), null);
+            invoker?.BeginInvoke(new Action(Application.ExitThread));
         }
     }
 }

@@ -35,8 +35,9 @@ namespace WoodpeckerServer
         public bool RefuseLogin { get; set; }
         /// <summary>The login requests received (JSON).</summary>
         public List<string> Logins { get; } = new List<string>();
-        /// <summary>Set when a client's session is open (its first heartbeat).</summary>
-        public ManualResetEventSlim SessionOpened { get; } = new ManualResetEventSlim();
+        /// <summary>How many client sessions were opened (a session opens with the client's first heartbeat).</summary>
+        public int Sessions => sessions;
+        private int sessions;
         public Action<string> Log { get; set; } = Console.WriteLine;
 
         /// <param name="loginPrefix">e.g. "http://127.0.0.1:18110/"</param>
@@ -210,7 +211,7 @@ namespace WoodpeckerServer
                             opened = true;
                             Log(string.Format("session of {0} (device {1}, client type {2})", frame["user"], frame["guid"], frame["clientType"]));
                             Write(new JObject { ["op"] = "LOGINED", ["info"] = Uid });
-                            SessionOpened.Set();
+                            Interlocked.Increment(ref sessions);
                             break;
                         case "DATA":
                             string data = (string)frame["data"];

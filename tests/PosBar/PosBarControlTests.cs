@@ -7,7 +7,9 @@ using Xunit;
 
 namespace PeltaLin.Tests.PosBar
 {
-    /// <summary>The controls drawn to bitmaps and driven through their own events (under Xvfb).</summary>
+    /// <summary>The controls drawn to bitmaps and driven through their own events (under Xvfb). They run apart from
+    /// the other WinForms tests (the plug-in window on its UI thread), in the collection that runs one at a time.</summary>
+    [Collection("pos client services")]
     public class PosBarControlTests
     {
         private static Bitmap Draw(Control control)

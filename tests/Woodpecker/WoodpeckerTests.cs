@@ -1,0 +1,204 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Newtonsoft.Json.Linq;
+using PeltaLin.Domain.Objects;
+using PeltaLin.PluginManage;
+using PosBar;
+using PosTouch;
+using Woodpecker;
+using WoodpeckerServer;
+using Xunit;
+
+namespace PeltaLin.Tests.Woodpecker
+{
+    /// <summary>PosTouch loads the plug-in and runs its menu on the UI thread; the window logs in to the
+    /// diagnosis-service stand-in (login on 18120, messages on 18121, as tests/App.config names it).</summary>
+    public class WoodpeckerHost : IDisposable
+    {
+        public DiagnosisServer Server { get; } = new DiagnosisServer("http://127.0.0.1:18120/", 18121) { Log = _ => { } };
+        public PosTouchHost Host { get; } = new PosTouchHost();
+        public UiThread Ui { get; }
+        private readonly Owner account = SecurityContext.Account;
+
+        public WoodpeckerHost()
+        {
+            Server.Start();
+            SecurityContext.Account = new Owner { UserId = "10001", Account = "test-store" };
+            Host.Load(new[] { typeof(WoodpeckerPlugin).Assembly.Location });
+            Ui = new UiThread();
+            Ui.Post(() => Host.RunMenu("远程诊断工具"));
+            WaitConnected();
+        }
+
+        public frmWoodpecker Form => frmWoodpecker.GetInstance();
+
+        public WoodPeckerMsgManage Manager => (WoodPeckerMsgManage)typeof(frmWoodpecker)
+            .GetField("m_woodPeckerMsgManage", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+
+        /// <summary>A control of the window, read on the UI thread.</summary>
+        public T OnUi<T>(string control, Func<Control, T> read)
+        {
+            return Ui.Send(() => read(Form.Controls.Find(control, true).Single()));
+        }
+
+        public static void Wait(Func<bool> condition, string what)
+        {
+            Wait(condition, () => what);
+        }
+
+        public static void Wait(Func<bool> condition, Func<string> what)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!condition())
+            {
+                Assert.True(watch.ElapsedMilliseconds < 15000, "timed out waiting for " + what());
+                Thread.Sleep(50);
+            }
+        }
+
+        /// <summary>Waits until the window shows a session: the copy button enabled.</summary>
+        public void WaitConnected()
+        {
+            Wait(() => Form != null && OnUi("pbtnCopy", c => c.Enabled && c.Text == "复制ID及动态码"),
+                 () => "the session ID; the window shows: " + (Form == null ? "nothing" : OnUi("outDatePanel", c => c.Text)));
+        }
+
+        /// <summary>Logs in again when an earlier test left the window in another state.</summary>
+        public void EnsureConnected()
+        {
+            if (!OnUi("pbtnCopy", c => c.Enabled && c.Text == "复制ID及动态码"))
+            {
+                Manager.Login();
+                WaitConnected();
+            }
+        }
+
+        public void Dispose()
+        {
+            Manager?.Dispose();
+            Ui.Send(() => { Form?.Hide(); return 0; });
+            Ui.Dispose();
+            Server.Dispose();
+            SecurityContext.Account = account;
+        }
+    }
+
+    [Collection("pos client services")]
+    public class WoodpeckerTests : IClassFixture<WoodpeckerHost>
+    {
+        private readonly WoodpeckerHost fixture;
+
+        public WoodpeckerTests(WoodpeckerHost fixture)
+        {
+            this.fixture = fixture;
+            fixture.EnsureConnected();
+        }
+
+        [Fact]
+        public void MenuOpensTheWindowWhichLogsInAndShowsTheSessionToCopy()
+        {
+            var server = fixture.Server;
+            var login = JObject.Parse(server.Logins.Last());
+            Assert.Equal(PosClientContext.DeviceId, (string)login["guid"]);
+            Assert.Equal(10001, (int)login["userId"]);
+            Assert.Equal("test-store", (string)login["loginUser"]);
+            Assert.Equal(server.Uid + " " + server.Passcode, fixture.OnUi("pwdTextBox", c => c.Text));
+
+            // The copy button puts ID and code on the clipboard, then confirms in a message box.
+            fixture.Ui.Post(() => ((PushButton)fixture.Form.Controls.Find("pbtnCopy", true)[0]).SendClick());
+            WoodpeckerHost.Wait(() => fixture.Ui.Send(() => Application.OpenForms.Count > 1), "the message box");
+            Assert.Equal(server.Uid + " " + server.Passcode, fixture.Ui.Send(() => Clipboard.GetText()));
+            fixture.Ui.Send(() => { Application.OpenForms.Cast<Form>().First(f => f != fixture.Form).Close(); return 0; });
+        }
+
+        [Fact]
+        public void ServiceCommandsAreAnsweredWithTheirSeq()
+        {
+            var server = fixture.Server;
+            int seq = server.Send("GET_DB_STATE");
+            var reply = server.NextReply(10000);
+            Assert.Equal(seq, (int)reply["seq"]);
+            Assert.Equal("NOP", (string)reply["commandType"]);
+            Assert.Equal("IDLE", (string)reply["commandInfos"]["STATE"]);
+
+            seq = server.Send("GET_DEVICES_INFO");
+            reply = server.NextReply(10000);
+            Assert.Equal(seq, (int)reply["seq"]);
+            Assert.Equal(13, JArray.Parse((string)reply["commandInfos"]["TicketSize"]).Count);
+            Assert.Equal("微信", (string)JArray.Parse((string)reply["commandInfos"]["WechatPayChannel"])[0]["value"]);
+        }
+
+        [Fact]
+        public void CommandWhoseHandlerThrowsShowsExecuteError()
+        {
+            var cashier = Cashier.Current;
+            Cashier.Current = null;
+            try
+            {
+                fixture.Server.Send("GET_BASE_INFO");
+                WoodpeckerHost.Wait(() => fixture.OnUi("labelX2", c => c.Text.StartsWith("远程协助时出错")), "the error line");
+                Assert.False(fixture.OnUi("pbtnCopy", c => c.Enabled));
+                Assert.Null(fixture.Server.NextReply(300));
+            }
+            finally
+            {
+                Cashier.Current = cashier;
+            }
+        }
+
+        [Fact]
+        public void FailedLoginShowsFailAndRetryLogsInAgain()
+        {
+            var server = fixture.Server;
+            server.RefuseLogin = true;
+            fixture.Manager.Login();
+            WoodpeckerHost.Wait(() => fixture.OnUi("pbtnCopy", c => c.Enabled && c.Text == "点我重试"), "the retry button");
+            Assert.Equal("动态码获取失败:请求登录证书失败.", fixture.OnUi("outDatePanel", c => c.Text));
+
+            server.RefuseLogin = false;
+            server.Uid = "700000001";
+            fixture.Ui.Post(() => ((PushButton)fixture.Form.Controls.Find("pbtnCopy", true)[0]).SendClick());
+            fixture.WaitConnected();
+            Assert.StartsWith("700000001 ", fixture.OnUi("pwdTextBox", c => c.Text));
+        }
+
+        [Fact]
+        public void LoginNoticeGivesTheSameLoginAnswer()
+        {
+            var server = fixture.Server;
+            server.Uid = "555000111";
+            int sessions = server.Sessions;
+            Assert.Equal(1, fixture.Host.DeliverNotice((int)NotifyTypes.WOODPECKER_LOGINNOTIFY, server.LoginAnswer()));
+            WoodpeckerHost.Wait(() => server.Sessions > sessions, "a new session");
+            fixture.WaitConnected();
+            Assert.StartsWith("555000111 ", fixture.OnUi("pwdTextBox", c => c.Text));
+        }
+
+        [Fact]
+        public void PluginViewConfigVersionAndInstallPath()
+        {
+            var plugin = new WoodpeckerPlugin();
+            var config = plugin.LoadPluginViewConfigs().Single();
+            Assert.Equal("Woodpecker", config.Key);
+            Assert.Same(plugin, plugin.CreatePluginView(config));
+            Assert.Null(plugin.CreatePluginView(new PluginViewConfig { Key = "other" }));
+            Assert.True(plugin.ConfirmVersion("2.1", "2.0.5"));
+            Assert.False(plugin.ConfirmVersion("1.9", "2.0"));
+
+            // A running cashier (PosTouch) gives its one entry; without one the registry is read, and Linux has no
+            // such key there.
+            if (Process.GetProcessesByName("PosTouch").Length > 0)
+            {
+                Assert.Single(WoodpeckerPlugin.GetPeltalinInstallPath());
+            }
+            else
+            {
+                Assert.Throws<NullReferenceException>(() => WoodpeckerPlugin.GetPeltalinInstallPath());
+            }
+        }
+    }
+}
