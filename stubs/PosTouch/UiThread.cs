@@ -58,9 +58,15 @@ namespace PosTouch
             return (T)invoker.Invoke(function);
         }
 
+        /// <summary>Ends the message loop and waits (up to 5 s) for the thread to end.</summary>
         public void Dispose()
         {
-            invoker?.BeginInvoke(new Action(Application.ExitThread));
+            invoker?.BeginInvoke(new Action(() =>
+            {
+                invoker.Dispose();
+                Application.ExitThread();
+            }));
+            thread.Join(5000);
         }
     }
 }

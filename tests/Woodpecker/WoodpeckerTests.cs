@@ -23,6 +23,7 @@ namespace PeltaLin.Tests.Woodpecker
         public PosTouchHost Host { get; } = new PosTouchHost();
         public UiThread Ui { get; }
         private readonly Owner account = SecurityContext.Account;
+        private readonly ManualResetEventSlim menuReturned = new ManualResetEventSlim();
 
         public WoodpeckerHost()
         {
@@ -30,7 +31,11 @@ namespace PeltaLin.Tests.Woodpecker
             SecurityContext.Account = new Owner { UserId = "10001", Account = "test-store" };
             Host.Load(new[] { typeof(WoodpeckerPlugin).Assembly.Location });
             Ui = new UiThread();
-            Ui.Post(() => Host.RunMenu("远程诊断工具"));
+            Ui.Post(() =>
+            {
+                Host.RunMenu("远程诊断工具");
+                menuReturned.Set();
+            });
             WaitConnected();
         }
 
@@ -42,7 +47,26 @@ namespace PeltaLin.Tests.Woodpecker
         /// <summary>A control of the window, read on the UI thread.</summary>
         public T OnUi<T>(string control, Func<Control, T> read)
         {
-            return Ui.Send(() => read(Form.Controls.Find(control, true).Single()));
+            return OnUi(() => read(Form.Controls.Find(control, true).Single()));
+        }
+
+        /// <summary>Runs the function on the UI thread; fails after 10 s instead of waiting for ever.</summary>
+        public T OnUi<T>(Func<T> function)
+        {
+            T result = default(T);
+            Exception error = null;
+            using (var done = new ManualResetEventSlim())
+            {
+                Ui.Post(() =>
+                {
+                    try { result = function(); }
+                    catch (Exception ex) { error = ex; }
+                    finally { done.Set(); }
+                });
+                Assert.True(done.Wait(10000), "the UI thread did not answer");
+            }
+            if (error != null) throw new InvalidOperationException(error.Message, error);
+            return result;
         }
 
         public static void Wait(Func<bool> condition, string what)
@@ -79,8 +103,12 @@ namespace PeltaLin.Tests.Woodpecker
 
         public void Dispose()
         {
+            // The session ends, the hidden window ends the menu's dialog and goes, then the UI thread ends.
             Manager?.Dispose();
-            Ui.Send(() => { Form?.Hide(); return 0; });
+            var form = Form;
+            Ui.Post(() => form?.Hide());
+            menuReturned.Wait(5000);
+            Ui.Post(() => form?.Dispose());
             Ui.Dispose();
             Server.Dispose();
             SecurityContext.Account = account;
@@ -110,9 +138,9 @@ namespace PeltaLin.Tests.Woodpecker
 
             // The copy button puts ID and code on the clipboard, then confirms in a message box.
             fixture.Ui.Post(() => ((PushButton)fixture.Form.Controls.Find("pbtnCopy", true)[0]).SendClick());
-            WoodpeckerHost.Wait(() => fixture.Ui.Send(() => Application.OpenForms.Count > 1), "the message box");
-            Assert.Equal(server.Uid + " " + server.Passcode, fixture.Ui.Send(() => Clipboard.GetText()));
-            fixture.Ui.Send(() => { Application.OpenForms.Cast<Form>().First(f => f != fixture.Form).Close(); return 0; });
+            WoodpeckerHost.Wait(() => fixture.OnUi(() => Application.OpenForms.Count > 1), "the message box");
+            Assert.Equal(server.Uid + " " + server.Passcode, fixture.OnUi(() => Clipboard.GetText()));
+            fixture.OnUi(() => { Application.OpenForms.Cast<Form>().First(f => f != fixture.Form).Close(); return 0; });
         }
 
         [Fact]
