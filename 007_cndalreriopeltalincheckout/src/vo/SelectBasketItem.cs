@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using cn.dalrerio.peltalin.checkout.util;
 
 namespace cn.dalrerio.peltalin.checkout.vo
@@ -15,6 +16,8 @@ namespace cn.dalrerio.peltalin.checkout.vo
         public Dictionary<ShoppingCard, decimal> SelectShoppingCards { get; set; } = new Dictionary<ShoppingCard, decimal>();
 
         public Dictionary<CustomerPrivilegeCardItem, int> SelectPrivilegeCards { get; set; } = new Dictionary<CustomerPrivilegeCardItem, int>();
+
+        public long CustomerPrivilegeCardItemId { get { return SelectPrivilegeCards.Count > 0 ? SelectPrivilegeCards.Keys.First().id : 0; } }
 
         public decimal UseQuantity { get; set; } = 0;
 

@@ -5,6 +5,8 @@ namespace PeltaLin.Domain.Objects
     {
         CustomerCardMaintenance,
         CreativeVirtualCardSwip,
-        正常商品销售_增加会员
+        正常商品销售_增加会员,
+        OpPrivilegeCardValidity,
+        RefundPrivilegeCard
     }
 }

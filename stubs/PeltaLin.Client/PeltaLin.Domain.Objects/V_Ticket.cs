@@ -16,5 +16,7 @@ namespace PeltaLin.Domain.Objects
         public DateTime? ReservationEndTime { get; set; }
         public int? ReservationDeliveryType { get; set; }
         public List<V_TicketItem> Items { get; set; }
+        /// <summary>The member's privilege cards applied to this sale.</summary>
+        public List<CustomerPrivilegeCard> SelectedCustomerPirvilegeCards { get; set; } = new List<CustomerPrivilegeCard>();
     }
 }

@@ -16,5 +16,10 @@ namespace PeltaLin.Domain.Repositories.Implementations
         {
             return Guiders.FirstOrDefault(o => o.UId == uid);
         }
+
+        public List<Guider> GetGuiders()
+        {
+            return Guiders.ToList();
+        }
     }
 }

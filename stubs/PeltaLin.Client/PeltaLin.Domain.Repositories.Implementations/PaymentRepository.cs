@@ -13,9 +13,20 @@ namespace PeltaLin.Domain.Repositories.Implementations
             new PayMethodSwitch { PayMethodCode = 14, Name = "支付宝", PayChannel = PayChannel.支付宝, ThirdPayMode = ThirdPayMode.整单模式 }
         };
 
+        public static List<PayMethod> OwnPayments { get; } = new List<PayMethod>
+        {
+            new PayMethod { PayMethodCode = 1, Name = "现金" },
+            new PayMethod { PayMethodCode = 3, Name = "银行卡" }
+        };
+
         public IEnumerable<PayMethodSwitch> GetThirdPayments(bool enabledOnly)
         {
             return ThirdPayments.ToList();
+        }
+
+        public IEnumerable<PayMethod> GetPayMethods(bool enabledOnly)
+        {
+            return OwnPayments.Concat<PayMethod>(ThirdPayments).ToList();
         }
     }
 }

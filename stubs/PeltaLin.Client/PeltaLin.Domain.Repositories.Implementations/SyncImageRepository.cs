@@ -1,4 +1,4 @@
-// Stand-in for the POS client (PosTouch): one of its repositories; the parts only map it, so it has no members here.
+// Stand-in for the POS client (PosTouch): the repository of the client's SyncImage table; no member is called by the parts yet.
 namespace PeltaLin.Domain.Repositories.Implementations
 {
     public class SyncImageRepository : ISyncImageRepository

@@ -8,5 +8,8 @@ namespace PeltaLin.Domain.Repositories
     {
         /// <summary>The third-party (WeChat, Alipay, ...) pay methods, with their channel and mode.</summary>
         IEnumerable<PayMethodSwitch> GetThirdPayments(bool enabledOnly);
+
+        /// <summary>All the store's pay methods (cash, bank card and the third-party ones).</summary>
+        IEnumerable<PayMethod> GetPayMethods(bool enabledOnly);
     }
 }

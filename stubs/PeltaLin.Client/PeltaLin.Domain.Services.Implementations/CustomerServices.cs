@@ -14,6 +14,9 @@ namespace PeltaLin.Domain.Services.Implementations
         public List<CustomerRechargeLog> RechargeLogs { get; } = new List<CustomerRechargeLog>();
         public List<CustomerTicket> Tickets { get; } = new List<CustomerTicket>();
         public List<CustomerPayUpgradeLog> PayUpgradeLogs { get; } = new List<CustomerPayUpgradeLog>();
+        public List<PrivilegeCardRule> PrivilegeCardRules { get; } = new List<PrivilegeCardRule>();
+        /// <summary>The privilege cards by member uid.</summary>
+        public Dictionary<long, List<CustomerPrivilegeCard>> CustomerPrivilegeCards { get; } = new Dictionary<long, List<CustomerPrivilegeCard>>();
 
         public List<Customer> SearchCustomers(string key, out string errorMessage)
         {
@@ -86,6 +89,105 @@ namespace PeltaLin.Domain.Services.Implementations
         {
             var customer = Customers.FirstOrDefault(c => c.UId == customerUid);
             return new ServiceResult<Customer> { success = customer != null, data = customer };
+        }
+
+        public List<CustomerPrivilegeCard> GetCustomerPrivilegeCards(long customerUid, out string msg)
+        {
+            msg = null;
+            lock (CustomerPrivilegeCards)
+            {
+                return CustomerPrivilegeCards.TryGetValue(customerUid, out var cards) ? cards.ToList() : new List<CustomerPrivilegeCard>();
+            }
+        }
+
+        public List<PrivilegeCardRule> GetPrivilegeCardRules(out string msg)
+        {
+            msg = null;
+            return PrivilegeCardRules.ToList();
+        }
+
+        /// <summary>Status 5 is activated.</summary>
+        public bool ActivatePrivilegeCard(ActivatePrivilegeCardRequestModel requestModel, out string msg)
+        {
+            var card = FindPrivilegeCard(requestModel.privilegeCardUid, out msg);
+            if (card == null)
+            {
+                return false;
+            }
+            card.status = 5;
+            return true;
+        }
+
+        /// <summary>A new, not yet activated card of the rule, valid from today for the rule's days.</summary>
+        public bool BuyPrivilegeCard(BuyPrivilegeCardRequestModel requestModel, out string msg)
+        {
+            msg = null;
+            var rule = PrivilegeCardRules.FirstOrDefault(r => r.uid == requestModel.privilegeCardRuleUid);
+            if (rule == null)
+            {
+                msg = "权益卡不存在！";
+                return false;
+            }
+            var card = new CustomerPrivilegeCard
+            {
+                cardRuleUid = rule.uid,
+                buyPrice = requestModel.payAmount,
+                avaliableStartTime = DateTime.Now.Date,
+                avaliableEndTime = rule.avaliableDays.HasValue ? DateTime.Now.Date.AddDays(rule.avaliableDays.Value) : (DateTime?)null,
+                status = 0
+            };
+            lock (CustomerPrivilegeCards)
+            {
+                card.uid = CustomerPrivilegeCards.Values.SelectMany(c => c).Select(c => c.uid).DefaultIfEmpty(0).Max() + 1;
+                if (!CustomerPrivilegeCards.TryGetValue(requestModel.customerUid, out var cards))
+                {
+                    CustomerPrivilegeCards[requestModel.customerUid] = cards = new List<CustomerPrivilegeCard>();
+                }
+                cards.Add(card);
+            }
+            return true;
+        }
+
+        public bool ExtendPrivilegeCard(ExtendPrivilegeCardRequestModel requestModel, out string msg)
+        {
+            var card = FindPrivilegeCard(requestModel.privilegeCardUid, out msg);
+            if (card == null)
+            {
+                return false;
+            }
+            card.avaliableStartTime = requestModel.avaliableStartTime;
+            card.avaliableEndTime = requestModel.avaliableEndTime;
+            return true;
+        }
+
+        /// <summary>A refunded card is gone from the member's cards.</summary>
+        public bool RefundPrivilegeCard(RefundPrivilegeCardRequestModel requestModel, out string msg)
+        {
+            msg = null;
+            lock (CustomerPrivilegeCards)
+            {
+                if (CustomerPrivilegeCards.TryGetValue(requestModel.customerUid, out var cards)
+                    && cards.RemoveAll(c => c.uid == requestModel.privilegeCardUid) > 0)
+                {
+                    return true;
+                }
+            }
+            msg = "权益卡不存在！";
+            return false;
+        }
+
+        private CustomerPrivilegeCard FindPrivilegeCard(long privilegeCardUid, out string msg)
+        {
+            msg = null;
+            lock (CustomerPrivilegeCards)
+            {
+                var card = CustomerPrivilegeCards.Values.SelectMany(c => c).FirstOrDefault(c => c.uid == privilegeCardUid);
+                if (card == null)
+                {
+                    msg = "权益卡不存在！";
+                }
+                return card;
+            }
         }
 
         private static List<T> Page<T>(IEnumerable<T> items, int pageIndex, int pageSize)

@@ -31,5 +31,19 @@ namespace PeltaLin.Domain.Services
         void RefreshAttachedInfo(Customer customer);
 
         ServiceResult<Customer> QueryCustomerByUid(long customerUid, int queryType);
+
+        /// <summary>The member's privilege cards; null and a message on failure.</summary>
+        List<CustomerPrivilegeCard> GetCustomerPrivilegeCards(long customerUid, out string msg);
+
+        /// <summary>The privilege card rules, on sale or not (cards sold earlier name theirs); null and a message on failure.</summary>
+        List<PrivilegeCardRule> GetPrivilegeCardRules(out string msg);
+
+        bool ActivatePrivilegeCard(ActivatePrivilegeCardRequestModel requestModel, out string msg);
+
+        bool BuyPrivilegeCard(BuyPrivilegeCardRequestModel requestModel, out string msg);
+
+        bool ExtendPrivilegeCard(ExtendPrivilegeCardRequestModel requestModel, out string msg);
+
+        bool RefundPrivilegeCard(RefundPrivilegeCardRequestModel requestModel, out string msg);
     }
 }
