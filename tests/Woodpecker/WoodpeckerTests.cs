@@ -1,5 +1,7 @@
 using System;
+using System.Data.SQLite;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -22,13 +24,24 @@ namespace PeltaLin.Tests.Woodpecker
         public DiagnosisServer Server { get; } = new DiagnosisServer("http://127.0.0.1:18120/", 18121) { Log = _ => { } };
         public PosTouchHost Host { get; } = new PosTouchHost();
         public UiThread Ui { get; }
-        private readonly Owner account = SecurityContext.Account;
+        private readonly string applicationPath = PosClientContext.ApplicationPath;
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "woodpecker-" + Guid.NewGuid().ToString("N"));
         private readonly ManualResetEventSlim menuReturned = new ManualResetEventSlim();
 
         public WoodpeckerHost()
         {
             Server.Start();
-            SecurityContext.Account = new Owner { UserId = "10001", Account = "test-store" };
+            // The client's folder with its database, whose owner row is the signed-in store.
+            Directory.CreateDirectory(Path.Combine(folder, "PosDB"));
+            using (var connection = new SQLiteConnection("Data Source=" + Path.Combine(folder, "PosDB", "posDB.db")))
+            {
+                connection.Open();
+                using (var command = new SQLiteCommand("CREATE TABLE owner (account TEXT, UserId TEXT); INSERT INTO owner VALUES ('test-store', '10001')", connection))
+                {
+                    command.ExecuteNonQuery();
+                }
+            }
+            PosClientContext.ApplicationPath = folder;
             Host.Load(new[] { typeof(WoodpeckerPlugin).Assembly.Location });
             Ui = new UiThread();
             Ui.Post(() =>
@@ -111,7 +124,8 @@ namespace PeltaLin.Tests.Woodpecker
             Ui.Post(() => form?.Dispose());
             Ui.Dispose();
             Server.Dispose();
-            SecurityContext.Account = account;
+            PosClientContext.ApplicationPath = applicationPath;
+            Directory.Delete(folder, true);
         }
     }
 
