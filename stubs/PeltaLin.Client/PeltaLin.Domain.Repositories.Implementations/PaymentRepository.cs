@@ -7,10 +7,10 @@ namespace PeltaLin.Domain.Repositories.Implementations
 {
     public class PaymentRepository : IPaymentRepository
     {
-        public static List<PayMethod> ThirdPayments { get; } = new List<PayMethod>
+        public static List<PayMethodSwitch> ThirdPayments { get; } = new List<PayMethodSwitch>
         {
-            new PayMethod { PayMethodCode = 13, Name = "微信" },
-            new PayMethod { PayMethodCode = 14, Name = "支付宝" }
+            new PayMethodSwitch { PayMethodCode = 13, Name = "微信", PayChannel = PayChannel.微信, ThirdPayMode = ThirdPayMode.整单模式 },
+            new PayMethodSwitch { PayMethodCode = 14, Name = "支付宝", PayChannel = PayChannel.支付宝, ThirdPayMode = ThirdPayMode.整单模式 }
         };
 
         public static List<PayMethod> OwnPayments { get; } = new List<PayMethod>
@@ -19,14 +19,14 @@ namespace PeltaLin.Domain.Repositories.Implementations
             new PayMethod { PayMethodCode = 3, Name = "银行卡" }
         };
 
-        public IEnumerable<PayMethod> GetThirdPayments(bool enabledOnly)
+        public IEnumerable<PayMethodSwitch> GetThirdPayments(bool enabledOnly)
         {
             return ThirdPayments.ToList();
         }
 
         public IEnumerable<PayMethod> GetPayMethods(bool enabledOnly)
         {
-            return OwnPayments.Concat(ThirdPayments).ToList();
+            return OwnPayments.Concat<PayMethod>(ThirdPayments).ToList();
         }
     }
 }

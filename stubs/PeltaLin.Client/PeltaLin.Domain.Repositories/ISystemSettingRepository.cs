@@ -5,7 +5,7 @@ namespace PeltaLin.Domain.Repositories
     {
         bool EqualsValue(SystemSettingKey key, string value);
 
-        string GetValue(SystemSettingKey key, string defaultValue);
+        string GetValue(SystemSettingKey key, string defaultValue = null);
 
         void Set(SystemSettingKey key, string value, string remark);
     }

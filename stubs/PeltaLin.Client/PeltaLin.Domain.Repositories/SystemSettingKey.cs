@@ -8,6 +8,10 @@ namespace PeltaLin.Domain.Repositories
         /// <summary>The columns the member's purchase history shows, comma-separated.</summary>
         CustomerTicketHistoryColumns,
         /// <summary>Print the appointment slip when an appointment is saved: "1" yes.</summary>
-        打印预约单
+        打印预约单,
+        /// <summary>The USB receipt printer chosen in command mode (its device id).</summary>
+        UsbPrinterName,
+        /// <summary>The USB receipt printer chosen in graphics mode (its device id).</summary>
+        UsbPrinterName_New
     }
 }
