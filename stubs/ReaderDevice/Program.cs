@@ -1,6 +1,8 @@
 // Stands in for the RFID reader device: a console reader on 127.0.0.1.
 //   ReaderDevice.exe --epc E1,E2,E3 [--tcp 19010[,19011...]] [--dial 127.0.0.1:19020] [--serial /tmp/dvreader/COM]
-//                    [--imei SN] [--heartbeat ms]
+//                    [--imei SN] [--heartbeat ms] [--announce 19151] [--module 19153:19154]
+// --announce sends the reader's UDP announcement to 127.0.0.1:PORT every 2 s; --module answers the API's
+// network-module search on 127.0.0.1:SEARCH with a reply to 127.0.0.1:REPLY.
 // Commands on stdin: "heartbeat" uploads one heartbeat on every link, "close" drops every link, "quit".
 using System;
 using System.Collections.Generic;
@@ -14,8 +16,8 @@ namespace ReaderDevice
         {
             List<string> epcs = new List<string>();
             List<int> tcp = new List<int>();
-            string dial = null, serial = null, imei = null;
-            int heartbeat = 0;
+            string dial = null, serial = null, imei = null, module = null;
+            int heartbeat = 0, announce = 0;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 string v = args[i + 1];
@@ -27,16 +29,19 @@ namespace ReaderDevice
                     case "--serial": serial = v; break;
                     case "--imei": imei = v; break;
                     case "--heartbeat": heartbeat = int.Parse(v); break;
+                    case "--announce": announce = int.Parse(v); break;
+                    case "--module": module = v; break;
                     default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
                 }
             }
-            if (tcp.Count == 0 && dial == null && serial == null)
+            if (tcp.Count == 0 && dial == null && serial == null && announce == 0 && module == null)
             {
-                Console.Error.WriteLine("usage: ReaderDevice --epc E1,E2,E3 [--tcp port[,port]] [--dial host:port] [--serial path] [--imei SN] [--heartbeat ms]");
+                Console.Error.WriteLine("usage: ReaderDevice --epc E1,E2,E3 [--tcp port[,port]] [--dial host:port] [--serial path] [--imei SN] [--heartbeat ms] [--announce port] [--module search:reply]");
                 return 2;
             }
             Device device = new Device(epcs);
             if (imei != null) device.Imei = imei;
+            Discovery discovery = new Discovery(device) { TcpPort = tcp.Count > 0 ? tcp[0] : 8160 };
             // Ctrl+C (SIGINT) ends the stand-in and the socat it started.
             Console.CancelKeyPress += (o, e) => { device.Dispose(); Environment.Exit(0); };
             AppDomain.CurrentDomain.ProcessExit += (o, e) => device.Dispose();
@@ -44,6 +49,22 @@ namespace ReaderDevice
             Console.WriteLine("reader stand-in, serial number " + device.Imei + ", tags " + string.Join(" ", epcs));
             foreach (int p in tcp) device.ListenTcp(p);
             if (serial != null) device.ServeSerial(serial);
+            if (module != null)
+            {
+                string[] sr = module.Split(':');
+                discovery.ServeModule(int.Parse(sr[0]), int.Parse(sr[1]));
+            }
+            if (announce > 0)
+            {
+                new Thread(() =>
+                {
+                    while (true)
+                    {
+                        discovery.Announce(announce);
+                        Thread.Sleep(2000);
+                    }
+                }) { IsBackground = true }.Start();
+            }
             if (dial != null)
             {
                 string[] hp = dial.Split(':');
@@ -75,6 +96,7 @@ namespace ReaderDevice
                 Thread.Sleep(Timeout.Infinite);
             }
             device.Dispose();
+            discovery.Dispose();
             // A link thread blocked in a read would keep Mono from exiting.
             Environment.Exit(0);
             return 0;

@@ -33,7 +33,9 @@ namespace DrataVel.Reader.Api.DAL
         private int castRcvPort = 60000;
         public GUdpMulticast()
         {
-
+            IPEndPoint group = Example.ExampleSettings.EndPoint(_GroupIP + ":" + _GroupPort);
+            _GroupIP = group.Address.ToString();
+            _GroupPort = group.Port;
         }
 
 
@@ -85,6 +87,8 @@ namespace DrataVel.Reader.Api.DAL
                             // The socket is rebuilt after every failure and joins the group on the
                             // adapter at netcardIndex modulo the adapter count.
                             udpClient = new UdpClient(_GroupPort);
+                            // A group set to this machine (127.0.0.1) is received unicast: no join.
+                            if (!IPAddress.IsLoopback(IPAddress.Parse(_GroupIP)))
                             udpClient.JoinMulticastGroup(IPAddress.Parse(_GroupIP), ippAddrArray[netcardIndex % ippAddrArray.Length]);
                             remote = new IPEndPoint(IPAddress.Parse(_GroupIP), _GroupPort);
                         }
@@ -220,7 +224,7 @@ namespace DrataVel.Reader.Api.DAL
 
                 try
                 {
-                    udpClient.Send(broadcastData, broadcastData.Length, new IPEndPoint(broadCastAddress, receiverPort));
+                    udpClient.Send(broadcastData, broadcastData.Length, Example.ExampleSettings.EndPoint(broadCastAddress + ":" + receiverPort));
 
                     Console.WriteLine("Broadcast sent.");
                 }

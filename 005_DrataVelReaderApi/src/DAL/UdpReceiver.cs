@@ -49,7 +49,7 @@ namespace DrataVel.Reader.Api.DAL {
         {
             if (udpReceive == null)
             {
-                udpReceive = new UdpClient(new IPEndPoint(IPAddress.Any, 60000));
+                udpReceive = new UdpClient(Example.ExampleSettings.EndPoint("0.0.0.0:60000"));
             }
             runReciveCast();
         }
