@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using DrataVel.Reader.Api.DAL;
 using DrataVel.Reader.Api.Plus;
 using Xunit;
@@ -47,13 +46,7 @@ namespace PeltaLin.Tests.ReaderApi
             using (var h = new ReaderHarness(19062))
             {
                 var gout = new GoutManager(h.Client);
-                // KeepAlarm's pulse wakes the worker only while it waits (as GoutManager documents),
-                // so the call is repeated until the output goes high.
-                for (int i = 0; i < 20 && !h.Logged("GPO [0101]"); i++)
-                {
-                    gout.KeepAlarm(new Dictionary<byte, byte> { { 1, 1 } }, 300);
-                    Thread.Sleep(250);
-                }
+                gout.KeepAlarm(new Dictionary<byte, byte> { { 1, 1 } }, 300);
                 Assert.True(ReaderHarness.Until(() => h.Logged("GPO [0100]")));
                 Assert.True(h.Logged("GPO [0101]"));
 

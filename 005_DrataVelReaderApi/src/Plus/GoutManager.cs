@@ -38,8 +38,8 @@ namespace DrataVel.Reader.Api.Plus
             this.link = this.client.Name;
         }
         /// <summary>
-        /// keepTime is in milliseconds. A Monitor pulse wakes the worker only if it is already
-        /// waiting, so a pulse that arrives while an earlier alarm is sleeping is not kept.
+        /// keepTime is in milliseconds. An alarm set while the worker is not waiting (not started yet,
+        /// or an earlier alarm still sleeping) runs when it next looks; a newer call replaces it.
         /// </summary>
         public void KeepAlarm(Dictionary<System.Byte, System.Byte> gpoSet, int keepTime)
         {
@@ -65,11 +65,12 @@ namespace DrataVel.Reader.Api.Plus
                 {
                     try
                     {
-                        // Each pass blocks here until KeepAlarm pulses.
-                        lock (this.waitKeepAlarm) { Monitor.Wait(this.waitKeepAlarm); }
+                        // Each pass blocks here until KeepAlarm pulses, unless an alarm is already set.
+                        lock (this.waitKeepAlarm) { if (this.alarmGpoSet == null) Monitor.Wait(this.waitKeepAlarm); }
 
                         MsgAppSetGpo msg2 = new MsgAppSetGpo();
                         msg2.DicGPO = this.alarmGpoSet;
+                        this.alarmGpoSet = null;
 
                         if (this.client != null && msg2.DicGPO != null)
                         {
