@@ -10,8 +10,8 @@ using System.Threading;
 
 namespace DrataVel.Reader.Api.DAL {
     /// <summary>
-    /// Listens on fixed UDP port 60000 on all interfaces and turns packets with command 0x84 or
-    /// 0x82 into GMulticast events.
+    /// Listens on UDP port 60000 on all interfaces (the appSettings key "0.0.0.0:60000" moves it) and
+    /// turns packets with command 0x84 or 0x82 into GMulticast events.
     /// </summary>
     public class UdpReceiver {
 
