@@ -38,7 +38,11 @@ namespace PosTouch
                 }) { IsBackground = true, Name = "PosTouch UI" };
                 thread.SetApartmentState(ApartmentState.STA);
                 thread.Start();
-                ready.Wait();
+                if (!ready.Wait(10000))
+                {
+                    // Bounded, so that a display that never answers fails the caller instead of hanging it.
+                    throw new InvalidOperationException("no UI thread: it did not start in 10 s");
+                }
                 if (failure != null)
                 {
                     throw new InvalidOperationException("no UI thread: " + failure.Message, failure);
@@ -50,12 +54,6 @@ namespace PosTouch
         public void Post(Action action)
         {
             invoker.BeginInvoke(action);
-        }
-
-        /// <summary>Runs the function on the UI thread and waits for its result.</summary>
-        public T Send<T>(Func<T> function)
-        {
-            return (T)invoker.Invoke(function);
         }
 
         /// <summary>Ends the message loop and waits (up to 5 s) for the thread to end.</summary>

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Newtonsoft.Json.Linq;
 using PeltaLin.Domain.Objects;
@@ -82,6 +83,13 @@ namespace PeltaLin.Tests.Woodpecker
             return result;
         }
 
+        /// <summary>Runs on a thread of its own what waits on the UI thread (the window's Invoke); fails after 20 s
+        /// instead of waiting for ever.</summary>
+        public static void OffUi(Action action)
+        {
+            Assert.True(Task.Run(action).Wait(20000), "the UI thread did not answer");
+        }
+
         public static void Wait(Func<bool> condition, string what)
         {
             Wait(condition, () => what);
@@ -109,7 +117,7 @@ namespace PeltaLin.Tests.Woodpecker
         {
             if (!OnUi("pbtnCopy", c => c.Enabled && c.Text == "复制ID及动态码"))
             {
-                Manager.Login();
+                OffUi(() => Manager.Login());
                 WaitConnected();
             }
         }
@@ -197,7 +205,7 @@ namespace PeltaLin.Tests.Woodpecker
         {
             var server = fixture.Server;
             server.RefuseLogin = true;
-            fixture.Manager.Login();
+            WoodpeckerHost.OffUi(() => fixture.Manager.Login());
             WoodpeckerHost.Wait(() => fixture.OnUi("pbtnCopy", c => c.Enabled && c.Text == "点我重试"), "the retry button");
             Assert.Equal("动态码获取失败:请求登录证书失败.", fixture.OnUi("outDatePanel", c => c.Text));
 
@@ -214,7 +222,9 @@ namespace PeltaLin.Tests.Woodpecker
             var server = fixture.Server;
             server.Uid = "555000111";
             int sessions = server.Sessions;
-            Assert.Equal(1, fixture.Host.DeliverNotice((int)NotifyTypes.WOODPECKER_LOGINNOTIFY, server.LoginAnswer()));
+            int taken = 0;
+            WoodpeckerHost.OffUi(() => taken = fixture.Host.DeliverNotice((int)NotifyTypes.WOODPECKER_LOGINNOTIFY, server.LoginAnswer()));
+            Assert.Equal(1, taken);
             WoodpeckerHost.Wait(() => server.Sessions > sessions, "a new session");
             fixture.WaitConnected();
             Assert.StartsWith("555000111 ", fixture.OnUi("pwdTextBox", c => c.Text));
