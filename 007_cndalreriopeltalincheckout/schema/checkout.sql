@@ -56,7 +56,7 @@ create table if not exists promotiongradientdiscountitem (uid integer, userId in
 create table if not exists promotioncoupon (uid integer, userId integer, enable integer, name text, description text,
   startDate text, endDate text, avaliableQuantity integer, printable integer, printingRequireCustomer integer,
   printingRequireAmount integer, requiredAmount numeric, usageLimitAmountType integer, usageLimitAmount numeric,
-  couponIncomeValue numeric, printingProductSelectionRuleUid integer);
+  couponIncomeValue numeric, printingProductSelectionRuleUid integer, codeLength integer);
 
 create table if not exists PromotionProductSelectionRule (uid integer, userId integer, isIncludeAll integer);
 

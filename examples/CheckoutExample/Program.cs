@@ -13,8 +13,8 @@ namespace CheckoutExample
     /// <summary>
     /// Does the client's part of a checkout: fills a database with a few rules, sets the engine's
     /// data provider, builds a basket of three products for a member and runs the library calls
-    /// the client makes: the offers, the discount, the offers still claimable, the points, a stop
-    /// and the amounts each rule used.
+    /// the client makes: the offers, the discount and the punch coupon it earns, the offers still
+    /// claimable, the points, a stop and the amounts each rule used.
     /// Usage: CheckoutExample [database file]
     /// </summary>
     internal static class Program
@@ -81,6 +81,7 @@ namespace CheckoutExample
             }
             Console.WriteLine("Total {0:0.00} (before rounding {1:0.00}, rounding {2:0.00}, service fee {3:0.00})",
                 result.TotalAmount, result.TotalAmountWithoutRounding, result.Rounding, result.ServiceFee);
+            Console.WriteLine("Punch coupon: {0}", result.PunchCoupon == null ? "none" : result.PunchCoupon.PromotionCoupon.Name + ", code " + result.PunchCoupon.Code);
 
             // Job 3: offers still claimable, on the basket alone and after the discount above.
             foreach (PromotionMatch match in PromotionMatchCalculator.Instance.calculate(NewContext(), null))
@@ -158,7 +159,8 @@ namespace CheckoutExample
 
         /// <summary>
         /// The rules: coffee at 80 percent, buy two breads and get a cake free, 5.00 back for
-        /// 15.00 spent (once), and for members a point per 10.00 and 100 points worth 1.00.
+        /// 15.00 spent (once), for members a point per 10.00 and 100 points worth 1.00, and a punch
+        /// coupon for a sale of 50.00 or more: tea half price next time.
         /// </summary>
         private static void Seed(string database)
         {
@@ -175,7 +177,10 @@ namespace CheckoutExample
                     "insert into promotionproductdiscount (uid, userId, promotionRuleUid, productUid, discount, discountType, requireAmount) values (21, 1, 11, 1, 80, 1, 0);" +
                     "insert into promotiongift (uid, userId, promotionRuleUid, basketProductsAndCount, giftProductsAndCount, basketProductOptionQuantity, giftProductOptionQuantity, limitTimes, promotionType) values (22, 1, 12, '2:2', '3:1', null, null, 1, 0);" +
                     "insert into promotioncashback (uid, userId, promotionRuleUid, requireAmount, backAmount, stackableQuantity) values (23, 1, 13, 15, 5, 1);" +
-                    "insert into customerpointrule (uid, userId, enablePointReward, pointRewardType, amountExchangePoint, enablePointExchange, pointExchangeType, pointExchangeAmount, amountToExchange, discountNoPoint, barcodeProductPoint, lessDiscountNotPoint) values (31, 1, 1, 1, 10, 1, 1, 100, 1, 0, 0, 0);");
+                    "insert into customerpointrule (uid, userId, enablePointReward, pointRewardType, amountExchangePoint, enablePointExchange, pointExchangeType, pointExchangeAmount, amountToExchange, discountNoPoint, barcodeProductPoint, lessDiscountNotPoint) values (31, 1, 1, 1, 10, 1, 1, 100, 1, 0, 0, 0);" +
+                    "insert into promotionrule (uid, userId, type, enable, name, startDatetime, endDatetime, promotionCouponUid, enjoyCustomerDiscount, ruleScope) values (14, 1, 'PromotionProductDiscount', 1, 'Tea half price', '2026-01-01 00:00:00', '2027-01-01 00:00:00', 901, 0, 0);" +
+                    "insert into promotionproductdiscount (uid, userId, promotionRuleUid, productUid, discount, discountType, requireAmount) values (24, 1, 14, 4, 50, 1, 0);" +
+                    "insert into promotioncoupon (uid, userId, enable, name, startDate, endDate, printable, printingRequireCustomer, printingRequireAmount, requiredAmount, printingProductSelectionRuleUid, codeLength) values (901, 1, 1, 'Tea half price next time', '2026-01-01', '2027-01-01', 1, 0, 1, 50, 0, 8);");
             }
         }
 

@@ -56,6 +56,19 @@ namespace PeltaLin.Tests.Checkout
         }
 
         [Fact]
+        public void Job1_PunchCouponForASaleOverItsMinimum()
+        {
+            db.Rule(96, "PromotionProductDiscount", "next tea half price", "promotionCouponUid=901");
+            db.Execute("insert into promotioncoupon (uid, enable, name, startDate, endDate, printable, printingRequireAmount, requiredAmount, codeLength) values (901, 1, 'next tea half price', '2026-01-01', '2027-01-01', 1, 1, 50, 8);");
+
+            Coupon punched = Calculate(Basket()).PunchCoupon;
+            Assert.Equal(901, punched.PromotionCoupon.Uid);
+            Assert.Matches("^[0-9]{8}$", punched.Code);
+            // Two breads, 20.00, stay under the 50.00.
+            Assert.Null(Calculate(Context(Item(2, 10.00m, 2))).PunchCoupon);
+        }
+
+        [Fact]
         public void Job2_OffersSwitchedOffAndCombined()
         {
             DiscountContext context = Basket();

@@ -497,7 +497,7 @@ namespace cn.dalrerio.peltalin.checkout.data
 
         #region 券、卡
 
-        private const string couponFields = "c.uid, c.enable, c.name, c.description, c.startDate, c.endDate, c.avaliableQuantity, c.printable, c.printingRequireCustomer, c.printingRequireAmount, c.requiredAmount, c.usageLimitAmountType, c.usageLimitAmount, c.couponIncomeValue, c.printingProductSelectionRuleUid ";
+        private const string couponFields = "c.uid, c.enable, c.name, c.description, c.startDate, c.endDate, c.avaliableQuantity, c.printable, c.printingRequireCustomer, c.printingRequireAmount, c.requiredAmount, c.usageLimitAmountType, c.usageLimitAmount, c.couponIncomeValue, c.printingProductSelectionRuleUid, c.codeLength ";
 
         private IList<PromotionCoupon> queryCoupons(DateTime? date, long? uid, bool printable)
         {
@@ -534,6 +534,7 @@ namespace cn.dalrerio.peltalin.checkout.data
                     coupon.UsageLimitAmount = dec(reader, "usageLimitAmount");
                     coupon.CouponIncomeValue = dec(reader, "couponIncomeValue");
                     coupon.PrintingProductSelectionRuleUid = lng(reader, "printingProductSelectionRuleUid").GetValueOrDefault();
+                    coupon.CodeLength = num(reader, "codeLength").GetValueOrDefault();
                     DateTime day;
                     if (DateTime.TryParse(str(reader, "startDate"), CultureInfo.InvariantCulture, DateTimeStyles.None, out day))
                     {

@@ -37,6 +37,7 @@ namespace cn.dalrerio.peltalin.checkout.discount
                 runHandlers(context, result, handlerContext.BeforeAdjustableHandlers);
                 runHandlers(context, result, handlerContext.AdjustableHandlers);
                 runHandlers(context, result, handlerContext.AfterAdjustableHandlers);
+                new CouponPuncher(result).punch();
                 return result;
             }
             finally
