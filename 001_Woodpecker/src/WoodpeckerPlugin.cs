@@ -74,11 +74,12 @@ namespace Woodpecker
         public static List<string> GetPeltalinInstallPath()
         {
             // A running cashier process takes priority over the registry and yields a single
-            // entry.
+            // entry: the plug-in runs inside it, so its file is the entry assembly's (also under
+            // Mono, where the process itself is mono).
             var peltalinProcess = System.Diagnostics.Process.GetProcessesByName(Path.GetFileNameWithoutExtension(PELTALIN_PROCESS_NAME));
             if (peltalinProcess.Count() > 0)
             {
-                var fileName = peltalinProcess.First().StartInfo.FileName;
+                var fileName = System.Reflection.Assembly.GetEntryAssembly().Location;
                 return new List<string> { fileName };
             }
             var installPath = new List<string>();

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -231,7 +232,7 @@ namespace PeltaLin.Tests.Woodpecker
         }
 
         [Fact]
-        public void PluginViewConfigVersionAndInstallPath()
+        public void PluginViewConfigAndVersion()
         {
             var plugin = new WoodpeckerPlugin();
             var config = plugin.LoadPluginViewConfigs().Single();
@@ -240,17 +241,55 @@ namespace PeltaLin.Tests.Woodpecker
             Assert.Null(plugin.CreatePluginView(new PluginViewConfig { Key = "other" }));
             Assert.True(plugin.ConfirmVersion("2.1", "2.0.5"));
             Assert.False(plugin.ConfirmVersion("1.9", "2.0"));
+        }
+    }
 
-            // A running cashier (PosTouch) gives its one entry; without one the registry is read, and Linux has no
-            // such key there.
-            if (Process.GetProcessesByName("PosTouch").Length > 0)
+    /// <summary>PosTouch.exe in a process of its own, as a user starts it, with the plug-in on its command line; the
+    /// diagnosis-service stand-in on the addresses of PosTouch's settings.</summary>
+    public class WoodpeckerBaseInfoTests
+    {
+        [Fact]
+        public void BaseInfoSendsThePathOfTheRunningPosTouch()
+        {
+            string repo = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(repo, "PeltaLin.sln")))
             {
-                Assert.Single(WoodpeckerPlugin.GetPeltalinInstallPath());
+                repo = Path.GetDirectoryName(repo);
             }
-            else
+            // A copy of PosTouch's folder, with the database whose owner row is the signed-in store.
+            string dir = Path.Combine(Path.GetTempPath(), "postouch-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(dir, "PosDB"));
+            foreach (string file in Directory.GetFiles(Path.Combine(repo, "stubs/PosTouch/bin/Debug/net48")))
             {
-                Assert.Throws<NullReferenceException>(() => WoodpeckerPlugin.GetPeltalinInstallPath());
+                File.Copy(file, Path.Combine(dir, Path.GetFileName(file)));
             }
+            using (var connection = new SQLiteConnection("Data Source=" + Path.Combine(dir, "PosDB", "posDB.db")))
+            {
+                connection.Open();
+                new SQLiteCommand("CREATE TABLE owner (account TEXT, UserId TEXT); INSERT INTO owner VALUES ('demo-store', '10001')", connection).ExecuteNonQuery();
+            }
+            string posTouch = Path.Combine(dir, "PosTouch.exe");
+            using (var server = new DiagnosisServer("http://127.0.0.1:18110/", 18111) { Log = _ => { } })
+            using (Process p = Process.Start(new ProcessStartInfo("mono", posTouch + " " + Path.Combine(repo, "001_Woodpecker/bin/Debug/net48/Woodpecker.dll"))
+                   { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true }))
+            {
+                try
+                {
+                    server.Start();
+                    new StreamWriter(p.StandardInput.BaseStream, new UTF8Encoding(false)) { AutoFlush = true }.WriteLine("menu 远程诊断工具");
+                    WoodpeckerHost.Wait(() => server.Sessions > 0, "PosTouch's session");
+                    int seq = server.Send("GET_BASE_INFO");
+                    var reply = server.NextReply(10000);
+                    Assert.Equal(seq, (int)reply["seq"]);
+                    Assert.Equal(posTouch + "; ", (string)reply["commandInfos"]["pathStr"]);
+                }
+                finally
+                {
+                    p.Kill();
+                    p.WaitForExit();
+                }
+            }
+            Directory.Delete(dir, true);
         }
     }
 }
