@@ -49,7 +49,7 @@ namespace DrataVel.Reader.Api
         /// <returns>返回列表</returns>
         public static List<string> InventoryEpcByTime(GClient clientConn, uint antEnable, int timeout)
         {
-            waitTag = null;
+            waitTag = new List<string>();
             MsgBaseStop ms1 = new MsgBaseStop();
             clientConn.SendUnsynMsg(ms1);
             MsgBaseInventoryEpc ms = new MsgBaseInventoryEpc();
@@ -62,15 +62,7 @@ namespace DrataVel.Reader.Api
             clientConn.SendUnsynMsg(ms);
 
             //inventory instruct.timeout milisecond. wait until read completed.
-            try
-            {
-                lock (waitReadSingle)
-                {
-                    if (waitTag == null)
-                        System.Threading.Monitor.Wait(waitReadSingle, timeout);
-                }
-            }
-            catch { }
+            System.Threading.Thread.Sleep(timeout);
 
             ms1 = new MsgBaseStop();
             clientConn.SendUnsynMsg(ms1);

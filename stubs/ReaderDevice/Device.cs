@@ -15,6 +15,8 @@ namespace ReaderDevice
     public class Device : IDisposable
     {
         public readonly List<byte[]> Tags = new List<byte[]>();
+        /// <summary>Antenna power by antenna, as set power gave it.</summary>
+        public readonly Dictionary<byte, byte> Powers = new Dictionary<byte, byte>();
         public string Imei = "RDR0123456789";
         public event Action<string> OnLog;
 
@@ -22,7 +24,8 @@ namespace ReaderDevice
         private readonly List<TcpListener> listeners = new List<TcpListener>();
         private readonly DateTime powerOn = DateTime.Now;
         private volatile bool disposed;
-        private Process socat;
+        private readonly List<Process> socats = new List<Process>();
+        private int serialLinks;
 
         public Device(IEnumerable<string> epcs)
         {
@@ -89,23 +92,36 @@ namespace ReaderDevice
 
         /// <summary>
         /// Serves a serial link: socat makes a pty pair, the API opens `appPath` (Mono's SerialPort needs
-        /// ptyshim.so in LD_PRELOAD for that), the device reads and writes the other end. socat ends when
-        /// the API closes its end, so it is started again for the next run.
+        /// ptyshim.so in LD_PRELOAD for that), the device reads and writes the other end. As soon as an API
+        /// has opened it (socat starts its transfer), a fresh pair takes `appPath` for the next opener. A
+        /// pair ends with its link (the API closes it, or `close`); one no API opened is made again.
         /// </summary>
         public void ServeSerial(string appPath)
         {
-            string devPath = appPath + ".device";
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(appPath)));
             Thread t = new Thread(() =>
             {
-                while (!disposed)
+                bool opened = false;
+                while (!disposed && !opened)
                 {
+                    string devPath = appPath + ".device" + Interlocked.Increment(ref serialLinks);
                     try
                     {
                         File.Delete(devPath);
-                        socat = Process.Start(new ProcessStartInfo("socat",
-                            "pty,raw,echo=0,link=" + devPath + " pty,raw,echo=0,wait-slave,link=" + appPath)
-                        { UseShellExecute = false });
+                        // unlink-close=0: this pair's end must not remove the link a fresh pair made.
+                        Process socat = Process.Start(new ProcessStartInfo("socat",
+                            "-d -d pty,raw,echo=0,link=" + devPath + " pty,raw,echo=0,wait-slave,unlink-close=0,link=" + appPath)
+                        { UseShellExecute = false, RedirectStandardError = true });
+                        lock (socats) { socats.Add(socat); }
+                        socat.ErrorDataReceived += (o, e) =>
+                        {
+                            if (!opened && e.Data != null && e.Data.Contains("starting data transfer loop"))
+                            {
+                                opened = true;
+                                ServeSerial(appPath);
+                            }
+                        };
+                        socat.BeginErrorReadLine();
                         for (int i = 0; i < 100 && !File.Exists(devPath); i++)
                         {
                             Thread.Sleep(50);
@@ -113,8 +129,16 @@ namespace ReaderDevice
                         Log("serial link on " + appPath);
                         FileStream fs = new FileStream(devPath, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1);
                         DeviceSession s = Add(fs, "serial " + appPath);
-                        socat.WaitForExit();
+                        while (!socat.WaitForExit(200) && !s.Closed)
+                        {
+                        }
                         s.Close();
+                        if (!socat.HasExited)
+                        {
+                            socat.Kill();
+                        }
+                        lock (socats) { socats.Remove(socat); }
+                        File.Delete(devPath);
                     }
                     catch (Exception ex)
                     {
@@ -173,15 +197,12 @@ namespace ReaderDevice
             {
                 s.Close();
             }
-            try
+            lock (socats)
             {
-                if (socat != null && !socat.HasExited)
+                foreach (Process socat in socats)
                 {
-                    socat.Kill();
+                    try { socat.Kill(); } catch { }
                 }
-            }
-            catch
-            {
             }
         }
     }

@@ -22,6 +22,7 @@ namespace ReaderDevice
         private bool inventoryRunning;
         private volatile bool closed;
 
+        public bool Closed { get { return closed; } }
         public string Name { get; private set; }
         /// <summary>Heartbeats the API echoed back.</summary>
         public int HeartbeatsAnswered;
@@ -157,6 +158,31 @@ namespace ReaderDevice
                     {
                         Send(DeviceFrame.Upload("0010", 0x01, new byte[] { 1 }));
                     }
+                    break;
+                case 0x01:
+                    // Set power: antenna and power byte pairs; 0xFF (persistence) and 0xFE (flag) are options.
+                    device.Log(Name + ": set power [" + Util.ConvertByteArrayToHexString(body) + "]");
+                    lock (device.Powers)
+                    {
+                        for (int i = 0; i + 1 < body.Length; i += 2)
+                        {
+                            if (body[i] < 0xFE) device.Powers[body[i]] = body[i + 1];
+                        }
+                    }
+                    Reply(req, new byte[] { 0 });
+                    break;
+                case 0x02:
+                    // Get power: the antenna and power pairs set power gave.
+                    List<byte> powers = new List<byte>();
+                    lock (device.Powers)
+                    {
+                        foreach (KeyValuePair<byte, byte> kv in device.Powers)
+                        {
+                            powers.Add(kv.Key);
+                            powers.Add(kv.Value);
+                        }
+                    }
+                    Reply(req, powers.ToArray());
                     break;
                 case 0x10:
                     InventoryJob job = InventoryJob.ParseInventoryEpc(body);

@@ -23,7 +23,7 @@ namespace ReaderDevice
                 string v = args[i + 1];
                 switch (args[i])
                 {
-                    case "--epc": epcs.AddRange(v.Split(',')); break;
+                    case "--epc": epcs.AddRange(v.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)); break;
                     case "--tcp": foreach (string p in v.Split(',')) tcp.Add(int.Parse(p)); break;
                     case "--dial": dial = v; break;
                     case "--serial": serial = v; break;

@@ -72,6 +72,33 @@ namespace PeltaLin.Tests.ReaderApi
         }
 
         [Fact]
+        public void ReadByTimeCountsEachTagReadInTheTime()
+        {
+            using (var h = new ReaderHarness(19044))
+            {
+                // The example's class is private to the library: run its method as its Main does.
+                Type example = typeof(GClient).Assembly.GetType("DrataVel.Reader.Api.ExampleReadByTime");
+                h.Client.OnEncapedTagEpcLog += (delegateEncapedTagEpcLog)Delegate.CreateDelegate(typeof(delegateEncapedTagEpcLog), example.GetMethod("OnEncapedTagEpcLog"));
+                var epcs = (List<string>)example.GetMethod("InventoryEpcByTime").Invoke(null, new object[] { h.Client, 3u, 1000 });
+                Assert.Equal(ReaderHarness.Epcs, epcs);
+            }
+        }
+
+        [Fact]
+        public void GetPowerGivesThePowersSetPowerGave()
+        {
+            using (var h = new ReaderHarness(19045))
+            {
+                var set = new MsgBaseSetPower { DicPower = new Dictionary<byte, byte> { { 1, 30 }, { 2, 25 } } };
+                h.Client.SendSynMsg(set);
+                Assert.Equal(0, set.RtCode);
+                var get = new MsgBaseGetPower();
+                h.Client.SendSynMsg(get);
+                Assert.Equal(set.DicPower, get.DicPower);
+            }
+        }
+
+        [Fact]
         public void UsbHidFailsToOpenOffWindows()
         {
             eConnectionAttemptEventStatusType status;

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace PeltaLin.Tests.ReaderApi
@@ -24,7 +25,7 @@ namespace PeltaLin.Tests.ReaderApi
         }
 
         [Fact]
-        public void ThePingPongExampleReadsTheTagsOverSerial()
+        public void ThePingPongExampleReadsTheTagsOverSerialTwiceInARow()
         {
             string dir = Path.Combine(Path.GetTempPath(), "dvreader-" + Guid.NewGuid().ToString("N"));
             string pty = Path.Combine(dir, "COM");
@@ -47,16 +48,23 @@ namespace PeltaLin.Tests.ReaderApi
                     RedirectStandardOutput = true,
                 };
                 start.EnvironmentVariables["LD_PRELOAD"] = RepoFile("stubs/ReaderDevice/bin/Debug/net48/ptyshim.so");
-                using (Process p = Process.Start(start))
+                // Run after run, each opens the serial port afresh.
+                for (int run = 0; run < 2; run++)
                 {
-                    string output = p.StandardOutput.ReadToEnd();
-                    Assert.True(p.WaitForExit(30000));
-                    foreach (string epc in ReaderHarness.Epcs)
+                    using (Process p = Process.Start(start))
                     {
-                        Assert.Contains(pty + ":115200:ant[1]" + epc, output);
-                        Assert.Contains(pty + ":115200:ant[4]" + epc, output);
+                        Task<string> read = p.StandardOutput.ReadToEndAsync();
+                        bool exited = p.WaitForExit(30000);
+                        if (!exited) p.Kill();
+                        string output = read.Result;
+                        Assert.True(exited, output);
+                        foreach (string epc in ReaderHarness.Epcs)
+                        {
+                            Assert.Contains(pty + ":115200:ant[1]" + epc, output);
+                            Assert.Contains(pty + ":115200:ant[4]" + epc, output);
+                        }
+                        Assert.Contains("Epc log over.", output);
                     }
-                    Assert.Contains("Epc log over.", output);
                 }
             }
             Directory.Delete(dir, true);
