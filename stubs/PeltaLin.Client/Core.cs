@@ -83,7 +83,7 @@ namespace PeltaLin.Core.Log
         void InfoAsync(string message, Exception exception = null);
     }
 
-    /// <summary>Appends to Logs\yyyyMMdd.log under the client's folder.</summary>
+    /// <summary>Appends to Logs\yyyyMMdd.log under the client's folder; errors are shown on the console too.</summary>
     public class FileLogger : ILogger
     {
         private static readonly object fileLock = new object();
@@ -103,6 +103,10 @@ namespace PeltaLin.Core.Log
             {
                 Directory.CreateDirectory(folder);
                 File.AppendAllText(Path.Combine(folder, DateTime.Now.ToString("yyyyMMdd") + ".log"), line + Environment.NewLine);
+                if (level == "ERROR")
+                {
+                    Console.Error.WriteLine(line);
+                }
             }
         }
     }

@@ -1,5 +1,6 @@
 // Stand-in for the POS client (PosTouch.exe): loads the plug-in and module assemblies by reflection, initialises
-// them, raises the application states, runs menus and hands server notices to their subscribers.
+// them, raises the application states, runs menus, raises the modules' events and hands server notices to their
+// subscribers.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -7,6 +8,7 @@ using System.Linq;
 using System.Reflection;
 using PeltaLin.Domain.Events;
 using PeltaLin.Domain.Objects;
+using PeltaLin.Domain.Repositories.Implementations;
 using PeltaLin.PluginManage;
 using PeltaLinNetwork.Entity;
 
@@ -63,9 +65,15 @@ namespace PosTouch
             }
         }
 
-        /// <summary>Raises AppLoaded, StartupFinished and AppMain in turn.</summary>
+        /// <summary>Takes the edition from the signed-in owner (when the client's folder has one), then raises
+        /// AppLoaded, StartupFinished and AppMain in turn.</summary>
         public void Start()
         {
+            var owner = new OwnerRepository().Get();
+            if (owner != null)
+            {
+                PosClientContext.IndustryVersion = owner.IndustryVersion;
+            }
             foreach (var state in new[] { ApplicationState.AppLoaded, ApplicationState.StartupFinished, ApplicationState.AppMain })
             {
                 new ApplicationEvent().RaiseEvent(new ApplicationEventArgs { ApplicationState = state });
@@ -82,6 +90,17 @@ namespace PosTouch
             menu.Command.Execute(null);
             return true;
         }
+
+        /// <summary>The modules' events the client's screens raise, by name, each with the member it takes (AddCustomer:
+        /// a family relation of the member, or a new member without one). Each is a method of its own, so that under
+        /// Mono an event whose arguments are WPF types fails alone.</summary>
+        public static readonly Dictionary<string, Action<Customer>> ModuleEvents = new Dictionary<string, Action<Customer>>
+        {
+            ["PetFosterage"] = member => new PetFosterageModuleEvent().RaiseEvent(new PetFosterageModuleArgs { Action = PetFosterageModuleAction.Open }),
+            ["AddCustomer"] = member => AddCustomerModuleEvent.Current.RaiseEvent(new AddCustomerModuleArgs { AddType = member == null ? 0 : 1, CurrentCustomer = member }),
+            ["CustomerHistory"] = member => CustomerHistoryModuleEvent.Current.RaiseEvent(new CustomerHistoryModuleArgs { CurrentCustomer = member }),
+            ["CustomerPrivilegeCard"] = member => CustomerPrivilegeCardModuleEvent.Current.RaiseEvent(new CustomerPrivilegeCardModuleArgs { CurrentCustomer = member })
+        };
 
         /// <summary>Delivers a server notice to the subscribers of its type; returns how many took it.</summary>
         public int DeliverNotice(int type, string content)

@@ -3,8 +3,13 @@ using System;
 using System.Configuration;
 using System.IO;
 using System.Linq;
+using PeltaLin.Core;
 using PeltaLin.Domain.Objects;
+using PeltaLin.Domain.Services;
+using PeltaLin.Domain.Services.Implementations;
+using PeltaLin.Infrastructure;
 using PeltaLin.PluginManage;
+using PeltaLinApi;
 
 namespace PosTouch
 {
@@ -16,6 +21,13 @@ namespace PosTouch
             var plugins = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Plugins");
             var paths = (Directory.Exists(plugins) ? Directory.GetFiles(plugins, "*.dll") : new string[0]).Concat(args);
             SecurityContext.Account = new Owner { UserId = ConfigurationManager.AppSettings["userId"], Account = ConfigurationManager.AppSettings["account"] };
+            // The PeltaLin API stand-in serves this process's appointments on its configured address.
+            new PeltaLinApiServer(new AreaDomainServices().DispatchAreaDomains("/peltalinapi/")[0], AppointmentServices.Appointments).Start();
+            // The store's plain data the modules' screens read: a member and a privilege card on sale.
+            var members = new CustomerServices();
+            members.Customers.Add(new Customer { UId = 9001, Number = "9001", Name = "张三", Tel = "13900009001" });
+            members.PrivilegeCardRules.Add(new PrivilegeCardRule { uid = 1, name = "月卡", sellPrice = 100m, avaliableDays = 30, enable = 1 });
+            InstanceFactory.Current.MapDelegate<ICustomerServices>(() => members);
             var host = new PosTouchHost();
             host.Load(paths);
             host.Start();
@@ -23,8 +35,22 @@ namespace PosTouch
             {
                 Console.WriteLine("menu {0}: {1}", (int)menu.MenuId, menu.Caption);
             }
-            Console.WriteLine("commands: menu <caption> | notice <type> [content] | quit");
+            Console.WriteLine("commands: menu <caption> | module <{0}> [member] | notice <type> [content] | quit", string.Join("|", PosTouchHost.ModuleEvents.Keys));
             UiThread ui = null;
+            // On the UI thread, as a click in the client would; the console stays free meanwhile.
+            void OnUi(Action action)
+            {
+                try
+                {
+                    ui = ui ?? new UiThread();
+                    ui.Post(action);
+                }
+                catch (InvalidOperationException)
+                {
+                    // No display for windows: it runs on the console thread.
+                    action();
+                }
+            }
             string line;
             while ((line = Console.ReadLine()) != null)
             {
@@ -32,18 +58,29 @@ namespace PosTouch
                 switch (parts[0])
                 {
                     case "menu" when parts.Length > 1:
-                        // On the UI thread, as a click in the client would; the console stays free meanwhile.
                         var caption = string.Join(" ", parts.Skip(1));
-                        try
+                        OnUi(() => Console.WriteLine(host.RunMenu(caption) ? "menu done" : "no such menu"));
+                        break;
+                    case "module" when parts.Length > 1:
+                        // The member: one of the stand-in's customers, by card number or phone.
+                        var member = parts.Length > 2 ? ObjectsContainer.GetObject<ICustomerServices>().SearchCustomers(parts[2], out _).FirstOrDefault() : null;
+                        if (!PosTouchHost.ModuleEvents.TryGetValue(parts[1], out var raise) || (parts.Length > 2 && member == null))
                         {
-                            ui = ui ?? new UiThread();
-                            ui.Post(() => Console.WriteLine(host.RunMenu(caption) ? "menu done" : "no such menu"));
+                            Console.WriteLine("no such module or member");
+                            break;
                         }
-                        catch (InvalidOperationException)
+                        OnUi(() =>
                         {
-                            // No display for windows: the menu runs on the console thread.
-                            Console.WriteLine(host.RunMenu(caption) ? "menu done" : "no such menu");
-                        }
+                            try
+                            {
+                                raise(member);
+                                Console.WriteLine("module done");
+                            }
+                            catch (Exception ex)
+                            {
+                                Console.WriteLine("module failed: {0}: {1}", ex.GetType().FullName, ex.Message);
+                            }
+                        });
                         break;
                     case "notice" when parts.Length > 1 && int.TryParse(parts[1], out var type):
                         Console.WriteLine("notice {0} taken by {1} subscriber(s)", type, host.DeliverNotice(type, parts.Length > 2 ? parts[2] : ""));

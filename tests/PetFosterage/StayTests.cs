@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Data.SQLite;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using PeltaLin.Core;
@@ -27,9 +29,19 @@ namespace PeltaLin.Tests.PetFosterage
         private static readonly DateTime Day = DateTime.Today.AddDays(10);
         private static readonly RestaurantTable C1 = new RestaurantTable { UId = 1001, Name = "C1", RestaurantAreaUId = 101 };
 
+        /// <summary>The member services as the server answers them: a search hands back the member alone, its pets
+        /// come with its attached info.</summary>
+        private class ServerMemberServices : CustomerServices, ICustomerServices
+        {
+            List<Customer> ICustomerServices.SearchCustomers(string key, out string errorMessage)
+            {
+                return SearchCustomers(key, out errorMessage).Select(c => new Customer { UId = c.UId, Name = c.Name, Tel = c.Tel }).ToList();
+            }
+        }
+
         public StayTests()
         {
-            var members = new CustomerServices();
+            var members = new ServerMemberServices();
             members.Customers.Add(new Customer
             {
                 UId = 9001, Name = "张三", Tel = "13900009001",
@@ -98,6 +110,38 @@ namespace PeltaLin.Tests.PetFosterage
             stay.SelectedPetFosterageTableUid = 1002;
             Assert.Equal("ok", check());
             Assert.Equal(Day.AddHours(12), stay.AppointmentTime);
+        }
+
+        [Fact]
+        public void PosTouchTakesThePetShopEditionFromTheOwnerSoAStayLoadsTheMembersPets()
+        {
+            // The signed-in owner in the client's folder is a pet shop (type 宠物服务).
+            var appPath = PosClientContext.ApplicationPath;
+            var folder = Path.Combine(Path.GetTempPath(), "owner-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(folder, "PosDB"));
+            using (var connection = new SQLiteConnection("Data Source=" + Path.Combine(folder, "PosDB", "posDB.db")))
+            {
+                connection.Open();
+                new SQLiteCommand("CREATE TABLE owner (account TEXT, UserId TEXT, type INTEGER); INSERT INTO owner VALUES ('demo-store', '10001', @type)", connection)
+                    { Parameters = { new SQLiteParameter("@type", (int)IndustryVersion.宠物服务) } }.ExecuteNonQuery();
+            }
+            PosClientContext.ApplicationPath = folder;
+            PosClientContext.IndustryVersion = IndustryVersion.None_n2;
+            try
+            {
+                new PosTouchHost().Start();
+                var stay = Open(null, null);
+                stay.ShowCustomerNumber = "13900009001";
+                stay.SearchCustomerCommand.Execute(null);
+
+                Assert.Equal(new[] { "咪咪" }, stay.DicCustomerPets?.Select(o => o.Description));
+            }
+            finally
+            {
+                PosClientContext.ApplicationPath = appPath;
+                PosClientContext.IndustryVersion = IndustryVersion.宠物服务;
+                Directory.Delete(folder, true);
+            }
         }
 
         [Fact]
