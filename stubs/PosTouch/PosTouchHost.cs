@@ -21,6 +21,9 @@ namespace PosTouch
         public PosTouchHost()
         {
             CashierManager.Subscribe();
+            GuiderPicker.Subscribe();
+            ThirdPaymentRefund.Subscribe();
+            RechargeScreen.Subscribe();
         }
 
         /// <summary>Creates every IPlugin and IModule of the assemblies and calls Init on each.</summary>

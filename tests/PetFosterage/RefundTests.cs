@@ -51,9 +51,10 @@ namespace PeltaLin.Tests.PetFosterage
         [Fact]
         public void TheClientsDeleteEventRefundsAndVoidsTheStay()
         {
+            // The client's payment module refunds the WeChat payment, not this class's handler.
+            new RequestThirdPaymentRefundEvent().RemoveEventHandler(Refund);
             var args = Delete(null, new AppointmentPayment { payMethod = 13, payMethodCode = 13, amount = 100m, localOrderNo = "L1" });
 
-            Assert.Equal(new[] { "L1:100" }, refunds);
             Assert.True(args.IsSuccessful);
             Assert.True(IsVoided());
         }

@@ -145,6 +145,18 @@ namespace PeltaLin.Tests.PetFosterage
         }
 
         [Fact]
+        public void ANewStayTakesTheGuiderTheClientsGuideWindowGave()
+        {
+            // The save stores GuiderUid as the stay's guider (beReservedorUid); it also closes the WPF window, so
+            // Mono cannot run it.
+            Reset();
+            var stay = Open(null, null);
+            stay.GuiderOpenCommand.Execute(null);
+
+            Assert.Equal(new object[] { 11L, "小王" }, new object[] { stay.GuiderUid, stay.GuiderName });
+        }
+
+        [Fact]
         public void TheClientsCashierTakesTheDepositOnly()
         {
             Reset();

@@ -24,6 +24,7 @@ namespace PeltaLin.Core
             factory.MapDelegateIfNotExit<IRestaurantAreaRepsoitory>(() => new RestaurantAreaRepsoitory());
             factory.MapDelegateIfNotExit<IRestaurantTableRepository>(() => new RestaurantTableRepository());
             factory.MapDelegateIfNotExit<IPetRepository>(() => new PetRepository());
+            factory.MapDelegateIfNotExit<IMessageController>(() => new MessageController());
         }
     }
 }

@@ -1,8 +1,10 @@
-// Stand-in for the POS client's WPF kit: a combo box that shows several chosen items (SelectedItems) at once.
+// Stand-in for the POS client's WPF kit: a combo box that shows several chosen items (SelectedItems) at once; a click
+// toggles IsChecked, to which a page binds the popup where the items are chosen.
 using System.Collections;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 
 namespace PeltaLin.UIKit.Controls
 {
@@ -12,6 +14,10 @@ namespace PeltaLin.UIKit.Controls
             DependencyProperty.Register("SelectedItems", typeof(IEnumerable), typeof(MultiComboBox),
                                         new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault,
                                                                       (d, e) => ((MultiComboBox)d).ShowSelectedItems()));
+
+        public static readonly DependencyProperty IsCheckedProperty =
+            DependencyProperty.Register("IsChecked", typeof(bool), typeof(MultiComboBox),
+                                        new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
 
         public MultiComboBox()
         {
@@ -23,6 +29,18 @@ namespace PeltaLin.UIKit.Controls
         {
             get { return (IEnumerable)GetValue(SelectedItemsProperty); }
             set { SetValue(SelectedItemsProperty, value); }
+        }
+
+        public bool IsChecked
+        {
+            get { return (bool)GetValue(IsCheckedProperty); }
+            set { SetValue(IsCheckedProperty, value); }
+        }
+
+        protected override void OnPreviewMouseLeftButtonDown(MouseButtonEventArgs e)
+        {
+            base.OnPreviewMouseLeftButtonDown(e);
+            IsChecked = !IsChecked;
         }
 
         private void ShowSelectedItems()

@@ -1,0 +1,29 @@
+// Stand-in for the POS client (PosTouch): its payment module, which answers RequestThirdPaymentRefundEvent: it refunds
+// the third-party payment of the order named (the stand-in prints the refund) and answers success.
+using System;
+using PeltaLin.Domain.Events;
+
+namespace PosTouch
+{
+    public static class ThirdPaymentRefund
+    {
+        private static bool subscribed;
+
+        public static void Subscribe()
+        {
+            lock (typeof(ThirdPaymentRefund))
+            {
+                if (subscribed)
+                {
+                    return;
+                }
+                subscribed = true;
+            }
+            new RequestThirdPaymentRefundEvent().AddEventHandler(args =>
+            {
+                Console.WriteLine("refund {0}: {1}", args.LocalOrderNo, args.TotalAmount);
+                args.IsSuccessful = true;
+            });
+        }
+    }
+}
