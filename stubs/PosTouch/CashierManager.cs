@@ -9,18 +9,9 @@ namespace PosTouch
 {
     public static class CashierManager
     {
-        private static bool subscribed;
-
+        /// <summary>Called once, by the first PosTouchHost.</summary>
         public static void Subscribe()
         {
-            lock (typeof(CashierManager))
-            {
-                if (subscribed)
-                {
-                    return;
-                }
-                subscribed = true;
-            }
             new RequestCashierManagerEvent().AddEventHandler(args =>
                 args.IsSuccessed = ObjectsContainer.GetObject<ICashierServices>().Authentication(args.CashierAuthVerify.AuthKey));
         }

@@ -12,18 +12,9 @@ namespace PosTouch
 {
     public static class GuiderPicker
     {
-        private static bool subscribed;
-
+        /// <summary>Called once, by the first PosTouchHost.</summary>
         public static void Subscribe()
         {
-            lock (typeof(GuiderPicker))
-            {
-                if (subscribed)
-                {
-                    return;
-                }
-                subscribed = true;
-            }
             new SelectGuiderEvent().AddEventHandler(args =>
             {
                 var guiders = ObjectsContainer.GetObject<IGuiderRepository>().GetGuiders();

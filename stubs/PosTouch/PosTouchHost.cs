@@ -18,8 +18,19 @@ namespace PosTouch
     {
         public List<object> Loaded { get; } = new List<object>();
 
+        private static bool subscribed;
+
+        /// <summary>The first host subscribes the client's own screens to the requests they answer.</summary>
         public PosTouchHost()
         {
+            lock (typeof(PosTouchHost))
+            {
+                if (subscribed)
+                {
+                    return;
+                }
+                subscribed = true;
+            }
             CashierManager.Subscribe();
             GuiderPicker.Subscribe();
             ThirdPaymentRefund.Subscribe();

@@ -7,18 +7,9 @@ namespace PosTouch
 {
     public static class RechargeScreen
     {
-        private static bool subscribed;
-
+        /// <summary>Called once, by the first PosTouchHost.</summary>
         public static void Subscribe()
         {
-            lock (typeof(RechargeScreen))
-            {
-                if (subscribed)
-                {
-                    return;
-                }
-                subscribed = true;
-            }
             new RequestRechargeEvent().AddEventHandler(args =>
                 Console.WriteLine("recharge: member {0} {1}{2}", args.Customer?.Number, args.Customer?.Name,
                                   args.customerPirvilegeCard == null ? "" : ", upgrade of card " + args.customerPirvilegeCard.uid));

@@ -7,18 +7,9 @@ namespace PosTouch
 {
     public static class ThirdPaymentRefund
     {
-        private static bool subscribed;
-
+        /// <summary>Called once, by the first PosTouchHost.</summary>
         public static void Subscribe()
         {
-            lock (typeof(ThirdPaymentRefund))
-            {
-                if (subscribed)
-                {
-                    return;
-                }
-                subscribed = true;
-            }
             new RequestThirdPaymentRefundEvent().AddEventHandler(args =>
             {
                 Console.WriteLine("refund {0}: {1}", args.LocalOrderNo, args.TotalAmount);

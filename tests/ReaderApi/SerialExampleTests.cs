@@ -13,7 +13,8 @@ namespace PeltaLin.Tests.ReaderApi
     [Collection("reader api")]
     public class SerialExampleTests
     {
-        private static string RepoFile(string relative)
+        /// <summary>A file of the repository, found upward from the test assembly.</summary>
+        internal static string RepoFile(string relative)
         {
             string dir = AppDomain.CurrentDomain.BaseDirectory;
             while (dir != null && !File.Exists(Path.Combine(dir, "PeltaLin.sln")))

@@ -11,6 +11,7 @@ using System.Windows.Forms;
 using Newtonsoft.Json.Linq;
 using PeltaLin.Domain.Objects;
 using PeltaLin.PluginManage;
+using PeltaLin.Tests.ReaderApi;
 using PosBar;
 using PosTouch;
 using Woodpecker;
@@ -251,15 +252,10 @@ namespace PeltaLin.Tests.Woodpecker
         [Fact]
         public void BaseInfoSendsThePathOfTheRunningPosTouch()
         {
-            string repo = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(repo, "PeltaLin.sln")))
-            {
-                repo = Path.GetDirectoryName(repo);
-            }
             // A copy of PosTouch's folder, with the database whose owner row is the signed-in store.
             string dir = Path.Combine(Path.GetTempPath(), "postouch-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(dir, "PosDB"));
-            foreach (string file in Directory.GetFiles(Path.Combine(repo, "stubs/PosTouch/bin/Debug/net48")))
+            foreach (string file in Directory.GetFiles(SerialExampleTests.RepoFile("stubs/PosTouch/bin/Debug/net48")))
             {
                 File.Copy(file, Path.Combine(dir, Path.GetFileName(file)));
             }
@@ -270,7 +266,7 @@ namespace PeltaLin.Tests.Woodpecker
             }
             string posTouch = Path.Combine(dir, "PosTouch.exe");
             using (var server = new DiagnosisServer("http://127.0.0.1:18110/", 18111) { Log = _ => { } })
-            using (Process p = Process.Start(new ProcessStartInfo("mono", posTouch + " " + Path.Combine(repo, "001_Woodpecker/bin/Debug/net48/Woodpecker.dll"))
+            using (Process p = Process.Start(new ProcessStartInfo("mono", posTouch + " " + SerialExampleTests.RepoFile("001_Woodpecker/bin/Debug/net48/Woodpecker.dll"))
                    { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true }))
             {
                 try
