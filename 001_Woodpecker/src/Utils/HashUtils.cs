@@ -34,7 +34,7 @@ namespace Woodpecker.Utils
             var file = default(FileStream);
             try
             {
-                file = new FileStream(strFileFullPath, FileMode.Open);
+                file = new FileStream(strFileFullPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 MD5 md = new MD5CryptoServiceProvider();
                 byte[] retVal = md.ComputeHash(file);
                 StringBuilder sb = new StringBuilder();
@@ -63,7 +63,7 @@ namespace Woodpecker.Utils
             var file = default(FileStream);
             try
             {
-                file = new FileStream(strFileFullPath, FileMode.Open);
+                file = new FileStream(strFileFullPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 SHA1 md = SHA1.Create();
                 byte[] retVal = md.ComputeHash(file);
                 StringBuilder sb = new StringBuilder();
