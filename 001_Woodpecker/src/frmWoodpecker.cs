@@ -304,9 +304,12 @@ namespace Woodpecker
                 this.labelX2.Text = string.Format("远程协助时出错,请联系开发者:{0}".Localize(), info);
                 this.labelX2.Refresh();                
                 this.pbtnCopy.Text = "点我重试".Localize();
-                // After an execution error the button stays disabled, and recovery is left to the
-                // reconnect timer.
-                this.pbtnCopy.Enabled = false;
+                // After an execution error the button becomes a manual retry, and the reconnect
+                // timer is started as well.
+                this.pbtnCopy.Click -= this.pbtnSure_Click;
+                this.pbtnCopy.Click -= this.pbtnSure_Retry_Click;
+                this.pbtnCopy.Click += this.pbtnSure_Retry_Click;
+                this.pbtnCopy.Enabled = true;
                 StartReConTimer();
             }
             else

@@ -193,7 +193,7 @@ namespace PeltaLin.Tests.Woodpecker
             {
                 fixture.Server.Send("GET_BASE_INFO");
                 WoodpeckerHost.Wait(() => fixture.OnUi("labelX2", c => c.Text.StartsWith("远程协助时出错")), "the error line");
-                Assert.False(fixture.OnUi("pbtnCopy", c => c.Enabled));
+                Assert.True(fixture.OnUi("pbtnCopy", c => c.Enabled));
                 Assert.Null(fixture.Server.NextReply(300));
             }
             finally
