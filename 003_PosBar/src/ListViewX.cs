@@ -131,11 +131,17 @@ namespace PosBar
                 ListView.SelectedListViewItemCollection items = drgevent.Data.GetData(typeof(ListView.SelectedListViewItemCollection)) as ListView.SelectedListViewItemCollection;
                 if (items != null)
                 {
-                    foreach (ListViewItem lvi in items)
+                    ListViewItem[] movedItems = new ListViewItem[items.Count];
+                    items.CopyTo(movedItems, 0);
+                    foreach (ListViewItem lvi in movedItems)
                     {
                         // The clone is inserted before the original is removed, so insertIndex
-                        // still matches the position taken from the mark when the insert happens.
+                        // still matches the position the item should take when the insert happens.
                         this.Items.Insert(insertIndex, lvi.Clone() as ListViewItem);
+                        if (lvi.Index > insertIndex)
+                        {
+                            insertIndex++;
+                        }
                         this.Items.Remove(lvi);
                     }
                 }
