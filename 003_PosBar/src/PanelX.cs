@@ -98,6 +98,9 @@ namespace PosBar {
             }
             set {
                 _firstBorderColor = value;
+                firstBrush?.Dispose();
+                firstBrush = null;
+                Invalidate();
             }
         }
 
@@ -108,6 +111,9 @@ namespace PosBar {
             }
             set {
                 _secondBorderColor = value;
+                secondBrush?.Dispose();
+                secondBrush = null;
+                Invalidate();
             }
         }
     }
