@@ -54,7 +54,7 @@ namespace PeltaLin.Tests.PetFosterage
 
             File.WriteAllText(Path.Combine(folder, "PetFosterTemp.dpt"), "[[#{店名}]]|#{电话}|#{寄养开始时间}|#{共计几天}|[%#{备注}%]");
             UserConfig.Values[UserConfigKeys.Appointment_Hide_Custom_Info] = "1";
-            Assert.Equal(TicketPrinter.bigFont + "爱宠店" + TicketPrinter.normalFont + "|138****0009|2030年05月01日|2|" + TicketPrinter.blodFont + "每天梳毛" + TicketPrinter.normalFont,
+            Assert.Equal(TicketPrinter.bigFont + "爱宠店" + TicketPrinter.normalFont + "|138****0009|2030年05月01日|3|" + TicketPrinter.blodFont + "每天梳毛" + TicketPrinter.normalFont,
                          Build("BuildAgreementContent", stay));
         }
 

@@ -94,7 +94,7 @@ namespace PeltaLin.PetFosterageModule.Printing
                 // Both ends count as boarding days, so 1st to 3rd gives 2 + 1 = 3. A missing date
                 // on either end leaves the count at 0, and an end before the begin can give 0 or a
                 // negative count.
-                serviceDays = (appointment.endDateTime.Value - appointment.beginDateTime.Value).Days + 1;
+                serviceDays = (appointment.endDateTime.Value.Date - appointment.beginDateTime.Value.Date).Days + 1;
             }
 
             // Each placeholder is replaced wherever it appears in the template, and placeholders
