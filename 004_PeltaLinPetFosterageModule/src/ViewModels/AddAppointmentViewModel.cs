@@ -659,9 +659,8 @@ namespace PeltaLin.PetFosterageModule.ViewModels
                 CurrentAppointment.beginDateTime = AppointmentTime;
                 // The end time is stored 1 ms before the chosen boundary so a stay ending at 12:00
                 // does not overlap one starting at 12:00; RestorePetFosterageAppointment adds the
-                // millisecond back when loading. Value is read without a check, so a null end time
-                // throws here and lands in the catch below.
-                CurrentAppointment.endDateTime = AppointmentEndTime.Value.AddMilliseconds(-1);
+                // millisecond back when loading. A stay without an end time keeps none.
+                CurrentAppointment.endDateTime = AppointmentEndTime?.AddMilliseconds(-1);
                 CurrentAppointment.remarks = Remark;
                 CurrentAppointment.products = GetAppointmentProducts(out decimal aAmount2);
                 CurrentAppointment.appointAmount = TotalAount;
@@ -670,7 +669,9 @@ namespace PeltaLin.PetFosterageModule.ViewModels
                 CurrentAppointment.areaNumber = PetFosterageAreaUid > 0 ? PetFosterageAreaUid.ToString() : null;
                 CurrentAppointment.markNumber = PetFosterageTableUid > 0 ? PetFosterageTableUid.ToString() : null;
                 CurrentAppointment.serviceObjectName = PetFosteragePetName;
-                CurrentAppointment.serviceObjectEntityKey = PetUid != null ? PetUid.Value.ToString() : CurrentAppointment.serviceObjectEntityKey;
+                CurrentAppointment.serviceObjectEntityKey = PetUid != null ? PetUid.Value.ToString() : null;
+                CurrentAppointment.serviceObjectTypeName = PetFosteragePetTypeName;
+                CurrentAppointment.serviceObjectSex = PetFosteragePetSex;
                 CurrentAppointment.beReservedorUid = GuiderUid;
                 ApplyPetInfoToAppointment(CurrentAppointment);
 
@@ -1895,7 +1896,7 @@ namespace PeltaLin.PetFosterageModule.ViewModels
                         createdDatetime = DateTime.Now,
                         cashierUid = Cashier.Current.UId,
                         beginDateTime = AppointmentTime,
-                        endDateTime = AppointmentEndTime.Value.AddMilliseconds(-1),
+                        endDateTime = AppointmentEndTime?.AddMilliseconds(-1),
                         customerName = CustomerName2,
                         customerTel = CustomerNumber2,
                         customerUid = CurrentCustomer?.UId ?? 0,
