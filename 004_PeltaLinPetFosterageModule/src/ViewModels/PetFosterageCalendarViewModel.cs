@@ -287,14 +287,15 @@ namespace PeltaLin.PetFosterageModule.ViewModels
                 var areaRepository = CreateAreaRepository();
                 var tableRepository = CreateTableRepository();
                 allAreas = areaRepository.GetRangesBySortNo(PetFosterageAreaType).ToList();
-                AreaOptions = new Dictionary<long, string>();
+                var options = new Dictionary<long, string>();
                 // Key 0 is the "all room types" entry and doubles as the no-filter area uid. An
                 // area with uid 0 would overwrite it.
-                AreaOptions.Add(RoomFilterAll, LocalizeExtensions.Localize("全部房型"));
+                options.Add(RoomFilterAll, LocalizeExtensions.Localize("全部房型"));
                 foreach (var area in allAreas)
                 {
-                    AreaOptions[area.UId] = area.Name;
+                    options[area.UId] = area.Name;
                 }
+                AreaOptions = options;
                 var areaUids = allAreas.Select(o => o.UId).ToArray();
                 allTables = areaUids.Any() ? tableRepository.GetRangesByAreaSort(PetFosterageAreaType, areaUids).ToList() : new List<RestaurantTable>();
                 hasLoadedRooms = true;
