@@ -63,6 +63,7 @@ namespace PeltaLin.PetFosterageModule.Views
             Child = scrollViewer;
             SizeChanged += AppointmentProductListControlSizeChanged;
             Unloaded += AppointmentProductListControlUnloaded;
+            Loaded += AppointmentProductListControlLoaded;
         }
 
         public IEnumerable ItemsSource
@@ -111,13 +112,14 @@ namespace PeltaLin.PetFosterageModule.Views
         }
 
         /// <summary>
-        /// Any change, including an append from loading more products, rebuilds the whole list and
-        /// jumps back to the top.
+        /// Any change, including an append from loading more products, rebuilds the whole list;
+        /// only a reset jumps back to the top.
         /// </summary>
         private void ItemsSourceCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             RebuildItems();
-            ResetScrollToTop();
+            if (e.Action == NotifyCollectionChangedAction.Reset)
+                ResetScrollToTop();
             UpdateVisibleRows();
         }
 
@@ -141,6 +143,17 @@ namespace PeltaLin.PetFosterageModule.Views
             // Drops collection and item handlers so the unloaded control is not kept alive by the
             // source; the ItemsSource value itself is kept.
             DetachCollection(ItemsSource);
+        }
+
+        private void AppointmentProductListControlLoaded(object sender, RoutedEventArgs e)
+        {
+            // Handlers dropped at Unloaded are attached again; the source may have changed meanwhile.
+            if (observedCollection != null)
+                return;
+
+            AttachCollection(ItemsSource);
+            RebuildItems();
+            UpdateVisibleRows();
         }
 
         /// <summary>
@@ -319,7 +332,10 @@ namespace PeltaLin.PetFosterageModule.Views
         /// </summary>
         private void AssignRow(RowElements row, AppointmentProductViewModel product, int itemIndex)
         {
+            bool isNewProduct = !ReferenceEquals(row.Product, product);
             row.Product = product;
+            if (isNewProduct)
+                SetRowQuantityText(row);
             row.CaptionText.Text = product.Captiong;
             row.RowBorder.Visibility = Visibility.Visible;
             row.RowBorder.Width = Math.Max(0, ActualWidth - SystemParameters.VerticalScrollBarWidth);
@@ -503,6 +519,7 @@ namespace PeltaLin.PetFosterageModule.Views
             var button = sender as Button;
             var row = button == null ? null : button.Tag as RowElements;
             IncreaseQuantity(row == null ? null : row.Product);
+            SetRowQuantityText(row);
         }
 
         private void MinusButtonClick(object sender, RoutedEventArgs e)
@@ -510,6 +527,17 @@ namespace PeltaLin.PetFosterageModule.Views
             var button = sender as Button;
             var row = button == null ? null : button.Tag as RowElements;
             DecreaseQuantity(row == null ? null : row.Product);
+            SetRowQuantityText(row);
+        }
+
+        private void SetRowQuantityText(RowElements row)
+        {
+            if (row == null || row.Product == null)
+                return;
+
+            row.IsUpdatingText = true;
+            row.ValueBox.Text = (row.Product.Quantity ?? 0).ToString("0.##", CultureInfo.CurrentCulture);
+            row.IsUpdatingText = false;
         }
 
         /// <summary>
