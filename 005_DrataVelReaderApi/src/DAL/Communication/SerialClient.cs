@@ -79,8 +79,8 @@ namespace DrataVel.Reader.Api.DAL.Communication
                 {
                     try
                     {
-                        // Read blocks. Any exception is swallowed, including a null _COM after
-                        // Close, and the loop exits only when keepRecived is false.
+                        // Read blocks. A timeout is ignored; any other exception closes the link
+                        // and ends the loop, as does keepRecived becoming false.
                         int rcvCount = _COM.Read(rcvBuff, 0, rcvBuff.Length);
                         if (rcvCount > 0)
                         {
@@ -101,6 +101,14 @@ namespace DrataVel.Reader.Api.DAL.Communication
                     }
                     catch (Exception ex)
                     {
+                        if (!(ex is TimeoutException))
+                        {
+                            if (keepRecived)
+                            {
+                                Close();
+                            }
+                            break;
+                        }
                     }
                 }
             });
