@@ -385,6 +385,10 @@ namespace DrataVel.Reader.Api.DAL.Communication
                 OnClosed();
                 Dispose();
             }
+            catch (ObjectDisposedException)
+            {
+                // The stream was closed while this read was pending; the read loop ends here.
+            }
         }
         /// <summary>
         /// transfer data inside 
