@@ -48,6 +48,16 @@ namespace PeltaLin.Tests.ReaderApi
         }
 
         [Fact]
+        public void AFailedConnectionIsNoRepeatOnTheNextTry()
+        {
+            var client = new GClient();
+            eConnectionAttemptEventStatusType status;
+            Assert.False(client.OpenTcp("127.0.0.1:19046", 1000, out status));
+            Assert.False(client.OpenTcp("127.0.0.1:19046", 1000, out status));
+            Assert.Equal(eConnectionAttemptEventStatusType.OK, status);
+        }
+
+        [Fact]
         public void TheReaderRefusesTheLicence()
         {
             using (var h = new ReaderHarness(19042, open: false))

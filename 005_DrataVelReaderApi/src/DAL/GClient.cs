@@ -1184,6 +1184,10 @@ namespace DrataVel.Reader.Api.DAL
                 name = readerName;
                 return true;
             }
+            if (status != eConnectionAttemptEventStatusType.Repeat)
+            {
+                lsTcpConnects.Remove(readerName);
+            }
             try
             {
                 ci.Close();
