@@ -174,15 +174,25 @@ namespace DrataVel.Reader.Api.DAL
                 return;
             }
             string[] pp = readerName.Split(':');
-            if (pp != null && pp.Length == 2)
+            lock (dicClient)
             {
-                lock (dicClient)
+                string found = null;
+                foreach (var item in dicClient)
                 {
-                    if (dicClient.ContainsKey(pp[0]))
+                    if (item.Value.Name == readerName)
                     {
-                        dicClient[pp[0]].Close();
-                        dicClient.Remove(pp[0]);
+                        found = item.Key;
+                        break;
                     }
+                }
+                if (found == null && pp != null && pp.Length == 2 && dicClient.ContainsKey(pp[0]))
+                {
+                    found = pp[0];
+                }
+                if (found != null)
+                {
+                    dicClient[found].Close();
+                    dicClient.Remove(found);
                 }
             }
 
