@@ -113,6 +113,15 @@ namespace DrataVel.Reader.Api.DAL
                     catch (Exception)
                     {
                         Log.Info("[udp]next network adapter...");
+                        UdpClient failed = udpClient;
+                        if (failed != null)
+                        {
+                            failed.Close();
+                        }
+                        if (needRecreate)
+                        {
+                            Thread.Sleep(1000);
+                        }
                         needRecreate = true;
                     }
                     netcardIndex++;
