@@ -9,6 +9,7 @@ namespace DrataVel.Reader.Api
     static class ExamplePingPongRead
     {
         static object waitRead = new object();
+        static bool readOver = false;
         static void Main()
         {
             GClient clientConn = new GClient();
@@ -48,7 +49,9 @@ namespace DrataVel.Reader.Api
                     //Wait until the reading channel parameter response completed and continue
                     lock (waitRead)
                     {
-                        System.Threading.Monitor.Wait(waitRead);
+                        while (!readOver)
+                            System.Threading.Monitor.Wait(waitRead);
+                        readOver = false;
                     }
                 }
                
@@ -88,6 +91,7 @@ namespace DrataVel.Reader.Api
                 //the next operation of starts to take stock of or other operations
                 lock (waitRead)
                 {
+                    readOver = true;
                     System.Threading.Monitor.Pulse(waitRead);
                 }
             }
