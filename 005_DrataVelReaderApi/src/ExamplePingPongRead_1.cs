@@ -9,6 +9,7 @@ namespace DrataVel.Reader.Api
     static class ExamplePingPongRead_1
     {
         static object waitRead = new object();
+        static bool readOver = false;
         static void Main()
         {
             GClient clientConn = new GClient();
@@ -46,6 +47,10 @@ namespace DrataVel.Reader.Api
                     //每次盘存时间2秒，到时间自动停止，再切换天线发送盘存
                     //Each 2 seconds, automatically stop when the deadline, switch antenna send the next time
                     MsgBaseStop msgSend2 = new MsgBaseStop();
+                    lock (waitRead)
+                    {
+                        readOver = false;
+                    }
                     clientConn.SendUnsynMsg(msgSend2);
 
                     //当前的ant改变结束 Current Ant changed Stop.
@@ -55,7 +60,10 @@ namespace DrataVel.Reader.Api
                     //Wait until the reading channel parameter response completed and continue
                     lock (waitRead)
                     {
-                        System.Threading.Monitor.Wait(waitRead);
+                        while (!readOver)
+                        {
+                            System.Threading.Monitor.Wait(waitRead);
+                        }
                     }
                 }
                
@@ -95,6 +103,7 @@ namespace DrataVel.Reader.Api
                 //the next operation of starts to take stock of or other operations
                 lock (waitRead)
                 {
+                    readOver = true;
                     System.Threading.Monitor.Pulse(waitRead);
                 }
             }
