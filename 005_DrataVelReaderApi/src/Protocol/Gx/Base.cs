@@ -1,6 +1,7 @@
 using DrataVel.Reader.Api.Utils;
 using System;
 using System.Text;
+using System.Globalization;
 using DrataVel.Reader.Api.DAL;
 using System.Collections;
 using System.Collections.Generic;
@@ -430,7 +431,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                             // utcSeconds ends up 0, not -1, and StrUtc keeps whatever it held
                             // before.
                             utcSeconds = -1;
-                            if (Double.TryParse(sss, out utcSeconds))
+                            if (Double.TryParse(sss, NumberStyles.Float, CultureInfo.InvariantCulture, out utcSeconds))
                             {
                                 // The epoch is converted with the machine's current time zone
                                 // before the seconds are added. StrUtc is therefore local
@@ -719,7 +720,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                             // On a failed parse TryParse leaves utcSeconds at 0, and StrUtc is not
                             // updated.
                             utcSeconds = -1;
-                            if (Double.TryParse(sss, out utcSeconds))
+                            if (Double.TryParse(sss, NumberStyles.Float, CultureInfo.InvariantCulture, out utcSeconds))
                             {
                                 DateTime timeStamp = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
                                 timeStamp = timeStamp.AddSeconds(this.utcSeconds);
