@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using DrataVel.Reader.Api.Utils;
 
 namespace DrataVel.Reader.Api.Protocol.Gx
@@ -59,7 +60,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                 // The second time field is divided by 1000 and written as three fraction digits,
                 // so s=1600000000 and ms=24000 give 1600000000.024 seconds after the local-time
                 // epoch.
-                triggerTime = dt1970.AddSeconds(Double.Parse(s.ToString() + "." + (ms / 1000).ToString("D3")));
+                triggerTime = dt1970.AddSeconds(Double.Parse(s.ToString() + "." + (ms / 1000).ToString("D3"), CultureInfo.InvariantCulture));
                 RtCode = 0;
             }
         }
