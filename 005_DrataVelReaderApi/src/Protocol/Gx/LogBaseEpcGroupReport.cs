@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using DrataVel.Reader.Api.Utils;
 
 namespace DrataVel.Reader.Api.Protocol.Gx
@@ -651,7 +652,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                             firstTs = -1.0;
                             // If the text does not parse, FirstTime keeps its earlier value, but
                             // both words have already been consumed.
-                            if (double.TryParse(firstTsMsStr, out firstTs))
+                            if (double.TryParse(firstTsMsStr, NumberStyles.Float, CultureInfo.InvariantCulture, out firstTs))
                             {
                                 // The epoch is shifted to local time, so the stored string reads
                                 // as local clock time.
@@ -668,7 +669,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                             lastTs = -1.0;
                             // If the text does not parse, LastTime keeps its earlier value, but
                             // both words have already been consumed.
-                            if (double.TryParse(lastTsMsStr, out lastTs))
+                            if (double.TryParse(lastTsMsStr, NumberStyles.Float, CultureInfo.InvariantCulture, out lastTs))
                             {
                                 DateTime dt1970 = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
                                 dt1970 = dt1970.AddSeconds(lastTs);
