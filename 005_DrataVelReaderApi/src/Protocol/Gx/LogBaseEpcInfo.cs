@@ -463,11 +463,11 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                                 // the host locale is.
                                 if (double.TryParse(str, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out utcSeconds))
                                 {
-                                    // The epoch is taken as UTC and moved into the current zone
-                                    // using the offset in force at that date. The tag's seconds
-                                    // are then added, so StrUtc shows local time.
-                                    DateTime dtime = System.TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-                                    dtime = dtime.AddSeconds(utcSeconds);
+                                    // The tag's seconds are added to the epoch taken as UTC, and
+                                    // the result is moved into the current zone using the offset
+                                    // in force at that time, so StrUtc shows local time.
+                                    DateTime dtime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+                                    dtime = dtime.AddSeconds(utcSeconds).ToLocalTime();
 
                                     // Output looks like year.month.day on a 24-hour clock with
                                     // milliseconds, with dots between the date parts.
