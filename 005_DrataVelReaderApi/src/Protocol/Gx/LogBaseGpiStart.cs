@@ -74,11 +74,11 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                 UInt32 tempseconds = (uint)(UInt64)Util.CalculateVal(ref bAdata, ref i, (int)32);
                 UInt32 tempmicroseconds = (uint)(UInt64)Util.CalculateVal(ref bAdata, ref i, (int)32);
 
-                DateTime dtime = System.TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
+                DateTime dtime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
                 // For example, 10 seconds and 500000 microseconds give 10.5 seconds after the
-                // epoch. The epoch is treated as UTC and moved into the current zone with the
-                // offset at that date.
-                triggerTime = dtime.AddSeconds(tempseconds + tempmicroseconds / 1000d / 1000d);
+                // epoch. The epoch is treated as UTC and the result is moved into the current
+                // zone with the offset at the trigger time.
+                triggerTime = dtime.AddSeconds(tempseconds + tempmicroseconds / 1000d / 1000d).ToLocalTime();
 
                 // Set to zero whenever any data is present; the payload holds no code.
                 RtCode = (byte)0x00;
