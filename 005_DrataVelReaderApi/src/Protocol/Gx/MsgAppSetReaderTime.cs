@@ -39,7 +39,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             // always yields four fraction digits, so tt[1] exists.
             string[] tt = sj.ToString("f4", CultureInfo.InvariantCulture).Split('.');
             uint sec = uint.Parse(tt[0]);
-            uint usec = uint.Parse(tt[1]) * 1000;
+            uint usec = uint.Parse(tt[1]) * 100;
 
             // Sent as two 32-bit values, seconds first and then the sub-second part: 8 bytes in
             // all.
