@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Net;
 using DrataVel.Reader.Api.Utils;
 
 namespace DrataVel.Reader.Api.Protocol.Gx
@@ -128,7 +129,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                 //参数1：本模块TCP端口
                 Util.ConvertIntToBitArray(0x04, 8).CopyTo(send, l);
                 l += 8;
-                Util.ConvertIntToBitArray(serverPort, 16).CopyTo(send, l);
+                Util.ConvertIntToBitArray(serverPortV6, 16).CopyTo(send, l);
                 l += 16;
             }
             else if (0x03 == tcpMode)
@@ -137,15 +138,15 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                 //参数1：客户端IP
                 Util.ConvertIntToBitArray(0x05, 8).CopyTo(send, l);
                 l += 8;
-                foreach (string ip in clientIp.Split(':'))
+                foreach (byte b in IPAddress.Parse(clientIpV6).GetAddressBytes())
                 {
-                    Util.ConvertIntToBitArray(ushort.Parse(ip), 16).CopyTo(send, l);
-                    l += 16;
+                    Util.ConvertIntToBitArray(b, 8).CopyTo(send, l);
+                    l += 8;
                 }
                 //参数2:客户端端口
                 Util.ConvertIntToBitArray(0x06, 8).CopyTo(send, l);
                 l += 8;
-                Util.ConvertIntToBitArray(clientPort, 16).CopyTo(send, l);
+                Util.ConvertIntToBitArray(clientPortV6, 16).CopyTo(send, l);
                 l += 16;
             }
 
