@@ -23,7 +23,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
         public MsgBaseDestoryGJb()
         {
             msgType = new MsgType();
-            msgType.mt_8_11 = 3;
+            msgType.mt_8_11 = "0010";
             msgType.msgId = 0x63;
             ag = 0;
         }
