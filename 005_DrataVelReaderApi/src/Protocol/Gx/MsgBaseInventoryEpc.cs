@@ -155,8 +155,8 @@ namespace DrataVel.Reader.Api.Protocol.Gx {
 		}
 		
 		/// <summary>
-		/// Bytes are converted only for a non-empty string, and a failed conversion is swallowed.
-		/// Either way BwriteData keeps its old value, and only BwriteData is packed.
+		/// Bytes are converted only for a non-empty string. A failed conversion clears BwriteData
+		/// and is rethrown. An empty string leaves BwriteData as it was, and only BwriteData is packed.
 		/// </summary>
 		public string HexWriteData {
 			get{ return hexWriteData; }
@@ -166,6 +166,8 @@ namespace DrataVel.Reader.Api.Protocol.Gx {
 						bwriteData = Util.ConvertHexStringToByteArray(hexWriteData);
 					}
 				} catch {
+					bwriteData = null;
+					throw;
 				}
 			}
 		}
