@@ -97,7 +97,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
         }
 
         /// <summary>
-        /// Byte 0 is the return code. When at least 3 bytes arrive, the rest is read as the three
+        /// Byte 0 is the return code. When at least 7 bytes arrive, the rest is read as the three
         /// (id, value) pairs in the order pack writes them.
         /// </summary>
         public override void ackUnpack()
@@ -112,7 +112,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                 {
                     RtMsg = dic[RtCode];
                 }
-                if (cData.Length >= 3)
+                if (cData.Length >= 7)
                 {
                     int _counter2 = 0;
                     BitArray newBit2 = Util.ConvertByteArrayToBitArray(cData);
