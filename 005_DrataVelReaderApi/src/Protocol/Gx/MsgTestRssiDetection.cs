@@ -91,11 +91,14 @@ namespace DrataVel.Reader.Api.Protocol.Gx
 
                 // Freq (32 bits) and Rssi (8 bits) are read straight after the status byte
                 // whatever the status is, so check RtCode before using them. A full reply is 6
-                // bytes.
-                int index = 8;
-                BitArray barr = Util.ConvertByteArrayToBitArray(cData);
-                freq = (uint)Util.CalculateVal(ref barr, ref index, 32);
-                rssi = (byte)Util.CalculateVal(ref barr, ref index, 8);
+                // bytes; a shorter one leaves Freq and Rssi as they were.
+                if (cData.Length >= 6)
+                {
+                    int index = 8;
+                    BitArray barr = Util.ConvertByteArrayToBitArray(cData);
+                    freq = (uint)Util.CalculateVal(ref barr, ref index, 32);
+                    rssi = (byte)Util.CalculateVal(ref barr, ref index, 8);
+                }
             }
         }
     }
