@@ -20,7 +20,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
         /// </summary>
         public ParamEpcAccessRT(byte[] data)
         {
-            if ((data != null) && (((uint) data.Length) != 2))
+            if ((data != null) && (((uint) data.Length) != 0))
             {
                 int startIndex = 0;
                 BitArray d = Util.ConvertByteArrayToBitArray(data);
