@@ -115,14 +115,17 @@ namespace DrataVel.Reader.Api.Protocol.Gx
 			{
 				try
 				{
-					// Reads area, bit start and bit length from the first four bytes and takes the
-					// rest as match data.
+					// Reads target/action, area, bit start and bit length from the first five bytes
+					// and takes the rest as match data.
 					int start = 0;
 					BitArray barr = Util.ConvertByteArrayToBitArray(data);
+					int ta = (int)Util.CalculateVal(ref barr, ref start, 8);
+					this.action = (byte)(ta & 7);
+					this.target = (byte)((ta >> 3) & 31);
 					this.area = (byte)Util.CalculateVal(ref barr, ref start, 8);
 					this.bitStart = (ushort)Util.CalculateVal(ref barr, ref start, 16);
 					this.bitLength = (byte)Util.CalculateVal(ref barr, ref start, 8);
-					int length = data.Length - 4;
+					int length = data.Length - 5;
 					this.bData = new byte[length];
 					Array.Copy(data, start / 8, this.bData, 0, length);
 					this.hexData = Util.BytesToHexString(this.bData);
