@@ -46,6 +46,10 @@ namespace DrataVel.Reader.Api.Protocol.Gx
 			set
 			{
 				this.hexMatchTid = value;
+				if (value != null)
+				{
+					this.bMatchTid = Util.ConvertHexStringToByteArray(value);
+				}
 			}
 		}
 		public byte[] BMatchTid
