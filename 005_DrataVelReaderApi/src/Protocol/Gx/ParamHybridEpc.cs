@@ -398,7 +398,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                 Util.ConvertIntToBitArray(21, 8).CopyTo(bitArray, p);
                 p += 8;
 
-                UInt16 length = 0;
+                UInt16 length = 3;
 
                 // Serialization reads bwriteData, not hexWriteData.
                 if (bwriteData != null && bwriteData.Length != 0)
