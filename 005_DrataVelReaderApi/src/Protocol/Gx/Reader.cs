@@ -90,8 +90,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
         }
 
         /// <summary>
-        /// This default is not skipped like the others. An unset timer still goes out as 0xFFFFFFFF
-        /// under tag 16.
+        /// 0xFFFFFFFF means "not given": pack skips tag 16 then, like the other defaults.
         /// </summary>
         private UInt32 rebootTimer = 0xFFFFFFFF;
         /// <summary>
@@ -186,12 +185,15 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                     Util.ConvertByteArrayToBitArray(encode).CopyTo(bits, i);
                     i += encode.Length * 8;
                 }
-                // Tag 16 closes every set body, five bytes including the tag, whether or not
-                // RebootTimer was assigned.
-                Util.ConvertIntToBitArray(16u, 8).CopyTo(bits, i);
-                i += 8;
-                Util.ConvertIntToBitArray((UInt32)(this.rebootTimer), 32).CopyTo(bits, i);
-                i += 32;
+                // Tag 16 closes the set body, five bytes including the tag, when RebootTimer
+                // is not at its 0xFFFFFFFF default.
+                if (0xFFFFFFFF != rebootTimer)
+                {
+                    Util.ConvertIntToBitArray(16u, 8).CopyTo(bits, i);
+                    i += 8;
+                    Util.ConvertIntToBitArray((UInt32)(this.rebootTimer), 32).CopyTo(bits, i);
+                    i += 32;
+                }
             }
             // Trims the buffer to the bits actually written, so cData and m match the real body
             // length. Every field is whole bytes, so i is always a multiple of 8.
