@@ -303,8 +303,8 @@ namespace cn.dalrerio.peltalin.checkout.discount
             int? orgTimeLimitCount = expectedRuleBind.ExpectRuleItem.MatchCount;
             for (int i = count - 1; i >= 1; i--)
             {
-                // MatchCount is changed on the shared item. It is restored only after the loop
-                // finishes. An early return on the limit leaves it at the last i.
+                // MatchCount is changed on the shared item. It is restored after the loop
+                // finishes, also after a break on the limit.
                 expectedRuleBind.ExpectRuleItem.MatchCount = i;
                 cursor.CombineRuleCursor = new List<ExpectedMatchingRuleItem>(orgCombineRuleCursor);
                 BasketCompositeGroup basketCompositeGroup = BasketItemUtil.deepcopy(orgDiscountBasketItems);
@@ -313,7 +313,7 @@ namespace cn.dalrerio.peltalin.checkout.discount
                 handleCombineExpectedRule(cursor, expectedRuleBind, orgExpectedRuleBindCursor, i);
                 if (isOverLimit(cursor))
                 {
-                    return;
+                    break;
                 }
             }
             expectedRuleBind.ExpectRuleItem.MatchCount = orgTimeLimitCount;
