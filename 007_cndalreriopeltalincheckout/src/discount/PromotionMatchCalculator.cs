@@ -261,7 +261,7 @@ namespace cn.dalrerio.peltalin.checkout.discount
             Dictionary<long, ExpectedMatchingBasketItem> excludeBasketItems = getExcludeBasketItems(lastResult, promotion);
             if (excludeBasketItems.Count <= 0)
             {
-                return new List<BasketItem>(context.Basket.BasketItems);
+                return context.Basket.BasketItems.Select(bi => bi.Clone()).ToList();
             }
 
             List<BasketItem> newBasketItems = filterBasketItemByBatchUid(context, excludeBasketItems);
@@ -397,9 +397,12 @@ namespace cn.dalrerio.peltalin.checkout.discount
             if (handler is PromotionRuleDiscountHandler)
             {
                 PromotionRuleDiscountHandler prdhHandler = (PromotionRuleDiscountHandler) handler;
-                promotions = new List<PromotionRuleConfiguration>() {
-                    prdhHandler.Promotion
-                };
+                if (prdhHandler.Promotion != null)
+                {
+                    promotions = new List<PromotionRuleConfiguration>() {
+                        prdhHandler.Promotion
+                    };
+                }
             }
             else if (handler is PromotionTypeDiscountHandler)
             {
@@ -407,8 +410,8 @@ namespace cn.dalrerio.peltalin.checkout.discount
                 promotions = ptdHandler.Promotions;
             }
 
-            // A rule handler whose promotion stayed null yields a one-item list holding null. That
-            // list is returned as-is and not checked here.
+            // A rule handler whose promotion stayed null leaves the list null, so nothing is
+            // matched for it.
             if (promotions == null || !promotions.Any())
             {
                 return null;
