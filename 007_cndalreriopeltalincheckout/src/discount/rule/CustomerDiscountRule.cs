@@ -171,7 +171,7 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule
                 }
 
                 //指定价格 大于等于 当前理论价格，则不享受折扣优惠
-                if (expectedOriginalMoney <= basketItem.CustomerPrice && isExeLowerCustomerPrice(basketItem) == false)
+                if (expectedOriginalMoney <= NumberUtil.getMoneyAfterRound(basketItem.CustomerPrice * basketItem.Quantity) && isExeLowerCustomerPrice(basketItem) == false)
                 {
                     return false;
                 }
