@@ -345,7 +345,7 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule {
         private decimal getEntireDiscountMoneyByDeductAmount(DiscountContext context, DiscountResult result, IList<BasketItem> shareBasketItems) {
             DiscountModel discountModel = new DiscountModel(getDiscountModelType());
             // 1. 净商品总价
-            decimal totalMoney = getTotalMoney(result.DiscountBasketItems, discountModel, null);
+            decimal totalMoney = getTotalMoney(shareBasketItems, discountModel, null);
             // The amount off is capped at the net goods total, so the order never goes below zero.
             if (context.EntireDeductAmount > totalMoney) {
                 return totalMoney;
