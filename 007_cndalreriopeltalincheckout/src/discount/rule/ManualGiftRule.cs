@@ -58,8 +58,11 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule
                     }
                 }
             }
-            // The group is added even when no item became a gift.
-            result.addDiscountCompositeGroup(dcg);
+            // The group is added only when an item became a gift.
+            if (b)
+            {
+                result.addDiscountCompositeGroup(dcg);
+            }
 
             return b;
         }
