@@ -226,7 +226,7 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule.point
 				DateTime startDay = Convert.ToDateTime(timeFragments[0]);
 				DateTime endDay = Convert.ToDateTime(timeFragments[1]);
 
-				return calendar >= startDay && calendar <= endDay;
+				return calendar >= startDay && (calendar <= endDay || calendar.Date == endDay);
 			}
 			else if (customerPointRule.LimitDateType != null && customerPointRule.LimitDateType.Value == 2)
 			{
