@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using cn.dalrerio.peltalin.checkout.discount;
 using cn.dalrerio.peltalin.checkout.vo;
@@ -131,6 +132,23 @@ namespace PeltaLin.Tests.Checkout
             context.Customer.Uid = 501;
             context.Customer.EnableDiscount = true;
             Assert.Equal((decimal)pays, Calculate(context).TotalAmount);
+        }
+
+        [Fact]
+        public void PointExchange_ProductAndMoneyOnlyWhereThePointsPayTheWholeQuantity()
+        {
+            db.Execute("insert into customerpointexchangeproductandmoney (uid, userId, pointExchangeRuleUid, productUid, requirePoint, requireMoney, beginDateTime, endDateTime) values (61, 1, 71, 1, 100, 1, '2026-01-01 00:00:00', '2027-01-01 00:00:00');");
+            DiscountContext context = Context(Item(1, 10m, 3));
+            context.Customer.Uid = 501;
+            context.Customer.CustomerCategoryIsPoint = 1;
+            context.Customer.Point = 200;
+            context.ApplyCustomerPoint = true;
+            context.ApplyPointExchangeProductAndMoneyRule = true;
+            ExpectedMatchingRuleItem exchange = context.ExpectedRule.addIfNotMatch(DiscountModelType.CUSTOMER_POINT_EXCHANGE_PRODUCT_AND_MONEY, 71);
+            exchange.Selected = true;
+            exchange.BindItems.Add(new ExpectedMatchingBindItem(1, new List<ExpectedMatchingBasketItem> { new ExpectedMatchingBasketItem(1, 1, 3) }));
+            // Three take 300 points, more than the member's 200: none is exchanged.
+            Assert.Equal(30m, Calculate(context).TotalAmount);
         }
 
         [Fact]

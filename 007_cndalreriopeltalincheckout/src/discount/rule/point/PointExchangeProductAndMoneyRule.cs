@@ -76,6 +76,7 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule.point
             }
 
             bool isCalculated = false;
+            decimal remainingPoint = context.Customer.Point.Value;
 
             foreach (CustomerPointExchangeProductAndMoney item in exchangeActivities)
             {
@@ -144,16 +145,17 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule.point
                     foreach (ExpectedMatchingBasketItem basketItemToExchange
                         in  bindItem.BasketItems.Values)
                     {
-                        // Compares the required points for one exchange with the whole balance.
-                        // The balance is not lowered here, so later bind items are checked against
-                        // the same amount.
-                        if (item.RequirePoint.Value.CompareTo(context.Customer.Point) > 0)
+                        // Compares the required points for the whole exchanged quantity with the
+                        // remaining balance, which is lowered after each exchange.
+                        decimal requiredPoint = item.RequirePoint.Value * basketItemToExchange.Quantity;
+                        if (requiredPoint.CompareTo(remainingPoint) > 0)
                         {
                             break;
                         }
 
                         this.doBasketItemDiscounts(basketItemToExchange, item, result,
                             filterBasketItemsList, discountCompositeGroup);
+                        remainingPoint = remainingPoint - requiredPoint;
                     }
 
                     result.addDiscountCompositeGroup(discountCompositeGroup);
