@@ -221,7 +221,7 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule.point
 				DateTime endDate = Convert.ToDateTime(dateStringArr[1]);
 
 				// Both ends of the range are inclusive.
-				return date >= beginDate && date <= endDate;
+				return date >= beginDate && (date <= endDate || (endDate.TimeOfDay == TimeSpan.Zero && date.Date == endDate.Date));
 			}
 			else if (customerPointRule.LimitDateType == 2)//每月
 			{
