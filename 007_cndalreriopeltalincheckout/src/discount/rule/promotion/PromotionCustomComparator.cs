@@ -31,11 +31,17 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule.promotion
 		public virtual int Compare(T l, T r)
 		{
 			int leftPriority;
-			// A rule missing from the sort rule gets priority 0, the same as the first configured
+			// A rule missing from the sort rule is placed after every configured
 			// rule.
-			promotionSortDict.TryGetValue(l.PromotionRule.Uid, out leftPriority);
+			if (!promotionSortDict.TryGetValue(l.PromotionRule.Uid, out leftPriority))
+			{
+				leftPriority = promotionSortDict.Count;
+			}
 			int rightPriority;
-			promotionSortDict.TryGetValue(r.PromotionRule.Uid, out rightPriority);
+			if (!promotionSortDict.TryGetValue(r.PromotionRule.Uid, out rightPriority))
+			{
+				rightPriority = promotionSortDict.Count;
+			}
 			int result = leftPriority - rightPriority;
 			if (result != 0)
 			{
