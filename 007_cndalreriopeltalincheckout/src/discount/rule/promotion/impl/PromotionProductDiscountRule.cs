@@ -228,15 +228,15 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule.promotion.impl
                 {
                     //拆分session中的basketTtem为两个条
                     BasketItem basketItem = BasketItemUtil.splitBasketItem(pretreatorContext.DiscountResult, basketItemSelect.BasketItem, basketItemSelect.UseQuantity, desc);
-                    // A new item means the line was split; the remainder keeps the unused quantity
-                    // and card times already taken are deducted.
+                    // A new item means the line was split; the remainder keeps the unused quantity.
+                    // Card times already taken are deducted either way.
                     if (basketItem != basketItemSelect.BasketItem)
                     {
                         basketItemSelect.BasketItem.UsableQuantity -= basketItemSelect.UseQuantity;
                         basketItem.UsableQuantity = basketItemSelect.UseQuantity;
-                        // 已选中的数量用了完毕了 更新会员卡可使用的份数
-                        promotionContext.subUsePrivilegeCard(basketItemSelect.SelectPrivilegeCards);
                     }
+                    // 已选中的数量用了完毕了 更新会员卡可使用的份数
+                    promotionContext.subUsePrivilegeCard(basketItemSelect.SelectPrivilegeCards);
                     basketItemSelect.BasketItem = basketItem;
                     //将商品转移到目标小票项中
                     pretreatorContext.moveToTrg(basketItem);
@@ -1307,7 +1307,7 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule.promotion.impl
                 if (result == 0)   //优惠价格相同 按优惠排序
                 {
                     // Same price: the smaller rate, meaning the larger reduction, goes first.
-                    result = r.Discount.CompareTo(l.Discount);
+                    result = l.Discount.CompareTo(r.Discount);
                 }
                 // High price first reverses the price and rate order but not the product
                 // preference or the final tie break.
