@@ -194,6 +194,10 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule.promotion.impl
 			for (int i = pretreatorContext.BasketItems.Count - 1; i >= 0; i--)
 			{
 				BasketItem basketItem = pretreatorContext.BasketItems[i];
+				if (basketItem.ProductUid != redemptionBasketItem.ProductUid)
+				{
+					continue;
+				}
 				decimal basketQuantity = basketItem.UsableQuantity;
 				// A basket line can supply at most the quantity this redemption item still needs.
 				// The rest of the line stays in the source list for the normal-discount pass.
