@@ -93,7 +93,10 @@ namespace cn.dalrerio.peltalin.checkout.util
             long tempLong = Convert.ToInt64(jan1970Span.TotalMilliseconds) * 1000000L;
             // Next(999999) returns 0 to 999998, so the sum never carries into the millisecond
             // digits. Two calls in the same millisecond can still collide.
-            return tempLong + random.Next(999999);
+            lock (random)
+            {
+                return tempLong + random.Next(999999);
+            }
         }
         public static int getDecimalDigit(decimal? n)
         {
