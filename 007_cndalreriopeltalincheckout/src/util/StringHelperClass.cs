@@ -93,7 +93,7 @@ namespace cn.dalrerio.peltalin.checkout.util
             for (int i = 0; i < encryptdata.Length; i++)
             {
                 // 将得到的字节使用十六进制格式，使用大写（X）则格式后的字符是大写字符 
-                md5str = md5str + encryptdata[i].ToString("X");
+                md5str = md5str + encryptdata[i].ToString("X2");
             }
             return md5str;
         }
