@@ -73,10 +73,10 @@ namespace cn.dalrerio.peltalin.checkout.vo
         /// </summary>
         public Int32 getEnableTimes(List<CustomerPrivilegeLimit> cardLimits, Int32 curTimes)
         {
-            // 不限制或者次数为0，则返回无上限
+            // 不限制或者次数为0，则返回卡本身的可用次数
             if (usageLimitType == 0 || usageLimitTimes == 0)
             {
-                return Int32.MaxValue;
+                return avaliableTimes == null ? Int32.MaxValue : avaliableTimes.Value;
             }
 
             // A null avaliableTimes means no cap from the card itself, only from the period quota.
