@@ -371,6 +371,10 @@ namespace cn.dalrerio.peltalin.checkout.vo
                 Decimal totalCredentialMoney = discountCompositeGroup.getTotalCredentialMoney();
                 Decimal unpayMoney = totalCredentialMoney - totalDiscountMoney;
                 Decimal leftUnpayMoney = unpayMoney;
+                if (leftUnpayMoney <= 0)
+                {
+                    continue;
+                }
                 foreach (ShoppingCard shoppingCard in discountContext.DiscountCredential.ShoppingCards)
                 {
                     if (shoppingCard.ShoppingCardRuleUid != configuration.ShoppingCardRule.Uid)
