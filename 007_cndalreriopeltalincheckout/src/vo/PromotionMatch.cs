@@ -215,12 +215,10 @@ namespace cn.dalrerio.peltalin.checkout.vo
             // key therefore does not depend on the order in which items were added.
             foreach (var ebItem in BasketItems)
             {
-                // Quantity is printed, then trailing dots and zeros are trimmed so that 2.00 and 2
-                // give the same key text "2". The trim also turns a whole 10 into "1" and 0 into
-                // an empty string, so two rules whose quantities differ by a factor of ten can
-                // produce the same key.
+                // Quantity is printed without trailing fractional zeros so that 2.00 and 2
+                // give the same key text "2", while 10 stays "10".
                 keyBuilderStr
-                    .Append(ebItem.Value.Quantity.ToString().TrimEnd('.', '0'))
+                    .Append(ebItem.Value.Quantity.ToString("G29"))
                     .Append(";");
                 keyBuilderStr.Append(ebItem.Key).Append(";");
             }
@@ -306,15 +304,15 @@ namespace cn.dalrerio.peltalin.checkout.vo
         public object Clone()
         {
             // Clone shares the same BasketItems list, so later addBasketItem calls on either
-            // instance affect both. EnjoyOtherDiscount and PromotionComboRealQtys are not copied,
-            // and EnjoyOtherDiscount reverts to true. The cached key is not copied and is rebuilt
-            // on first use.
+            // instance affect both. PromotionComboRealQtys is not copied. The cached key is not
+            // copied and is rebuilt on first use.
             return new ExpectedMatchingBindItem()
             {
                 BasketItems = this.BasketItems,
                 ExpectPrice = this.ExpectPrice,
                 MatchCount = this.MatchCount,
                 MatchType = this.MatchType,
+                EnjoyOtherDiscount = this.EnjoyOtherDiscount,
                 PropertyBag = new PropertyBag()
             };
         }
