@@ -37,7 +37,10 @@ namespace PeltaLin.AddCustomerModule.Views
         {
             // NavigationWindowService is read here rather than in the constructor, on load, and
             // handed to the view model for later navigation.
-            this.addCustomerViewModel.navigationWindowService = this.NavigationWindowService;
+            if (this.addCustomerViewModel != null)
+            {
+                this.addCustomerViewModel.navigationWindowService = this.NavigationWindowService;
+            }
             // The keyboard reopens on load only if staff switched it on earlier; the button below
             // sets that flag for later pages.
             if (GlobalProperty.IsKeyboard)
