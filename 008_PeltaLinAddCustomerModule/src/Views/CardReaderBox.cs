@@ -21,7 +21,7 @@ namespace PeltaLin.AddCustomerModule.Views
     {
         /// <summary>
         /// Read-only outside the class and true by default; TurnOn sets it from the DirectRead
-        /// flag, and once it is false, TurnOn, TurnOff and Read all do nothing.
+        /// flag and TurnOff sets it back to true; while it is false, TurnOn and Read do nothing.
         /// </summary>
         private static readonly DependencyPropertyKey IsCardReaderEnabledPropertyKey =
             DependencyProperty.RegisterReadOnly("IsCardReaderEnabled", typeof (bool), typeof (CardReaderBox),
@@ -213,8 +213,7 @@ namespace PeltaLin.AddCustomerModule.Views
             // not add the hook twice.
             _isRunning = true;
 
-            // Once this is false, TurnOff returns at its first check, so it never unhooks or
-            // unregisters for this instance.
+            // When this is false, TurnOff still unhooks and unregisters because _isRunning is set.
             IsCardReaderEnabled = (mode & CardReadMode.DirectRead) == CardReadMode.DirectRead;
             ResetCardReader();
             var rawData = RawInputData.Current;
@@ -246,15 +245,12 @@ namespace PeltaLin.AddCustomerModule.Views
         /// </summary>
         public void TurnOff()
         {
-            if (!IsCardReaderEnabled)
-            {
-                return;
-            }
             if (!_isRunning)
             {
                 return;
             }
             _isRunning = false;
+            IsCardReaderEnabled = true;
             StopAutoRead();
             if (_hwndSource != null)
             {
