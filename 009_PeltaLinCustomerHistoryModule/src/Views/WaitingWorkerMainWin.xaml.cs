@@ -65,8 +65,11 @@ namespace PeltaLin.CustomerHistoryModule.Views
                         {
                             ThreadManager.OnUiThread(() =>
                             {
-                                this.DialogResult = true;
-                                this.Close();
+                                if (!IsDisposed)
+                                {
+                                    this.DialogResult = true;
+                                    this.Close();
+                                }
                             }, true, DispatcherPriority.Background);
                         }
                         else
