@@ -433,11 +433,11 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                             utcSeconds = -1;
                             if (Double.TryParse(sss, NumberStyles.Float, CultureInfo.InvariantCulture, out utcSeconds))
                             {
-                                // The epoch is converted with the machine's current time zone
-                                // before the seconds are added. StrUtc is therefore local
+                                // The seconds count from the UTC epoch and the result is moved
+                                // into the machine's time zone. StrUtc is therefore local
                                 // wall-clock text, formatted with millisecond precision.
-                                DateTime timeStamp = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-                                timeStamp = timeStamp.AddSeconds(this.utcSeconds);
+                                DateTime timeStamp = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+                                timeStamp = timeStamp.AddSeconds(this.utcSeconds).ToLocalTime();
                                 this.strUtc = timeStamp.ToString("yyyy.MM.dd HH:mm:ss.fff");
                             }
                             break;
@@ -722,8 +722,8 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                             utcSeconds = -1;
                             if (Double.TryParse(sss, NumberStyles.Float, CultureInfo.InvariantCulture, out utcSeconds))
                             {
-                                DateTime timeStamp = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-                                timeStamp = timeStamp.AddSeconds(this.utcSeconds);
+                                DateTime timeStamp = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+                                timeStamp = timeStamp.AddSeconds(this.utcSeconds).ToLocalTime();
                                 this.strUtc = timeStamp.ToString("yyyy.MM.dd HH:mm:ss.fff");
                             }
                             break;

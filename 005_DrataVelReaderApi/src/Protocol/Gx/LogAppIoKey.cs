@@ -56,11 +56,11 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                 keyValue = (ushort)Util.CalculateVal(ref adata, ref offset, 16);
                 var s = (uint)Util.CalculateVal(ref adata, ref offset, 32);
                 var ms = (uint)Util.CalculateVal(ref adata, ref offset, 32);
-                DateTime dt1970 = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
+                DateTime dt1970 = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
                 // The second time field is divided by 1000 and written as three fraction digits,
-                // so s=1600000000 and ms=24000 give 1600000000.024 seconds after the local-time
-                // epoch.
-                triggerTime = dt1970.AddSeconds(Double.Parse(s.ToString() + "." + (ms / 1000).ToString("D3"), CultureInfo.InvariantCulture));
+                // so s=1600000000 and ms=24000 give 1600000000.024 seconds after the UTC epoch,
+                // shown in local time.
+                triggerTime = dt1970.AddSeconds(Double.Parse(s.ToString() + "." + (ms / 1000).ToString("D3"), CultureInfo.InvariantCulture)).ToLocalTime();
                 RtCode = 0;
             }
         }

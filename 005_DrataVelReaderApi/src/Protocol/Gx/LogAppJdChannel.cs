@@ -148,11 +148,11 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                 serialNo = (uint)Util.CalculateVal(ref adata, ref offset, 32);
                 var s = (uint)Util.CalculateVal(ref adata, ref offset, 32);
                 var us = (uint)Util.CalculateVal(ref adata, ref offset, 32);
-                // The epoch is shifted to local time, so Timestamp reads as local clock time.
-                DateTime dt1970 = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
+                // The seconds count from the UTC epoch; Timestamp is moved into local clock time.
+                DateTime dt1970 = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
                 // The second word is divided by 1,000,000, so s=100 and us=250000 give 100.25
                 // seconds after the epoch.
-                Timestamp = dt1970.AddSeconds(s + us / 1000.0 / 1000.0);
+                Timestamp = dt1970.AddSeconds(s + us / 1000.0 / 1000.0).ToLocalTime();
                 postState = (byte)Util.CalculateVal(ref adata, ref offset, 8);
                 packageInterval = (ushort)Util.CalculateVal(ref adata, ref offset, 16);
                 packageSize = (ushort)Util.CalculateVal(ref adata, ref offset, 16);

@@ -654,10 +654,10 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                             // both words have already been consumed.
                             if (double.TryParse(firstTsMsStr, NumberStyles.Float, CultureInfo.InvariantCulture, out firstTs))
                             {
-                                // The epoch is shifted to local time, so the stored string reads
-                                // as local clock time.
-                                DateTime dt1970 = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-                                dt1970 = dt1970.AddSeconds(firstTs);
+                                // The seconds count from the UTC epoch, and the stored string
+                                // reads as local clock time.
+                                DateTime dt1970 = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+                                dt1970 = dt1970.AddSeconds(firstTs).ToLocalTime();
                                 firstTime = dt1970.ToString("yyyy.MM.dd HH:mm:ss.fff");
                             }
                             break;
@@ -671,8 +671,8 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                             // both words have already been consumed.
                             if (double.TryParse(lastTsMsStr, NumberStyles.Float, CultureInfo.InvariantCulture, out lastTs))
                             {
-                                DateTime dt1970 = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-                                dt1970 = dt1970.AddSeconds(lastTs);
+                                DateTime dt1970 = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+                                dt1970 = dt1970.AddSeconds(lastTs).ToLocalTime();
                                 lastTime = dt1970.ToString("yyyy.MM.dd HH:mm:ss.fff");
                             }
                             break;

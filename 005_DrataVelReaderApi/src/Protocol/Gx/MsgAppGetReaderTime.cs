@@ -78,13 +78,13 @@ namespace DrataVel.Reader.Api.Protocol.Gx
 				UInt32 seconds = (UInt32)Util.CalculateVal(ref bit, ref bi, 32);
 				UInt32 milliSeconds = (UInt32)Util.CalculateVal(ref bit, ref bi, 32);
 
-				// The 1970 epoch is shifted to the local zone first, so SystemTime comes out in
-				// local time, not UTC.
-				DateTime refDate = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
+				// The seconds count from the 1970 epoch in UTC; SystemTime is moved into the local
+				// zone with the offset in force at that time.
+				DateTime refDate = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 				// Parsed with the invariant culture so "." is read as the decimal point whatever
 				// the thread culture. Seconds 60 with milliseconds 0 gives "60.0", one minute
 				// after the epoch.
-				this.systemTime = refDate.AddSeconds(double.Parse(seconds.ToString() + "." + (milliSeconds / 1000).ToString(), CultureInfo.InvariantCulture));
+				this.systemTime = refDate.AddSeconds(double.Parse(seconds.ToString() + "." + (milliSeconds / 1000).ToString(), CultureInfo.InvariantCulture)).ToLocalTime();
 
 				RtCode = 0;
 			}

@@ -32,9 +32,9 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             bool[] temp = new bool[Message.BUFFER_SIZE * 8];
             int index = 0;
 
-            // The epoch is converted to local time, so a local SystemTime gives seconds since 1970
-            // UTC. A time before that is negative, and uint.Parse rejects it.
-            double sj = (systemTime - TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1, 0, 0, 0))).TotalSeconds;
+            // A local SystemTime is taken to UTC, so it gives seconds since 1970 UTC. A time before
+            // that is negative, and uint.Parse rejects it.
+            double sj = (systemTime.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
             // InvariantCulture keeps '.' as the decimal separator that the Split relies on. "f4"
             // always yields four fraction digits, so tt[1] exists.
             string[] tt = sj.ToString("f4", CultureInfo.InvariantCulture).Split('.');
