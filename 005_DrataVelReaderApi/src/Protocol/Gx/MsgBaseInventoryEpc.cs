@@ -374,11 +374,11 @@ namespace DrataVel.Reader.Api.Protocol.Gx {
 			if (0xFF != writeArea) {
 				Util.ConvertIntToBitArray(21, 8).CopyTo(boolArray, offset);
 				offset = offset + 8;
-				ushort lenData = 0;
+				ushort lenData = 3;
 				if (bwriteData != null && (bwriteData.Length != 0)) {
 					// The length covers 1 area byte, 2 start bytes and the data, so 4 data bytes
-					// give 7. With no data the length is 0, yet the area and start are still
-					// written. The ushort cast wraps for more than 65532 data bytes.
+					// give 7, and no data gives 3. The ushort cast wraps for more than 65532 data
+					// bytes.
 					lenData = (ushort) (3 + bwriteData.Length);
 				}
 				Util.ConvertIntToBitArray(lenData, 16).CopyTo(boolArray, offset);

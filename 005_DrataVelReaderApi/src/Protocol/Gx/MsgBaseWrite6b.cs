@@ -80,6 +80,8 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                 }
                 catch (Exception ex)
                 {
+                    bwriteData = null;
+                    throw;
                 }
             }
         }

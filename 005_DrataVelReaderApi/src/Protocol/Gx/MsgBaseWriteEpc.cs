@@ -69,6 +69,8 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                 }
                 catch (Exception ex)
                 {
+                    bwriteData = null;
+                    throw;
                 }
             }
         }

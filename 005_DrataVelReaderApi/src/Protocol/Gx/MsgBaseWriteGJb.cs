@@ -56,7 +56,11 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                         bwriteData = Util.ConvertHexStringToByteArray(hexWriteData);
                     }
                 }
-                catch { }
+                catch
+                {
+                    bwriteData = null;
+                    throw;
+                }
             }
         }
 
