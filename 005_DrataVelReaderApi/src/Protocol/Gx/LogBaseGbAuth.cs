@@ -89,12 +89,12 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                 // Layout: an 8-bit antenna, then type-tagged fields. Types 1 to 4 have fixed sizes
                 // of 6, 8, 4 and 8 bytes. Type 5 has a 16-bit byte count. Type 6 is 12 TID bytes
                 // followed by 4 more bytes.
-                antId = (byte)(UInt64)Util.CalculateVal(ref bAdata, ref i, (int)8);
+                antId = (byte)Util.CalculateVal(ref bAdata, ref i, (int)8);
                 // A type outside 1 to 6 consumes only its type byte, so its value bytes are read
                 // as further types. A repeated type overwrites the earlier one.
                 while (i / (int)8 < cData.Length)
                 {
-                    byte byType = (byte)(UInt64)Util.CalculateVal(ref bAdata, ref i, (int)8);
+                    byte byType = (byte)Util.CalculateVal(ref bAdata, ref i, (int)8);
                     switch (byType)
                     {
                         case 1:
@@ -135,7 +135,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                             {
                                 // A zero count leaves DataEncry as an empty array and moves the
                                 // cursor no further.
-                                ushort dataLength = (ushort)(UInt64)Util.CalculateVal(ref bAdata, ref i, (int)16);
+                                ushort dataLength = (ushort)Util.CalculateVal(ref bAdata, ref i, (int)16);
                                 if (!Fits(i, dataLength)) return;
                                 dataEncry = new byte[dataLength];
                                 if (dataLength > 0)

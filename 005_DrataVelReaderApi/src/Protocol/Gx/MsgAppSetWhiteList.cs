@@ -84,8 +84,8 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             {
                 int index = 0;
                 BitArray bits = Util.ConvertByteArrayToBitArray(cData);
-                packetNumber = (uint)(ulong)Util.CalculateVal(ref bits, ref index, 32);
-                RtCode = (byte)(ulong)Util.CalculateVal(ref bits, ref index, 8);
+                packetNumber = (uint)Util.CalculateVal(ref bits, ref index, 32);
+                RtCode = (byte)Util.CalculateVal(ref bits, ref index, 8);
             }
         }
     }

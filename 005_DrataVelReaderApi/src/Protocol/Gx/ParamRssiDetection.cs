@@ -52,8 +52,8 @@ namespace DrataVel.Reader.Api.Protocol.Gx
 
             int p = 0;
             System.Collections.BitArray bitArray = Util.ConvertByteArrayToBitArray(data);
-            frequency = (ushort)(ulong)Util.CalculateVal(ref bitArray, ref p, 16);
-            rssi = (byte)(ulong)Util.CalculateVal(ref bitArray, ref p, 8);
+            frequency = (ushort)Util.CalculateVal(ref bitArray, ref p, 16);
+            rssi = (byte)Util.CalculateVal(ref bitArray, ref p, 8);
         }
 
 

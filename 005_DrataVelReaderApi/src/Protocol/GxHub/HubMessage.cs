@@ -107,10 +107,10 @@ namespace DrataVel.Reader.Api.Protocol.GxHub
                 // follows the type directly.
                 if (msgType.mt_13.Equals("1"))
                 {
-                    rs485Address = (byte)(ulong)Util.CalculateVal(ref bitArray, ref p, 8);
+                    rs485Address = (byte)Util.CalculateVal(ref bitArray, ref p, 8);
                 }
 
-                dataLen = (UInt16)(ulong)Util.CalculateVal(ref bitArray, ref p, 16);
+                dataLen = (UInt16)Util.CalculateVal(ref bitArray, ref p, 16);
                 // Zero length leaves cData null.
                 if (dataLen > 0)
                 {
@@ -419,7 +419,7 @@ namespace DrataVel.Reader.Api.Protocol.GxHub
             {
                 int p = 0;
                 System.Collections.BitArray bitArray = Util.ConvertByteArrayToBitArray(cData);
-                baudrateIndex = (byte)(ulong)Util.CalculateVal(ref bitArray, ref p, 8);
+                baudrateIndex = (byte)Util.CalculateVal(ref bitArray, ref p, 8);
 
                 RtCode = 0;
             }

@@ -99,7 +99,7 @@ namespace DrataVel.Reader.Api.Protocol.GxHub
             // Reads the four toBytes bytes as one 32-bit value, so it is 0 whenever toBytes fails.
             System.Collections.BitArray bt = Util.ConvertByteArrayToBitArray(toBytes());
             int p = 0;
-            return (UInt32)(ulong)Util.CalculateVal(ref bt, ref p, 32);
+            return (UInt32)Util.CalculateVal(ref bt, ref p, 32);
         }
     }
 }
