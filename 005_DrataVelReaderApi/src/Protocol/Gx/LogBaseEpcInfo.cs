@@ -350,7 +350,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
         {
             // A null or empty payload leaves every field at its default, including the 0xFFFF,
             // 0x7FFF and 0xFF values set on the sensor fields.
-            if (cData != null && cData.Length != (int)0)
+            if (cData != null && cData.Length != 0)
             {
                 int i = 0;
                 // The cursor i counts bits, not bytes, so byte offsets are i / 8. Every width read
@@ -359,7 +359,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
 
                 // Layout: a 16-bit EPC byte count, the EPC bytes, a 16-bit PC, an 8-bit antenna,
                 // then type-tagged optional fields up to the end of the data.
-                ushort length = (ushort)Util.CalculateVal(ref bAdata, ref i, (int)16);
+                ushort length = (ushort)Util.CalculateVal(ref bAdata, ref i, 16);
                 // A zero count skips the copy, so Epc and BEpc keep their previous values, which
                 // are null on a new object.
                 if (length > 0)
@@ -368,42 +368,42 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                     // keeps whatever was decoded before this point.
                     if (!Fits(i, length)) return;
                     bEpc = new byte[length];
-                    Array.Copy(cData, i / (int)8, bEpc, 0, length);
+                    Array.Copy(cData, i / 8, bEpc, 0, length);
                     epc = Util.ConvertByteArrayToHexString(bEpc);
                     // For example, 12 EPC bytes move the cursor 96 bits forward.
                     i = i + 8 * (int)length;
                 }
                 // The PC and antenna are read whether or not an EPC was present.
-                pc = (ushort)Util.CalculateVal(ref bAdata, ref i, (int)16);
+                pc = (ushort)Util.CalculateVal(ref bAdata, ref i, 16);
 
-                antId = (byte)Util.CalculateVal(ref bAdata, ref i, (int)8);
+                antId = (byte)Util.CalculateVal(ref bAdata, ref i, 8);
                 // Each pass reads one type byte and then that type's value. If a type repeats, its
                 // last occurrence wins. A type with no case consumes only its type byte, so its
                 // value bytes are then read as further types. Every type the reader sends needs a
                 // case that reads the right width.
-                while (i / (int)8 < cData.Length)
+                while (i / 8 < cData.Length)
                 {
-                    byte byType = (byte)Util.CalculateVal(ref bAdata, ref i, (int)8);
+                    byte byType = (byte)Util.CalculateVal(ref bAdata, ref i, 8);
                     switch (byType)
                     {
                         case (byte)ParamEpcEx.RSSI:
                             {
 
-                                rssi = (byte)Util.CalculateVal(ref bAdata, ref i, (int)8);
+                                rssi = (byte)Util.CalculateVal(ref bAdata, ref i, 8);
                     
                             }
                             break;
                         case (byte)ParamEpcEx.RESULT:
                             {
 
-                                result = (byte)Util.CalculateVal(ref bAdata, ref i, (int)8);
+                                result = (byte)Util.CalculateVal(ref bAdata, ref i, 8);
                                
                             }
                             break;
 
                         case (byte)ParamEpcEx.TID:
                             {
-                                ushort tidLength = (ushort)Util.CalculateVal(ref bAdata, ref i, (int)16);
+                                ushort tidLength = (ushort)Util.CalculateVal(ref bAdata, ref i, 16);
                                 if (!Fits(i, tidLength)) return;
                                 bTid = new byte[tidLength];
                                 // BTid becomes an empty array for a zero count, but Tid is only
@@ -411,7 +411,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                                 // while BTid is empty.
                                 if (tidLength > 0)
                                 {
-                                    Array.Copy(cData, i / (int)8, bTid, 0, tidLength);
+                                    Array.Copy(cData, i / 8, bTid, 0, tidLength);
                                     tid = Util.ConvertByteArrayToHexString(bTid);
                                     i = i + 8 * (int)tidLength;
                                 }
@@ -419,12 +419,12 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                             break;
                         case (byte)ParamEpcEx.USER:
                             {
-                                ushort userLength = (ushort)Util.CalculateVal(ref bAdata, ref i, (int)16);
+                                ushort userLength = (ushort)Util.CalculateVal(ref bAdata, ref i, 16);
                                 if (!Fits(i, userLength)) return;
                                 bUser = new byte[userLength];
                                 if (userLength > 0)
                                 {
-                                    Array.Copy(cData, i / (int)8, bUser, 0, userLength);
+                                    Array.Copy(cData, i / 8, bUser, 0, userLength);
                                     userdata = Util.ConvertByteArrayToHexString(bUser);
                                     i = i + 8 * (int)userLength;
                                 }
@@ -432,12 +432,12 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                             break;
                         case (byte)ParamEpcEx.RESERVED:
                             {
-                                ushort resLength = (ushort)Util.CalculateVal(ref bAdata, ref i, (int)16);
+                                ushort resLength = (ushort)Util.CalculateVal(ref bAdata, ref i, 16);
                                 if (!Fits(i, resLength)) return;
                                 bRes = new byte[resLength];
                                 if (resLength > 0)
                                 {
-                                    Array.Copy(cData, i / (int)8, bRes, 0, resLength);
+                                    Array.Copy(cData, i / 8, bRes, 0, resLength);
                                     reserved = Util.ConvertByteArrayToHexString(bRes);
                               
                                     i = i + 8 * (int)resLength;
@@ -446,7 +446,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                             break;
                         case (byte)ParamEpcEx.BRANCH_ID:
                             {
-                                childAntId = (byte)Util.CalculateVal(ref bAdata, ref i, (int)8);
+                                childAntId = (byte)Util.CalculateVal(ref bAdata, ref i, 8);
                                
                             }
                             break;
@@ -456,7 +456,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                                 // milliseconds and padded to three digits. For example, 1700000000
                                 // and 123456 give "1700000000.123", and 999 microseconds gives
                                 // ".000".
-                                string str = ((UInt32)Util.CalculateVal(ref bAdata, ref i, (int)32)).ToString() + "." + ((UInt32)Util.CalculateVal(ref bAdata, ref i, (int)32) / 1000).ToString("D3");
+                                string str = ((UInt32)Util.CalculateVal(ref bAdata, ref i, 32)).ToString() + "." + ((UInt32)Util.CalculateVal(ref bAdata, ref i, 32) / 1000).ToString("D3");
 
                                 utcSeconds = (double)-1;
                                 // The invariant culture makes '.' the decimal separator whatever
@@ -478,24 +478,24 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                         case (byte)ParamEpcEx.RFID_RF_CHID_NUM:
                             {
                                 // A 32-bit value; the property documents the unit as kHz.
-                                frequencyPoint = (uint)Util.CalculateVal(ref bAdata, ref i, (int)32);
+                                frequencyPoint = (uint)Util.CalculateVal(ref bAdata, ref i, 32);
 
                             }
                             break;
                         case (byte)ParamEpcEx.PHASE:
                             {
                                
-                                phase = (byte)Util.CalculateVal(ref bAdata, ref i, (int)8);
+                                phase = (byte)Util.CalculateVal(ref bAdata, ref i, 8);
                             }
                             break;
                         case (byte)ParamEpcEx.EPC_BLOCK:
                             {
-                                ushort blockLength = (ushort)Util.CalculateVal(ref bAdata, ref i, (int)16);
+                                ushort blockLength = (ushort)Util.CalculateVal(ref bAdata, ref i, 16);
                                 if (!Fits(i, blockLength)) return;
                                 bEpcBlock = new byte[blockLength];
                                 if (blockLength > 0)
                                 {
-                                    Array.Copy(cData, i / (int)8, bEpcBlock, 0, blockLength);
+                                    Array.Copy(cData, i / 8, bEpcBlock, 0, blockLength);
                                     EpcBlock = Util.ConvertByteArrayToHexString(bEpcBlock);     
                                     i = i + 8 * (int)blockLength;
                                 }
@@ -503,7 +503,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                             break;
                         case (byte)ParamEpcEx.MON_DATA:
                             {
-                                ushort mondataLength = (ushort)Util.CalculateVal(ref bAdata, ref i, (int)16);
+                                ushort mondataLength = (ushort)Util.CalculateVal(ref bAdata, ref i, 16);
                                 if (!Fits(i, mondataLength)) return;
                                 // This field is length-prefixed, so the cursor is moved past its
                                 // bytes to keep the next type byte aligned. The bytes are not
@@ -511,7 +511,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                                 byte[] bMonData= new byte[mondataLength];
                                 if (mondataLength > 0)
                                 {
-                                    Array.Copy(cData, i / (int)8, bMonData, 0, mondataLength);
+                                    Array.Copy(cData, i / 8, bMonData, 0, mondataLength);
                                     string monData = Util.ConvertByteArrayToHexString(bMonData);
                                     i = i + 8 * (int)mondataLength;
                                 }
@@ -519,12 +519,12 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                             break;
                         case (byte)ParamEpcEx.INVENTORY_RSP_CHALLENGE:
                             {
-                                ushort challengeLength = (ushort)Util.CalculateVal(ref bAdata, ref i, (int)16);
+                                ushort challengeLength = (ushort)Util.CalculateVal(ref bAdata, ref i, 16);
                                 if (!Fits(i, challengeLength)) return;
                                 epc_2v2_challenge = new byte[challengeLength];
                                 if (challengeLength > 0)
                                 {
-                                    Array.Copy(cData, i / (int)8, epc_2v2_challenge, 0, challengeLength);
+                                    Array.Copy(cData, i / 8, epc_2v2_challenge, 0, challengeLength);
                                     sEpc_2v2_challenge = Util.ConvertByteArrayToHexString(epc_2v2_challenge);
                                     i = i + 8 * (int)challengeLength;
                                 }
@@ -532,12 +532,12 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                             break;
                         case (byte)ParamEpcEx.INVENTORY_RSP_TAG_INFORMATION:
                             {
-                                ushort responseLength = (ushort)Util.CalculateVal(ref bAdata, ref i, (int)16);
+                                ushort responseLength = (ushort)Util.CalculateVal(ref bAdata, ref i, 16);
                                 if (!Fits(i, responseLength)) return;
                                 epc_2v2_tag_response = new byte[responseLength];
                                 if (responseLength > 0)
                                 {
-                                    Array.Copy(cData, i / (int)8, epc_2v2_tag_response, 0, responseLength);
+                                    Array.Copy(cData, i / 8, epc_2v2_tag_response, 0, responseLength);
                                     sEpc_2v2_tag_response = Util.ConvertByteArrayToHexString(epc_2v2_tag_response);
                                     i = i + 8 * (int)responseLength;
                                 }
@@ -545,81 +545,81 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                             break;
                         case (byte)ParamEpcEx.CTESIUS_LTU27:
                             {
-                                ctesiusLTU27 = (ushort)Util.CalculateVal(ref bAdata, ref i, (int)16);
+                                ctesiusLTU27 = (ushort)Util.CalculateVal(ref bAdata, ref i, 16);
                             }
                             break;
                         case (byte)ParamEpcEx.CTESIUS_LTU31:
                             {
                                 // The 16 bits are taken as signed, so 0xFFFE becomes -2. Unread,
                                 // this field stays at 0x7FFF.
-                                ctesiusLTU31 = (Int16)Util.CalculateVal(ref bAdata, ref i, (int)16);
+                                ctesiusLTU31 = (Int16)Util.CalculateVal(ref bAdata, ref i, 16);
                             }
                             break;
                         case (byte)ParamEpcEx.QUANRAY_T:
                             {
-                                quanrayT = (ushort)Util.CalculateVal(ref bAdata, ref i, (int)16);
+                                quanrayT = (ushort)Util.CalculateVal(ref bAdata, ref i, 16);
                             }
                             break;
                         case (byte)ParamEpcEx.RFID_RSSI:
                             {
                                 // Signed reading, so 0xFFB5 becomes -75 dBm.
-                                rssiDBm = (Int16)Util.CalculateVal(ref bAdata, ref i, (int)16);
+                                rssiDBm = (Int16)Util.CalculateVal(ref bAdata, ref i, 16);
                             }
                             break;
                         case (byte)ParamEpcEx.EPC_CRC:
                             {
-                                epcCrc = (ushort)Util.CalculateVal(ref bAdata, ref i, (int)16);
+                                epcCrc = (ushort)Util.CalculateVal(ref bAdata, ref i, 16);
                             }
                             break;
                         case (byte)ParamEpcEx.SERIAL_NUMBER:
                             {
-                                serialNumber= (uint)Util.CalculateVal(ref bAdata, ref i, (int)32);
+                                serialNumber= (uint)Util.CalculateVal(ref bAdata, ref i, 32);
                             }
                             break;
                         // Types 33 and 35 have no property. Their 32-bit and 8-bit values are read
                         // only so that the cursor stays on the next type byte.
                         case 33:
                             {
-                                Util.CalculateVal(ref bAdata, ref i, (int)32);
+                                Util.CalculateVal(ref bAdata, ref i, 32);
                             }
                             break;
 
                         case 35:
                             {
-                                Util.CalculateVal(ref bAdata, ref i, (int)8);
+                                Util.CalculateVal(ref bAdata, ref i, 8);
                             }
                             break;
                         case (byte)ParamEpcEx.ZENRIVAN_DIRECTIONCODE:
                             {
-                                zenrivanDirection = (byte)Util.CalculateVal(ref bAdata, ref i, (int)8);
+                                zenrivanDirection = (byte)Util.CalculateVal(ref bAdata, ref i, 8);
                             }
                             break;
                         case (byte)ParamEpcEx.GPI_STATE:
                             {
-                                gpiState = (byte)Util.CalculateVal(ref bAdata, ref i, (int)8);
+                                gpiState = (byte)Util.CalculateVal(ref bAdata, ref i, 8);
                             }
                             break;
                         case (byte)ParamEpcEx.AST010:
                             {
-                                ast010 = (Int16)Util.CalculateVal(ref bAdata, ref i, (int)16);
+                                ast010 = (Int16)Util.CalculateVal(ref bAdata, ref i, 16);
                             }
                             break;
                         case (byte)ParamEpcEx.SCR409:
                             {
-                                scr409 = (Int16)Util.CalculateVal(ref bAdata, ref i, (int)16);    
+                                scr409 = (Int16)Util.CalculateVal(ref bAdata, ref i, 16);    
                              
                             }
                             break;
                         case (byte)ParamEpcEx.DESKTOP_LABEL_STATE:
                             {
-                                desktopLabelstate = (byte)Util.CalculateVal(ref bAdata, ref i, (int)8);
+                                desktopLabelstate = (byte)Util.CalculateVal(ref bAdata, ref i, 8);
                             }
                             break;
                         // Type 49 carries a 16-bit signed phase, kept apart from the 8-bit PHASE
                         // value.
                         case 49:
                         {
-                            phase16 = (Int16)Util.CalculateVal(ref bAdata, ref i, (int)16); 
+                            phase16 = (Int16)Util.CalculateVal(ref bAdata, ref i, 16); 
                         }
                         break;
                     }

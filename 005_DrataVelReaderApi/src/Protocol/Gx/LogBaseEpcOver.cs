@@ -31,7 +31,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                     {1,"Receive stop instruction."},
                     {2,"A hardware failure causes an interrupt."}
                 };
-                if (cData != null && cData.Length >= (int)1)
+                if (cData != null && cData.Length >= 1)
                 {
                     // The first byte is the code and any further bytes are ignored. A code outside
                     // the table sets RtCode but leaves RtMsg unchanged.

@@ -82,19 +82,19 @@ namespace DrataVel.Reader.Api.Protocol.Gx
         /// </summary>
         public override void ackUnpack()
         {
-            if (cData != null && cData.Length != (int)0)
+            if (cData != null && cData.Length != 0)
             {
                 int i = 0;
                 BitArray bAdata = Util.ConvertByteArrayToBitArray(cData);
                 // Layout: an 8-bit antenna, then type-tagged fields. Types 1 to 4 have fixed sizes
                 // of 6, 8, 4 and 8 bytes. Type 5 has a 16-bit byte count. Type 6 is 12 TID bytes
                 // followed by 4 more bytes.
-                antId = (byte)Util.CalculateVal(ref bAdata, ref i, (int)8);
+                antId = (byte)Util.CalculateVal(ref bAdata, ref i, 8);
                 // A type outside 1 to 6 consumes only its type byte, so its value bytes are read
                 // as further types. A repeated type overwrites the earlier one.
-                while (i / (int)8 < cData.Length)
+                while (i / 8 < cData.Length)
                 {
-                    byte byType = (byte)Util.CalculateVal(ref bAdata, ref i, (int)8);
+                    byte byType = (byte)Util.CalculateVal(ref bAdata, ref i, 8);
                     switch (byType)
                     {
                         case 1:
@@ -104,7 +104,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                                 if (!Fits(i, 6)) return;
                                 authParam = new byte[6];
                                 Array.Copy(cData, i / 8, authParam, 0, 6);
-                                i = i + 8 * (int)6;
+                                i = i + 8 * 6;
                             }
                             break;
                         case 2:
@@ -112,7 +112,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                                 if (!Fits(i, 8)) return;
                                 tagSecId = new byte[8];
                                 Array.Copy(cData, i / 8, tagSecId, 0, 8);
-                                i = i + 8 * (int)8;
+                                i = i + 8 * 8;
                             }
                             break;
                         case 3:
@@ -120,7 +120,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                                 if (!Fits(i, 4)) return;
                                 randeom = new byte[4];
                                 Array.Copy(cData, i / 8, randeom, 0, 4);
-                                i = i + 8 * (int)4;
+                                i = i + 8 * 4;
                             }
                             break;
                         case 4:
@@ -128,19 +128,19 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                                 if (!Fits(i, 8)) return;
                                 token2 = new byte[8];
                                 Array.Copy(cData, i / 8, token2, 0, 8);
-                                i = i + 8 * (int)8;
+                                i = i + 8 * 8;
                             }
                             break;
                         case 5:
                             {
                                 // A zero count leaves DataEncry as an empty array and moves the
                                 // cursor no further.
-                                ushort dataLength = (ushort)Util.CalculateVal(ref bAdata, ref i, (int)16);
+                                ushort dataLength = (ushort)Util.CalculateVal(ref bAdata, ref i, 16);
                                 if (!Fits(i, dataLength)) return;
                                 dataEncry = new byte[dataLength];
                                 if (dataLength > 0)
                                 {
-                                    Array.Copy(cData, i / (int)8, dataEncry, 0, dataLength);
+                                    Array.Copy(cData, i / 8, dataEncry, 0, dataLength);
                                     i = i + 8 * (int)dataLength;
                                 }
                             }
@@ -152,11 +152,11 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                                 if (!Fits(i, 16)) return;
                                 tid = new byte[12];
                                 Array.Copy(cData, i / 8, tid, 0, 12);
-                                i = i + 8 * (int)12;
+                                i = i + 8 * 12;
 
                                 rt32 = new byte[4];
                                 Array.Copy(cData, i / 8, rt32, 0, 4);
-                                i = i + 8 * (int)4;
+                                i = i + 8 * 4;
                             }
                             break;
                     }

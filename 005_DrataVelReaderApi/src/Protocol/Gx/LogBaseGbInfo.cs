@@ -123,13 +123,13 @@ namespace DrataVel.Reader.Api.Protocol.Gx
         public override void ackUnpack()
         {
             // A null or empty payload leaves every field at its default.
-            if (cData != null && cData.Length != (int)0)
+            if (cData != null && cData.Length != 0)
             {
                 int i = 0;
                 BitArray bAdata = Util.ConvertByteArrayToBitArray(cData);
                 // Same layout as the inventory report: a 16-bit EPC byte count, the EPC bytes, a
                 // 16-bit PC, an 8-bit antenna, then type-tagged optional fields.
-                ushort length = (ushort)Util.CalculateVal(ref bAdata, ref i, (int)16);
+                ushort length = (ushort)Util.CalculateVal(ref bAdata, ref i, 16);
                 // A zero count leaves Epc and BEpc null on a new object. The PC and antenna are
                 // read either way.
                 if (length > 0)
@@ -138,41 +138,41 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                     // point.
                     if (!Fits(i, length)) return;
                     bEpc = new byte[length];
-                    Array.Copy(cData, i / (int)8, bEpc, 0, length);
+                    Array.Copy(cData, i / 8, bEpc, 0, length);
                     epc = Util.ConvertByteArrayToHexString(bEpc);
                     i = i + 8 * (int)length;
                 }
-                pc = (ushort)Util.CalculateVal(ref bAdata, ref i, (int)16);
+                pc = (ushort)Util.CalculateVal(ref bAdata, ref i, 16);
 
-                antId = (byte)Util.CalculateVal(ref bAdata, ref i, (int)8);
+                antId = (byte)Util.CalculateVal(ref bAdata, ref i, 8);
                 // Only the types listed below are understood here. Any other type consumes just
                 // its type byte, so its value bytes are read as further types. Support for a new
                 // type needs a case that reads its full width.
-                while (i / (int)8 < cData.Length)
+                while (i / 8 < cData.Length)
                 {
-                    byte byType = (byte)Util.CalculateVal(ref bAdata, ref i, (int)8);
+                    byte byType = (byte)Util.CalculateVal(ref bAdata, ref i, 8);
                     switch (byType)
                     {
                         case (byte)ParamEpcEx.RSSI:
                             {
-                                rssi = (byte)Util.CalculateVal(ref bAdata, ref i, (int)8);
+                                rssi = (byte)Util.CalculateVal(ref bAdata, ref i, 8);
                             }
                             break;
                         case (byte)ParamEpcEx.RESULT:
                             {
-                                result = (byte)Util.CalculateVal(ref bAdata, ref i, (int)8);
+                                result = (byte)Util.CalculateVal(ref bAdata, ref i, 8);
                             }
                             break;
                         case (byte)ParamEpcEx.TID:
                             {
-                                ushort tidLength = (ushort)Util.CalculateVal(ref bAdata, ref i, (int)16);
+                                ushort tidLength = (ushort)Util.CalculateVal(ref bAdata, ref i, 16);
                                 // BTid becomes an empty array for a zero count, while Tid is set
                                 // only when the count is above zero.
                                 if (!Fits(i, tidLength)) return;
                                 bTid = new byte[tidLength];
                                 if (tidLength > 0)
                                 {
-                                    Array.Copy(cData, i / (int)8, bTid, 0, tidLength);
+                                    Array.Copy(cData, i / 8, bTid, 0, tidLength);
                                     tid = Util.ConvertByteArrayToHexString(bTid);
                                     i = i + 8 * (int)tidLength;
                                 }
@@ -180,12 +180,12 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                             break;
                         case (byte)ParamEpcEx.USER:
                             {
-                                ushort userLength = (ushort)Util.CalculateVal(ref bAdata, ref i, (int)16);
+                                ushort userLength = (ushort)Util.CalculateVal(ref bAdata, ref i, 16);
                                 if (!Fits(i, userLength)) return;
                                 bUser = new byte[userLength];
                                 if (userLength > 0)
                                 {
-                                    Array.Copy(cData, i / (int)8, bUser, 0, userLength);
+                                    Array.Copy(cData, i / 8, bUser, 0, userLength);
                                     userdata = Util.ConvertByteArrayToHexString(bUser);
                                     i = i + 8 * (int)userLength;
                                 }
@@ -195,24 +195,24 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                         case (byte)ParamEpcEx.RFID_RF_CHID_NUM:
                             {
                                 // A 32-bit frequency value read as unsigned.
-                                frequencyPoint = (uint)Util.CalculateVal(ref bAdata, ref i, (int)32);
+                                frequencyPoint = (uint)Util.CalculateVal(ref bAdata, ref i, 32);
                             }
                             break;
                         case (byte)ParamEpcEx.PHASE:
                             {
-                                phase = (byte)Util.CalculateVal(ref bAdata, ref i, (int)8);
+                                phase = (byte)Util.CalculateVal(ref bAdata, ref i, 8);
                             }
                             break;
                         case (byte)ParamEpcEx.EPC_BLOCK:
                             {
                                 // For example, a block count of 4 moves the cursor 32 bits past
                                 // the count.
-                                ushort blockLength = (ushort)Util.CalculateVal(ref bAdata, ref i, (int)16);
+                                ushort blockLength = (ushort)Util.CalculateVal(ref bAdata, ref i, 16);
                                 if (!Fits(i, blockLength)) return;
                                 bEpcBlock = new byte[blockLength];
                                 if (blockLength > 0)
                                 {
-                                    Array.Copy(cData, i / (int)8, bEpcBlock, 0, blockLength);
+                                    Array.Copy(cData, i / 8, bEpcBlock, 0, blockLength);
                                     EpcBlock = Util.ConvertByteArrayToHexString(bEpcBlock);
                                     i = i + 8 * (int)blockLength;
                                 }

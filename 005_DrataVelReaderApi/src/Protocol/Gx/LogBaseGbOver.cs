@@ -35,7 +35,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                 };
                 // Exactly one byte is accepted here. A longer payload leaves RtCode and RtMsg
                 // unchanged, whereas the inventory end message takes the first byte of any length.
-                if (cData != null && cData.Length == (int)1)
+                if (cData != null && cData.Length == 1)
                 {
                     RtCode = cData[0];
                     // A code outside the table sets RtCode but leaves RtMsg as it was.

@@ -51,7 +51,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
 
                 // The whole state is one 32-bit value read from the first four bytes. Any later
                 // bytes are ignored.
-                gpiAllState = (uint)Util.CalculateVal(ref bAdata, ref i, (int)32);
+                gpiAllState = (uint)Util.CalculateVal(ref bAdata, ref i, 32);
 
                 // Set to zero whenever data is present; the payload holds no code.
                 RtCode = (byte)0x00;

@@ -69,10 +69,10 @@ namespace DrataVel.Reader.Api.Protocol.Gx
 
                 // Layout: port byte, level byte, 32-bit seconds, 32-bit microseconds, 10 bytes in
                 // all.
-                gpiPort = (byte)Util.CalculateVal(ref bAdata, ref i, (int)8);
-                level = (byte)Util.CalculateVal(ref bAdata, ref i, (int)8);
-                UInt32 tempseconds = (uint)Util.CalculateVal(ref bAdata, ref i, (int)32);
-                UInt32 tempmicroseconds = (uint)Util.CalculateVal(ref bAdata, ref i, (int)32);
+                gpiPort = (byte)Util.CalculateVal(ref bAdata, ref i, 8);
+                level = (byte)Util.CalculateVal(ref bAdata, ref i, 8);
+                UInt32 tempseconds = (uint)Util.CalculateVal(ref bAdata, ref i, 32);
+                UInt32 tempmicroseconds = (uint)Util.CalculateVal(ref bAdata, ref i, 32);
 
                 DateTime dtime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
                 // For example, 10 seconds and 500000 microseconds give 10.5 seconds after the

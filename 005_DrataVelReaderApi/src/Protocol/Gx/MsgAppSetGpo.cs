@@ -704,63 +704,63 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             {
                 // Port numbers are written 1-based and in hex: 0x1 is port 1, and the values
                 // continue up to 0x40 for port 64.
-                Util.ConvertIntToBitArray((int)0x1, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x1, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo1, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo2)
             {
-                Util.ConvertIntToBitArray((int)0x2, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x2, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo2, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo3)
             {
-                Util.ConvertIntToBitArray((int)0x3, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x3, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo3, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo4)
             {
-                Util.ConvertIntToBitArray((int)0x4, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x4, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo4, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo5)
             {
-                Util.ConvertIntToBitArray((int)0x5, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x5, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo5, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo6)
             {
-                Util.ConvertIntToBitArray((int)0x6, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x6, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo6, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo7)
             {
-                Util.ConvertIntToBitArray((int)0x7, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x7, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo7, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo8)
             {
-                Util.ConvertIntToBitArray((int)0x8, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x8, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo8, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo9)
             {
-                Util.ConvertIntToBitArray((int)0x9, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x9, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo9, 8).CopyTo(temp, index);
                 index += 8;
@@ -769,42 +769,42 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             // digits.
             if (0xff != gpo10)
             {
-                Util.ConvertIntToBitArray((int)0xa, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0xa, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo10, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo11)
             {
-                Util.ConvertIntToBitArray((int)0xb, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0xb, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo11, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo12)
             {
-                Util.ConvertIntToBitArray((int)0xc, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0xc, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo12, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo13)
             {
-                Util.ConvertIntToBitArray((int)0xd, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0xd, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo13, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo14)
             {
-                Util.ConvertIntToBitArray((int)0xe, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0xe, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo14, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo15)
             {
-                Util.ConvertIntToBitArray((int)0xf, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0xf, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo15, 8).CopyTo(temp, index);
                 index += 8;
@@ -812,182 +812,182 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             // 0x10 is port 16; every later block writes its port number in hex in the same way.
             if (0xff != gpo16)
             {
-                Util.ConvertIntToBitArray((int)0x10, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x10, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo16, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo17)
             {
-                Util.ConvertIntToBitArray((int)0x11, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x11, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo17, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo18)
             {
-                Util.ConvertIntToBitArray((int)0x12, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x12, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo18, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo19)
             {
-                Util.ConvertIntToBitArray((int)0x13, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x13, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo19, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo20)
             {
-                Util.ConvertIntToBitArray((int)0x14, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x14, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo20, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo21)
             {
-                Util.ConvertIntToBitArray((int)0x15, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x15, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo21, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo22)
             {
-                Util.ConvertIntToBitArray((int)0x16, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x16, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo22, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo23)
             {
-                Util.ConvertIntToBitArray((int)0x17, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x17, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo23, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo24)
             {
-                Util.ConvertIntToBitArray((int)0x18, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x18, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo24, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo25)
             {
-                Util.ConvertIntToBitArray((int)0x19, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x19, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo25, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo26)
             {
-                Util.ConvertIntToBitArray((int)0x1a, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x1a, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo26, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo27)
             {
-                Util.ConvertIntToBitArray((int)0x1b, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x1b, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo27, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo28)
             {
-                Util.ConvertIntToBitArray((int)0x1c, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x1c, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo28, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo29)
             {
-                Util.ConvertIntToBitArray((int)0x1d, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x1d, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo29, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo30)
             {
-                Util.ConvertIntToBitArray((int)0x1e, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x1e, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo30, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo31)
             {
-                Util.ConvertIntToBitArray((int)0x1f, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x1f, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo31, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo32)
             {
-                Util.ConvertIntToBitArray((int)0x20, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x20, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo32, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo33)
             {
-                Util.ConvertIntToBitArray((int)0x21, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x21, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo33, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo34)
             {
-                Util.ConvertIntToBitArray((int)0x22, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x22, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo34, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo35)
             {
-                Util.ConvertIntToBitArray((int)0x23, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x23, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo35, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo36)
             {
-                Util.ConvertIntToBitArray((int)0x24, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x24, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo36, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo37)
             {
-                Util.ConvertIntToBitArray((int)0x25, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x25, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo37, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo38)
             {
-                Util.ConvertIntToBitArray((int)0x26, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x26, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo38, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo39)
             {
-                Util.ConvertIntToBitArray((int)0x27, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x27, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo39, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo40)
             {
-                Util.ConvertIntToBitArray((int)0x28, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x28, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo40, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo41)
             {
-                Util.ConvertIntToBitArray((int)0x29, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x29, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo41, 8).CopyTo(temp, index);
                 index += 8;
@@ -996,154 +996,154 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             // 42.
             if (0xff != gpo42)
             {
-                Util.ConvertIntToBitArray((int)0x2A, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x2A, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo42, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo43)
             {
-                Util.ConvertIntToBitArray((int)0x2B, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x2B, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo43, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo44)
             {
-                Util.ConvertIntToBitArray((int)0x2C, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x2C, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo44, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo45)
             {
-                Util.ConvertIntToBitArray((int)0x2D, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x2D, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo45, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo46)
             {
-                Util.ConvertIntToBitArray((int)0x2E, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x2E, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo46, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo47)
             {
-                Util.ConvertIntToBitArray((int)0x2F, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x2F, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo47, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo48)
             {
-                Util.ConvertIntToBitArray((int)0x30, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x30, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo48, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo49)
             {
-                Util.ConvertIntToBitArray((int)0x31, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x31, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo49, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo50)
             {
-                Util.ConvertIntToBitArray((int)0x32, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x32, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo50, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo51)
             {
-                Util.ConvertIntToBitArray((int)0x33, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x33, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo51, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo52)
             {
-                Util.ConvertIntToBitArray((int)0x34, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x34, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo52, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo53)
             {
-                Util.ConvertIntToBitArray((int)0x35, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x35, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo53, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo54)
             {
-                Util.ConvertIntToBitArray((int)0x36, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x36, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo54, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo55)
             {
-                Util.ConvertIntToBitArray((int)0x37, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x37, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo55, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo56)
             {
-                Util.ConvertIntToBitArray((int)0x38, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x38, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo56, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo57)
             {
-                Util.ConvertIntToBitArray((int)0x39, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x39, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo57, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo58)
             {
-                Util.ConvertIntToBitArray((int)0x3a, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x3a, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo58, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo59)
             {
-                Util.ConvertIntToBitArray((int)0x3b, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x3b, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo59, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo60)
             {
-                Util.ConvertIntToBitArray((int)0x3c, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x3c, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo60, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo61)
             {
-                Util.ConvertIntToBitArray((int)0x3d, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x3d, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo61, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo62)
             {
-                Util.ConvertIntToBitArray((int)0x3e, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x3e, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo62, 8).CopyTo(temp, index);
                 index += 8;
             }
             if (0xff != gpo63)
             {
-                Util.ConvertIntToBitArray((int)0x3f, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x3f, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo63, 8).CopyTo(temp, index);
                 index += 8;
@@ -1152,7 +1152,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             // ever writes.
             if (0xff != gpo64)
             {
-                Util.ConvertIntToBitArray((int)0x40, 8).CopyTo(temp, index);
+                Util.ConvertIntToBitArray(0x40, 8).CopyTo(temp, index);
                 index += 8;
                 Util.ConvertIntToBitArray(gpo64, 8).CopyTo(temp, index);
                 index += 8;

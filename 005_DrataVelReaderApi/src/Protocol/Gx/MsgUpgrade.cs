@@ -249,7 +249,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                 }
                 else
                 {
-                    this.RtCode = (byte)(!this.result ? ((int)1) : ((int)0));
+                    this.RtCode = (byte)(!this.result ? 1 : 0);
                 }
             }
         }
