@@ -275,7 +275,7 @@ namespace DrataVel.Reader.Api.DAL.Communication
                                    continue;
                                 }
 
-                                byte head = (byte)receviceBuffer[0];
+                                byte head = receviceBuffer[0];
                                 // Data not starting with Message.head is dropped one byte at a
                                 // time until the buffer lines up on a header byte.
                                 if (head != Message.head)

@@ -239,7 +239,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                 // an unlisted code leaves RtMsg unchanged.
                 if (this.cData != null && cData.Length == 1)
                 {
-                    this.RtCode = (byte)this.cData[0];
+                    this.RtCode = this.cData[0];
                     if (dict.ContainsKey(RtCode))
                     {
                         RtMsg = dict[RtCode];
@@ -832,7 +832,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                 // previous RtMsg.
                 if (this.cData != null && cData.Length == 1)
                 {
-                    this.RtCode = (byte)this.cData[0];
+                    this.RtCode = this.cData[0];
                     if (dict.ContainsKey(RtCode))
                     {
                         RtMsg = dict[RtCode];
@@ -862,7 +862,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                 // previous RtMsg.
                 if (this.cData != null && cData.Length == 1)
                 {
-                    this.RtCode = (byte)this.cData[0];
+                    this.RtCode = this.cData[0];
                     if (dict.ContainsKey(RtCode))
                     {
                         RtMsg = dict[RtCode];
@@ -1060,7 +1060,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                 // previous RtMsg.
                 if (this.cData != null && cData.Length == 1)
                 {
-                    this.RtCode = (byte)this.cData[0];
+                    this.RtCode = this.cData[0];
                     if (dict.ContainsKey(RtCode))
                     {
                         RtMsg = dict[RtCode];
@@ -1140,7 +1140,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             // were.
             if (this.cData != null && cData.Length == 1)
             {
-                this.RtCode = (byte)this.cData[0];
+                this.RtCode = this.cData[0];
                 if (dict.ContainsKey(RtCode))
                 {
                     RtMsg = dict[RtCode];
@@ -1215,7 +1215,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             // previous RtMsg.
             if (this.cData != null && cData.Length == 1)
             {
-                this.RtCode = (byte)this.cData[0];
+                this.RtCode = this.cData[0];
                 if (dict.ContainsKey(RtCode))
                 {
                     RtMsg = dict[RtCode];
@@ -1291,7 +1291,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             // previous RtMsg.
             if (this.cData != null && cData.Length == 1)
             {
-                this.RtCode = (byte)this.cData[0];
+                this.RtCode = this.cData[0];
                 if (dict.ContainsKey(RtCode))
                 {
                     RtMsg = dict[RtCode];
@@ -1366,7 +1366,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             // previous RtMsg.
             if (this.cData != null && cData.Length == 1)
             {
-                this.RtCode = (byte)this.cData[0];
+                this.RtCode = this.cData[0];
                 if (dict.ContainsKey(RtCode))
                 {
                     RtMsg = dict[RtCode];

@@ -43,10 +43,10 @@ namespace DrataVel.Reader.Api.Protocol.Gx
 
             // Sent as two 32-bit values, seconds first and then the sub-second part: 8 bytes in
             // all.
-            Util.ConvertIntToBitArray((uint)sec, 32).CopyTo(temp, index);
+            Util.ConvertIntToBitArray(sec, 32).CopyTo(temp, index);
             index += 32;
 
-            Util.ConvertIntToBitArray((uint)usec, 32).CopyTo(temp, index);
+            Util.ConvertIntToBitArray(usec, 32).CopyTo(temp, index);
             index += 32;
 
             bool[] temp2 = new bool[index];

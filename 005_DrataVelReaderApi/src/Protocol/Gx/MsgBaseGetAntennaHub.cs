@@ -53,7 +53,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                 {
                     int len = 0;
                     BitArray bitArray = Util.ConvertByteArrayToBitArray(cData);
-                    for (int i = 0; i < (int)(cData.Length / 3); i++)
+                    for (int i = 0; i < cData.Length / 3; i++)
                     {
                         byte antenna = (byte)Util.CalculateVal(ref bitArray, ref len, 8);
                         ushort hub = (ushort)Util.CalculateVal(ref bitArray, ref len, 16);

@@ -86,7 +86,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
         {
             bool[] bArray = new bool[Message.BUFFER_SIZE * 8];
             int len = 0;
-            Util.ConvertIntToBitArray((uint)(antennaEnable), 32).CopyTo(bArray, len);
+            Util.ConvertIntToBitArray(antennaEnable, 32).CopyTo(bArray, len);
             len += 32;
             Util.ConvertByteArrayToBitArray(bMatchTid).CopyTo(bArray, len);
             len += 8 * bMatchTid.Length;

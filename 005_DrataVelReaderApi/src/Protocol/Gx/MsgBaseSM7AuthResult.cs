@@ -117,7 +117,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             // byte is read.
             if (cData != null && 0 != cData.Length)
             {
-                RtCode = (byte)cData[0];
+                RtCode = cData[0];
                 if (map.ContainsKey(RtCode))
                 {
                     RtMsg = map[RtCode];

@@ -63,7 +63,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             if (cData != null && cData.Length == 1)
             {
 
-                RtCode = (byte)cData[0];
+                RtCode = cData[0];
                 if (map.ContainsKey(RtCode))
                 {
                     RtMsg = map[RtCode];

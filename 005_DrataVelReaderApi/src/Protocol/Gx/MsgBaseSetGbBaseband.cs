@@ -133,13 +133,13 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             rateBit = (byte)((rateBit) | (byte)(this.rateBit7 << 7));
             rateBit = (byte)((rateBit) | (byte)(this.rateBit6 << 6));
             rateBit = (byte)((rateBit) | (byte)(this.rateK << 2));
-            rateBit = (byte)((rateBit) | (byte)(this.rateReverseCoding));
+            rateBit = (byte)((rateBit) | this.rateReverseCoding);
 
             // CIN fills the high nibble and CCN the low one, so each must be 0-15. The defaults 4
             // and 3 give 0x43.
             byte m1 = new byte();
             m1 = (byte)((m1) | (byte)(this.cIN << 4));
-            m1 = (byte)((m1) | (byte)(this.cCN));
+            m1 = (byte)((m1) | this.cCN);
 
             // 0xFF marks a parameter as not set and drops its id/value pair from the payload.
             if (rateBit != 0xFF)

@@ -116,7 +116,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
 
         public override void pack()
         {
-            bool[] tmArr = new bool[8 * (int)BUFFER_SIZE];
+            bool[] tmArr = new bool[8 * BUFFER_SIZE];
             int bitPos = 0;
 
             Util.ConvertIntToBitArray(antennaEnable, 32).CopyTo(tmArr, bitPos);

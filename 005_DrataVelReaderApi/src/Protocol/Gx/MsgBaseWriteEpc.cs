@@ -159,7 +159,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
 
         public override void pack()
         {
-            bool[] tmArr = new bool[8 * (int)BUFFER_SIZE];
+            bool[] tmArr = new bool[8 * BUFFER_SIZE];
             int bitPos = 0;
 
             // The head is always 7 bytes. With 4 data bytes and KeepCarrier = 1 the body is 7 + 2

@@ -145,7 +145,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
 
         public override void pack()
         {
-            bool[] tmArr = new bool[8 * (int)BUFFER_SIZE];
+            bool[] tmArr = new bool[8 * BUFFER_SIZE];
             int bitPos = 0;
 
             // The head is 7 bytes. 4 data bytes plus AuthType = 0 make 7 + 2 + 4 + 2 = 15.

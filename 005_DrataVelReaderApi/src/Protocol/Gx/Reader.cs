@@ -144,7 +144,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                     i += 8;
                     foreach (var ipStr in this.remoteIp.Split('.'))
                     {
-                        Util.ConvertIntToBitArray((byte)(Convert.ToByte(ipStr)), 8).CopyTo(bits, i);
+                        Util.ConvertIntToBitArray(Convert.ToByte(ipStr), 8).CopyTo(bits, i);
                         i += 8;
                     }
                 }
@@ -191,7 +191,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                 {
                     Util.ConvertIntToBitArray(16u, 8).CopyTo(bits, i);
                     i += 8;
-                    Util.ConvertIntToBitArray((UInt32)(this.rebootTimer), 32).CopyTo(bits, i);
+                    Util.ConvertIntToBitArray(this.rebootTimer, 32).CopyTo(bits, i);
                     i += 32;
                 }
             }
