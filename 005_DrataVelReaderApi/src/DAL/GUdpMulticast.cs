@@ -27,7 +27,7 @@ namespace DrataVel.Reader.Api.DAL
         private int _GroupSendPort = 8162;
         public delegateUdpMulticast OnUdpMulticast = null;
 
-        bool keepRecive = false;
+        bool keepReceiving = false;
         private UdpClient udpClient;
         private int castSendPort = 50000;
         private int castRcvPort = 60000;
@@ -66,19 +66,19 @@ namespace DrataVel.Reader.Api.DAL
         /// </summary>
         public void Start()
         {
-            if (keepRecive)
+            if (keepReceiving)
             {
                 Log.Info("[udp]udp over.");
                 return;
             }
-            keepRecive = true;
+            keepReceiving = true;
             IPAddress[] ippAddrArray = GetAllIp();
             int netcardIndex = 0;
             ThreadPool.QueueUserWorkItem(ppcc =>
             {
                 bool needRecreate = true;
                 IPEndPoint remote = null;
-                while (keepRecive)
+                while (keepReceiving)
                 {
                     try
                     {
@@ -133,7 +133,7 @@ namespace DrataVel.Reader.Api.DAL
             // listener stays put.
             ThreadPool.QueueUserWorkItem(ppcc =>
             {
-                while (keepRecive && ippAddrArray.Length > 1)
+                while (keepReceiving && ippAddrArray.Length > 1)
                 {
                     Thread.Sleep(3000);
                     if (udpClient != null)
@@ -151,7 +151,7 @@ namespace DrataVel.Reader.Api.DAL
         /// </summary>
         public void Over()
         {
-            keepRecive = false;
+            keepReceiving = false;
             udpClient.Close();
             udpClient = null;
         }
@@ -168,17 +168,17 @@ namespace DrataVel.Reader.Api.DAL
             IPAddress[] ippAddrArray = GetAllIp();
             foreach (IPAddress ippAdd in ippAddrArray)
             {
-                UdpClient _udpClinet = new UdpClient(new IPEndPoint(ippAdd, _GroupSendPort));
+                UdpClient sendClient = new UdpClient(new IPEndPoint(ippAdd, _GroupSendPort));
                 if (!String.IsNullOrEmpty(msg))
                 {
                     try
                     {
-                        _udpClinet.JoinMulticastGroup(IPAddress.Parse(_GroupSendIP));
+                        sendClient.JoinMulticastGroup(IPAddress.Parse(_GroupSendIP));
                         byte[] data = Encoding.UTF8.GetBytes(msg);
                         IPEndPoint ipend = new IPEndPoint(IPAddress.Parse(_GroupSendIP), _GroupSendPort);
                         //发送
 
-                        int len = _udpClinet.Send(data, data.Length, ipend);
+                        int len = sendClient.Send(data, data.Length, ipend);
                         Log.Info("[udp] send len: " + len);
                     }
                     catch (Exception ee)
@@ -186,7 +186,7 @@ namespace DrataVel.Reader.Api.DAL
                         Log.Info("[udp] send error: " + ee.Message);
                     }
                 }
-                _udpClinet.Close();
+                sendClient.Close();
             }
 
         }

@@ -25,7 +25,7 @@ namespace DrataVel.Reader.Api.DAL {
 
         public delegateUdpMulticast OnUdpMulticast = null;
 
-        bool keepRecive = false;
+        bool keepReceiving = false;
 
 
         public UdpReceiver()
@@ -56,14 +56,14 @@ namespace DrataVel.Reader.Api.DAL {
 
         public void runReciveCast()
         {
-            if (keepRecive)
+            if (keepReceiving)
             {
                 return;
             }
-            keepRecive = true;
+            keepReceiving = true;
             ThreadPool.QueueUserWorkItem(oo =>
             {
-                while (keepRecive)
+                while (keepReceiving)
                 {
 
                     try
@@ -221,7 +221,7 @@ namespace DrataVel.Reader.Api.DAL {
                     {
                         // A failed receive or an Array.Copy past the end of a short packet lands
                         // here. The one-second pause stops a closed socket from spinning the loop
-                        // until keepRecive is cleared.
+                        // until keepReceiving is cleared.
                         try
                         {
                             Thread.Sleep(1000);
@@ -241,7 +241,7 @@ namespace DrataVel.Reader.Api.DAL {
         /// </summary>
         public void Dispose()
         {
-            keepRecive = false;
+            keepReceiving = false;
             if (udpReceive != null)
             {
                 udpReceive.Close();

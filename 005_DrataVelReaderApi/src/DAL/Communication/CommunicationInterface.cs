@@ -11,7 +11,7 @@ using DrataVel.Reader.Api.Utils;
 namespace DrataVel.Reader.Api.DAL.Communication
 {
     /// <summary>
-    /// Base for all reader links. Subclasses fill receviceBuffer while holding lockReceiveBuffer
+    /// Base for all reader links. Subclasses fill receiveBuffer while holding lockReceiveBuffer
     /// and then call Monitor.PulseAll. StartProcess drains that buffer into frames, so both sides
     /// must use this same lock for the wait/pulse handshake to work.
     /// </summary>
@@ -19,11 +19,11 @@ namespace DrataVel.Reader.Api.DAL.Communication
     {
         public eConnectType type;
 
-        protected RingBufferManager receviceBuffer = new RingBufferManager(MAX_BUFFER_LEN);
+        protected RingBufferManager receiveBuffer = new RingBufferManager(MAX_BUFFER_LEN);
         protected object lockReceiveBuffer = new object();
 
         /// <summary>
-        /// Upper bound for receviceBuffer, 1024 * 1024 = 1048576 bytes. Receive loops block while a
+        /// Upper bound for receiveBuffer, 1024 * 1024 = 1048576 bytes. Receive loops block while a
         /// new chunk would push the buffer past it.
         /// </summary>
         protected const int MAX_BUFFER_LEN = 1024 * 1024;
@@ -38,7 +38,7 @@ namespace DrataVel.Reader.Api.DAL.Communication
         /// <summary>
         /// Whether to continue to receive data
         /// </summary>
-        protected bool keepRecived = false;
+        protected bool keepReceiving = false;
 
         /// <summary>
         /// Whether the blocked socket client
@@ -81,7 +81,7 @@ namespace DrataVel.Reader.Api.DAL.Communication
         /// <summary>
         /// whether to connect
         /// </summary>
-        public bool Connected { get { return keepRecived; } }
+        public bool Connected { get { return keepReceiving; } }
 
         /// <summary>
         /// Check data is printed unpacking error
@@ -251,12 +251,12 @@ namespace DrataVel.Reader.Api.DAL.Communication
         /// </summary>
         protected void StartProcess()
         {
-                // Runs one consumer on a pool thread until keepRecived turns false. Close must
-                // PulseAll after clearing keepRecived, because the untimed Monitor.Wait below
+                // Runs one consumer on a pool thread until keepReceiving turns false. Close must
+                // PulseAll after clearing keepReceiving, because the untimed Monitor.Wait below
                 // would otherwise never return.
                 ThreadPool.QueueUserWorkItem((o) =>
                 {
-                    while (keepRecived)
+                    while (keepReceiving)
                     {
                         // Parsing and event dispatch happen outside the lock, so receive loops can
                         // keep filling the buffer while handlers run.
@@ -269,13 +269,13 @@ namespace DrataVel.Reader.Api.DAL.Communication
                                 // No byte is judged until at least the header plus two bytes (a
                                 // frame with an empty body) is buffered. Until then the thread
                                 // sleeps until a receive loop pulses.
-                                if (receviceBuffer.DataCount < Message.HEAD_PACKAGE_COUNT+2)
+                                if (receiveBuffer.DataCount < Message.HEAD_PACKAGE_COUNT+2)
                                 {
                                     Monitor.Wait(lockReceiveBuffer);
                                    continue;
                                 }
 
-                                byte head = receviceBuffer[0];
+                                byte head = receiveBuffer[0];
                                 // Data not starting with Message.head is dropped one byte at a
                                 // time until the buffer lines up on a header byte.
                                 if (head != Message.head)
@@ -284,7 +284,7 @@ namespace DrataVel.Reader.Api.DAL.Communication
                                     {
                                         Log.Error("The frame header is not 5A,clear head[0x" + Convert.ToString(head, 16).PadLeft(2, '0') + "]");
                                     }
-                                    receviceBuffer.Clear(1);
+                                    receiveBuffer.Clear(1);
                                     continue;
                                 }
 
@@ -294,9 +294,9 @@ namespace DrataVel.Reader.Api.DAL.Communication
                                     // In RS485 mode byte 5 must match rs485Address, and frames for
                                     // other addresses are skipped byte by byte. The address byte
                                     // makes the header one byte longer.
-                                    if (receviceBuffer[5] != rs485Address)
+                                    if (receiveBuffer[5] != rs485Address)
                                     {
-                                        receviceBuffer.Clear(1);
+                                        receiveBuffer.Clear(1);
                                         continue;
                                     }
                                     packageCount++;
@@ -305,18 +305,18 @@ namespace DrataVel.Reader.Api.DAL.Communication
                                 byte[] packageBuffer = new byte[packageCount];
                                 // This copy does not consume. The same bytes are read again below
                                 // as part of the whole frame, and only Clear removes them.
-                                receviceBuffer.ReadBuffer(packageBuffer, 0, packageBuffer.Length);
+                                receiveBuffer.ReadBuffer(packageBuffer, 0, packageBuffer.Length);
 
                                 // Bytes 1 and 2 must hold the listed values. Any other value is
                                 // treated as a false header, and the scan moves on by one byte.
                                 if (packageBuffer[1] != 0x00 && packageBuffer[1] != 0x0F)
                                 {
-                                    receviceBuffer.Clear(1);
+                                    receiveBuffer.Clear(1);
                                     continue;
                                 }
                                 if (packageBuffer[2] != 0x01)
                                 {
-                                    receviceBuffer.Clear(1);
+                                    receiveBuffer.Clear(1);
                                     continue;
                                 }
 
@@ -331,7 +331,7 @@ namespace DrataVel.Reader.Api.DAL.Communication
                                 // one byte is dropped and the scan continues.
                                 if (msgLen < 0 || msgLen > Message.BUFFER_SIZE)
                                 {
-                                    receviceBuffer.Clear(1);
+                                    receiveBuffer.Clear(1);
                                     continue;
                                 }
 
@@ -339,7 +339,7 @@ namespace DrataVel.Reader.Api.DAL.Communication
                                 // example, msgLen 10 with a 7-byte header needs 19 bytes.
                                 int dataLen = msgLen + packageCount + 2;
                                 //data is not enough
-                                if (receviceBuffer.DataCount < (dataLen))
+                                if (receiveBuffer.DataCount < (dataLen))
                                 {
                                     // For a partial frame the bytes stay in place, and the header
                                     // is parsed again once more data arrives.
@@ -348,8 +348,8 @@ namespace DrataVel.Reader.Api.DAL.Communication
                                 }
 
                                 msgByte = new byte[dataLen];
-                                receviceBuffer.ReadBuffer(msgByte, 0, msgByte.Length);
-                                receviceBuffer.Clear(dataLen);
+                                receiveBuffer.ReadBuffer(msgByte, 0, msgByte.Length);
+                                receiveBuffer.Clear(dataLen);
 
                                 // Wakes a receive loop that may be waiting for free space.
                                 Monitor.Pulse(lockReceiveBuffer);

@@ -60,8 +60,8 @@ namespace DrataVel.Reader.Api.DAL.Communication
                 _COM.StopBits = paras[4].Equals("1") ? StopBits.One : StopBits.OnePointFive;
                 _COM.StopBits = paras[4].Equals("2") ? StopBits.Two : _COM.StopBits;  // stop bit
                 _COM.Open();
-                keepRecived = true;
-                StartRecevice();
+                keepReceiving = true;
+                StartReceive();
                 StartProcess();
                 return true;
             }
@@ -71,30 +71,30 @@ namespace DrataVel.Reader.Api.DAL.Communication
                 return false;
             }
         }
-        private void StartRecevice()
+        private void StartReceive()
         {
             ThreadPool.QueueUserWorkItem((o) => {
                 stopwatch.Start();
-                while (keepRecived)
+                while (keepReceiving)
                 {
                     try
                     {
                         // Read blocks. A timeout is ignored; any other exception closes the link
-                        // and ends the loop, as does keepRecived becoming false.
+                        // and ends the loop, as does keepReceiving becoming false.
                         int rcvCount = _COM.Read(rcvBuff, 0, rcvBuff.Length);
                         if (rcvCount > 0)
                         {
                             lock (lockReceiveBuffer)
                             {
                                 //Cache is full
-                                while ((rcvCount + receviceBuffer.DataCount) > MAX_BUFFER_LEN)
+                                while ((rcvCount + receiveBuffer.DataCount) > MAX_BUFFER_LEN)
                                 {
                                     // Waits for StartProcess to free space, rechecking at least
                                     // every 10 s.
                                     Monitor.Wait(lockReceiveBuffer, 10000);
                                 }
 
-                                receviceBuffer.WriteBuffer(rcvBuff, 0, rcvCount);
+                                receiveBuffer.WriteBuffer(rcvBuff, 0, rcvCount);
                                 Monitor.PulseAll(lockReceiveBuffer);
                             }
                         }
@@ -103,7 +103,7 @@ namespace DrataVel.Reader.Api.DAL.Communication
                     {
                         if (!(ex is TimeoutException))
                         {
-                            if (keepRecived)
+                            if (keepReceiving)
                             {
                                 Close();
                             }
@@ -139,7 +139,7 @@ namespace DrataVel.Reader.Api.DAL.Communication
             {
                 // Cleared first so both worker loops stop. The PulseAll below wakes StartProcess
                 // from its untimed wait.
-                keepRecived = false;
+                keepReceiving = false;
 
                 if (_COM != null)
                 {

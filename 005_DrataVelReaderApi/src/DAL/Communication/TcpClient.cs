@@ -101,7 +101,7 @@ namespace DrataVel.Reader.Api.DAL.Communication
               
 
                  SetIOControl(sConn);
-                keepRecived = true;
+                keepReceiving = true;
                 StartReceive();
                 StartProcess();
                 return true;
@@ -127,7 +127,7 @@ namespace DrataVel.Reader.Api.DAL.Communication
                 // The socket is adopted as it is. ip and port are left for the caller to fill in.
                 sConn = conn;
                 SetIOControl(sConn);
-                keepRecived = true;
+                keepReceiving = true;
                 StartReceive();
                 StartProcess();
                 return true;
@@ -145,7 +145,7 @@ namespace DrataVel.Reader.Api.DAL.Communication
             isSendCheck = false;
             ThreadPool.QueueUserWorkItem((o) =>
             {
-                while (keepRecived)
+                while (keepReceiving)
                 {
                     try
                     {
@@ -155,12 +155,12 @@ namespace DrataVel.Reader.Api.DAL.Communication
                             lock (lockReceiveBuffer)
                             {
                                 //Cache is full
-                                while ((rcvCount + receviceBuffer.DataCount) > MAX_BUFFER_LEN)
+                                while ((rcvCount + receiveBuffer.DataCount) > MAX_BUFFER_LEN)
                                 {
                                     Monitor.Wait(lockReceiveBuffer, 10000);
                                 }
 
-                                receviceBuffer.WriteBuffer(rcvBuff, 0, rcvCount);
+                                receiveBuffer.WriteBuffer(rcvBuff, 0, rcvCount);
                                 Monitor.PulseAll(lockReceiveBuffer);
                             }
                         }
@@ -207,7 +207,7 @@ namespace DrataVel.Reader.Api.DAL.Communication
                     catch (Exception ex)
                     {
                         // Any other error, including the "socket error" thrown above, raises the
-                        // disconnect event again every 2 s until Close clears keepRecived.
+                        // disconnect event again every 2 s until Close clears keepReceiving.
                         Thread.Sleep(2000);
                         Log.Error("TcpClient-StartReceive() Exception:" + ex.Message);
                         TriggerDisconnected();
@@ -239,7 +239,7 @@ namespace DrataVel.Reader.Api.DAL.Communication
             {
                 // Cleared before the socket is closed so the receive loop stops. The PulseAll
                 // below wakes StartProcess from its untimed wait.
-                keepRecived = false;
+                keepReceiving = false;
                 if (sConn != null)
                 {
                     sConn.Close();

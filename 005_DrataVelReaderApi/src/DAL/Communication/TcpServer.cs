@@ -32,7 +32,7 @@ namespace DrataVel.Reader.Api.DAL.Communication
         /// <summary>
         ///  Listening port
         /// </summary>
-        public int listenProt = 8160;
+        public int listenPort = 8160;
 
         /// <summary>
         /// Listening IP address
@@ -96,16 +96,16 @@ namespace DrataVel.Reader.Api.DAL.Communication
             {
                 if (isIpV6)
                 {
-                    listenProt = param;
+                    listenPort = param;
                     listenSocket = new Socket(AddressFamily.InterNetworkV6, SocketType.Stream, ProtocolType.Tcp);
-                    listenSocket.Bind(new IPEndPoint(IPAddress.IPv6Any, listenProt));
+                    listenSocket.Bind(new IPEndPoint(IPAddress.IPv6Any, listenPort));
                 }
                 else
                 {
-                    this.listenProt = param;
+                    this.listenPort = param;
                     this.listenIP = new IPAddress(new byte[] { 0, 0, 0, 0 });
                     listenSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-                    listenSocket.Bind(new IPEndPoint(listenIP, listenProt));
+                    listenSocket.Bind(new IPEndPoint(listenIP, listenPort));
 
                 }
                 listenSocket.Listen(LISTEN_COUNT);
@@ -136,11 +136,11 @@ namespace DrataVel.Reader.Api.DAL.Communication
             keepListen = true;
             try
             {
-                this.listenProt = port;
+                this.listenPort = port;
                 this.listenIP = IPAddress.Parse(ip);
                 // This overload always creates an IPv4 socket, whatever isIpV6 says.
                 listenSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-                listenSocket.Bind(new IPEndPoint(listenIP, listenProt));
+                listenSocket.Bind(new IPEndPoint(listenIP, listenPort));
                 listenSocket.Listen(LISTEN_COUNT);
                 StartListen();
                 return true;
