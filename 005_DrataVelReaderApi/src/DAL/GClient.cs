@@ -1109,14 +1109,14 @@ namespace DrataVel.Reader.Api.DAL
         /// </summary>
         /// <param name="readerName"></param>
         /// <returns></returns>
-        internal bool Open(string readerName, CommunicationInterface cii, int timeout, out eConnectionAttemptEventStatusType status)
+        internal bool Open(string readerName, CommunicationInterface communication, int timeout, out eConnectionAttemptEventStatusType status)
         {
             status = eConnectionAttemptEventStatusType.OK;
-            if (null == cii)
+            if (null == communication)
             {
                 return false;
             }
-            ci = cii;
+            ci = communication;
             ci.OnMessageReceived += new delegateMessageReceived(PorcessMessage);
             ci.OnDisconnected += () =>
             {

@@ -173,7 +173,7 @@ namespace DrataVel.Reader.Api.DAL
             {
                 return;
             }
-            string[] pp = readerName.Split(':');
+            string[] parts = readerName.Split(':');
             lock (dicClient)
             {
                 string found = null;
@@ -185,9 +185,9 @@ namespace DrataVel.Reader.Api.DAL
                         break;
                     }
                 }
-                if (found == null && pp != null && pp.Length == 2 && dicClient.ContainsKey(pp[0]))
+                if (found == null && parts != null && parts.Length == 2 && dicClient.ContainsKey(parts[0]))
                 {
-                    found = pp[0];
+                    found = parts[0];
                 }
                 if (found != null)
                 {
@@ -231,34 +231,34 @@ namespace DrataVel.Reader.Api.DAL
                     return;
                 }
             }
-            GClient hh = new GClient();
+            GClient gClient = new GClient();
 
             eConnectionAttemptEventStatusType reportStatus;
             string key = client.ip.ToString() + ":" + client.port.ToString();
-            if (hh.Open(key, client, MSG_TIME_OUT, out reportStatus))
+            if (gClient.Open(key, client, MSG_TIME_OUT, out reportStatus))
             {
-                hh.Name = key;
+                gClient.Name = key;
                 /////添加特定许可
                 if (!string.IsNullOrEmpty(mInventoryLicense))
                 {
-                    hh.MInventoryLicense = mInventoryLicense;
+                    gClient.MInventoryLicense = mInventoryLicense;
                 }
 
                 string dicKey = client.ip.ToString();
                 MsgAppGetReaderInfo cmd1 = new MsgAppGetReaderInfo();
-                hh.SendSynMsgRetry(cmd1, 1000, 3);
+                gClient.SendSynMsgRetry(cmd1, 1000, 3);
                 if (cmd1.RtCode != 0)
                 {
-                    hh.Close();
+                    gClient.Close();
                     return;
                 }
                 if (!string.IsNullOrEmpty(cmd1.Imei))
                 {
                     dicKey = cmd1.Imei;
-                    hh.SerialNo = cmd1.Imei; ;
+                    gClient.SerialNo = cmd1.Imei; ;
                     if (!string.IsNullOrEmpty(prefixSerialNo))
                     {
-                        if (!hh.SerialNo.StartsWith(prefixSerialNo))
+                        if (!gClient.SerialNo.StartsWith(prefixSerialNo))
                         {
                             client.Close();
                             return;
@@ -266,25 +266,25 @@ namespace DrataVel.Reader.Api.DAL
                     }
                 }
 
-                TriggerOnGClientConnected(hh);
+                TriggerOnGClientConnected(gClient);
 
 
                 lock (dicClient)
                 {
                     if (!dicClient.ContainsKey(dicKey))
                     {
-                        dicClient.Add(dicKey, hh);
+                        dicClient.Add(dicKey, gClient);
                     }
                     else
                     {
                         dicClient[dicKey].Close();
-                        dicClient[dicKey] = hh;
+                        dicClient[dicKey] = gClient;
                     }
                 }
             }
             else
             {
-                hh.Close();
+                gClient.Close();
                 client.Close();
             }
         }

@@ -72,9 +72,9 @@ namespace DrataVel.Reader.Api.DAL
                 return;
             }
             keepReceiving = true;
-            IPAddress[] ippAddrArray = GetAllIp();
+            IPAddress[] localAddresses = GetAllIp();
             int netcardIndex = 0;
-            ThreadPool.QueueUserWorkItem(ppcc =>
+            ThreadPool.QueueUserWorkItem(o =>
             {
                 bool needRecreate = true;
                 IPEndPoint remote = null;
@@ -89,7 +89,7 @@ namespace DrataVel.Reader.Api.DAL
                             udpClient = new UdpClient(_GroupPort);
                             // A group set to this machine (127.0.0.1) is received unicast: no join.
                             if (!IPAddress.IsLoopback(IPAddress.Parse(_GroupIP)))
-                            udpClient.JoinMulticastGroup(IPAddress.Parse(_GroupIP), ippAddrArray[netcardIndex % ippAddrArray.Length]);
+                            udpClient.JoinMulticastGroup(IPAddress.Parse(_GroupIP), localAddresses[netcardIndex % localAddresses.Length]);
                             remote = new IPEndPoint(IPAddress.Parse(_GroupIP), _GroupPort);
                         }
 
@@ -97,10 +97,10 @@ namespace DrataVel.Reader.Api.DAL
                         byte[] b = udpClient.Receive(ref remote);
                         if (b != null)
                         {
-                            string abc22 = ASCIIEncoding.ASCII.GetString(b);
-                            Log.Info(abc22);
-                            GMulticast mlt = new GMulticast(abc22);
-                            TriggerOnUdpMulticast(mlt);
+                            string announcement = ASCIIEncoding.ASCII.GetString(b);
+                            Log.Info(announcement);
+                            GMulticast multicast = new GMulticast(announcement);
+                            TriggerOnUdpMulticast(multicast);
 
                         }
                         else
@@ -131,9 +131,9 @@ namespace DrataVel.Reader.Api.DAL
             // With more than one adapter, closing the socket every 3 seconds makes the blocked
             // Receive throw. That forces a rebuild on another adapter. With one adapter the
             // listener stays put.
-            ThreadPool.QueueUserWorkItem(ppcc =>
+            ThreadPool.QueueUserWorkItem(o =>
             {
-                while (keepReceiving && ippAddrArray.Length > 1)
+                while (keepReceiving && localAddresses.Length > 1)
                 {
                     Thread.Sleep(3000);
                     if (udpClient != null)
@@ -165,10 +165,10 @@ namespace DrataVel.Reader.Api.DAL
 
             // One socket per local IPv4 address, bound to the send port, so the message leaves
             // through every adapter. A failure on one is logged and the rest are still tried.
-            IPAddress[] ippAddrArray = GetAllIp();
-            foreach (IPAddress ippAdd in ippAddrArray)
+            IPAddress[] localAddresses = GetAllIp();
+            foreach (IPAddress localAddress in localAddresses)
             {
-                UdpClient sendClient = new UdpClient(new IPEndPoint(ippAdd, _GroupSendPort));
+                UdpClient sendClient = new UdpClient(new IPEndPoint(localAddress, _GroupSendPort));
                 if (!String.IsNullOrEmpty(msg))
                 {
                     try
@@ -181,9 +181,9 @@ namespace DrataVel.Reader.Api.DAL
                         int len = sendClient.Send(data, data.Length, ipend);
                         Log.Info("[udp] send len: " + len);
                     }
-                    catch (Exception ee)
+                    catch (Exception ex)
                     {
-                        Log.Info("[udp] send error: " + ee.Message);
+                        Log.Info("[udp] send error: " + ex.Message);
                     }
                 }
                 sendClient.Close();

@@ -66,7 +66,7 @@ namespace DrataVel.Reader.Api.DAL {
         /// <param name="message">要发送的广播内容</param>
         /// <param name="broadcastAddress">广播地址</param>
         public string SendBroadcast(byte[] message, String broadcastAddress, int sendPort) {
-           string h= "";
+           string result= "";
             // The try wraps the whole loop, so an exception on one address stops sending on the
             // remaining ones. The result is always empty.
             try
@@ -88,7 +88,7 @@ namespace DrataVel.Reader.Api.DAL {
 
             }
 
-            return h;
+            return result;
         }
 
         public void Close() {

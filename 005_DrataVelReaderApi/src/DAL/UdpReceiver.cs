@@ -61,40 +61,40 @@ namespace DrataVel.Reader.Api.DAL {
                 return;
             }
             keepReceiving = true;
-            ThreadPool.QueueUserWorkItem(oo =>
+            ThreadPool.QueueUserWorkItem(o =>
             {
                 while (keepReceiving)
                 {
 
                     try
                     {
-                        Byte[] revData = null;
-                        revData = udpReceive.Receive(ref localRemotePoint);
-                        if (revData == null)
+                        Byte[] receivedData = null;
+                        receivedData = udpReceive.Receive(ref localRemotePoint);
+                        if (receivedData == null)
                         {
                             continue;
                         }
 
                         // Packets under 36 bytes are dropped. The 0x82 layout below reads up to
                         // offset 180, so it needs at least 181 bytes.
-                        if (revData.Length < 36)
+                        if (receivedData.Length < 36)
                         {
                             continue;
                         }
-                        string data = Util.ConvertByteArrayToHexString(revData);
+                        string data = Util.ConvertByteArrayToHexString(receivedData);
                         // The first 16 bytes must match this signature, and the command byte
                         // follows at offset 16.
                         if (data.ToLower().StartsWith("4348393132315f4346475f464c414700"))
                         {
 
-                            BitArray bitArr = Util.ConvertByteArrayToBitArray(revData);
+                            BitArray bitArr = Util.ConvertByteArrayToBitArray(receivedData);
                             int startbit = 0;
                             startbit += 8 * 16;
                             byte command = (byte)Util.CalculateVal(ref bitArr, ref startbit, 8);
                             if ((byte)0x84 == command)
                             {
                                 byte[] mac = new byte[6];
-                                Array.Copy(revData, startbit / 8, mac, 0, mac.Length);
+                                Array.Copy(receivedData, startbit / 8, mac, 0, mac.Length);
                                 // Skips 12 bytes from the MAC start, so the 6 bytes after the MAC
                                 // are ignored and the length byte sits at offset 29.
                                 startbit += 8 * mac.Length * 2;
@@ -108,10 +108,10 @@ namespace DrataVel.Reader.Api.DAL {
                                 // disLen counts the four IP bytes too. With disLen 20, the
                                 // description is 16 bytes starting at offset 34. Only IP and MAC
                                 // are published for this command.
-                                byte[] discription = new byte[disLen - 4];
-                                Array.Copy(revData, startbit / 8, discription, 0, discription.Length);
-                                startbit += (8 * discription.Length);
-                                string discriptionStr = System.Text.ASCIIEncoding.ASCII.GetString(discription);
+                                byte[] description = new byte[disLen - 4];
+                                Array.Copy(receivedData, startbit / 8, description, 0, description.Length);
+                                startbit += (8 * description.Length);
+                                string descriptionText = System.Text.ASCIIEncoding.ASCII.GetString(description);
 
 
                                 GMulticast msg = new GMulticast();
@@ -124,7 +124,7 @@ namespace DrataVel.Reader.Api.DAL {
                             {
                                 byte[] mac = new byte[6];
 
-                                Array.Copy(revData, startbit / 8, mac, 0, mac.Length);
+                                Array.Copy(receivedData, startbit / 8, mac, 0, mac.Length);
                                 startbit += 8 * mac.Length * 2;
 
                                 string macStr = Util.ConvertByteArrayToHexString(mac);
@@ -136,11 +136,11 @@ namespace DrataVel.Reader.Api.DAL {
                                 byte disLen = (byte)Util.CalculateVal(ref bitArr, ref startbit, 8);
                                 startbit += 8 * 5;
 
-                                byte[] discription = new byte[21];
-                                Array.Copy(revData, startbit / 8, discription, 0, discription.Length);
-                                startbit += (8 * discription.Length);
+                                byte[] description = new byte[21];
+                                Array.Copy(receivedData, startbit / 8, description, 0, description.Length);
+                                startbit += (8 * description.Length);
 
-                                string discriptionStr = System.Text.ASCIIEncoding.ASCII.GetString(discription);
+                                string descriptionText = System.Text.ASCIIEncoding.ASCII.GetString(description);
 
                                 // Skips 6 bytes, so the IP is read from offset 62, followed by
                                 // mask, gateway and the DHCP flag at offset 74.
@@ -181,34 +181,34 @@ namespace DrataVel.Reader.Api.DAL {
                                 startbit += 8;
 
 
-                                byte[] port = new byte[2];
-                                Array.Copy(revData, startbit / 8, port, 0, port.Length);
+                                byte[] serverPortBytes = new byte[2];
+                                Array.Copy(receivedData, startbit / 8, serverPortBytes, 0, serverPortBytes.Length);
 
-                                startbit += (8 * port.Length);
+                                startbit += (8 * serverPortBytes.Length);
                                 // BitConverter uses host byte order, so on a little-endian PC
                                 // bytes 90 1F give 8080.
-                                ushort sPort = BitConverter.ToUInt16(port, 0);
+                                ushort serverPort = BitConverter.ToUInt16(serverPortBytes, 0);
 
 
                                 string remoteIP = ((byte)Util.CalculateVal(ref bitArr, ref startbit, 8)).ToString() + "." + ((byte)Util.CalculateVal(ref bitArr, ref startbit, 8)).ToString() + "." + ((byte)Util.CalculateVal(ref bitArr, ref startbit, 8)).ToString() + "." + ((byte)Util.CalculateVal(ref bitArr, ref startbit, 8)).ToString();
-                                byte[] rport = new byte[2];
-                                Array.Copy(revData, startbit / 8, rport, 0, rport.Length);
+                                byte[] remotePortBytes = new byte[2];
+                                Array.Copy(receivedData, startbit / 8, remotePortBytes, 0, remotePortBytes.Length);
 
-                                startbit += (8 * rport.Length);
-                                ushort rPort = BitConverter.ToUInt16(rport, 0);
+                                startbit += (8 * remotePortBytes.Length);
+                                ushort remotePort = BitConverter.ToUInt16(remotePortBytes, 0);
 
                                 GMulticast msg = new GMulticast();
                                 msg.IP = ip;
                                 msg.MAC = macStr2;
                                 msg.WorkingMode = modestr;
                                 msg.DHCP = dhcpstr;
-                                msg.ServerPort = sPort + "";
+                                msg.ServerPort = serverPort + "";
                                 msg.Gateway = gateway;
                                 msg.Mask = mask;
                                 msg.RemoteIP = remoteIP;
-                                msg.RemotePort = rPort + "";
+                                msg.RemotePort = remotePort + "";
                                 msg.ConnectMode = "NORMAL";
-                                msg.DeviceType = discriptionStr;
+                                msg.DeviceType = descriptionText;
 
                                 TriggerOnUdpMulticast(msg);
                             }

@@ -277,8 +277,8 @@ namespace DrataVel.Reader.Api.Plus
             string ipId = "";
             if (!string.IsNullOrEmpty(this.link))
             {
-                string[] ipd = this.link.Split(':');
-                string[] ips = ipd[0].Split('.'); //192.168.1.123
+                string[] parts = this.link.Split(':');
+                string[] ips = parts[0].Split('.'); //192.168.1.123
                 foreach (string item in ips)
                 {
                     ipId += item.PadLeft(3, '0');

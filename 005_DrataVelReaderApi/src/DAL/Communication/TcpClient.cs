@@ -259,9 +259,9 @@ namespace DrataVel.Reader.Api.DAL.Communication
         /// <summary>
         /// ping gets remote TCP service to achieve fast detection
         /// </summary>
-        /// <param name="ipStr">Ip address</param>
+        /// <param name="address">Ip address</param>
         /// <returns></returns>
-        public bool CheckServerPort(IPAddress ipStr)
+        public bool CheckServerPort(IPAddress address)
         {
             bool ret = false;
 
@@ -274,7 +274,7 @@ namespace DrataVel.Reader.Api.DAL.Communication
             byte[] buffer = System.Text.Encoding.ASCII.GetBytes(data);
 
             int timeout = 800;
-            System.Net.NetworkInformation.PingReply reply = ping.Send(ipStr, timeout, buffer, options);
+            System.Net.NetworkInformation.PingReply reply = ping.Send(address, timeout, buffer, options);
 
             if (reply.Status == System.Net.NetworkInformation.IPStatus.Success)
             {
