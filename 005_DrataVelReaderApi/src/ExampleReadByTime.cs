@@ -50,22 +50,22 @@ namespace DrataVel.Reader.Api
         public static List<string> InventoryEpcByTime(GClient clientConn, uint antEnable, int timeout)
         {
             waitTag = new List<string>();
-            MsgBaseStop ms1 = new MsgBaseStop();
-            clientConn.SendUnsynMsg(ms1);
-            MsgBaseInventoryEpc ms = new MsgBaseInventoryEpc();
-            ms.AntennaEnable = antEnable;
-            ms.InventoryMode = (byte)1;
-            ms.ReadTid = new ParamEpcReadTid();
-            ms.ReadTid.Mode = (byte)0;
-            ms.ReadTid.Len = (byte)6;
+            MsgBaseStop msgStop = new MsgBaseStop();
+            clientConn.SendUnsynMsg(msgStop);
+            MsgBaseInventoryEpc msgSend = new MsgBaseInventoryEpc();
+            msgSend.AntennaEnable = antEnable;
+            msgSend.InventoryMode = (byte)1;
+            msgSend.ReadTid = new ParamEpcReadTid();
+            msgSend.ReadTid.Mode = (byte)0;
+            msgSend.ReadTid.Len = (byte)6;
 
-            clientConn.SendUnsynMsg(ms);
+            clientConn.SendUnsynMsg(msgSend);
 
             //inventory instruct.timeout milisecond. wait until read completed.
             System.Threading.Thread.Sleep(timeout);
 
-            ms1 = new MsgBaseStop();
-            clientConn.SendUnsynMsg(ms1);
+            msgStop = new MsgBaseStop();
+            clientConn.SendUnsynMsg(msgStop);
 
             return waitTag;
         }

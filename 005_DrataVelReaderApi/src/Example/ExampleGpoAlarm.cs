@@ -15,8 +15,8 @@ namespace DrataVel.Reader.Api.Example
         private static void Main()
         {
             GClient _client = new GClient();
-            eConnectionAttemptEventStatusType rtype;
-            if (_client.OpenTcp(Example.ExampleSettings.Address("192.168.1.168:8160"), 3000, out rtype))
+            eConnectionAttemptEventStatusType attemptEventStatus;
+            if (_client.OpenTcp(Example.ExampleSettings.Address("192.168.1.168:8160"), 3000, out attemptEventStatus))
             {
                 Console.WriteLine("Connect successful.");
                 // The constructor starts the alarm worker on a pool thread.
