@@ -426,12 +426,12 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                             // sub-second count. C# evaluates the operands left to right, so that
                             // order is fixed. The second value is divided by 1000 and zero-padded
                             // to three digits: 1600000000 and 5000 give "1600000000.005".
-                            string sss = ((UInt32)Util.CalculateVal(ref  temp, ref i, 32)).ToString() + "." + (((UInt32)Util.CalculateVal(ref  temp, ref i, 32) / 1000)).ToString("D3");
+                            string secondsText = ((UInt32)Util.CalculateVal(ref  temp, ref i, 32)).ToString() + "." + (((UInt32)Util.CalculateVal(ref  temp, ref i, 32) / 1000)).ToString("D3");
                             // TryParse always assigns its out argument. On a failed parse
                             // utcSeconds ends up 0, not -1, and StrUtc keeps whatever it held
                             // before.
                             utcSeconds = -1;
-                            if (Double.TryParse(sss, NumberStyles.Float, CultureInfo.InvariantCulture, out utcSeconds))
+                            if (Double.TryParse(secondsText, NumberStyles.Float, CultureInfo.InvariantCulture, out utcSeconds))
                             {
                                 // The seconds count from the UTC epoch and the result is moved
                                 // into the machine's time zone. StrUtc is therefore local
@@ -716,11 +716,11 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                         case 0x7:
                             // Same timestamp layout as LogBase6dInfo: 32-bit seconds, then a
                             // 32-bit value divided by 1000 and shown as three fractional digits.
-                            string sss = ((UInt32)Util.CalculateVal(ref  temp, ref i, 32)).ToString() + "." + (((UInt32)Util.CalculateVal(ref  temp, ref i, 32) / 1000)).ToString("D3");
+                            string secondsText = ((UInt32)Util.CalculateVal(ref  temp, ref i, 32)).ToString() + "." + (((UInt32)Util.CalculateVal(ref  temp, ref i, 32) / 1000)).ToString("D3");
                             // On a failed parse TryParse leaves utcSeconds at 0, and StrUtc is not
                             // updated.
                             utcSeconds = -1;
-                            if (Double.TryParse(sss, NumberStyles.Float, CultureInfo.InvariantCulture, out utcSeconds))
+                            if (Double.TryParse(secondsText, NumberStyles.Float, CultureInfo.InvariantCulture, out utcSeconds))
                             {
                                 DateTime timeStamp = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
                                 timeStamp = timeStamp.AddSeconds(this.utcSeconds).ToLocalTime();
@@ -1113,13 +1113,13 @@ namespace DrataVel.Reader.Api.Protocol.Gx
         {
             // Builds the payload in an oversized bit buffer, then trims it to the bits actually
             // written. Here that is 32 bits, so cData is 4 bytes.
-            bool[] st = new bool[BUFFER_SIZE * 8];
+            bool[] bitBuffer = new bool[BUFFER_SIZE * 8];
             Int32 i = 0;
 
-            Util.ConvertIntToBitArray(antennaNum, 32).CopyTo(st, i); i += 32;
+            Util.ConvertIntToBitArray(antennaNum, 32).CopyTo(bitBuffer, i); i += 32;
 
             bool[] temp = new bool[i];
-            Array.Copy(st, 0, temp, 0, i);
+            Array.Copy(bitBuffer, 0, temp, 0, i);
             cData = Util.ConvertBitArrayToByteArray(temp);
 
             // m must match cData's length after packing. It stays 0 from the constructor until
@@ -1190,13 +1190,13 @@ namespace DrataVel.Reader.Api.Protocol.Gx
 
         public override void pack()
         {
-            bool[] st = new bool[BUFFER_SIZE * 8];
+            bool[] bitBuffer = new bool[BUFFER_SIZE * 8];
             Int32 i = 0;
 
-            Util.ConvertIntToBitArray(antennaNum, 32).CopyTo(st, i); i += 32;
+            Util.ConvertIntToBitArray(antennaNum, 32).CopyTo(bitBuffer, i); i += 32;
 
             bool[] temp = new bool[i];
-            Array.Copy(st, 0, temp, 0, i);
+            Array.Copy(bitBuffer, 0, temp, 0, i);
             cData = Util.ConvertBitArrayToByteArray(temp);
 
             m = cData.Length;
@@ -1266,13 +1266,13 @@ namespace DrataVel.Reader.Api.Protocol.Gx
 
         public override void pack()
         {
-            bool[] st = new bool[BUFFER_SIZE * 8];
+            bool[] bitBuffer = new bool[BUFFER_SIZE * 8];
             Int32 i = 0;
 
-            Util.ConvertIntToBitArray(antennaNum, 32).CopyTo(st, i); i += 32;
+            Util.ConvertIntToBitArray(antennaNum, 32).CopyTo(bitBuffer, i); i += 32;
 
             bool[] temp = new bool[i];
-            Array.Copy(st, 0, temp, 0, i);
+            Array.Copy(bitBuffer, 0, temp, 0, i);
             cData = Util.ConvertBitArrayToByteArray(temp);
 
             m = cData.Length;
@@ -1341,13 +1341,13 @@ namespace DrataVel.Reader.Api.Protocol.Gx
 
         public override void pack()
         {
-            bool[] st = new bool[BUFFER_SIZE * 8];
+            bool[] bitBuffer = new bool[BUFFER_SIZE * 8];
             Int32 i = 0;
 
-            Util.ConvertIntToBitArray(antennaNum, 32).CopyTo(st, i); i += 32;
+            Util.ConvertIntToBitArray(antennaNum, 32).CopyTo(bitBuffer, i); i += 32;
 
             bool[] temp = new bool[i];
-            Array.Copy(st, 0, temp, 0, i);
+            Array.Copy(bitBuffer, 0, temp, 0, i);
             cData = Util.ConvertBitArrayToByteArray(temp);
 
             m = cData.Length;
@@ -1415,14 +1415,14 @@ namespace DrataVel.Reader.Api.Protocol.Gx
 
         public override void pack()
         {
-            bool[] st = new bool[BUFFER_SIZE * 8];
+            bool[] bitBuffer = new bool[BUFFER_SIZE * 8];
             Int32 i = 0;
 
             // The payload is just the 32-bit serial number, so cData is 4 bytes and m is 4.
-            Util.ConvertIntToBitArray(serialNumber, 32).CopyTo(st, i); i += 32;
+            Util.ConvertIntToBitArray(serialNumber, 32).CopyTo(bitBuffer, i); i += 32;
 
             bool[] temp = new bool[i];
-            Array.Copy(st, 0, temp, 0, i);
+            Array.Copy(bitBuffer, 0, temp, 0, i);
             cData = Util.ConvertBitArrayToByteArray(temp);
 
             m = cData.Length;

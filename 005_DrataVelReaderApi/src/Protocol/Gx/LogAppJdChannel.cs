@@ -159,11 +159,11 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                 var epcLen = (ushort)Util.CalculateVal(ref adata, ref offset, 16);
                 if (epcLen > 0)
                 {
-                    var ae = new byte[epcLen];
+                    var epcBytes = new byte[epcLen];
                     // The EPC here is decoded as ASCII text, not turned into a hex string as in
                     // the tag reports.
-                    Array.Copy(cData, offset / 8, ae, 0, epcLen);
-                    Epc = Encoding.ASCII.GetString(ae);
+                    Array.Copy(cData, offset / 8, epcBytes, 0, epcLen);
+                    Epc = Encoding.ASCII.GetString(epcBytes);
                     // Moves the bit offset past the EPC, 8 bits for each byte copied.
                     offset = offset + 8 * epcLen;
                 }

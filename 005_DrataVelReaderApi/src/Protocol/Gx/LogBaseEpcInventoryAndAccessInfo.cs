@@ -144,20 +144,20 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                         // minus one data bytes. For example, a length of 5 gives a result and 4
                         // data bytes.
                         default:
-                            var ac = new ParamEpcAccessRT();
+                            var accessResult = new ParamEpcAccessRT();
                             var len = (ushort)Util.CalculateVal(ref adata, ref offset, 16);
-                            ac.Result = (byte)Util.CalculateVal(ref adata, ref offset, 8);
+                            accessResult.Result = (byte)Util.CalculateVal(ref adata, ref offset, 8);
                             // With a length of 0 or 1 only the result is stored and RtData stays
                             // unset.
                             if (len > 1)
                             {
-                                ac.RtData = new byte[len - 1];
-                                Array.Copy(cData, offset / 8, ac.RtData, 0, ac.RtData.Length);
-                                offset = offset + 8 * ac.RtData.Length;
+                                accessResult.RtData = new byte[len - 1];
+                                Array.Copy(cData, offset / 8, accessResult.RtData, 0, accessResult.RtData.Length);
+                                offset = offset + 8 * accessResult.RtData.Length;
                             }
                             // The type byte is not kept, so results are told apart only by their
                             // order in the list.
-                            accessRtList.Add(ac);
+                            accessRtList.Add(accessResult);
                             break;
                     }
                 }

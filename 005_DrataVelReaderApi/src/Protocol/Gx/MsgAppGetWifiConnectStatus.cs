@@ -59,17 +59,17 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             if ((cData != null) && (cData.Length != 0))
             {
                 int offset = 0;
-                BitArray tempm = Util.ConvertByteArrayToBitArray(cData);
+                BitArray dataBits = Util.ConvertByteArrayToBitArray(cData);
                 // At offset zero this only tests that the body is non-empty. A zero length leaves
                 // Essid unchanged.
                 if (offset / 8 < cData.Length)
                 {
-                    UInt16 id = (UInt16)Util.CalculateVal(ref tempm, ref offset, 16);
+                    UInt16 id = (UInt16)Util.CalculateVal(ref dataBits, ref offset, 16);
                     if (id > 0)
                     {
-                        byte[] temmp = new byte[id];
-                        Array.Copy(cData, offset / 8, temmp, 0, id);
-                        this.essid = Encoding.UTF8.GetString(temmp);
+                        byte[] stringBytes = new byte[id];
+                        Array.Copy(cData, offset / 8, stringBytes, 0, id);
+                        this.essid = Encoding.UTF8.GetString(stringBytes);
                         offset += 8 * id;
                     }
                 }

@@ -79,20 +79,20 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             if (cData != null && cData.Length != 0)
             {
                 int offset = 0;
-                BitArray tempm = Util.ConvertByteArrayToBitArray(cData);
+                BitArray dataBits = Util.ConvertByteArrayToBitArray(cData);
                 // The reply echoes the 32-bit serial number first. An optional 16-bit length and
                 // that many UTF-8 bytes of hotspot text may follow.
-                serialNo = (UInt32)Util.CalculateVal(ref tempm, ref offset, 32);
+                serialNo = (UInt32)Util.CalculateVal(ref dataBits, ref offset, 32);
                 // A reply holding only the serial number stops here, and HotsportData keeps its
                 // previous value.
                 if (offset / 8 < cData.Length)
                 {
-                    UInt16 id = (UInt16)Util.CalculateVal(ref tempm, ref offset, 16);
+                    UInt16 id = (UInt16)Util.CalculateVal(ref dataBits, ref offset, 16);
                     if (id > 0)
                     {
-                        byte[] temmp = new byte[id];
-                        Array.Copy(cData, offset / 8, temmp, 0, id);
-                        this.hotsportData = Encoding.UTF8.GetString(temmp);
+                        byte[] stringBytes = new byte[id];
+                        Array.Copy(cData, offset / 8, stringBytes, 0, id);
+                        this.hotsportData = Encoding.UTF8.GetString(stringBytes);
                         offset += 8 * id;
                     }
                 }

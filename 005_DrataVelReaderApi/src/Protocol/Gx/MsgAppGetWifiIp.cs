@@ -159,45 +159,45 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             if (cData != null && cData.Length != 0)
             {
                 int offset = 0;
-                BitArray tempm = Util.ConvertByteArrayToBitArray(cData);
+                BitArray dataBits = Util.ConvertByteArrayToBitArray(cData);
                 // Fixed layout of 21 bytes: a one-byte auto/manual flag, then five IPv4 addresses
                 // of 4 bytes each (IP, mask, gateway, DNS1, DNS2). These reads must stay in this
                 // order.
-                autoIp = (byte)Util.CalculateVal(ref tempm, ref offset, 8);
-                iP = ((byte)Util.CalculateVal(ref tempm, ref offset, 8)).ToString() + "." +
-                    ((byte)Util.CalculateVal(ref tempm, ref offset, 8)).ToString() + "." +
-                    ((byte)Util.CalculateVal(ref tempm, ref offset, 8)).ToString() + "." +
-                    ((byte)Util.CalculateVal(ref tempm, ref offset, 8)).ToString();
-                mask = ((byte)Util.CalculateVal(ref tempm, ref offset, 8)).ToString() + "." +
-                    ((byte)Util.CalculateVal(ref tempm, ref offset, 8)).ToString() + "." +
-                    ((byte)Util.CalculateVal(ref tempm, ref offset, 8)).ToString() + "." +
-                    ((byte)Util.CalculateVal(ref tempm, ref offset, 8)).ToString();
-                gateway = ((byte)Util.CalculateVal(ref tempm, ref offset, 8)).ToString() + "." +
-                    ((byte)Util.CalculateVal(ref tempm, ref offset, 8)).ToString() + "." +
-                    ((byte)Util.CalculateVal(ref tempm, ref offset, 8)).ToString() + "." +
-                    ((byte)Util.CalculateVal(ref tempm, ref offset, 8)).ToString();
-                dns1 = ((byte)Util.CalculateVal(ref tempm, ref offset, 8)).ToString() + "." +
-                    ((byte)Util.CalculateVal(ref tempm, ref offset, 8)).ToString() + "." +
-                    ((byte)Util.CalculateVal(ref tempm, ref offset, 8)).ToString() + "." +
-                    ((byte)Util.CalculateVal(ref tempm, ref offset, 8)).ToString();
-                dns2 = ((byte)Util.CalculateVal(ref tempm, ref offset, 8)).ToString() + "." +
-                    ((byte)Util.CalculateVal(ref tempm, ref offset, 8)).ToString() + "." +
-                    ((byte)Util.CalculateVal(ref tempm, ref offset, 8)).ToString() + "." +
-                    ((byte)Util.CalculateVal(ref tempm, ref offset, 8)).ToString();
+                autoIp = (byte)Util.CalculateVal(ref dataBits, ref offset, 8);
+                iP = ((byte)Util.CalculateVal(ref dataBits, ref offset, 8)).ToString() + "." +
+                    ((byte)Util.CalculateVal(ref dataBits, ref offset, 8)).ToString() + "." +
+                    ((byte)Util.CalculateVal(ref dataBits, ref offset, 8)).ToString() + "." +
+                    ((byte)Util.CalculateVal(ref dataBits, ref offset, 8)).ToString();
+                mask = ((byte)Util.CalculateVal(ref dataBits, ref offset, 8)).ToString() + "." +
+                    ((byte)Util.CalculateVal(ref dataBits, ref offset, 8)).ToString() + "." +
+                    ((byte)Util.CalculateVal(ref dataBits, ref offset, 8)).ToString() + "." +
+                    ((byte)Util.CalculateVal(ref dataBits, ref offset, 8)).ToString();
+                gateway = ((byte)Util.CalculateVal(ref dataBits, ref offset, 8)).ToString() + "." +
+                    ((byte)Util.CalculateVal(ref dataBits, ref offset, 8)).ToString() + "." +
+                    ((byte)Util.CalculateVal(ref dataBits, ref offset, 8)).ToString() + "." +
+                    ((byte)Util.CalculateVal(ref dataBits, ref offset, 8)).ToString();
+                dns1 = ((byte)Util.CalculateVal(ref dataBits, ref offset, 8)).ToString() + "." +
+                    ((byte)Util.CalculateVal(ref dataBits, ref offset, 8)).ToString() + "." +
+                    ((byte)Util.CalculateVal(ref dataBits, ref offset, 8)).ToString() + "." +
+                    ((byte)Util.CalculateVal(ref dataBits, ref offset, 8)).ToString();
+                dns2 = ((byte)Util.CalculateVal(ref dataBits, ref offset, 8)).ToString() + "." +
+                    ((byte)Util.CalculateVal(ref dataBits, ref offset, 8)).ToString() + "." +
+                    ((byte)Util.CalculateVal(ref dataBits, ref offset, 8)).ToString() + "." +
+                    ((byte)Util.CalculateVal(ref dataBits, ref offset, 8)).ToString();
                 // Bytes after the first 21 form an optional tail: one byte, then a 16-bit length
                 // and that many ASCII bytes of IPv6 link-local address.
                 if (offset / 8 < cData.Length)
                 {
                     // This byte is read only to move the offset past it; its value is discarded.
-                    Util.CalculateVal(ref tempm, ref offset, 8);
-                    UInt16 id = (UInt16)Util.CalculateVal(ref tempm, ref offset, 16);
+                    Util.CalculateVal(ref dataBits, ref offset, 8);
+                    UInt16 id = (UInt16)Util.CalculateVal(ref dataBits, ref offset, 16);
                     // A zero length leaves LinkLocalIpv6 at its previous value, which is an empty
                     // string by default.
                     if (id > 0)
                     {
-                        byte[] temmp = new byte[id];
-                        Array.Copy(cData, offset / 8, temmp, 0, id);
-                        this.linkLocalIpv6 = Encoding.ASCII.GetString(temmp);
+                        byte[] stringBytes = new byte[id];
+                        Array.Copy(cData, offset / 8, stringBytes, 0, id);
+                        this.linkLocalIpv6 = Encoding.ASCII.GetString(stringBytes);
                         offset += 8 * id;
                     }
                 }

@@ -101,12 +101,12 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                 if (cData.Length >= 3)
                 {
                     int offset = 0;
-                    BitArray tempm = Util.ConvertByteArrayToBitArray(cData);
+                    BitArray dataBits = Util.ConvertByteArrayToBitArray(cData);
                     // Skips the return code byte, which RtCode already holds.
                     offset += 8;
                     // Reads the tag only to advance the offset.
-                    Util.CalculateVal(ref tempm, ref offset, 8);
-                    this.onOff = (byte)Util.CalculateVal(ref tempm, ref offset, 8);
+                    Util.CalculateVal(ref dataBits, ref offset, 8);
+                    this.onOff = (byte)Util.CalculateVal(ref dataBits, ref offset, 8);
                 }
             }
         }

@@ -135,7 +135,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                 if (cData.Length >= 3)
                 {
                     int offset = 0;
-                    BitArray tempm = Util.ConvertByteArrayToBitArray(cData);
+                    BitArray dataBits = Util.ConvertByteArrayToBitArray(cData);
                     // Skips the return code byte before the tag/value pairs.
                     offset += 8;
                     // Reads tag/value pairs until the bits run out. Pairs may come in any order,
@@ -144,16 +144,16 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                     {
                         // The value width follows from the tag: 8 bits for tags 1 and 2, 32 bits
                         // for tag 3.
-                        switch ((byte)Util.CalculateVal(ref tempm, ref offset, 8))
+                        switch ((byte)Util.CalculateVal(ref dataBits, ref offset, 8))
                         {
                             case 0x01://修改上报开关结果
-                                this.onOff = (byte)Util.CalculateVal(ref tempm, ref offset, 8);
+                                this.onOff = (byte)Util.CalculateVal(ref dataBits, ref offset, 8);
                                 break;
                             case 0x02:
-                                this.groupType = (byte)Util.CalculateVal(ref tempm, ref offset, 8);
+                                this.groupType = (byte)Util.CalculateVal(ref dataBits, ref offset, 8);
                                 break;
                             case 0x03:
-                                this.cycleTime = (uint)Util.CalculateVal(ref tempm, ref offset, 32);
+                                this.cycleTime = (uint)Util.CalculateVal(ref dataBits, ref offset, 32);
                                 break;
                             // An unknown tag consumes only its own byte, and the next byte is then
                             // read as a tag, because value sizes are known only for tags 1 to 3.

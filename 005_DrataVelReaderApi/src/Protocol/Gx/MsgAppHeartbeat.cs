@@ -60,8 +60,8 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             if (cData != null && cData.Length == 4)
             {
                 int offset = 0;
-                BitArray tempm = Util.ConvertByteArrayToBitArray(cData);
-                param = (UInt32)Util.CalculateVal(ref tempm, ref offset, 32);
+                BitArray dataBits = Util.ConvertByteArrayToBitArray(cData);
+                param = (UInt32)Util.CalculateVal(ref dataBits, ref offset, 32);
             }
         }
         #endregion

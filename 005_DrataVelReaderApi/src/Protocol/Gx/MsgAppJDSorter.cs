@@ -281,14 +281,14 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                 if (cData.Length >= 3)
                 {
                     int offset = 0;
-                    BitArray tempm = Util.ConvertByteArrayToBitArray(cData);
+                    BitArray dataBits = Util.ConvertByteArrayToBitArray(cData);
                     // Skips the return code byte before the tag/value pairs.
                     offset += 8;
                     // Values read here stay in the fields. A later pack with RwType 1 therefore
                     // resends every parameter this reply contained.
                     while ((offset / 8) < cData.Length)
                     {
-                        byte btParamId = (byte)Util.CalculateVal(ref tempm, ref offset, 8);
+                        byte btParamId = (byte)Util.CalculateVal(ref dataBits, ref offset, 8);
                         // The value width follows from the tag: 8 bits for tag 1, a
                         // length-prefixed string for tag 2, and 16 bits for the rest. There is no
                         // default, so an unknown tag consumes only its own byte and the next byte
@@ -297,43 +297,43 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                         {
                             case 0x01://开关
                                 // Goes through the property setter, which only stores the field.
-                                this.OnOff = (byte)Util.CalculateVal(ref tempm, ref offset, 8);
+                                this.OnOff = (byte)Util.CalculateVal(ref dataBits, ref offset, 8);
                                 break;
                             case 0x02:
-                                UInt16 length_Ip = (UInt16)Util.CalculateVal(ref tempm, ref offset, 16);
+                                UInt16 length_Ip = (UInt16)Util.CalculateVal(ref dataBits, ref offset, 16);
                                 // A zero length reads no bytes and leaves ServerIp unchanged.
                                 if (length_Ip > 0)
                                 {
-                                    byte[] temmp = new byte[length_Ip];
-                                    Array.Copy(cData, offset / 8, temmp, 0, length_Ip);
-                                    this.serverIp = Encoding.ASCII.GetString(temmp);
+                                    byte[] stringBytes = new byte[length_Ip];
+                                    Array.Copy(cData, offset / 8, stringBytes, 0, length_Ip);
+                                    this.serverIp = Encoding.ASCII.GetString(stringBytes);
                                     // Moves past the string so the next tag is read from the
                                     // following byte.
                                     offset += 8 * length_Ip;
                                 }
                                 break;
                             case 0x03:
-                                this.serverPort = (UInt16)Util.CalculateVal(ref tempm, ref offset, 16);
+                                this.serverPort = (UInt16)Util.CalculateVal(ref dataBits, ref offset, 16);
                                 break;
                             case 0x04:
-                                this.lineSpeed = (UInt16)Util.CalculateVal(ref tempm, ref offset, 16);
+                                this.lineSpeed = (UInt16)Util.CalculateVal(ref dataBits, ref offset, 16);
                                 break;
                             case 0x05:
-                                this.packageInterval = (UInt16)Util.CalculateVal(ref tempm, ref offset, 16);
+                                this.packageInterval = (UInt16)Util.CalculateVal(ref dataBits, ref offset, 16);
                                 break;
                             case 0x06:
-                                this.packageMinWidth = (UInt16)Util.CalculateVal(ref tempm, ref offset, 16);
+                                this.packageMinWidth = (UInt16)Util.CalculateVal(ref dataBits, ref offset, 16);
                                 break;
                             case 0x07:
-                                this.triggerOffset = (UInt16)Util.CalculateVal(ref tempm, ref offset, 16);
+                                this.triggerOffset = (UInt16)Util.CalculateVal(ref dataBits, ref offset, 16);
                                 break;
                             case 0x08:
-                                this.filterCount = (UInt16)Util.CalculateVal(ref tempm, ref offset, 16);
+                                this.filterCount = (UInt16)Util.CalculateVal(ref dataBits, ref offset, 16);
                                 break;
                             case 0xFF:
                                 // Tag 0xFF carries the light-control number, matching the 255
                                 // written in pack.
-                                this.gkNo = (UInt16)Util.CalculateVal(ref tempm, ref offset, 16);
+                                this.gkNo = (UInt16)Util.CalculateVal(ref dataBits, ref offset, 16);
                                 break;
                         }
                     }

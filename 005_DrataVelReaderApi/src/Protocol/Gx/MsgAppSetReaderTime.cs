@@ -34,12 +34,12 @@ namespace DrataVel.Reader.Api.Protocol.Gx
 
             // A local SystemTime is taken to UTC, so it gives seconds since 1970 UTC. A time before
             // that is negative, and uint.Parse rejects it.
-            double sj = (systemTime.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
+            double secondsSinceEpoch = (systemTime.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
             // InvariantCulture keeps '.' as the decimal separator that the Split relies on. "f4"
-            // always yields four fraction digits, so tt[1] exists.
-            string[] tt = sj.ToString("f4", CultureInfo.InvariantCulture).Split('.');
-            uint sec = uint.Parse(tt[0]);
-            uint usec = uint.Parse(tt[1]) * 100;
+            // always yields four fraction digits, so secondsParts[1] exists.
+            string[] secondsParts = secondsSinceEpoch.ToString("f4", CultureInfo.InvariantCulture).Split('.');
+            uint sec = uint.Parse(secondsParts[0]);
+            uint usec = uint.Parse(secondsParts[1]) * 100;
 
             // Sent as two 32-bit values, seconds first and then the sub-second part: 8 bytes in
             // all.

@@ -61,20 +61,20 @@ namespace DrataVel.Reader.Api.Protocol.Gx {
 			int offset = 0;
 			Util.ConvertIntToBitArray(antennaEnable, 32).CopyTo(boolArray, offset);
 			offset = offset + 32;
-			byte[] bbb = Util.ConvertHexStringToByteArray(hexPassword);
-			Util.ConvertByteArrayToBitArray(bbb).CopyTo(boolArray, offset);
+			byte[] fieldBytes = Util.ConvertHexStringToByteArray(hexPassword);
+			Util.ConvertByteArrayToBitArray(fieldBytes).CopyTo(boolArray, offset);
 			// The password field's size is the byte count of the hex string, so that string sets
 			// how many bytes follow the mask.
-			offset = offset + (8 * bbb.Length);
+			offset = offset + (8 * fieldBytes.Length);
 			if (filter != null) {
 				Util.ConvertIntToBitArray(1, 8).CopyTo(boolArray, offset);
 				offset = offset + 8;
-				bbb = filter.toBytes();
+				fieldBytes = filter.toBytes();
 				// The filter is tag 1, then a 16-bit byte count, then the filter bytes.
-				Util.ConvertIntToBitArray((uint) bbb.Length, 16).CopyTo(boolArray, offset);
+				Util.ConvertIntToBitArray((uint) fieldBytes.Length, 16).CopyTo(boolArray, offset);
 				offset = offset + 16;
-				Util.ConvertByteArrayToBitArray(bbb).CopyTo(boolArray, offset);
-				offset = offset + (8 * bbb.Length);
+				Util.ConvertByteArrayToBitArray(fieldBytes).CopyTo(boolArray, offset);
+				offset = offset + (8 * fieldBytes.Length);
 			}
 			// 0xFF means "not set", so the value 0xFF itself can never be sent under tag 8.
 			if (0xFF != actionType)

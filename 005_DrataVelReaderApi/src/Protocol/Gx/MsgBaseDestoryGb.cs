@@ -53,17 +53,17 @@ namespace DrataVel.Reader.Api.Protocol.Gx {
 			int offset = 0;
 			Util.ConvertIntToBitArray(antennaEnable, 32).CopyTo(boolArray, offset);
 			offset = offset + 32;
-			byte[] bbb = Util.ConvertHexStringToByteArray(hexPassword);
-			Util.ConvertByteArrayToBitArray(bbb).CopyTo(boolArray, offset);
-			offset = offset + (8 * bbb.Length);
+			byte[] fieldBytes = Util.ConvertHexStringToByteArray(hexPassword);
+			Util.ConvertByteArrayToBitArray(fieldBytes).CopyTo(boolArray, offset);
+			offset = offset + (8 * fieldBytes.Length);
 			if (filter != null) {
 				Util.ConvertIntToBitArray(1, 8).CopyTo(boolArray, offset);
 				offset = offset + 8;
-				bbb = filter.toBytes();
-				Util.ConvertIntToBitArray((uint) bbb.Length, 16).CopyTo(boolArray, offset);
+				fieldBytes = filter.toBytes();
+				Util.ConvertIntToBitArray((uint) fieldBytes.Length, 16).CopyTo(boolArray, offset);
 				offset = offset + 16;
-				Util.ConvertByteArrayToBitArray(bbb).CopyTo(boolArray, offset);
-				offset = offset + (8 * bbb.Length);
+				Util.ConvertByteArrayToBitArray(fieldBytes).CopyTo(boolArray, offset);
+				offset = offset + (8 * fieldBytes.Length);
 			}
 			
 			bool[] buffer = new bool[offset];

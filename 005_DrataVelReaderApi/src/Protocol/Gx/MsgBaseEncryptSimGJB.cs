@@ -237,55 +237,55 @@ namespace DrataVel.Reader.Api.Protocol.Gx
         /// </summary>
         public override void pack()
         {
-            bool[] newf = new bool[8 * Message.BUFFER_SIZE];
+            bool[] bitBuffer = new bool[8 * Message.BUFFER_SIZE];
             int _pos = 0;
             if (null != simInit)
             {
                 // Type code 1 marks the SIM init block. The reply parser relies on these same
                 // codes to tell the reply blocks apart.
-                Util.ConvertIntToBitArray(1u, 8).CopyTo(newf, _pos); _pos += 8;
+                Util.ConvertIntToBitArray(1u, 8).CopyTo(bitBuffer, _pos); _pos += 8;
 
                 byte[] bytes = simInit.toBytes();
-                Util.ConvertByteArrayToBitArray(bytes).CopyTo(newf, _pos);
+                Util.ConvertByteArrayToBitArray(bytes).CopyTo(bitBuffer, _pos);
                 _pos += 8 * bytes.Length;
             }
             if (null != simChangePwd)
             {
-                Util.ConvertIntToBitArray(2u, 8).CopyTo(newf, _pos); _pos += 8;
+                Util.ConvertIntToBitArray(2u, 8).CopyTo(bitBuffer, _pos); _pos += 8;
 
                 byte[] bytes = simChangePwd.toBytes();
-                Util.ConvertByteArrayToBitArray(bytes).CopyTo(newf, _pos);
+                Util.ConvertByteArrayToBitArray(bytes).CopyTo(bitBuffer, _pos);
                 _pos += 8 * bytes.Length;
             }
             if (null != simMakeTagPwd)
             {
-                Util.ConvertIntToBitArray(3u, 8).CopyTo(newf, _pos); _pos += 8;
+                Util.ConvertIntToBitArray(3u, 8).CopyTo(bitBuffer, _pos); _pos += 8;
 
                 byte[] bytes = simMakeTagPwd.toBytes();
-                Util.ConvertByteArrayToBitArray(bytes).CopyTo(newf, _pos);
+                Util.ConvertByteArrayToBitArray(bytes).CopyTo(bitBuffer, _pos);
                 _pos += 8 * bytes.Length;
             }
             if (null != ecrypt)
             {
-                Util.ConvertIntToBitArray(4u, 8).CopyTo(newf, _pos); _pos += 8;
+                Util.ConvertIntToBitArray(4u, 8).CopyTo(bitBuffer, _pos); _pos += 8;
 
                 byte[] bytes = ecrypt.toBytes();
-                Util.ConvertByteArrayToBitArray(bytes).CopyTo(newf, _pos);
+                Util.ConvertByteArrayToBitArray(bytes).CopyTo(bitBuffer, _pos);
                 _pos += 8 * bytes.Length;
             }
             if (null != decrypt)
             {
-                Util.ConvertIntToBitArray(5u, 8).CopyTo(newf, _pos); _pos += 8;
+                Util.ConvertIntToBitArray(5u, 8).CopyTo(bitBuffer, _pos); _pos += 8;
 
                 byte[] bytes = decrypt.toBytes();
-                Util.ConvertByteArrayToBitArray(bytes).CopyTo(newf, _pos);
+                Util.ConvertByteArrayToBitArray(bytes).CopyTo(bitBuffer, _pos);
                 _pos += 8 * bytes.Length;
             }
             // The scratch buffer is sized for the largest message, so only the bits written are
             // kept. For example, an init block of 6 bytes gives 8 + 48 = 56 bits, which packs to a
             // 7-byte cData.
             bool[] target = new bool[_pos];
-            Array.Copy(newf, 0, target, 0, _pos);
+            Array.Copy(bitBuffer, 0, target, 0, _pos);
 
             this.cData = Util.ConvertBitArrayToByteArray(target);
             this.m = this.cData.Length;                        //消息体数据长度

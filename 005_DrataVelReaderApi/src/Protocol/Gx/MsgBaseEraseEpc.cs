@@ -109,55 +109,55 @@ namespace DrataVel.Reader.Api.Protocol.Gx
         /// </summary>
         public override void pack()
         {
-            bool[] newf = new bool[8 * Message.BUFFER_SIZE];
+            bool[] bitBuffer = new bool[8 * Message.BUFFER_SIZE];
             int _pos = 0;
-            Util.ConvertIntToBitArray(this.antennaEnable, 32).CopyTo(newf, _pos); _pos += 32;
-            Util.ConvertIntToBitArray(this.area, 8).CopyTo(newf, _pos); _pos += 8;
-            Util.ConvertIntToBitArray(this.start, 16).CopyTo(newf, _pos); _pos += 16;
-            Util.ConvertIntToBitArray(this.len, 16).CopyTo(newf, _pos); _pos += 16;
+            Util.ConvertIntToBitArray(this.antennaEnable, 32).CopyTo(bitBuffer, _pos); _pos += 32;
+            Util.ConvertIntToBitArray(this.area, 8).CopyTo(bitBuffer, _pos); _pos += 8;
+            Util.ConvertIntToBitArray(this.start, 16).CopyTo(bitBuffer, _pos); _pos += 16;
+            Util.ConvertIntToBitArray(this.len, 16).CopyTo(bitBuffer, _pos); _pos += 16;
 
             if (null != filter)
             {
-                Util.ConvertIntToBitArray(1u, 8).CopyTo(newf, _pos); _pos += 8;
+                Util.ConvertIntToBitArray(1u, 8).CopyTo(bitBuffer, _pos); _pos += 8;
 
                 byte[] filterBytes = filter.toBytes();
                 // Only the filter has a 16-bit byte count between its code and its bytes. The
                 // password and the one-byte values do not.
-                Util.ConvertIntToBitArray((uint)filterBytes.Length, 16).CopyTo(newf, _pos);
+                Util.ConvertIntToBitArray((uint)filterBytes.Length, 16).CopyTo(bitBuffer, _pos);
                 _pos += 16;
 
-                Util.ConvertByteArrayToBitArray(filterBytes).CopyTo(newf, _pos);
+                Util.ConvertByteArrayToBitArray(filterBytes).CopyTo(bitBuffer, _pos);
                 _pos += 8 * filterBytes.Length;
             }
             if (!string.IsNullOrEmpty(hexPassword))
             {
-                Util.ConvertIntToBitArray(2u, 8).CopyTo(newf, _pos); _pos += 8;
+                Util.ConvertIntToBitArray(2u, 8).CopyTo(bitBuffer, _pos); _pos += 8;
 
                 // The password goes out as its raw converted bytes with no length, so the byte
                 // count is whatever the hex string decodes to.
                 byte[] passwordBytes = Util.ConvertHexStringToByteArray(hexPassword);
-                Util.ConvertByteArrayToBitArray(passwordBytes).CopyTo(newf, _pos);
+                Util.ConvertByteArrayToBitArray(passwordBytes).CopyTo(bitBuffer, _pos);
                 _pos += 8 * passwordBytes.Length;
             }
             // A block size of 0 means the parameter is left out, so a block size of 0 can never be
             // sent.
             if (0 != block)
             {
-                Util.ConvertIntToBitArray(3u, 8).CopyTo(newf, _pos); _pos += 8;
-                Util.ConvertIntToBitArray(this.block, 8).CopyTo(newf, _pos); _pos += 8;
+                Util.ConvertIntToBitArray(3u, 8).CopyTo(bitBuffer, _pos); _pos += 8;
+                Util.ConvertIntToBitArray(this.block, 8).CopyTo(bitBuffer, _pos); _pos += 8;
             }
             // 0xFF is the "not set" default from the field initializer. Any other value, including
             // 0, sends code 4 followed by that byte.
             if ((byte)0xFF != keepCarrier)
             {
-                Util.ConvertIntToBitArray(4u, 8).CopyTo(newf, _pos);
+                Util.ConvertIntToBitArray(4u, 8).CopyTo(bitBuffer, _pos);
                 _pos += 8;
-                Util.ConvertIntToBitArray((uint)(this.keepCarrier), 8).CopyTo(newf, _pos);
+                Util.ConvertIntToBitArray((uint)(this.keepCarrier), 8).CopyTo(bitBuffer, _pos);
                 _pos += 8;
             }
 
             bool[] target = new bool[_pos];
-            Array.Copy(newf, 0, target, 0, _pos);
+            Array.Copy(bitBuffer, 0, target, 0, _pos);
 
             this.cData = Util.ConvertBitArrayToByteArray(target);
             this.m = this.cData.Length;                        //消息体数据长度

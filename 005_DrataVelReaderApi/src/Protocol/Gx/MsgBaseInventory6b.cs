@@ -87,9 +87,9 @@ namespace DrataVel.Reader.Api.Protocol.Gx {
 			if (readUserdata != null) {
 				Util.ConvertIntToBitArray(1, 8).CopyTo(boolArray, offset);
 				offset = offset + 8;
-				byte[] bbb = readUserdata.toBytes();
-				Util.ConvertByteArrayToBitArray(bbb).CopyTo(boolArray, offset);
-				offset = offset + (8 * bbb.Length);
+				byte[] fieldBytes = readUserdata.toBytes();
+				Util.ConvertByteArrayToBitArray(fieldBytes).CopyTo(boolArray, offset);
+				offset = offset + (8 * fieldBytes.Length);
 			}
 			// A TID match is sent only when exactly 8 bytes are given. Any other length drops tag
 			// 2 without an error.

@@ -277,32 +277,32 @@ namespace DrataVel.Reader.Api.Protocol.Gx {
 			if (filter != null) {
 				Util.ConvertIntToBitArray(1, 8).CopyTo(boolArray, offset);
 				offset = offset + 8;
-				byte[] bbb = filter.toBytes();
-				Util.ConvertIntToBitArray((uint) bbb.Length, 16).CopyTo(boolArray, offset);
+				byte[] fieldBytes = filter.toBytes();
+				Util.ConvertIntToBitArray((uint) fieldBytes.Length, 16).CopyTo(boolArray, offset);
 				offset = offset + 16;
-				Util.ConvertByteArrayToBitArray(bbb).CopyTo(boolArray, offset);
-				offset = offset + (8 * bbb.Length);
+				Util.ConvertByteArrayToBitArray(fieldBytes).CopyTo(boolArray, offset);
+				offset = offset + (8 * fieldBytes.Length);
 			}
 			if (readTid != null) {
 				Util.ConvertIntToBitArray(2, 8).CopyTo(boolArray, offset);
 				offset = offset + 8;
-				byte[] bbb = readTid.toBytes();
-				Util.ConvertByteArrayToBitArray(bbb).CopyTo(boolArray, offset);
-				offset = offset + (8 * bbb.Length);
+				byte[] fieldBytes = readTid.toBytes();
+				Util.ConvertByteArrayToBitArray(fieldBytes).CopyTo(boolArray, offset);
+				offset = offset + (8 * fieldBytes.Length);
 			}
 			if (readUserdata != null) {
 				Util.ConvertIntToBitArray(3, 8).CopyTo(boolArray, offset);
 				offset = offset + 8;
-				byte[] bbb = readUserdata.toBytes();
-				Util.ConvertByteArrayToBitArray(bbb).CopyTo(boolArray, offset);
-				offset = offset + (8 * bbb.Length);
+				byte[] fieldBytes = readUserdata.toBytes();
+				Util.ConvertByteArrayToBitArray(fieldBytes).CopyTo(boolArray, offset);
+				offset = offset + (8 * fieldBytes.Length);
 			}
 			if (readReserved != null) {
 				Util.ConvertIntToBitArray(4, 8).CopyTo(boolArray, offset);
 				offset = offset + 8;
-				byte[] bbb = readReserved.toBytes();
-				Util.ConvertByteArrayToBitArray(bbb).CopyTo(boolArray, offset);
-				offset = offset + (8 * bbb.Length);
+				byte[] fieldBytes = readReserved.toBytes();
+				Util.ConvertByteArrayToBitArray(fieldBytes).CopyTo(boolArray, offset);
+				offset = offset + (8 * fieldBytes.Length);
 			}
 			// A null or empty password leaves out tag 5.
 			if (!String.IsNullOrEmpty(hexPassword)) {
@@ -336,9 +336,9 @@ namespace DrataVel.Reader.Api.Protocol.Gx {
 			if (epcBlock != null) {
 				Util.ConvertIntToBitArray(9, 8).CopyTo(boolArray, offset);
 				offset = offset + 8;
-				byte[] bbb = epcBlock.toBytes();
-				Util.ConvertByteArrayToBitArray(bbb).CopyTo(boolArray, offset);
-				offset = offset + (8 * bbb.Length);
+				byte[] fieldBytes = epcBlock.toBytes();
+				Util.ConvertByteArrayToBitArray(fieldBytes).CopyTo(boolArray, offset);
+				offset = offset + (8 * fieldBytes.Length);
 			}
 			// FastId and TagFoucs share tag 10. If either is nonzero, both bytes are sent.
 			if ((0 != fastId) || (0 != tagFoucs)) {
@@ -495,11 +495,11 @@ namespace DrataVel.Reader.Api.Protocol.Gx {
 			{
 				Util.ConvertIntToBitArray(48, 8).CopyTo(boolArray, offset);
 				offset = offset + 8;
-				byte[] bbb = filterPre.toBytes();
-				Util.ConvertIntToBitArray((uint) bbb.Length, 16).CopyTo(boolArray, offset);
+				byte[] fieldBytes = filterPre.toBytes();
+				Util.ConvertIntToBitArray((uint) fieldBytes.Length, 16).CopyTo(boolArray, offset);
 				offset = offset + 16;
-				Util.ConvertByteArrayToBitArray(bbb).CopyTo(boolArray, offset);
-				offset = offset + (8 * bbb.Length);
+				Util.ConvertByteArrayToBitArray(fieldBytes).CopyTo(boolArray, offset);
+				offset = offset + (8 * fieldBytes.Length);
 			}
 
 			// The scratch array is cut to the bits actually written. m becomes the payload byte

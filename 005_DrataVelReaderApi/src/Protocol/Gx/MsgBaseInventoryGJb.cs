@@ -97,70 +97,70 @@ namespace DrataVel.Reader.Api.Protocol.Gx
         /// </summary>
         public override void pack()
         {
-            bool[] newf = new bool[8 * Message.BUFFER_SIZE];
+            bool[] bitBuffer = new bool[8 * Message.BUFFER_SIZE];
 
             int _pos = 0;
-            Util.ConvertIntToBitArray(antennaEnable, 32).CopyTo(newf, _pos); _pos += 32;
-            Util.ConvertIntToBitArray(inventoryMode, 8).CopyTo(newf, _pos); _pos += 8;
+            Util.ConvertIntToBitArray(antennaEnable, 32).CopyTo(bitBuffer, _pos); _pos += 32;
+            Util.ConvertIntToBitArray(inventoryMode, 8).CopyTo(bitBuffer, _pos); _pos += 8;
             //ParamEpcFilter
             if (null != filter)
             {
-                Util.ConvertIntToBitArray(1u, 8).CopyTo(newf, _pos); _pos += 8;
+                Util.ConvertIntToBitArray(1u, 8).CopyTo(bitBuffer, _pos); _pos += 8;
 
                 byte[] filterBytes = filter.toBytes();
                 // The filter alone carries a 16-bit byte count after its code. The other blocks
                 // are written bare.
-                Util.ConvertIntToBitArray((uint)filterBytes.Length, 16).CopyTo(newf, _pos);
+                Util.ConvertIntToBitArray((uint)filterBytes.Length, 16).CopyTo(bitBuffer, _pos);
                 _pos += 16;
 
-                Util.ConvertByteArrayToBitArray(filterBytes).CopyTo(newf, _pos);
+                Util.ConvertByteArrayToBitArray(filterBytes).CopyTo(bitBuffer, _pos);
                 _pos += 8 * filterBytes.Length;
             }
             //ParamEpcReadTid
             if (null != readTid)
             {
-                Util.ConvertIntToBitArray(2u, 8).CopyTo(newf, _pos); _pos += 8;
+                Util.ConvertIntToBitArray(2u, 8).CopyTo(bitBuffer, _pos); _pos += 8;
 
                 byte[] readTidBytes = readTid.toBytes();
-                Util.ConvertByteArrayToBitArray(readTidBytes).CopyTo(newf, _pos);
+                Util.ConvertByteArrayToBitArray(readTidBytes).CopyTo(bitBuffer, _pos);
                 _pos += 8 * readTidBytes.Length;
             }
             //ParamEpcReadUserdata
             if (null != readUserdata)
             {
-                Util.ConvertIntToBitArray(3u, 8).CopyTo(newf, _pos); _pos += 8;
+                Util.ConvertIntToBitArray(3u, 8).CopyTo(bitBuffer, _pos); _pos += 8;
 
                 byte[] readUserdataBytes = readUserdata.toBytes();
-                Util.ConvertByteArrayToBitArray(readUserdataBytes).CopyTo(newf, _pos);
+                Util.ConvertByteArrayToBitArray(readUserdataBytes).CopyTo(bitBuffer, _pos);
                 _pos += 8 * readUserdataBytes.Length;
             }
             if (null != epcBlock)
             {
                 // Code 9 is written ahead of code 5. Wire order follows the order of these
                 // statements, not the numeric codes.
-                Util.ConvertIntToBitArray(9u, 8).CopyTo(newf, _pos); _pos += 8;
+                Util.ConvertIntToBitArray(9u, 8).CopyTo(bitBuffer, _pos); _pos += 8;
 
                 byte[] epcBlockBytes = epcBlock.toBytes();
-                Util.ConvertByteArrayToBitArray(epcBlockBytes).CopyTo(newf, _pos);
+                Util.ConvertByteArrayToBitArray(epcBlockBytes).CopyTo(bitBuffer, _pos);
                 _pos += 8 * epcBlockBytes.Length;
             }
             if (!string.IsNullOrEmpty(hexPassword))
             {
-                Util.ConvertIntToBitArray(5u, 8).CopyTo(newf, _pos); _pos += 8;
+                Util.ConvertIntToBitArray(5u, 8).CopyTo(bitBuffer, _pos); _pos += 8;
 
                 byte[] passwordBytes = Util.ConvertHexStringToByteArray(hexPassword);
-                Util.ConvertByteArrayToBitArray(passwordBytes).CopyTo(newf, _pos);
+                Util.ConvertByteArrayToBitArray(passwordBytes).CopyTo(bitBuffer, _pos);
                 _pos += 8 * passwordBytes.Length;
             }
             // A timeout of 0 leaves the parameter out. Otherwise it adds 5 bytes: code 23 and the
             // 32-bit value.
             if (uint.MinValue != timeout)
             {
-                Util.ConvertIntToBitArray(23u, 8).CopyTo(newf, _pos); _pos += 8;
-                Util.ConvertIntToBitArray(timeout, 32).CopyTo(newf, _pos); _pos += 32;
+                Util.ConvertIntToBitArray(23u, 8).CopyTo(bitBuffer, _pos); _pos += 8;
+                Util.ConvertIntToBitArray(timeout, 32).CopyTo(bitBuffer, _pos); _pos += 32;
             }
             bool[] target = new bool[_pos];
-            Array.Copy(newf, 0, target, 0, _pos);
+            Array.Copy(bitBuffer, 0, target, 0, _pos);
 
             this.cData = Util.ConvertBitArrayToByteArray(target);
             this.m = this.cData.Length; //消息体数据长度

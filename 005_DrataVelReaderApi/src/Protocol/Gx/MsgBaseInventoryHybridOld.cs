@@ -56,15 +56,15 @@ namespace DrataVel.Reader.Api.Protocol.Gx
         /// </summary>
         public override void pack()
         {
-            bool[] newf = new bool[8 * Message.BUFFER_SIZE];
+            bool[] bitBuffer = new bool[8 * Message.BUFFER_SIZE];
 
             int _pos = 0;
-            Util.ConvertIntToBitArray(antennaEnable, 32).CopyTo(newf, _pos); _pos += 32;
-            Util.ConvertIntToBitArray(inventory6b, 8).CopyTo(newf, _pos); _pos += 8;
-            Util.ConvertIntToBitArray(inventoryGb, 8).CopyTo(newf, _pos); _pos += 8;
+            Util.ConvertIntToBitArray(antennaEnable, 32).CopyTo(bitBuffer, _pos); _pos += 32;
+            Util.ConvertIntToBitArray(inventory6b, 8).CopyTo(bitBuffer, _pos); _pos += 8;
+            Util.ConvertIntToBitArray(inventoryGb, 8).CopyTo(bitBuffer, _pos); _pos += 8;
 
             bool[] target = new bool[_pos];
-            Array.Copy(newf, 0, target, 0, _pos);
+            Array.Copy(bitBuffer, 0, target, 0, _pos);
 
             this.cData = Util.ConvertBitArrayToByteArray(target);
             this.m = this.cData.Length; //消息体数据长度

@@ -58,20 +58,20 @@ namespace DrataVel.Reader.Api.Protocol.Gx
         /// </summary>
         public override void pack()
         {
-            bool[] newf = new bool[8 * Message.BUFFER_SIZE];
+            bool[] bitBuffer = new bool[8 * Message.BUFFER_SIZE];
 
             int _pos = 0;
-            Util.ConvertIntToBitArray(antennaEnable, 32).CopyTo(newf, _pos); _pos += 32;
-            Util.ConvertIntToBitArray(inventoryMode, 8).CopyTo(newf, _pos); _pos += 8;
+            Util.ConvertIntToBitArray(antennaEnable, 32).CopyTo(bitBuffer, _pos); _pos += 32;
+            Util.ConvertIntToBitArray(inventoryMode, 8).CopyTo(bitBuffer, _pos); _pos += 8;
             // A timeout of 0 is treated as unset and is not sent. Code 23 is followed by the
             // 32-bit timeout.
             if (uint.MinValue != timeout)
             {
-                Util.ConvertIntToBitArray(23u, 8).CopyTo(newf, _pos); _pos += 8;
-                Util.ConvertIntToBitArray(timeout, 32).CopyTo(newf, _pos); _pos += 32;
+                Util.ConvertIntToBitArray(23u, 8).CopyTo(bitBuffer, _pos); _pos += 8;
+                Util.ConvertIntToBitArray(timeout, 32).CopyTo(bitBuffer, _pos); _pos += 32;
             }
             bool[] target = new bool[_pos];
-            Array.Copy(newf, 0, target, 0, _pos);
+            Array.Copy(bitBuffer, 0, target, 0, _pos);
 
             this.cData = Util.ConvertBitArrayToByteArray(target);
             this.m = this.cData.Length; //消息体数据长度

@@ -73,24 +73,24 @@ namespace DrataVel.Reader.Api.Protocol.Gx
         /// </summary>
         public override void pack()
         {
-            bool[] newf = new bool[8 * Message.BUFFER_SIZE];
+            bool[] bitBuffer = new bool[8 * Message.BUFFER_SIZE];
 
             int _pos = 0;
-            Util.ConvertIntToBitArray(antennaEnable, 32).CopyTo(newf, _pos); _pos += 32;
-            Util.ConvertIntToBitArray(area, 8).CopyTo(newf, _pos); _pos += 8;
-            Util.ConvertIntToBitArray(lockParam, 8).CopyTo(newf, _pos); _pos += 8;
+            Util.ConvertIntToBitArray(antennaEnable, 32).CopyTo(bitBuffer, _pos); _pos += 32;
+            Util.ConvertIntToBitArray(area, 8).CopyTo(bitBuffer, _pos); _pos += 8;
+            Util.ConvertIntToBitArray(lockParam, 8).CopyTo(bitBuffer, _pos); _pos += 8;
             //ParamEpcFilter
             if (null != filter)
             {
-                Util.ConvertIntToBitArray(1u, 8).CopyTo(newf, _pos); _pos += 8;
+                Util.ConvertIntToBitArray(1u, 8).CopyTo(bitBuffer, _pos); _pos += 8;
 
                 byte[] filterBytes = filter.toBytes();
                 // The filter's byte count goes on the wire as 16 bits between its code and its
                 // bytes.
-                Util.ConvertIntToBitArray((uint)filterBytes.Length, 16).CopyTo(newf, _pos);
+                Util.ConvertIntToBitArray((uint)filterBytes.Length, 16).CopyTo(bitBuffer, _pos);
                 _pos += 16;
 
-                Util.ConvertByteArrayToBitArray(filterBytes).CopyTo(newf, _pos);
+                Util.ConvertByteArrayToBitArray(filterBytes).CopyTo(bitBuffer, _pos);
                 _pos += 8 * filterBytes.Length;
             }
 
@@ -98,14 +98,14 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             // follow the code with no length.
             if (!string.IsNullOrEmpty(hexPassword))
             {
-                Util.ConvertIntToBitArray(2u, 8).CopyTo(newf, _pos); _pos += 8;
+                Util.ConvertIntToBitArray(2u, 8).CopyTo(bitBuffer, _pos); _pos += 8;
 
                 byte[] passwordBytes = Util.ConvertHexStringToByteArray(hexPassword);
-                Util.ConvertByteArrayToBitArray(passwordBytes).CopyTo(newf, _pos);
+                Util.ConvertByteArrayToBitArray(passwordBytes).CopyTo(bitBuffer, _pos);
                 _pos += 8 * passwordBytes.Length;
             }
             bool[] target = new bool[_pos];
-            Array.Copy(newf, 0, target, 0, _pos);
+            Array.Copy(bitBuffer, 0, target, 0, _pos);
 
             this.cData = Util.ConvertBitArrayToByteArray(target);
             this.m = this.cData.Length; //消息体数据长度

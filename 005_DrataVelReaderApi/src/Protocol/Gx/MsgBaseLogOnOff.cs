@@ -76,21 +76,21 @@ namespace DrataVel.Reader.Api.Protocol.Gx
         /// </summary>
         public override void pack()
         {
-            bool[] newf = new bool[8 * Message.BUFFER_SIZE];
+            bool[] bitBuffer = new bool[8 * Message.BUFFER_SIZE];
             int _pos = 0;
-            Util.ConvertIntToBitArray(rwType, 8).CopyTo(newf, _pos); _pos += 8;
+            Util.ConvertIntToBitArray(rwType, 8).CopyTo(bitBuffer, _pos); _pos += 8;
             if (1 == rwType)
             {
-                Util.ConvertIntToBitArray((uint)(0x01), 8).CopyTo(newf, _pos); _pos += 8;
-                Util.ConvertIntToBitArray(antChangeOnOff, 8).CopyTo(newf, _pos); _pos += 8;
-                Util.ConvertIntToBitArray((uint)(0x02), 8).CopyTo(newf, _pos); _pos += 8;
-                Util.ConvertIntToBitArray(antStatusOnOff, 8).CopyTo(newf, _pos); _pos += 8;
-                Util.ConvertIntToBitArray((uint)(0x03), 8).CopyTo(newf, _pos); _pos += 8;
-                Util.ConvertIntToBitArray(moduleTemperature, 8).CopyTo(newf, _pos); _pos += 8;
+                Util.ConvertIntToBitArray((uint)(0x01), 8).CopyTo(bitBuffer, _pos); _pos += 8;
+                Util.ConvertIntToBitArray(antChangeOnOff, 8).CopyTo(bitBuffer, _pos); _pos += 8;
+                Util.ConvertIntToBitArray((uint)(0x02), 8).CopyTo(bitBuffer, _pos); _pos += 8;
+                Util.ConvertIntToBitArray(antStatusOnOff, 8).CopyTo(bitBuffer, _pos); _pos += 8;
+                Util.ConvertIntToBitArray((uint)(0x03), 8).CopyTo(bitBuffer, _pos); _pos += 8;
+                Util.ConvertIntToBitArray(moduleTemperature, 8).CopyTo(bitBuffer, _pos); _pos += 8;
             }
 
             bool[] target = new bool[_pos];
-            Array.Copy(newf, 0, target, 0, _pos);
+            Array.Copy(bitBuffer, 0, target, 0, _pos);
 
             this.cData = Util.ConvertBitArrayToByteArray(target);
             this.m = this.cData.Length; //消息体数据长度

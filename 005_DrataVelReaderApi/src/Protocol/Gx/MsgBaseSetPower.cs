@@ -83,40 +83,40 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             // Flag was changed.
             if (null != dicPower && dicPower.Count > 0)
             {
-                bool[] tmArr = new bool[BUFFER_SIZE * 8];
+                bool[] bitBuffer = new bool[BUFFER_SIZE * 8];
                 int bitPos = 0;
 
                 // Key byte then power byte. {1:30, 2:25} gives 4 bytes, or 6 with IsPersistence =
                 // 0.
                 foreach (KeyValuePair<byte, byte> kv in dicPower)
                 {
-                    Util.ConvertIntToBitArray((uint)kv.Key, 8).CopyTo(tmArr, bitPos);
+                    Util.ConvertIntToBitArray((uint)kv.Key, 8).CopyTo(bitBuffer, bitPos);
                     bitPos += 8;
-                    Util.ConvertIntToBitArray((uint)kv.Value, 8).CopyTo(tmArr, bitPos);
+                    Util.ConvertIntToBitArray((uint)kv.Value, 8).CopyTo(bitBuffer, bitPos);
                     bitPos += 8;
                 }
 
                 // Only 0 is sent, under id 0xFF. Any other value adds nothing.
                 if (isPersistence == 0)
                 {
-                    Util.ConvertIntToBitArray((uint)0xFF, 8).CopyTo(tmArr, bitPos);
+                    Util.ConvertIntToBitArray((uint)0xFF, 8).CopyTo(bitBuffer, bitPos);
                     bitPos += 8;
-                    Util.ConvertIntToBitArray((uint)isPersistence, 8).CopyTo(tmArr, bitPos);
+                    Util.ConvertIntToBitArray((uint)isPersistence, 8).CopyTo(bitBuffer, bitPos);
                     bitPos += 8;
                 }
 
                 // 0xFF means unset and cannot be sent. Other values go out under id 0xFE.
                 if (flag != 0xFF)
                 {
-                    Util.ConvertIntToBitArray((uint)0xFE, 8).CopyTo(tmArr, bitPos);
+                    Util.ConvertIntToBitArray((uint)0xFE, 8).CopyTo(bitBuffer, bitPos);
                     bitPos += 8;
-                    Util.ConvertIntToBitArray((uint)flag, 8).CopyTo(tmArr, bitPos);
+                    Util.ConvertIntToBitArray((uint)flag, 8).CopyTo(bitBuffer, bitPos);
                     bitPos += 8;
                 }
 
                 // Determine the message body length
                 bool[] resMsgMod = new bool[bitPos];
-                Array.Copy(tmArr, 0, resMsgMod, 0, bitPos);
+                Array.Copy(bitBuffer, 0, resMsgMod, 0, bitPos);
                 cData = Util.ConvertBitArrayToByteArray(resMsgMod);
                 m = cData.Length;
             }

@@ -105,21 +105,21 @@ namespace DrataVel.Reader.Api.Protocol.Gx
         /// </summary>
         public override void pack()
         {
-            bool[] tmArr = new bool[BUFFER_SIZE * 8];
+            bool[] bitBuffer = new bool[BUFFER_SIZE * 8];
             int bitPos = 0;
 
             // Ids 0x01 and 0x02 are always sent with 16-bit times, even when 0. AntTime 50 and
             // FrequencyTime 10 with nothing else give a 6-byte body.
-            Util.ConvertIntToBitArray((uint)0x01, 8).CopyTo(tmArr, bitPos);
+            Util.ConvertIntToBitArray((uint)0x01, 8).CopyTo(bitBuffer, bitPos);
             bitPos += 8;
             
-            Util.ConvertIntToBitArray((uint)antTime, 16).CopyTo(tmArr, bitPos);
+            Util.ConvertIntToBitArray((uint)antTime, 16).CopyTo(bitBuffer, bitPos);
             bitPos += 16;
 
-            Util.ConvertIntToBitArray((uint)0x02, 8).CopyTo(tmArr, bitPos);
+            Util.ConvertIntToBitArray((uint)0x02, 8).CopyTo(bitBuffer, bitPos);
             bitPos += 8;
 
-            Util.ConvertIntToBitArray((uint)frequencyTime, 16).CopyTo(tmArr, bitPos);
+            Util.ConvertIntToBitArray((uint)frequencyTime, 16).CopyTo(bitBuffer, bitPos);
             bitPos += 16;
 
             // A null dictionary adds nothing. Each entry adds 3 bytes.
@@ -129,10 +129,10 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                 {
                     // Per-antenna times use id key + 0x10, so antenna 1 becomes 0x11. The byte
                     // cast wraps keys of 0xF0 and above: 0xF1 gives 0x01, the antTime id.
-                    Util.ConvertIntToBitArray((byte)(kv.Key + 0x10), 8).CopyTo(tmArr, bitPos);
+                    Util.ConvertIntToBitArray((byte)(kv.Key + 0x10), 8).CopyTo(bitBuffer, bitPos);
                     bitPos += 8;
 
-                    Util.ConvertIntToBitArray((uint)kv.Value, 16).CopyTo(tmArr, bitPos);
+                    Util.ConvertIntToBitArray((uint)kv.Value, 16).CopyTo(bitBuffer, bitPos);
                     bitPos += 16;
                 }
             }
@@ -141,14 +141,14 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             // nothing.
             if (isPersistence == 0)
             {
-                Util.ConvertIntToBitArray((uint)0xFF, 8).CopyTo(tmArr, bitPos);
+                Util.ConvertIntToBitArray((uint)0xFF, 8).CopyTo(bitBuffer, bitPos);
                 bitPos += 8;
-                Util.ConvertIntToBitArray((uint)isPersistence, 8).CopyTo(tmArr, bitPos);
+                Util.ConvertIntToBitArray((uint)isPersistence, 8).CopyTo(bitBuffer, bitPos);
                 bitPos += 8;
             }
             // Determine the message body length
             bool[] resMsgMod = new bool[bitPos];
-            Array.Copy(tmArr, 0, resMsgMod, 0, bitPos);
+            Array.Copy(bitBuffer, 0, resMsgMod, 0, bitPos);
             cData = Util.ConvertBitArrayToByteArray(resMsgMod);
             m = cData.Length;
         }

@@ -81,29 +81,29 @@ namespace DrataVel.Reader.Api.Protocol.Gx
         /// </summary>
         public override void pack()
         {
-            bool[] tmArr = new bool[8 * BUFFER_SIZE];
+            bool[] bitBuffer = new bool[8 * BUFFER_SIZE];
             int bitPos = 0;
 
-            Util.ConvertIntToBitArray(antennaEnable, 32).CopyTo(tmArr, bitPos);
+            Util.ConvertIntToBitArray(antennaEnable, 32).CopyTo(bitBuffer, bitPos);
             bitPos = bitPos + 32;
-            Util.ConvertIntToBitArray(rwType, 8).CopyTo(tmArr, bitPos);
+            Util.ConvertIntToBitArray(rwType, 8).CopyTo(bitBuffer, bitPos);
             bitPos = bitPos + 8;
-            Util.ConvertIntToBitArray(start, 16).CopyTo(tmArr, bitPos);
+            Util.ConvertIntToBitArray(start, 16).CopyTo(bitBuffer, bitPos);
             bitPos = bitPos + 16;
-            Util.ConvertIntToBitArray(auth, 16).CopyTo(tmArr, bitPos);
+            Util.ConvertIntToBitArray(auth, 16).CopyTo(bitBuffer, bitPos);
             bitPos = bitPos + 16;
             // Only RwType 1 carries write data, tagged 0x01 and 16 bits wide. Other types send
             // just the first 9 bytes.
             if (((Byte)0x01) == rwType)
             {
-                Util.ConvertIntToBitArray((Byte)0x01, 8).CopyTo(tmArr, bitPos);
+                Util.ConvertIntToBitArray((Byte)0x01, 8).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 8;
-                Util.ConvertIntToBitArray(writeData, 16).CopyTo(tmArr, bitPos);
+                Util.ConvertIntToBitArray(writeData, 16).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 16;
             }
 
             bool[] resMsgMod = new bool[bitPos];
-            Array.Copy(tmArr, 0, resMsgMod, 0, bitPos);
+            Array.Copy(bitBuffer, 0, resMsgMod, 0, bitPos);
             cData = Util.ConvertBitArrayToByteArray(resMsgMod);
             m = cData.Length;
         }

@@ -116,33 +116,33 @@ namespace DrataVel.Reader.Api.Protocol.Gx
 
         public override void pack()
         {
-            bool[] tmArr = new bool[8 * BUFFER_SIZE];
+            bool[] bitBuffer = new bool[8 * BUFFER_SIZE];
             int bitPos = 0;
 
-            Util.ConvertIntToBitArray(antennaEnable, 32).CopyTo(tmArr, bitPos);
+            Util.ConvertIntToBitArray(antennaEnable, 32).CopyTo(bitBuffer, bitPos);
             bitPos = bitPos + 32;
 
             // The TID has no length prefix and must be non-null here. Its size shifts every later
             // field.
-            Util.ConvertByteArrayToBitArray(bMatchTid).CopyTo(tmArr, bitPos);
+            Util.ConvertByteArrayToBitArray(bMatchTid).CopyTo(bitBuffer, bitPos);
             bitPos = bitPos + 8 * bMatchTid.Length;
 
-            Util.ConvertIntToBitArray(start, 8).CopyTo(tmArr, bitPos);
+            Util.ConvertIntToBitArray(start, 8).CopyTo(bitBuffer, bitPos);
             bitPos = bitPos + 8;
 
             // A 16-bit byte count comes first, then the bytes. An 8-byte TID with 4 data bytes
             // gives 4+8+1+2+4 = 19 bytes.
             if (null != bwriteData && bwriteData.Length > 0)
             {
-                Util.ConvertIntToBitArray((UInt32)bwriteData.Length, 16).CopyTo(tmArr, bitPos);
+                Util.ConvertIntToBitArray((UInt32)bwriteData.Length, 16).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 16;
-                Util.ConvertByteArrayToBitArray(bwriteData).CopyTo(tmArr, bitPos);
+                Util.ConvertByteArrayToBitArray(bwriteData).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 8 * bwriteData.Length;
             }
 
             // Determine the message body length
             bool[] resMsgMod = new bool[bitPos];
-            Array.Copy(tmArr, 0, resMsgMod, 0, bitPos);
+            Array.Copy(bitBuffer, 0, resMsgMod, 0, bitPos);
             cData = Util.ConvertBitArrayToByteArray(resMsgMod);
             m = cData.Length;
         }

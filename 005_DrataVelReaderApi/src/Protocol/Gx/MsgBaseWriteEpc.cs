@@ -159,25 +159,25 @@ namespace DrataVel.Reader.Api.Protocol.Gx
 
         public override void pack()
         {
-            bool[] tmArr = new bool[8 * BUFFER_SIZE];
+            bool[] bitBuffer = new bool[8 * BUFFER_SIZE];
             int bitPos = 0;
 
             // The head is always 7 bytes. With 4 data bytes and KeepCarrier = 1 the body is 7 + 2
             // + 4 + 2 = 15 bytes.
-            Util.ConvertIntToBitArray(antennaEnable, 32).CopyTo(tmArr, bitPos);
+            Util.ConvertIntToBitArray(antennaEnable, 32).CopyTo(bitBuffer, bitPos);
             bitPos = bitPos + 32;
-            Util.ConvertIntToBitArray(area, 8).CopyTo(tmArr, bitPos);
+            Util.ConvertIntToBitArray(area, 8).CopyTo(bitBuffer, bitPos);
             bitPos = bitPos + 8;
-            Util.ConvertIntToBitArray(start, 16).CopyTo(tmArr, bitPos);
+            Util.ConvertIntToBitArray(start, 16).CopyTo(bitBuffer, bitPos);
             bitPos = bitPos + 16;
 
             // A 16-bit byte count comes first, then the bytes. HexWriteData "12345678" gives count
             // 4 and 4 bytes. Null or empty data sends neither.
             if (null != bwriteData && bwriteData.Length > 0)
             {
-                Util.ConvertIntToBitArray((UInt32)bwriteData.Length, 16).CopyTo(tmArr, bitPos);
+                Util.ConvertIntToBitArray((UInt32)bwriteData.Length, 16).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 16;
-                Util.ConvertByteArrayToBitArray(bwriteData).CopyTo(tmArr, bitPos);
+                Util.ConvertByteArrayToBitArray(bwriteData).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 8 * bwriteData.Length;
             }
 
@@ -185,12 +185,12 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             // Id 1 holds the filter bytes, preceded by their 16-bit length.
             if (null != filter)
             {
-                Util.ConvertIntToBitArray((UInt32)1, 8).CopyTo(tmArr, bitPos);
+                Util.ConvertIntToBitArray((UInt32)1, 8).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 8;
                 filterByte = filter.toBytes();
-                Util.ConvertIntToBitArray((UInt32)filterByte.Length, 16).CopyTo(tmArr, bitPos);
+                Util.ConvertIntToBitArray((UInt32)filterByte.Length, 16).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 16;
-                Util.ConvertByteArrayToBitArray(filterByte).CopyTo(tmArr, bitPos);
+                Util.ConvertByteArrayToBitArray(filterByte).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 8 * filterByte.Length;
             }
 
@@ -198,10 +198,10 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             // prefix.
             if (!String.IsNullOrEmpty(hexPassword))
             {
-                Util.ConvertIntToBitArray((UInt32)2, 8).CopyTo(tmArr, bitPos);
+                Util.ConvertIntToBitArray((UInt32)2, 8).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 8;
                 filterByte = Util.ConvertHexStringToByteArray(hexPassword);
-                Util.ConvertByteArrayToBitArray(filterByte).CopyTo(tmArr, bitPos);
+                Util.ConvertByteArrayToBitArray(filterByte).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 8 * filterByte.Length;
             }
 
@@ -209,9 +209,9 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             // never be sent.
             if (0 != block)
             {
-                Util.ConvertIntToBitArray((UInt32)3, 8).CopyTo(tmArr, bitPos);
+                Util.ConvertIntToBitArray((UInt32)3, 8).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 8;
-                Util.ConvertIntToBitArray(block, 8).CopyTo(tmArr, bitPos);
+                Util.ConvertIntToBitArray(block, 8).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 8;
             }
 
@@ -219,43 +219,43 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             // and 8. Id 5 is never written.
             if (0xff != keepCarrier)
             {
-                Util.ConvertIntToBitArray((UInt32)4, 8).CopyTo(tmArr, bitPos);
+                Util.ConvertIntToBitArray((UInt32)4, 8).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 8;
-                Util.ConvertIntToBitArray(keepCarrier, 8).CopyTo(tmArr, bitPos);
+                Util.ConvertIntToBitArray(keepCarrier, 8).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 8;
             }
 
             if (0xff != authType)
             {
-                Util.ConvertIntToBitArray((UInt32)6, 8).CopyTo(tmArr, bitPos);
+                Util.ConvertIntToBitArray((UInt32)6, 8).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 8;
-                Util.ConvertIntToBitArray(authType, 8).CopyTo(tmArr, bitPos);
+                Util.ConvertIntToBitArray(authType, 8).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 8;
             }
 
             // Id 7 holds the pre-filter bytes with a 16-bit length, in the same layout as id 1.
             if (null != filterPre)
             {
-                Util.ConvertIntToBitArray((UInt32)7, 8).CopyTo(tmArr, bitPos);
+                Util.ConvertIntToBitArray((UInt32)7, 8).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 8;
                 filterByte = filterPre.toBytes();
-                Util.ConvertIntToBitArray((UInt32)filterByte.Length, 16).CopyTo(tmArr, bitPos);
+                Util.ConvertIntToBitArray((UInt32)filterByte.Length, 16).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 16;
-                Util.ConvertByteArrayToBitArray(filterByte).CopyTo(tmArr, bitPos);
+                Util.ConvertByteArrayToBitArray(filterByte).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 8 * filterByte.Length;
             }
 
             if (0xff != actionType)
             {
-                Util.ConvertIntToBitArray((UInt32)8, 8).CopyTo(tmArr, bitPos);
+                Util.ConvertIntToBitArray((UInt32)8, 8).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 8;
-                Util.ConvertIntToBitArray(actionType, 8).CopyTo(tmArr, bitPos);
+                Util.ConvertIntToBitArray(actionType, 8).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 8;
             }
 
             // Determine the message body length
             bool[] resMsgMod = new bool[bitPos];
-            Array.Copy(tmArr, 0, resMsgMod, 0, bitPos);
+            Array.Copy(bitBuffer, 0, resMsgMod, 0, bitPos);
             cData = Util.ConvertBitArrayToByteArray(resMsgMod);
             m = cData.Length;
         }

@@ -145,24 +145,24 @@ namespace DrataVel.Reader.Api.Protocol.Gx
 
         public override void pack()
         {
-            bool[] tmArr = new bool[8 * BUFFER_SIZE];
+            bool[] bitBuffer = new bool[8 * BUFFER_SIZE];
             int bitPos = 0;
 
             // The head is 7 bytes. 4 data bytes plus AuthType = 0 make 7 + 2 + 4 + 2 = 15.
-            Util.ConvertIntToBitArray(antennaEnable, 32).CopyTo(tmArr, bitPos);
+            Util.ConvertIntToBitArray(antennaEnable, 32).CopyTo(bitBuffer, bitPos);
             bitPos = bitPos + 32;
-            Util.ConvertIntToBitArray(area, 8).CopyTo(tmArr, bitPos);
+            Util.ConvertIntToBitArray(area, 8).CopyTo(bitBuffer, bitPos);
             bitPos = bitPos + 8;
-            Util.ConvertIntToBitArray(start, 16).CopyTo(tmArr, bitPos);
+            Util.ConvertIntToBitArray(start, 16).CopyTo(bitBuffer, bitPos);
             bitPos = bitPos + 16;
 
             // A 16-bit byte count comes first, then the bytes. Absent or empty data sends neither,
             // so the options follow start directly.
             if (null != bwriteData && bwriteData.Length > 0)
             {
-                Util.ConvertIntToBitArray((UInt32)bwriteData.Length, 16).CopyTo(tmArr, bitPos);
+                Util.ConvertIntToBitArray((UInt32)bwriteData.Length, 16).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 16;
-                Util.ConvertByteArrayToBitArray(bwriteData).CopyTo(tmArr, bitPos);
+                Util.ConvertByteArrayToBitArray(bwriteData).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 8 * bwriteData.Length;
             }
 
@@ -171,12 +171,12 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             // Id 1 holds the filter bytes, preceded by their 16-bit length.
             if (null != filter)
             {
-                Util.ConvertIntToBitArray((UInt32)1, 8).CopyTo(tmArr, bitPos);
+                Util.ConvertIntToBitArray((UInt32)1, 8).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 8;
                 filterByte = filter.toBytes();
-                Util.ConvertIntToBitArray((UInt32)filterByte.Length, 16).CopyTo(tmArr, bitPos);
+                Util.ConvertIntToBitArray((UInt32)filterByte.Length, 16).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 16;
-                Util.ConvertByteArrayToBitArray(filterByte).CopyTo(tmArr, bitPos);
+                Util.ConvertByteArrayToBitArray(filterByte).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 8 * filterByte.Length;
             }
 
@@ -184,18 +184,18 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             // prefix, so its size fixes where id 3 begins.
             if (!String.IsNullOrEmpty(hexPassword))
             {
-                Util.ConvertIntToBitArray((UInt32)2, 8).CopyTo(tmArr, bitPos);
+                Util.ConvertIntToBitArray((UInt32)2, 8).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 8;
                 filterByte = Util.ConvertHexStringToByteArray(hexPassword);
-                Util.ConvertByteArrayToBitArray(filterByte).CopyTo(tmArr, bitPos);
+                Util.ConvertByteArrayToBitArray(filterByte).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 8 * filterByte.Length;
             }
 
             if (0xff != authType)
             {
-                Util.ConvertIntToBitArray((UInt32)3, 8).CopyTo(tmArr, bitPos);
+                Util.ConvertIntToBitArray((UInt32)3, 8).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 8;
-                Util.ConvertIntToBitArray(authType, 8).CopyTo(tmArr, bitPos);
+                Util.ConvertIntToBitArray(authType, 8).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 8;
             }
 
@@ -203,23 +203,23 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             // three set add 6 bytes.
             if (0xff != isFmshDispose)
             {
-                Util.ConvertIntToBitArray((UInt32)4, 8).CopyTo(tmArr, bitPos);
+                Util.ConvertIntToBitArray((UInt32)4, 8).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 8;
-                Util.ConvertIntToBitArray(isFmshDispose, 8).CopyTo(tmArr, bitPos);
+                Util.ConvertIntToBitArray(isFmshDispose, 8).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 8;
             }
 
             if (0xff != keepCarrier)
             {
-                Util.ConvertIntToBitArray((UInt32)5, 8).CopyTo(tmArr, bitPos);
+                Util.ConvertIntToBitArray((UInt32)5, 8).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 8;
-                Util.ConvertIntToBitArray(keepCarrier, 8).CopyTo(tmArr, bitPos);
+                Util.ConvertIntToBitArray(keepCarrier, 8).CopyTo(bitBuffer, bitPos);
                 bitPos = bitPos + 8;
             }
 
             // Determine the message body length
             bool[] resMsgMod = new bool[bitPos];
-            Array.Copy(tmArr, 0, resMsgMod, 0, bitPos);
+            Array.Copy(bitBuffer, 0, resMsgMod, 0, bitPos);
             cData = Util.ConvertBitArrayToByteArray(resMsgMod);
             m = cData.Length;
         }

@@ -281,42 +281,42 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             // stays a multiple of 8. Content past Message.BUFFER_SIZE bytes does not fit.
             bool[] bitArray = new bool[Message.BUFFER_SIZE * Util.BYTEBITS];
             int p = 0;
-            byte[] bb;
+            byte[] fieldBytes;
             // Only the filter carries a 16-bit byte-count prefix after its tag. The other object
             // fields are written as their toBytes output with no length.
             if (filter != null)
             {
                 Util.ConvertIntToBitArray(1, 8).CopyTo(bitArray, p);
                 p += 8;
-                bb = filter.toBytes();
-                Util.ConvertIntToBitArray((uint)bb.Length, 16).CopyTo(bitArray, p);
+                fieldBytes = filter.toBytes();
+                Util.ConvertIntToBitArray((uint)fieldBytes.Length, 16).CopyTo(bitArray, p);
                 p += 16;
-                Util.ConvertByteArrayToBitArray(bb).CopyTo(bitArray, p);
-                p += Util.BYTEBITS * bb.Length;
+                Util.ConvertByteArrayToBitArray(fieldBytes).CopyTo(bitArray, p);
+                p += Util.BYTEBITS * fieldBytes.Length;
             }
             if (readTid != null)
             {
                 Util.ConvertIntToBitArray(2, 8).CopyTo(bitArray, p);
                 p += 8;
-                bb = readTid.toBytes();
-                Util.ConvertByteArrayToBitArray(bb).CopyTo(bitArray, p);
-                p += Util.BYTEBITS * bb.Length;
+                fieldBytes = readTid.toBytes();
+                Util.ConvertByteArrayToBitArray(fieldBytes).CopyTo(bitArray, p);
+                p += Util.BYTEBITS * fieldBytes.Length;
             }
             if (readUserdata != null)
             {
                 Util.ConvertIntToBitArray(3, 8).CopyTo(bitArray, p);
                 p += 8;
-                bb = readUserdata.toBytes();
-                Util.ConvertByteArrayToBitArray(bb).CopyTo(bitArray, p);
-                p += Util.BYTEBITS * bb.Length;
+                fieldBytes = readUserdata.toBytes();
+                Util.ConvertByteArrayToBitArray(fieldBytes).CopyTo(bitArray, p);
+                p += Util.BYTEBITS * fieldBytes.Length;
             }
             if (readReserved != null)
             {
                 Util.ConvertIntToBitArray(4, 8).CopyTo(bitArray, p);
                 p += 8;
-                bb = readReserved.toBytes();
-                Util.ConvertByteArrayToBitArray(bb).CopyTo(bitArray, p);
-                p += Util.BYTEBITS * bb.Length;
+                fieldBytes = readReserved.toBytes();
+                Util.ConvertByteArrayToBitArray(fieldBytes).CopyTo(bitArray, p);
+                p += Util.BYTEBITS * fieldBytes.Length;
             }
             // The hex string is converted here, so its byte count alone decides how many password
             // bytes follow tag 5.
@@ -324,9 +324,9 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             {
                 Util.ConvertIntToBitArray(5, 8).CopyTo(bitArray, p);
                 p += 8;
-                bb = Util.ConvertHexStringToByteArray(hexPassword);
-                Util.ConvertByteArrayToBitArray(bb).CopyTo(bitArray, p);
-                p += Util.BYTEBITS * bb.Length;
+                fieldBytes = Util.ConvertHexStringToByteArray(hexPassword);
+                Util.ConvertByteArrayToBitArray(fieldBytes).CopyTo(bitArray, p);
+                p += Util.BYTEBITS * fieldBytes.Length;
             }
             // Sent only when the value is exactly 0x01. The default 0xff and any other value leave
             // the field out, so the byte written is always 1.
@@ -355,9 +355,9 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             {
                 Util.ConvertIntToBitArray(9, 8).CopyTo(bitArray, p);
                 p += 8;
-                bb = epcBlock.toBytes();
-                Util.ConvertByteArrayToBitArray(bb).CopyTo(bitArray, p);
-                p += Util.BYTEBITS * bb.Length;
+                fieldBytes = epcBlock.toBytes();
+                Util.ConvertByteArrayToBitArray(fieldBytes).CopyTo(bitArray, p);
+                p += Util.BYTEBITS * fieldBytes.Length;
             }            
             // One tag carries both switches. If either is nonzero, both bytes are written, e.g.
             // fastId=1, tagFoucs=0 gives 0A 01 00.
@@ -433,10 +433,10 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                 Util.ConvertIntToBitArray(cycleCount, 8).CopyTo(bitArray, p);
                 p += 8;
             }
-            bool[] da = new bool[p];
-            Array.Copy(bitArray, 0, da, 0, p);
+            bool[] usedBits = new bool[p];
+            Array.Copy(bitArray, 0, usedBits, 0, p);
 
-            return Util.ConvertBitArrayToByteArray(da);
+            return Util.ConvertBitArrayToByteArray(usedBits);
         }
     }
 }

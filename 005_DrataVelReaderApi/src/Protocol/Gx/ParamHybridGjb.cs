@@ -87,32 +87,32 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             // Bit scratch buffer, limited to Message.BUFFER_SIZE bytes.
             bool[] bitArray = new bool[Message.BUFFER_SIZE * Util.BYTEBITS];
             int p = 0;
-            byte[] bb;
+            byte[] fieldBytes;
             if (filter != null)
             {
                 Util.ConvertIntToBitArray(1, 8).CopyTo(bitArray, p);
                 p += 8;
-                bb = filter.toBytes();
-                Util.ConvertIntToBitArray((uint)bb.Length, 16).CopyTo(bitArray, p);
+                fieldBytes = filter.toBytes();
+                Util.ConvertIntToBitArray((uint)fieldBytes.Length, 16).CopyTo(bitArray, p);
                 p += 16;
-                Util.ConvertByteArrayToBitArray(bb).CopyTo(bitArray, p);
-                p += Util.BYTEBITS * bb.Length;
+                Util.ConvertByteArrayToBitArray(fieldBytes).CopyTo(bitArray, p);
+                p += Util.BYTEBITS * fieldBytes.Length;
             }
             if (readTid != null)
             {
                 Util.ConvertIntToBitArray(2, 8).CopyTo(bitArray, p);
                 p += 8;
-                bb = readTid.toBytes();
-                Util.ConvertByteArrayToBitArray(bb).CopyTo(bitArray, p);
-                p += Util.BYTEBITS * bb.Length;
+                fieldBytes = readTid.toBytes();
+                Util.ConvertByteArrayToBitArray(fieldBytes).CopyTo(bitArray, p);
+                p += Util.BYTEBITS * fieldBytes.Length;
             }
             if (readUserdata != null)
             {
                 Util.ConvertIntToBitArray(3, 8).CopyTo(bitArray, p);
                 p += 8;
-                bb = readUserdata.toBytes();
-                Util.ConvertByteArrayToBitArray(bb).CopyTo(bitArray, p);
-                p += Util.BYTEBITS * bb.Length;
+                fieldBytes = readUserdata.toBytes();
+                Util.ConvertByteArrayToBitArray(fieldBytes).CopyTo(bitArray, p);
+                p += Util.BYTEBITS * fieldBytes.Length;
             }
             // The password length on the wire is whatever the hex string converts to. Empty omits
             // the field.
@@ -120,9 +120,9 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             {
                 Util.ConvertIntToBitArray(5, 8).CopyTo(bitArray, p);
                 p += 8;
-                bb = Util.ConvertHexStringToByteArray(hexPassword);
-                Util.ConvertByteArrayToBitArray(bb).CopyTo(bitArray, p);
-                p += Util.BYTEBITS * bb.Length;
+                fieldBytes = Util.ConvertHexStringToByteArray(hexPassword);
+                Util.ConvertByteArrayToBitArray(fieldBytes).CopyTo(bitArray, p);
+                p += Util.BYTEBITS * fieldBytes.Length;
             }
             // Cycle count 0 is not sent and stays last when present.
             if (cycleCount != 0)
@@ -132,10 +132,10 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                 Util.ConvertIntToBitArray(cycleCount, 8).CopyTo(bitArray, p);
                 p += 8;
             }
-            bool[] da = new bool[p];
-            Array.Copy(bitArray, 0, da, 0, p);
+            bool[] usedBits = new bool[p];
+            Array.Copy(bitArray, 0, usedBits, 0, p);
 
-            return Util.ConvertBitArrayToByteArray(da);
+            return Util.ConvertBitArrayToByteArray(usedBits);
         }
     }
 }

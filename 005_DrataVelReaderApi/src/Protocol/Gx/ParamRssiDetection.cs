@@ -69,9 +69,9 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             p += 16;
             Util.ConvertIntToBitArray(rssi, 8).CopyTo(bitArray, p);
             p += 8;
-            bool[] datac = new bool[p];
-            Array.Copy(bitArray, 0, datac, 0, p);
-            byte[] data = Util.ConvertBitArrayToByteArray(datac);
+            bool[] usedBits = new bool[p];
+            Array.Copy(bitArray, 0, usedBits, 0, p);
+            byte[] data = Util.ConvertBitArrayToByteArray(usedBits);
 
             return data;
         }

@@ -95,9 +95,9 @@ namespace DrataVel.Reader.Api.Protocol.GxHub
                 crcData = new byte[data.Length - 3];
                 Array.Copy(data, 1, crcData, 0, crcData.Length);
 
-                byte[] dp = new byte[4];
-                Array.Copy(data, 1, dp, 0, dp.Length);
-                msgType = new HubMsgType(dp);
+                byte[] typeBytes = new byte[4];
+                Array.Copy(data, 1, typeBytes, 0, typeBytes.Length);
+                msgType = new HubMsgType(typeBytes);
 
                 System.Collections.BitArray bitArray = Util.ConvertByteArrayToBitArray(data);
 
@@ -176,9 +176,9 @@ namespace DrataVel.Reader.Api.Protocol.GxHub
             Util.ConvertByteArrayToBitArray(crc).CopyTo(bitArray, p);
             p += Util.BYTEBITS * crc.Length;
 
-            bool[] datac = new bool[p];
-            Array.Copy(bitArray, 0, datac, 0, p);
-            data = Util.ConvertBitArrayToByteArray(datac);
+            bool[] usedBits = new bool[p];
+            Array.Copy(bitArray, 0, usedBits, 0, p);
+            data = Util.ConvertBitArrayToByteArray(usedBits);
             msgData = data;
             return data;
         }
@@ -288,9 +288,9 @@ namespace DrataVel.Reader.Api.Protocol.GxHub
             Util.ConvertIntToBitArray(portIndex, 8).CopyTo(bitArray, p);
             p += 8;
 
-            bool[] datac = new bool[p];
-            Array.Copy(bitArray, 0, datac, 0, p);
-            cData = Util.ConvertBitArrayToByteArray(datac);
+            bool[] usedBits = new bool[p];
+            Array.Copy(bitArray, 0, usedBits, 0, p);
+            cData = Util.ConvertBitArrayToByteArray(usedBits);
             dataLen = cData.Length;
         }
         public override void ackUnpack()
