@@ -151,12 +151,12 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             bool[] temp = new bool[vp];
 
             System.Array.Copy(v, 0, temp, 0, vp);
-            byte[] ss = Util.ConvertBitArrayToByteArray(temp);
+            byte[] headerAndBody = Util.ConvertBitArrayToByteArray(temp);
             // Drop the head byte, so the CRC runs from the type bytes through the body.
-            byte[] checkCRC = new byte[ss.Length - 1];
-            System.Array.Copy(ss, 1, checkCRC, 0, checkCRC.Length);
+            byte[] crcInput = new byte[headerAndBody.Length - 1];
+            System.Array.Copy(headerAndBody, 1, crcInput, 0, crcInput.Length);
 
-            n = CRC16Util.makeCrc16_1021(checkCRC);
+            n = CRC16Util.makeCrc16_1021(crcInput);
             Util.ConvertByteArrayToBitArray(n).CopyTo(v, vp); vp += (8 * n.Length);
             bool[] _temp = new bool[vp];
             System.Array.Copy(v, 0, _temp, 0, vp);
