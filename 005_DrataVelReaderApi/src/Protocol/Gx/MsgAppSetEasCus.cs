@@ -72,9 +72,9 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             if ((lsCusMatch != null) && (lsCusMatch.Count > 0))
             {
                 int matchWhat = 1;
-                foreach (ParamEasCusMatch eastemp in lsCusMatch)
+                foreach (ParamEasCusMatch cusMatch in lsCusMatch)
                 {
-                    byte[] btemp = eastemp.toBytes();
+                    byte[] btemp = cusMatch.toBytes();
                     // An entry with no bytes still uses its tag with length 0, so later entries
                     // keep tags equal to their positions. For example, three entries give tags 1,
                     // 2, 3 even when the second is empty.

@@ -40,17 +40,17 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                 int startIndex = 0;
                 BitArray d = Util.ConvertByteArrayToBitArray(this.cData);
                 this.index = (uint) Util.CalculateVal(ref d, ref startIndex, 0x20);
-                ushort num2 = (ushort) Util.CalculateVal(ref d, ref startIndex, 0x10);
+                ushort filterLength = (ushort) Util.CalculateVal(ref d, ref startIndex, 0x10);
                 // A zero length leaves Filter as it was, which is null unless it was set earlier.
-                if (num2 > 0)
+                if (filterLength > 0)
                 {
-                    byte[] dst = new byte[num2];
+                    byte[] dst = new byte[filterLength];
                     // A length larger than the bytes that follow makes Array.Copy throw
                     // ArgumentException.
-                    Array.Copy(this.cData, startIndex / 8, dst, 0, (int) num2);
+                    Array.Copy(this.cData, startIndex / 8, dst, 0, (int) filterLength);
                     this.filter = new ParamEpcFilter(dst);
                 }
-                startIndex += 8 * num2;
+                startIndex += 8 * filterLength;
                 this.RtCode = 0;
             }
         }

@@ -37,18 +37,18 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                 BitArray d = Util.ConvertByteArrayToBitArray(this.cData);
                 // Each entry is a key byte followed by a value byte. An odd trailing byte is
                 // ignored, so a 5-byte reply yields 2 entries.
-                int num2 = this.cData.Length / 2;
-                for (int i = 0; i < num2; i++)
+                int pairCount = this.cData.Length / 2;
+                for (int i = 0; i < pairCount; i++)
                 {
                     byte key = (byte) Util.CalculateVal(ref d, ref startIndex, 8);
-                    byte num4 = (byte) Util.CalculateVal(ref d, ref startIndex, 8);
+                    byte power = (byte) Util.CalculateVal(ref d, ref startIndex, 8);
                     if (this.dicPower == null)
                     {
                         this.dicPower = new Dictionary<byte, byte>();
                     }
                     // Entries accumulate across calls. A key repeated within one reply, or already
                     // present from an earlier one, makes Dictionary.Add throw.
-                    this.dicPower.Add(key, num4);
+                    this.dicPower.Add(key, power);
                 }
                 this.RtCode = 0;
             }

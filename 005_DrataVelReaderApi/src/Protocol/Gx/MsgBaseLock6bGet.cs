@@ -119,10 +119,10 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                 int i = 1;
                 while (i < cData.Length)
                 {
-                    byte paramenter = cData[i];
+                    byte paramId = cData[i];
                     // Only id 0x01 (lock state) is read; any other id ends parsing. If 0x01
                     // repeats, the last value is kept.
-                    if (paramenter == 0x01)
+                    if (paramId == 0x01)
                     {
                         // A 0x01 must be followed by its value byte, or cData[i] reads past the
                         // end of the array.

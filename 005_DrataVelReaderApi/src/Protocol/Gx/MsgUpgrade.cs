@@ -239,11 +239,11 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             {
                 int startIndex = 0;
                 BitArray d = Util.ConvertByteArrayToBitArray(this.cData);
-                uint num2 = (uint)Util.CalculateVal(ref d, ref startIndex, 0x20);
+                uint echoedIndex = (uint)Util.CalculateVal(ref d, ref startIndex, 0x20);
                 this.result = ((uint)Util.CalculateVal(ref d, ref startIndex, 8)) == 0;
                 // RtCode is 0xff when the index does not match. Otherwise it is 0 when the status
                 // byte is 0, and 1 for any other status. A reply that is not 5 bytes sets nothing.
-                if (num2 != this.index)
+                if (echoedIndex != this.index)
                 {
                     this.RtCode = 0xff;
                 }
