@@ -18,7 +18,7 @@ namespace DrataVel.Reader.Api.DAL
         private CommunicationInterface ci;
         private string name;
         public static List<string> lsTcpConnects = new List<string>();
-        private static bool isInitTheadPool = false;
+        private static bool isInitThreadPool = false;
         private static int minThreadPoolSize = 60;
         public static int SetMinThreadPoolSize
         {
@@ -1091,10 +1091,10 @@ namespace DrataVel.Reader.Api.DAL
         /// </summary>   
         public GClient()
         {
-            if (!isInitTheadPool)
+            if (!isInitThreadPool)
             {
                 ThreadPool.SetMinThreads(minThreadPoolSize, 400);
-                isInitTheadPool = true;
+                isInitThreadPool = true;
             }
         }
 
@@ -1330,21 +1330,21 @@ namespace DrataVel.Reader.Api.DAL
             status = eConnectionAttemptEventStatusType.OK;
             try
             {
-                string[] urlAddresss = readerName.Split(':');
-                if (3 == urlAddresss.Length)
+                string[] parts = readerName.Split(':');
+                if (3 == parts.Length)
                 {
                     byte bRs485Address = 0;
-                    if (!byte.TryParse(urlAddresss[2], out bRs485Address))
+                    if (!byte.TryParse(parts[2], out bRs485Address))
                     {
                         return false;
                     }
                     ci = new SerialClient();
                     ci.OnMessageReceived += new delegateMessageReceived(PorcessMessage);
-                    if (ci.Open(urlAddresss[0] + ":" + urlAddresss[1]))
+                    if (ci.Open(parts[0] + ":" + parts[1]))
                     {
                         ci.type = eConnectType.Rs485;
                         ci.IsRs485 = true;
-                        ci.Rs485Address = byte.Parse(urlAddresss[2]);
+                        ci.Rs485Address = byte.Parse(parts[2]);
                         name = readerName;
                         return true;
                     }
