@@ -116,8 +116,7 @@ namespace DrataVel.Reader.Api
                     var result = DESUtils.DesDecodeECB(DESUtils.DES_ECB_DEFAULT_KEY, null, msg.logBaseEpcInfo.BEpc);
                     if (result != null)
                     {
-                        var str = Util.BytesToHexString(result);
-                        Console.WriteLine("EPC 明文:" + str);
+                        Console.WriteLine("EPC 明文:" + Util.BytesToHexString(result));
                     }
                 }
             }

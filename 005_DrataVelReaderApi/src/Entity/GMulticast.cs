@@ -92,8 +92,7 @@ namespace DrataVel.Reader.Api.Entity
             {
                 // Upper-casing lets keys match in any case, but it also upper-cases every value.
                 param = param.TrimStart('^').TrimEnd('$').ToUpper();
-                string[] array = param.Split(',');
-                foreach (var p in array)
+                foreach (var p in param.Split(','))
                 {
                     // Only a pair that splits into exactly two parts is kept, so a value
                     // containing ':' is skipped. Spaces around the ':' stay in the key and stop it

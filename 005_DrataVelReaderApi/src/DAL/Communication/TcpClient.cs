@@ -270,8 +270,7 @@ namespace DrataVel.Reader.Api.DAL.Communication
 
             options.DontFragment = true;
 
-            string data = "ffffffff";
-            byte[] buffer = System.Text.Encoding.ASCII.GetBytes(data);
+            byte[] buffer = System.Text.Encoding.ASCII.GetBytes("ffffffff");
 
             int timeout = 800;
             System.Net.NetworkInformation.PingReply reply = ping.Send(address, timeout, buffer, options);

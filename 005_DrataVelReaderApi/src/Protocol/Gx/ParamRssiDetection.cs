@@ -71,9 +71,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
             p += 8;
             bool[] usedBits = new bool[p];
             Array.Copy(bitArray, 0, usedBits, 0, p);
-            byte[] data = Util.ConvertBitArrayToByteArray(usedBits);
-
-            return data;
+            return Util.ConvertBitArrayToByteArray(usedBits);
         }
     }
 }
