@@ -55,12 +55,12 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                 keyCode = (ushort)Util.CalculateVal(ref adata, ref offset, 16);
                 keyValue = (ushort)Util.CalculateVal(ref adata, ref offset, 16);
                 var s = (uint)Util.CalculateVal(ref adata, ref offset, 32);
-                var ms = (uint)Util.CalculateVal(ref adata, ref offset, 32);
+                var us = (uint)Util.CalculateVal(ref adata, ref offset, 32);
                 DateTime dt1970 = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
                 // The second time field is divided by 1000 and written as three fraction digits,
-                // so s=1600000000 and ms=24000 give 1600000000.024 seconds after the UTC epoch,
+                // so s=1600000000 and us=24000 give 1600000000.024 seconds after the UTC epoch,
                 // shown in local time.
-                triggerTime = dt1970.AddSeconds(Double.Parse(s.ToString() + "." + (ms / 1000).ToString("D3"), CultureInfo.InvariantCulture)).ToLocalTime();
+                triggerTime = dt1970.AddSeconds(Double.Parse(s.ToString() + "." + (us / 1000).ToString("D3"), CultureInfo.InvariantCulture)).ToLocalTime();
                 RtCode = 0;
             }
         }

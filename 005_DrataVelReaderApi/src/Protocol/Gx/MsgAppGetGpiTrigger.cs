@@ -120,15 +120,15 @@ namespace DrataVel.Reader.Api.Protocol.Gx
         public override void pack()
         {
             // Scratch buffer in bits; only the first totalSize bits are kept below.
-            bool[] ms = new bool[Message.BUFFER_SIZE * 8];
+            bool[] bitBuffer = new bool[Message.BUFFER_SIZE * 8];
             int totalSize = 0;
             // The request body is the single port byte, so cData is 1 byte and m is 1.
-            Util.ConvertIntToBitArray((int)gpiPort, 8).CopyTo(ms, totalSize);
+            Util.ConvertIntToBitArray((int)gpiPort, 8).CopyTo(bitBuffer, totalSize);
             totalSize = totalSize + 8;
 
-            bool[] newMs = new bool[totalSize];
-            Array.Copy(ms, 0, newMs, 0, totalSize);
-            this.cData = Util.ConvertBitArrayToByteArray(newMs);
+            bool[] usedBits = new bool[totalSize];
+            Array.Copy(bitBuffer, 0, usedBits, 0, totalSize);
+            this.cData = Util.ConvertBitArrayToByteArray(usedBits);
             this.m = cData.Length;
         }
 

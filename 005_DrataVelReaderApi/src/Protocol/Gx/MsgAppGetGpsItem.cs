@@ -54,15 +54,15 @@ namespace DrataVel.Reader.Api.Protocol.Gx
         public override void pack()
         {
             // Bit buffer sized for the largest message, trimmed to totalSize below.
-            bool[] ms = new bool[Message.BUFFER_SIZE * 8];
+            bool[] bitBuffer = new bool[Message.BUFFER_SIZE * 8];
             int totalSize = 0;
             // The request body is only the item type byte, so m becomes 1.
-            Util.ConvertIntToBitArray((int)itemType, 8).CopyTo(ms, totalSize);
+            Util.ConvertIntToBitArray((int)itemType, 8).CopyTo(bitBuffer, totalSize);
             totalSize = totalSize + 8;
 
-            bool[] newMs = new bool[totalSize];
-            Array.Copy(ms, 0, newMs, 0, totalSize);
-            this.cData = Util.ConvertBitArrayToByteArray(newMs);
+            bool[] usedBits = new bool[totalSize];
+            Array.Copy(bitBuffer, 0, usedBits, 0, totalSize);
+            this.cData = Util.ConvertBitArrayToByteArray(usedBits);
             this.m = cData.Length;
         }
 
