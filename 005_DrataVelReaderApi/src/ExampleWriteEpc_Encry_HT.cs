@@ -36,8 +36,8 @@ namespace DrataVel.Reader.Api
                     Console.WriteLine("Stop error.");
                 }
 
-                string HexWirte = "4321";
-                Console.WriteLine("Write hex " + HexWirte);
+                string hexWrite = "4321";
+                Console.WriteLine("Write hex " + hexWrite);
                 Console.WriteLine("Enter any character to start wirte.");
                 Console.ReadKey();
 
@@ -51,15 +51,15 @@ namespace DrataVel.Reader.Api
                 //Word ptr地址：从哪里开始写，由用户自己设置 如果设置成0会把pc一块写入trim掉pc 起始 不是pc 从第 ptr个word开始
                 //Word PRT address: where it starts, set by the user if set to 0 will the PC into a trim of PC lead is not PC, the PTR starting from the third word
                 msgWriteEpc.Start = (ushort)1;
-                byte[] epcP0Encry = Util.ConvertHexStringToByteArray(Regex.Replace(HexWirte, @"\s", ""));
+                byte[] epcP0Encry = Util.ConvertHexStringToByteArray(Regex.Replace(hexWrite, @"\s", ""));
                 if (epcP0Encry != null)
                 {
-                    HexWirte = Util.ConvertByteArrayToHexString(DESUtils.DesEncodeECB(DESUtils.DES_ECB_DEFAULT_KEY, null, epcP0Encry));
+                    hexWrite = Util.ConvertByteArrayToHexString(DESUtils.DesEncodeECB(DESUtils.DES_ECB_DEFAULT_KEY, null, epcP0Encry));
                 }
 
-                var epcLen = HexWirte.Length / 4;
-                HexWirte = Convert.ToString((int)(UInt16)(epcLen << 11), 16).PadLeft(4, '0') + HexWirte;
-                msgWriteEpc.HexWriteData = HexWirte.Trim().PadRight((int)epcLen * 4, '0');
+                var epcLen = hexWrite.Length / 4;
+                hexWrite = Convert.ToString((int)(UInt16)(epcLen << 11), 16).PadLeft(4, '0') + hexWrite;
+                msgWriteEpc.HexWriteData = hexWrite.Trim().PadRight((int)epcLen * 4, '0');
                 //阻塞地发送当前指令，msgWriteEpc.RtCode为写入指令执行情况
                 //Blocking Send the current command，msgWriteEpc.RtCode write instruction Execution
                 clientConn.SendSynMsg(msgWriteEpc);

@@ -33,8 +33,8 @@ namespace DrataVel.Reader.Api
                     Console.WriteLine("Stop error.");
                 }
 
-                string HexWirte = "4321";
-                Console.WriteLine("Write hex " + HexWirte);
+                string hexWrite = "4321";
+                Console.WriteLine("Write hex " + hexWrite);
                 Console.WriteLine("Enter any character to start wirte.");
                 Console.ReadKey();
 
@@ -42,12 +42,12 @@ namespace DrataVel.Reader.Api
                 //Instantiated a EPC write label
                 MsgBaseWriteGJb msgWriteEpc = new MsgBaseWriteGJb();
 
-                // (HexWirte).Length / 4 表示word数（1个word等于两个字节，四个十六进制数）
-                // (HexWirte).Length / 4 representative of word Count (a word is two bytes, four hexadecimal number)
-                uint wordCount = (uint)(HexWirte).Length / 4;
+                // (hexWrite).Length / 4 表示word数（1个word等于两个字节，四个十六进制数）
+                // (hexWrite).Length / 4 representative of word Count (a word is two bytes, four hexadecimal number)
+                uint wordCount = (uint)(hexWrite).Length / 4;
                 String strEpcCount = Convert.ToString((wordCount << 8), 16).PadLeft(4, '0');
-                msgWriteEpc.HexWriteData = HexWirte = strEpcCount + HexWirte;
-                msgWriteEpc.HexWriteData = HexWirte.Trim().PadRight((int)wordCount * 4, '0');
+                msgWriteEpc.HexWriteData = hexWrite = strEpcCount + hexWrite;
+                msgWriteEpc.HexWriteData = hexWrite.Trim().PadRight((int)wordCount * 4, '0');
 
 
                 msgWriteEpc.AntennaEnable = (uint)1;
