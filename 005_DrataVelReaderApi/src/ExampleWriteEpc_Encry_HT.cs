@@ -59,7 +59,7 @@ namespace DrataVel.Reader.Api
 
                 var epcLen = hexWrite.Length / 4;
                 hexWrite = Convert.ToString((int)(UInt16)(epcLen << 11), 16).PadLeft(4, '0') + hexWrite;
-                msgWriteEpc.HexWriteData = hexWrite.Trim().PadRight((int)epcLen * 4, '0');
+                msgWriteEpc.HexWriteData = hexWrite.Trim().PadRight(epcLen * 4, '0');
                 //阻塞地发送当前指令，msgWriteEpc.RtCode为写入指令执行情况
                 //Blocking Send the current command，msgWriteEpc.RtCode write instruction Execution
                 clientConn.SendSynMsg(msgWriteEpc);
