@@ -101,7 +101,7 @@ namespace cn.dalrerio.peltalin.checkout.vo
                 return (Decimal)this.usedPromotionDiscountMoney;
             }
 
-            this.usedPromotionDiscountMoney = (Decimal)Decimal.Zero;
+            this.usedPromotionDiscountMoney = Decimal.Zero;
 
             if (!configuration.isOpenPromotionRule())
             {

@@ -23,7 +23,7 @@ namespace cn.dalrerio.peltalin.checkout.vo
                 {
                     // The total is recomputed on every read as the sum of price × quantity over
                     // products, and a null list throws.
-                    amount += (decimal)product.sellAmount;
+                    amount += product.sellAmount;
                 }
                 return amount;
             }

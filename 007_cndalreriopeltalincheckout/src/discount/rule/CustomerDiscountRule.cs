@@ -104,10 +104,10 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule
                 discountComposite.DiscountPrice = basketItemPrice - basketItem.CustomerPrice.GetValueOrDefault();
                 // The recorded rate is the member price as a percentage of the current price, e.g.
                 // member price 8 against price 10 gives 80.
-                discountComposite.Discount =NumberUtil.getRateAfterRound((decimal?)basketItem.CustomerPrice / basketItemPrice * 100);
+                discountComposite.Discount =NumberUtil.getRateAfterRound(basketItem.CustomerPrice / basketItemPrice * 100);
                 // The amount taken off is the current total minus the member price times quantity,
                 // rounded as money, e.g. 25.00 minus 8 × 3 gives 1.00.
-                discountComposite.DiscountMoney = basketItemMoney - NumberUtil.getMoneyAfterRound((decimal?)basketItem.CustomerPrice * (decimal)discountComposite.Quantity);
+                discountComposite.DiscountMoney = basketItemMoney - NumberUtil.getMoneyAfterRound(basketItem.CustomerPrice * discountComposite.Quantity);
                 discountComposite.CredentialPrice = basketItemPrice;
                 discountComposite.CredentialMoney = basketItemMoney;
             }
@@ -119,10 +119,10 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule
                 // The member rate is a percentage of the price left after earlier promotions, e.g.
                 // price 10 at rate 85 gives 8.5, rounded as a price before being multiplied by
                 // quantity.
-                var customerOriginalPrice = NumberUtil.getPriceAfterRound((decimal)originalPrice * basketItem.CustomerDiscount / 100);
+                var customerOriginalPrice = NumberUtil.getPriceAfterRound(originalPrice * basketItem.CustomerDiscount / 100);
                 // The discounted total is built from the rounded unit price, so the money taken
                 // off matches unit price times quantity instead of rounding the total separately.
-                var customerOriginalMoney = NumberUtil.getMoneyAfterRound((decimal)customerOriginalPrice * (decimal)discountComposite.Quantity);
+                var customerOriginalMoney = NumberUtil.getMoneyAfterRound(customerOriginalPrice * discountComposite.Quantity);
 
                 discountComposite.Discount = basketItem.CustomerDiscount.GetValueOrDefault();
                 discountComposite.DiscountPrice = originalPrice - customerOriginalPrice;

@@ -362,7 +362,7 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule
                     // An item-level limit further caps the uses by what is left for this product
                     // on that item. The result can be zero or negative, and the caller skips such
                     // items.
-                    currentTimes = (int)Math.Min(currentTimes, ppi.AvailableTimes - usedTimes);
+                    currentTimes = Math.Min(currentTimes, ppi.AvailableTimes - usedTimes);
                     break;
                 }
             }

@@ -49,7 +49,7 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule.promotion
 			}
 			// Ties keep the input order, which makes the sort behave as stable. This requires
 			// every compared item to be in promotions.
-			return ((int)(promotionDict[l] - promotionDict[r]));
+			return (promotionDict[l] - promotionDict[r]);
 		}
 	}
 }

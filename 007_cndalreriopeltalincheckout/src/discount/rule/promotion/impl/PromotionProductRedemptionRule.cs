@@ -276,7 +276,7 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule.promotion.impl
 			{
 				// The check matches on product only. Quantity is not checked here and is consumed
 				// later in addRedemptionDiscountComposites.
-				if (basket.ProductUid == (long)redemptionBasketItem.ProductUid)
+				if (basket.ProductUid == redemptionBasketItem.ProductUid)
 				{
 					return true;
 				}
@@ -331,7 +331,7 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule.promotion.impl
 			IList<RedemptionBasketItem> redemptionBasketItems = promotionProductRedemption.RedemptionItems;
 			foreach (BasketItem redemptionBasketItem in redemptionBasketItems)
 			{
-				if (basketItem.ProductUid == (long)redemptionBasketItem.ProductUid)
+				if (basketItem.ProductUid == redemptionBasketItem.ProductUid)
 				{
 					return true;
 				}
@@ -343,7 +343,7 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule.promotion.impl
 		{
 			PromotionProductRedemption promotionProductRedemption = (PromotionProductRedemption)promotion;
 			PromotionProductScope productScope = new PromotionProductScope(promotionProductRedemption);
-			productScope.IncludeProductUids.AddRange(promotionProductRedemption.RedemptionItems.Select(i => (long)i.ProductUid).ToList());
+			productScope.IncludeProductUids.AddRange(promotionProductRedemption.RedemptionItems.Select(i => i.ProductUid).ToList());
 			return productScope;
 		}
 
