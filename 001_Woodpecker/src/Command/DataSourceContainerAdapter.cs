@@ -39,8 +39,7 @@ namespace Woodpecker.Command
         public override T GetContainerObject<T>()
         {
             // The false argument is the same for every T, and callers cannot change it.
-            T înstance = ObjectsContainer.GetObject<T>(false);
-            return înstance;
+            return ObjectsContainer.GetObject<T>(false);
         }
 
         /// <summary>

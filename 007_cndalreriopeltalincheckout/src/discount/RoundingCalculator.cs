@@ -33,8 +33,7 @@ namespace cn.dalrerio.peltalin.checkout.discount
         public DiscountCompositeGroup initDiscountCompositeGroup(DiscountContext context)
         {
             DiscountModel discountModel = new DiscountModel(getDiscountModelType());
-            DiscountCompositeGroup discountCompositeGroup = new DiscountCompositeGroup(discountModel);
-            return discountCompositeGroup;
+            return new DiscountCompositeGroup(discountModel);
         }
 
         /// <summary>

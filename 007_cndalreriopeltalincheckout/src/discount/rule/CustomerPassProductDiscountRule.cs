@@ -31,8 +31,7 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule
         public DiscountCompositeGroup initDiscountCompositeGroup(DiscountContext context)
         {
             DiscountModel discountModel = new DiscountModel(getDiscountModelType());
-            DiscountCompositeGroup dcg = new DiscountCompositeGroup(discountModel);
-            return dcg;
+            return new DiscountCompositeGroup(discountModel);
         }
         public DiscountCompositeGroup initDiscountCompositeGroup(DiscountContext context, PassProduct passProduct)
         {

@@ -25,8 +25,7 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule {
         /// </summary>
         public DiscountCompositeGroup initDiscountCompositeGroup(DiscountContext context) {
             DiscountModel discountModel = new DiscountModel(getDiscountModelType());
-            DiscountCompositeGroup discountCompositeGroup = new DiscountCompositeGroup(discountModel);
-            return discountCompositeGroup;
+            return new DiscountCompositeGroup(discountModel);
         }
         /// <summary>
         /// <para>整单折扣和整体打折只能使用原价，因此，将已使用了促销折扣的商品过滤掉。</para>

@@ -39,10 +39,8 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule
             DiscountModel discountModel = new DiscountModel(this.getDiscountModelType());
 
             // 初始化最终结果
-            DiscountCompositeGroup discountCompositeGroup = new DiscountCompositeGroup(
+            return new DiscountCompositeGroup(
                 discountModel);
-
-            return discountCompositeGroup;
         }
 
         /// <summary>
@@ -53,9 +51,8 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule
                                                   List<BasketItem> basketItems)
         {
             DiscountCompositeGroup discountCompositeGroup = this.initDiscountCompositeGroup(context);
-            List<BasketItem> finalBasketItems = handlerContext.RuleFilter.basketItemsEnjoyDiscountModel(
+            return handlerContext.RuleFilter.basketItemsEnjoyDiscountModel(
                 basketItems, discountCompositeGroup);
-            return finalBasketItems;
         }
 
         /// <summary>

@@ -22,8 +22,7 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule
         public DiscountCompositeGroup initDiscountCompositeGroup(DiscountContext context)
         {
             DiscountModel discountModel = new DiscountModel(getDiscountModelType());
-            DiscountCompositeGroup discountCompositeGroup = new DiscountCompositeGroup(discountModel);
-            return discountCompositeGroup;
+            return new DiscountCompositeGroup(discountModel);
         }
 
         public List<BasketItem> filterBasketItems(DiscountContext context, DiscountHandlerContext handlerContext, List<BasketItem> basketItems)

@@ -19,8 +19,7 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule {
 
         public DiscountCompositeGroup initDiscountCompositeGroup(DiscountContext context) {
             DiscountModel discountModel = new DiscountModel(getDiscountModelType());
-            DiscountCompositeGroup discountCompositeGroup = new DiscountCompositeGroup(discountModel);
-            return discountCompositeGroup;
+            return new DiscountCompositeGroup(discountModel);
         }
 
 

@@ -26,8 +26,7 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule.point
 		public virtual DiscountCompositeGroup initDiscountCompositeGroup(DiscountContext context)
 		{
 			DiscountModel discountModel = new DiscountModel(getDiscountModelType());
-			DiscountCompositeGroup discountCompositeGroup = new DiscountCompositeGroup(discountModel);
-			return discountCompositeGroup;
+			return new DiscountCompositeGroup(discountModel);
 		}
 
 		public virtual List<BasketItem> filterBasketItems(DiscountContext context, DiscountHandlerContext handlerContext, List<BasketItem> basketItems)

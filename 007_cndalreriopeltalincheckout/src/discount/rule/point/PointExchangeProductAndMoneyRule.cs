@@ -27,17 +27,14 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule.point
             DiscountModel discountModel = new DiscountModel(this.getDiscountModelType());
 
             // 初始化最终结果
-            DiscountCompositeGroup discountCompositeGroup = new DiscountCompositeGroup(
+            return new DiscountCompositeGroup(
                 discountModel);
-            return discountCompositeGroup;
         }
 
         public List<BasketItem> filterBasketItems(DiscountContext context, DiscountHandlerContext handlerContext, List<BasketItem> basketItems)
         {
             DiscountCompositeGroup discountCompositeGroup = this.initDiscountCompositeGroup(context);
-            List<BasketItem> finalBasketItems = handlerContext.RuleFilter.basketItemsEnjoyDiscountModel(basketItems, discountCompositeGroup);
-
-            return finalBasketItems;
+            return handlerContext.RuleFilter.basketItemsEnjoyDiscountModel(basketItems, discountCompositeGroup);
         }
 
         public bool calculate(DiscountContext context, DiscountResult result)

@@ -32,8 +32,7 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule.point
 		public DiscountCompositeGroup initDiscountCompositeGroup(DiscountContext context)
 		{
 			DiscountModel discountModel = new DiscountModel(this.getDiscountModelType());
-			DiscountCompositeGroup discountCompositeGroup = new DiscountCompositeGroup(discountModel);
-			return discountCompositeGroup;
+			return new DiscountCompositeGroup(discountModel);
 		}
 
 

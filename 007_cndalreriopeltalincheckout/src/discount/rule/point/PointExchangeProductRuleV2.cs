@@ -43,8 +43,7 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule.point
 		public DiscountCompositeGroup initDiscountCompositeGroup(DiscountContext context)
 		{
 			DiscountModel discountModel = new DiscountModel(getDiscountModelType());
-			DiscountCompositeGroup compositeGroup = new DiscountCompositeGroup(discountModel);
-			return compositeGroup;
+			return new DiscountCompositeGroup(discountModel);
 		}
 
 		public List<BasketItem> filterBasketItems(DiscountContext context, DiscountHandlerContext handlerContext, List<BasketItem> basketItems)

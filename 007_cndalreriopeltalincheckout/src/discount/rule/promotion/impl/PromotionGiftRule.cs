@@ -1379,8 +1379,7 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule.promotion.impl
             }
             else
             {
-                BasketItem newBasketItem = basketItem.splitByQuantity(quantity, false);
-                return newBasketItem;
+                return basketItem.splitByQuantity(quantity, false);
             }
         }
 

@@ -41,8 +41,7 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule.promotion.impl
 		public override DiscountCompositeGroup initDiscountCompositeGroup(DiscountContext context, PromotionRuleConfiguration promotion, bool clonePromotion = false)
 		{
 			DiscountModel discountModel = new DiscountModel(getDiscountModelType(), clonePromotion ? promotion.Clone<PromotionProductRedemption>() : promotion);
-			DiscountCompositeGroup discountCompositeGroup = new DiscountCompositeGroup(discountModel);
-			return discountCompositeGroup;
+			return new DiscountCompositeGroup(discountModel);
 		}
 
 		/// <summary>

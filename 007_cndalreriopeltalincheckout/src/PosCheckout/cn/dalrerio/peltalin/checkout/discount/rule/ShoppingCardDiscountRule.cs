@@ -23,8 +23,7 @@ namespace PosCheckout.cn.dalrerio.peltalin.checkout.discount.rule
         public DiscountCompositeGroup initDiscountCompositeGroup(DiscountContext context)
         {
             DiscountModel discountModel = new DiscountModel(getDiscountModelType());
-            DiscountCompositeGroup discountCompositeGroup = new DiscountCompositeGroup(discountModel);
-            return discountCompositeGroup;
+            return new DiscountCompositeGroup(discountModel);
         }
         public DiscountCompositeGroup initDiscountCompositeGroup(DiscountContext context, ShoppingCardRule shoppingCardRule)
         {
