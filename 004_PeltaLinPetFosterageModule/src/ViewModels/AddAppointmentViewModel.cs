@@ -1749,8 +1749,7 @@ namespace PeltaLin.PetFosterageModule.ViewModels
             {
                 products = new List<Product>();
             }
-            List<Product> productList = products;
-            var appointmentProducts = new AppointmentSearchProductViewModel(null, false, null, CurrentSaleProducts?.ToList(), productList, false);
+            var appointmentProducts = new AppointmentSearchProductViewModel(null, false, null, CurrentSaleProducts?.ToList(), products, false);
             var form = new AppointmentSearchProductPage(appointmentProducts);
             // 光效模式时打开二级窗口
             if (searchProductNavigation == null || searchProductNavigation.IsWindowClosed())

@@ -293,8 +293,7 @@ namespace cn.dalrerio.peltalin.checkout.domain
 			}
 			set
 			{
-				var basketSelectionAndCount = value;
-				this.basketSelectionAndCount = basketSelectionAndCount;
+				this.basketSelectionAndCount = value;
 			}
 		}
 
@@ -306,8 +305,7 @@ namespace cn.dalrerio.peltalin.checkout.domain
 			}
 			set
 			{
-				var giftSelectionAndCount = value;
-				this.giftSelectionAndCount = giftSelectionAndCount;
+				this.giftSelectionAndCount = value;
 			}
 		}
 
