@@ -34,7 +34,7 @@ namespace CheckoutExample
                 Console.WriteLine("  {0,-8} {1,6:0.00} x {2}", item.Name, item.SellPrice, item.Quantity);
             }
 
-            // Job 2: the offers that apply.
+            // The offers that apply.
             ExpectedMatchingRule offers = DiscountSelector.Instance.getEnableDiscountRules(context);
             Console.WriteLine("Offers:");
             foreach (ExpectedMatchingRuleItem offer in offers.ExpectedRuleItems)
@@ -42,7 +42,7 @@ namespace CheckoutExample
                 Console.WriteLine("  {0,-30} {1,-28} selected={2} discount={3:0.00}", offer.RuleName, offer.DiscountType, offer.Selected, offer.DiscountMoney);
             }
 
-            // Job 2: the cashier switches the gift off and on again, then the combinations.
+            // The cashier switches the gift off and on again, then the combinations.
             ExpectedMatchingRuleItem gift = offers.matchRuleItem(DiscountModelType.PROMOTION_GIFT, 12);
             foreach (bool selected in new[] { false, true })
             {
@@ -68,7 +68,7 @@ namespace CheckoutExample
             DiscountSelector.Instance.exchangeDiscountRules(context);
             Console.WriteLine("With the back office's point exchange: total {0:0.00}", context.ExpectedRule.TotalAmount);
 
-            // Job 1: the discount.
+            // The discount.
             context = NewContext();
             DiscountResult result = Calculate(context);
             Console.WriteLine("Lines:");
@@ -83,21 +83,21 @@ namespace CheckoutExample
                 result.TotalAmount, result.TotalAmountWithoutRounding, result.Rounding, result.ServiceFee);
             Console.WriteLine("Punch coupon: {0}", result.PunchCoupon == null ? "none" : result.PunchCoupon.PromotionCoupon.Name + ", code " + result.PunchCoupon.Code);
 
-            // Job 3: offers still claimable, on the basket alone and after the discount above.
+            // Offers still claimable, on the basket alone and after the discount above.
             foreach (PromotionMatch match in PromotionMatchCalculator.Instance.calculate(NewContext(), null))
             {
                 Console.WriteLine("Claimable: {0} (shown: {1})", match.GetTitle(), match.IsDisplay());
             }
             Console.WriteLine("Claimable after the discount: {0}", PromotionMatchCalculator.Instance.calculate(context, result).Count);
 
-            // Job 4: points earned.
+            // Points earned.
             Console.WriteLine("Points earned: {0:0.##}", new CustomerPointCalculator(context, result).calculatePoint());
             DiscountContext pointContext = NewContext();
             pointContext.ApplyCustomerPoint = true;
             CustomerPointUseResult use = CustomerPointExchangeCalculator.Instance.getCustomerPointUseResult(DiscountModelType.CUSTOMER_POINT_EXCHANGE_MONEY, pointContext);
             Console.WriteLine("Points usable: {0:0.##} pay {1:0.00}", use.UsePoint, use.DeductMoney);
 
-            // Job 5: the client stops a running calculation of its session.
+            // The client stops a running calculation of its session.
             DiscountContext stopped = NewContext();
             stopped.SessionId = 77;
             DiscountController.Instance.AddContext(stopped);
@@ -113,7 +113,7 @@ namespace CheckoutExample
             }
             DiscountController.Instance.RemoveContext(stopped);
 
-            // Job 6: the amounts each rule used.
+            // The amounts each rule used.
             foreach (DiscountConfiguration configuration in result.getPromotionRuleConfigurationCount().Where(c => c.getUsedDiscountMoney(null) != 0))
             {
                 Console.WriteLine("Used by {0,-30} {1,6:0.00} ({2} times)", configuration.Configuration.PromotionRule.Name ?? configuration.DiscountModelType.ToString(),

@@ -75,7 +75,7 @@ namespace PeltaLin.Tests.Checkout
             return item;
         }
 
-        /// <summary>Job 1 as the client runs it.</summary>
+        /// <summary>The discount calculation as the client runs it.</summary>
         public static DiscountResult Calculate(DiscountContext context)
         {
             AttachCalculator.Instance.attachBeforeCalculate(context);

@@ -43,7 +43,7 @@ namespace PeltaLin.Tests.Checkout
         }
 
         [Fact]
-        public void Job1_DiscountsTotalsAndRounding()
+        public void DiscountsTotalsAndRounding()
         {
             DiscountResult result = Calculate(Basket());
 
@@ -56,7 +56,7 @@ namespace PeltaLin.Tests.Checkout
         }
 
         [Fact]
-        public void Job1_PunchCouponForASaleOverItsMinimum()
+        public void PunchCouponForASaleOverItsMinimum()
         {
             db.Rule(96, "PromotionProductDiscount", "next tea half price", "promotionCouponUid=901");
             db.Execute("insert into promotioncoupon (uid, enable, name, startDate, endDate, printable, printingRequireAmount, requiredAmount, codeLength) values (901, 1, 'next tea half price', '2026-01-01', '2027-01-01', 1, 1, 50, 8);");
@@ -69,7 +69,7 @@ namespace PeltaLin.Tests.Checkout
         }
 
         [Fact]
-        public void Job2_OffersSwitchedOffAndCombined()
+        public void OffersSwitchedOffAndCombined()
         {
             DiscountContext context = Basket();
             ExpectedMatchingRule offers = DiscountSelector.Instance.getEnableDiscountRules(context);
@@ -105,7 +105,7 @@ namespace PeltaLin.Tests.Checkout
         }
 
         [Fact]
-        public void Job2_ExchangeAppliesTheBackOfficesPoints()
+        public void ExchangeAppliesTheBackOfficesPoints()
         {
             DiscountContext context = Basket();
             context.ApplyCustomerPoint = true;
@@ -117,7 +117,7 @@ namespace PeltaLin.Tests.Checkout
         }
 
         [Fact]
-        public void Job3_GiftStillClaimable()
+        public void GiftStillClaimable()
         {
             DiscountContext context = Context(Item(2, 10.00m, 2));
             var matches = PromotionMatchCalculator.Instance.calculate(context, null);
@@ -126,7 +126,7 @@ namespace PeltaLin.Tests.Checkout
         }
 
         [Fact]
-        public void Job4_PointsEarnedAndUsable()
+        public void PointsEarnedAndUsable()
         {
             DiscountContext context = Basket();
             DiscountResult result = Calculate(context);
@@ -140,7 +140,7 @@ namespace PeltaLin.Tests.Checkout
         }
 
         [Fact]
-        public void Job5_StoppedBySessionId()
+        public void StoppedBySessionId()
         {
             DiscountContext context = Basket();
             context.SessionId = 77;
@@ -150,7 +150,7 @@ namespace PeltaLin.Tests.Checkout
         }
 
         [Fact]
-        public void Job6_AmountsUsedPerRule()
+        public void AmountsUsedPerRule()
         {
             DiscountContext context = Basket();
             DiscountResult result = Calculate(context);
@@ -163,7 +163,7 @@ namespace PeltaLin.Tests.Checkout
         }
 
         [Fact]
-        public void Job6_AmountsUsedPerCoupon()
+        public void AmountsUsedPerCoupon()
         {
             db.Rule(95, "PromotionProductDiscount", "tea coupon", "promotionCouponUid=900");
             db.Execute("insert into promotioncoupon (uid, enable, name, startDate, endDate) values (900, 1, 'tea coupon', '2026-01-01', '2027-01-01');" +

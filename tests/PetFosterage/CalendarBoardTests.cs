@@ -7,7 +7,7 @@ using static PeltaLin.Tests.PetFosterage.PetFosterageFixture;
 
 namespace PeltaLin.Tests.PetFosterage
 {
-    /// <summary>Job 1: the calendar board, rooms by day from the server's stays (sample rooms: 猫房 C1 C2, 狗房 D1 D2 D3).</summary>
+    /// <summary>The calendar board, rooms by day from the server's stays (sample rooms: 猫房 C1 C2, 狗房 D1 D2 D3).</summary>
     [Collection("pos client services")]
     public class CalendarBoardTests
     {

@@ -12,7 +12,7 @@ using static PeltaLin.Tests.PetFosterage.PetFosterageFixture;
 
 namespace PeltaLin.Tests.PetFosterage
 {
-    /// <summary>Job 6: the printed texts (the printer-type window is WPF; the texts it prints are built without it).</summary>
+    /// <summary>The printed texts (the printer-type window is WPF; the texts it prints are built without it).</summary>
     [Collection("pos client services")]
     public class PrintTests : IDisposable
     {

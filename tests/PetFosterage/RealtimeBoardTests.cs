@@ -11,7 +11,7 @@ using static PeltaLin.Tests.PetFosterage.PetFosterageFixture;
 
 namespace PeltaLin.Tests.PetFosterage
 {
-    /// <summary>Job 2: the realtime board, through the PeltaLin API stand-in (counts and open stays per area)
+    /// <summary>The realtime board, through the PeltaLin API stand-in (counts and open stays per area)
     /// and the appointment service (search).</summary>
     [Collection("pos client services")]
     public class RealtimeBoardTests

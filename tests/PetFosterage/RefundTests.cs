@@ -10,7 +10,7 @@ using static PeltaLin.Tests.PetFosterage.PetFosterageFixture;
 
 namespace PeltaLin.Tests.PetFosterage
 {
-    /// <summary>Job 4: voiding a stay through the client's PetFosterageModuleEvent, which the module handles
+    /// <summary>Voiding a stay through the client's PetFosterageModuleEvent, which the module handles
     /// (coupons, third-party refunds through the client's refund event, server and local delete).</summary>
     [Collection("pos client services")]
     public class RefundTests : IDisposable

@@ -20,7 +20,7 @@ using static PeltaLin.Tests.PetFosterage.PetFosterageFixture;
 
 namespace PeltaLin.Tests.PetFosterage
 {
-    /// <summary>Jobs 3 and 5: a stay as the module's opener sets it up from a board, its checks before saving, the
+    /// <summary>A stay as the module's opener sets it up from a board, its checks before saving, the
     /// deposit at the client's cashier. (The page's commands also touch the WPF window, which Mono lacks, so the
     /// checks they run are called directly.)</summary>
     [Collection("pos client services")]
