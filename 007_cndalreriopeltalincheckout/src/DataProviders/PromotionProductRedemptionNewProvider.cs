@@ -16,32 +16,32 @@ namespace DataProviders
 		/// </summary>
 		internal static IList<PromotionProductRedemptionGroup> QueryPromotionProductRedemptionGroups(int? userId, DateTime? now, long? promotionCouponUid)
 		{
-			List<SQLiteParameter> list = new List<SQLiteParameter>();
-			string text = "select ppr.requireType,ppr.requireTotalAmount, ppr.redemptionPrice, ppr.promotionRuleUid, ppr.uid, ppr.promotionProductSelectionRuleUid, ppr.limitTimes, ppr.isWholeMulti, ppr.limitSameProduct ";
-			text += PromotionCommonProvider.getPromotionQueryField();
-			text += "from promotionrule pr inner join promotionproductredemptiongroup ppr on pr.uid = ppr.promotionRuleUid ";
-			text += "where pr.type in ('PromotionProductRedemption') and pr.`enable` = 1 ";
+			List<SQLiteParameter> parameters = new List<SQLiteParameter>();
+			string sql = "select ppr.requireType,ppr.requireTotalAmount, ppr.redemptionPrice, ppr.promotionRuleUid, ppr.uid, ppr.promotionProductSelectionRuleUid, ppr.limitTimes, ppr.isWholeMulti, ppr.limitSameProduct ";
+			sql += PromotionCommonProvider.getPromotionQueryField();
+			sql += "from promotionrule pr inner join promotionproductredemptiongroup ppr on pr.uid = ppr.promotionRuleUid ";
+			sql += "where pr.type in ('PromotionProductRedemption') and pr.`enable` = 1 ";
 			if (now != null)
 			{
 				// Only the date part of the start is compared, so a rule starting later today
 				// already matches. The end keeps its time and is compared as text against the
 				// parameter.
-				text += "and date(pr.startDatetime) <= @NowDate and pr.endDatetime >= @NowDate ";
-				list.Add(new SQLiteParameter("@NowDate", now.Value.ToString("yyyy-MM-dd HH:mm:ss.f")));
+				sql += "and date(pr.startDatetime) <= @NowDate and pr.endDatetime >= @NowDate ";
+				parameters.Add(new SQLiteParameter("@NowDate", now.Value.ToString("yyyy-MM-dd HH:mm:ss.f")));
 			}
 			if (promotionCouponUid != null)
 			{
-				text += "and pr.promotionCouponUid = @PromotionCouponUid ";
-				list.Add(new SQLiteParameter("@PromotionCouponUid", promotionCouponUid));
+				sql += "and pr.promotionCouponUid = @PromotionCouponUid ";
+				parameters.Add(new SQLiteParameter("@PromotionCouponUid", promotionCouponUid));
 			}
 			// Callers see the group with the largest required amount first, so a cart meeting
 			// several thresholds meets the biggest one first.
-			text += "order by ppr.requireTotalAmount desc,pr.uid asc ";
-			IList<PromotionProductRedemptionGroup> list2 = PromotionProductRedemptionNewProvider.LoadPromotionProductRedemptionGroups(text, list, userId);
+			sql += "order by ppr.requireTotalAmount desc,pr.uid asc ";
+			IList<PromotionProductRedemptionGroup> groups = PromotionProductRedemptionNewProvider.LoadPromotionProductRedemptionGroups(sql, parameters, userId);
 			// This second query needs the group uids, so it can only run after the groups are
 			// loaded.
-			PromotionProductRedemptionNewProvider.initPromotionProductRedemption(userId, list2);
-			return list2;
+			PromotionProductRedemptionNewProvider.initPromotionProductRedemption(userId, groups);
+			return groups;
 		}
 
 		/// <summary>
@@ -113,29 +113,29 @@ namespace DataProviders
 			{
 				return;
 			}
-			string text = "select pn.promotionProductRedemptionGroupUid, pn.uid,pn.productUid, pop.optionQuantity as packageOptionQuantity, pop.uid as packageUid ";
-			text += "from promotionproductredemptionnew pn left join promotionoptionpackage pop on pn.promotionOptionPackageUid = pop.uid ";
-			text += "where pn.promotionProductRedemptionGroupUid in (";
+			string sql = "select pn.promotionProductRedemptionGroupUid, pn.uid,pn.productUid, pop.optionQuantity as packageOptionQuantity, pop.uid as packageUid ";
+			sql += "from promotionproductredemptionnew pn left join promotionoptionpackage pop on pn.promotionOptionPackageUid = pop.uid ";
+			sql += "where pn.promotionProductRedemptionGroupUid in (";
 			foreach (PromotionProductRedemptionGroup promotionProductRedemptionGroup in groups)
 			{
 				// The uids are numbers written straight into the SQL. Each one is followed by a
 				// comma, and the last comma is trimmed below, e.g. 5,9, becomes 5,9.
-				text = text + promotionProductRedemptionGroup.Uid + ",";
+				sql = sql + promotionProductRedemptionGroup.Uid + ",";
 			}
-			text = text.Substring(0, text.Length - 1);
-			text += ")";
-			Dictionary<long, List<PromotionOptionPackage>> dictionary = PromotionProductRedemptionNewProvider.LoadPromotionProductRedemptionDetails(text, new List<SQLiteParameter>(), userId);
+			sql = sql.Substring(0, sql.Length - 1);
+			sql += ")";
+			Dictionary<long, List<PromotionOptionPackage>> packagesByGroupUid = PromotionProductRedemptionNewProvider.LoadPromotionProductRedemptionDetails(sql, new List<SQLiteParameter>(), userId);
 			// No details for any group means nothing to attach.
-			if (dictionary.Count <= 0)
+			if (packagesByGroupUid.Count <= 0)
 			{
 				return;
 			}
-			foreach (PromotionProductRedemptionGroup promotionProductRedemptionGroup2 in groups)
+			foreach (PromotionProductRedemptionGroup promotionProductRedemptionGroup in groups)
 			{
 				List<PromotionOptionPackage> promotionOptionPackages;
-				if (dictionary.TryGetValue(promotionProductRedemptionGroup2.Uid, out promotionOptionPackages))
+				if (packagesByGroupUid.TryGetValue(promotionProductRedemptionGroup.Uid, out promotionOptionPackages))
 				{
-					promotionProductRedemptionGroup2.PromotionOptionPackages = promotionOptionPackages;
+					promotionProductRedemptionGroup.PromotionOptionPackages = promotionOptionPackages;
 				}
 			}
 		}
@@ -146,10 +146,10 @@ namespace DataProviders
 		/// </summary>
 		private static Dictionary<long, List<PromotionOptionPackage>> LoadPromotionProductRedemptionDetails(string sqlSafe, List<SQLiteParameter> param, int? userId)
 		{
-			Dictionary<long, List<PromotionOptionPackage>> dictionary = new Dictionary<long, List<PromotionOptionPackage>>();
+			Dictionary<long, List<PromotionOptionPackage>> packagesByGroupUid = new Dictionary<long, List<PromotionOptionPackage>>();
 			// Packages with a positive uid are shared across rows, so several products can join
 			// one package.
-			Dictionary<long, PromotionOptionPackage> dictionary2 = new Dictionary<long, PromotionOptionPackage>();
+			Dictionary<long, PromotionOptionPackage> packagesByUid = new Dictionary<long, PromotionOptionPackage>();
 			try
 			{
 				using (DBThreadDataReader reader = DBHelper.GetReader(sqlSafe, param.ToArray()))
@@ -158,56 +158,56 @@ namespace DataProviders
 					{
 						// A missing or non-positive package uid becomes 0, which marks a package
 						// with no stored record.
-						long num = 0L;
+						long packageUid = 0L;
 						if (DBNull.Value != reader["packageUid"])
 						{
-							num = Convert.ToInt64(reader["packageUid"]);
+							packageUid = Convert.ToInt64(reader["packageUid"]);
 						}
-						PromotionOptionPackage item;
-						if (num > 0L)
+						PromotionOptionPackage package;
+						if (packageUid > 0L)
 						{
 							// Only the first row of a package sets its quantity and group. A later
 							// row with the same package uid under another group is still added to
 							// the first package.
-							if (!dictionary2.TryGetValue(num, out item))
+							if (!packagesByUid.TryGetValue(packageUid, out package))
 							{
-								item = new PromotionOptionPackage();
-								item.Uid = num;
+								package = new PromotionOptionPackage();
+								package.Uid = packageUid;
 								if (DBNull.Value != reader["packageOptionQuantity"])
 								{
-									item.OptionQuantity = new decimal?(Convert.ToDecimal(reader["packageOptionQuantity"]));
+									package.OptionQuantity = new decimal?(Convert.ToDecimal(reader["packageOptionQuantity"]));
 								}
-								dictionary2[num] = item;
-								long key = Convert.ToInt64(reader["promotionProductRedemptionGroupUid"]);
-								List<PromotionOptionPackage> list;
-								if (!dictionary.TryGetValue(key, out list))
+								packagesByUid[packageUid] = package;
+								long groupUid = Convert.ToInt64(reader["promotionProductRedemptionGroupUid"]);
+								List<PromotionOptionPackage> groupPackages;
+								if (!packagesByGroupUid.TryGetValue(groupUid, out groupPackages))
 								{
-									list = new List<PromotionOptionPackage>();
-									dictionary[key] = list;
+									groupPackages = new List<PromotionOptionPackage>();
+									packagesByGroupUid[groupUid] = groupPackages;
 								}
-								list.Add(item);
+								groupPackages.Add(package);
 							}
 						}
 						else
 						{
 							// With no package, each row gets its own package of quantity 1
 							// containing just that product.
-							item = new PromotionOptionPackage();
-							item.Uid = num;
-							item.OptionQuantity = new decimal?(decimal.One);
-							long key2 = Convert.ToInt64(reader["promotionProductRedemptionGroupUid"]);
-							List<PromotionOptionPackage> list2;
-							if (!dictionary.TryGetValue(key2, out list2))
+							package = new PromotionOptionPackage();
+							package.Uid = packageUid;
+							package.OptionQuantity = new decimal?(decimal.One);
+							long groupUid = Convert.ToInt64(reader["promotionProductRedemptionGroupUid"]);
+							List<PromotionOptionPackage> groupPackages;
+							if (!packagesByGroupUid.TryGetValue(groupUid, out groupPackages))
 							{
-								list2 = new List<PromotionOptionPackage>();
-								dictionary[key2] = list2;
+								groupPackages = new List<PromotionOptionPackage>();
+								packagesByGroupUid[groupUid] = groupPackages;
 							}
-							list2.Add(item);
+							groupPackages.Add(package);
 						}
 						// Every row adds one product redemption to the package found or made
 						// above.
 						PromotionProductRedemptionNew promotionProductRedemptionNew = new PromotionProductRedemptionNew();
-						promotionProductRedemptionNew.PromotionOptionPackageUid = num;
+						promotionProductRedemptionNew.PromotionOptionPackageUid = packageUid;
 						if (DBNull.Value != reader["uid"])
 						{
 							promotionProductRedemptionNew.Uid = Convert.ToInt64(reader["uid"]);
@@ -216,7 +216,7 @@ namespace DataProviders
 						{
 							promotionProductRedemptionNew.ProductUid = Convert.ToInt64(reader["productUid"]);
 						}
-						item.PromotionProductRedemptions.Add(promotionProductRedemptionNew);
+						package.PromotionProductRedemptions.Add(promotionProductRedemptionNew);
 					}
 				}
 			}
@@ -225,7 +225,7 @@ namespace DataProviders
 				LoggerFactory.GetLogger().ErrorAsync("查询满额返现时出错" + ex.Message);
 				throw ex;
 			}
-			return dictionary;
+			return packagesByGroupUid;
 		}
 	}
 }

@@ -15,24 +15,24 @@ namespace DataProviders
 		/// </summary>
 		internal static IList<PromotionProductRedemption> QueryPromotionProductRedemption(int? userId, DateTime? now, long? promotionCouponUid)
 		{
-			List<SQLiteParameter> list = new List<SQLiteParameter>();
-			string text = "select ppr.requireTotalAmount, ppr.redemptionProductsAndCount, ppr.redemptionPrice, ppr.promotionRuleUid ";
-			text += PromotionCommonProvider.getPromotionQueryField();
-			text += "from promotionrule pr inner join promotionproductredemption ppr on ppr.promotionRuleUid = pr.uid ";
+			List<SQLiteParameter> parameters = new List<SQLiteParameter>();
+			string sql = "select ppr.requireTotalAmount, ppr.redemptionProductsAndCount, ppr.redemptionPrice, ppr.promotionRuleUid ";
+			sql += PromotionCommonProvider.getPromotionQueryField();
+			sql += "from promotionrule pr inner join promotionproductredemption ppr on ppr.promotionRuleUid = pr.uid ";
 			// Unlike the other queries, enable is not quoted here.
-			text += "where pr.type in ('PromotionProductRedemption') and pr.enable = 1 ";
+			sql += "where pr.type in ('PromotionProductRedemption') and pr.enable = 1 ";
 			if (now != null)
 			{
-				text += "and date(pr.startDatetime) <= @NowDate and pr.endDatetime >= @NowDate ";
-				list.Add(new SQLiteParameter("@NowDate", now.Value.ToString("yyyy-MM-dd HH:mm:ss.f")));
+				sql += "and date(pr.startDatetime) <= @NowDate and pr.endDatetime >= @NowDate ";
+				parameters.Add(new SQLiteParameter("@NowDate", now.Value.ToString("yyyy-MM-dd HH:mm:ss.f")));
 			}
 			if (promotionCouponUid != null)
 			{
-				text += "and pr.promotionCouponUid = @PromotionCouponUid ";
-				list.Add(new SQLiteParameter("@PromotionCouponUid", promotionCouponUid));
+				sql += "and pr.promotionCouponUid = @PromotionCouponUid ";
+				parameters.Add(new SQLiteParameter("@PromotionCouponUid", promotionCouponUid));
 			}
-			text += "order by ppr.requireTotalAmount desc,pr.uid asc ";
-			return PromotionProductRedemptionProvider.LoadPromotionProductRedemption(text, list);
+			sql += "order by ppr.requireTotalAmount desc,pr.uid asc ";
+			return PromotionProductRedemptionProvider.LoadPromotionProductRedemption(sql, parameters);
 		}
 
 		/// <summary>

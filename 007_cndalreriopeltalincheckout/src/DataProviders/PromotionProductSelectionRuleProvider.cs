@@ -16,27 +16,27 @@ namespace DataProviders
 		/// </summary>
 		public static List<PromotionProductSelectionRule> getPromotionProductSelectionRules(List<long> selectionRuleUids)
 		{
-			string text = "select r.uid, r.isIncludeAll, ri.uid as iuid, ri.entityType, ri.entityKey, ri.includeType, ri.`group` ";
-			text += "from PromotionProductSelectionRule r left join PromotionProductSelectionRuleItem ri on r.uid = ri.productSelectionRuleUid ";
+			string sql = "select r.uid, r.isIncludeAll, ri.uid as iuid, ri.entityType, ri.entityKey, ri.includeType, ri.`group` ";
+			sql += "from PromotionProductSelectionRule r left join PromotionProductSelectionRuleItem ri on r.uid = ri.productSelectionRuleUid ";
 			// The uids are joined into the SQL directly. An empty list gives "IN()".
-			text += string.Format("where r.uid IN({0}) ", string.Join<long>(",", selectionRuleUids));
+			sql += string.Format("where r.uid IN({0}) ", string.Join<long>(",", selectionRuleUids));
 			List<PromotionProductSelectRule> ruleList = new List<PromotionProductSelectRule>();
 			Dictionary<long, PromotionProductSelectRule> ruleDict = new Dictionary<long, PromotionProductSelectRule>();
 			// The left join returns one row per item, or one row with null item columns when a
 			// rule has no items. The rule is built once, and every row adds its item.
 			DBHelper.GetEntities<PromotionProductSelectRule>((DataRow row) => {
-				long value = row.GetValue("uid", 0L, null, null);
+				long ruleUid = row.GetValue("uid", 0L, null, null);
 				PromotionProductSelectRule promotionProductSelectRule = null;
-				if (!ruleDict.TryGetValue(value, out promotionProductSelectRule))
+				if (!ruleDict.TryGetValue(ruleUid, out promotionProductSelectRule))
 				{
 					promotionProductSelectRule = new PromotionProductSelectRule();
 					PromotionProductSelectionRuleProvider.setRule(promotionProductSelectRule, row);
-					ruleDict[value] = promotionProductSelectRule;
+					ruleDict[ruleUid] = promotionProductSelectRule;
 					ruleList.Add(promotionProductSelectRule);
 				}
 				PromotionProductSelectionRuleProvider.setRuleItem(promotionProductSelectRule, row);
 				return promotionProductSelectRule;
-			}, text, new SQLiteParameter[0]);
+			}, sql, new SQLiteParameter[0]);
 			return (from i in ruleList
 			select PromotionProductSelectionRuleProvider.parseRule(i)).ToList<PromotionProductSelectionRule>();
 		}
@@ -47,21 +47,20 @@ namespace DataProviders
 		public static PromotionProductSelectionRule getPromotionProductSelectionRule(long? promotionProductSelectionRuleUid)
 		{
 			PromotionProductSelectRule rule = new PromotionProductSelectRule();
-			long? num = promotionProductSelectionRuleUid;
-			if (num == null || num.GetValueOrDefault() == 0L)
+			if (promotionProductSelectionRuleUid == null || promotionProductSelectionRuleUid.GetValueOrDefault() == 0L)
 			{
 				return PromotionProductSelectionRuleProvider.parseRule(rule);
 			}
-			string text = "select r.uid, r.isIncludeAll, ri.uid as iuid, ri.entityType, ri.entityKey, ri.includeType, ri.`group` ";
-			text += "from PromotionProductSelectionRule r left join PromotionProductSelectionRuleItem ri on r.uid = ri.productSelectionRuleUid ";
+			string sql = "select r.uid, r.isIncludeAll, ri.uid as iuid, ri.entityType, ri.entityKey, ri.includeType, ri.`group` ";
+			sql += "from PromotionProductSelectionRule r left join PromotionProductSelectionRuleItem ri on r.uid = ri.productSelectionRuleUid ";
 			// An unknown uid returns no rows, so the rule keeps uid 0 and also parses as
 			// history/include-all.
-			text = text + "where r.uid = " + promotionProductSelectionRuleUid.Value;
+			sql = sql + "where r.uid = " + promotionProductSelectionRuleUid.Value;
 			DBHelper.GetEntities<PromotionProductSelectRule>((DataRow row) => {
 				PromotionProductSelectionRuleProvider.setRule(rule, row);
 				PromotionProductSelectionRuleProvider.setRuleItem(rule, row);
 				return rule;
-			}, text, new SQLiteParameter[0]);
+			}, sql, new SQLiteParameter[0]);
 			return PromotionProductSelectionRuleProvider.parseRule(rule);
 		}
 

@@ -15,30 +15,30 @@ namespace DataProviders
 		/// </summary>
 		internal static IList<PromotionProductDiscountGroup> QueryPromotionProudctDiscount(int? userId, DateTime? now, long? promotionCouponUid)
 		{
-			List<SQLiteParameter> list = new List<SQLiteParameter>();
-			string text = "select ppd.productUid, ppd.discount, ppd.discountPrice, ppd.discountType, ppd.promotionRuleUid, ppd.promotionProductSelectionRuleUid, ppd.requireAmount,ppd.requireAmountCalcType,ppd.requireAmountSelectionRuleUid,ppd.categoryUid ";
-			text += PromotionCommonProvider.getPromotionQueryField();
-			text += "from promotionrule pr inner join promotionproductdiscount ppd on ppd.promotionRuleUid = pr.uid ";
-			text += "where pr.type in ('PromotionProductDiscount', 'PrivilegeCardDiscount') and pr.`enable` = 1 ";
+			List<SQLiteParameter> parameters = new List<SQLiteParameter>();
+			string sql = "select ppd.productUid, ppd.discount, ppd.discountPrice, ppd.discountType, ppd.promotionRuleUid, ppd.promotionProductSelectionRuleUid, ppd.requireAmount,ppd.requireAmountCalcType,ppd.requireAmountSelectionRuleUid,ppd.categoryUid ";
+			sql += PromotionCommonProvider.getPromotionQueryField();
+			sql += "from promotionrule pr inner join promotionproductdiscount ppd on ppd.promotionRuleUid = pr.uid ";
+			sql += "where pr.type in ('PromotionProductDiscount', 'PrivilegeCardDiscount') and pr.`enable` = 1 ";
 			if (now != null)
 			{
-				text += "and date(pr.startDatetime) <= @NowDate and pr.endDatetime >= @NowDate ";
-				list.Add(new SQLiteParameter("@NowDate", now.Value.ToString("yyyy-MM-dd HH:mm:ss.f")));
+				sql += "and date(pr.startDatetime) <= @NowDate and pr.endDatetime >= @NowDate ";
+				parameters.Add(new SQLiteParameter("@NowDate", now.Value.ToString("yyyy-MM-dd HH:mm:ss.f")));
 			}
 			if (promotionCouponUid != null)
 			{
-				text += "and pr.promotionCouponUid = @PromotionCouponUid ";
-				list.Add(new SQLiteParameter("@PromotionCouponUid", promotionCouponUid));
+				sql += "and pr.promotionCouponUid = @PromotionCouponUid ";
+				parameters.Add(new SQLiteParameter("@PromotionCouponUid", promotionCouponUid));
 			}
 			// Order is by discount value, highest first. Groups keep the order of their first row,
 			// so a group's place depends on its highest-discount row.
-			text += "order by ppd.discount desc,pr.uid asc ";
-			return PromotionProudctDiscountProvider.LoadPromotionProudctDiscounts(text, list);
+			sql += "order by ppd.discount desc,pr.uid asc ";
+			return PromotionProudctDiscountProvider.LoadPromotionProudctDiscounts(sql, parameters);
 		}
 
 		private static IList<PromotionProductDiscountGroup> LoadPromotionProudctDiscounts(string sqlSafe, List<SQLiteParameter> param)
 		{
-			IDictionary<long, PromotionProductDiscountGroup> dictionary = new Dictionary<long, PromotionProductDiscountGroup>();
+			IDictionary<long, PromotionProductDiscountGroup> groupsByRuleUid = new Dictionary<long, PromotionProductDiscountGroup>();
 			IList<PromotionProductDiscountGroup> result = new List<PromotionProductDiscountGroup>();
 			try
 			{
@@ -46,15 +46,14 @@ namespace DataProviders
 				{
 					while (reader.Read())
 					{
-						long key2;
-						long key = key2 = Convert.ToInt64(reader["promotionRuleUid"]);
+						long ruleUid = Convert.ToInt64(reader["promotionRuleUid"]);
 						PromotionProductDiscountGroup promotionProductDiscountGroup = null;
 						// Group fields come only from a rule's first row. Required amount values
 						// on later rows of the same rule are ignored.
-						if (!dictionary.TryGetValue(key2, out promotionProductDiscountGroup))
+						if (!groupsByRuleUid.TryGetValue(ruleUid, out promotionProductDiscountGroup))
 						{
 							promotionProductDiscountGroup = new PromotionProductDiscountGroup();
-							promotionProductDiscountGroup.PromotionRule.Uid = key;
+							promotionProductDiscountGroup.PromotionRule.Uid = ruleUid;
 							// maxDiscountableQuantity and discountHighPriceProductFirst are not in
 							// the select list here. They are expected from the common query
 							// fields.
@@ -80,7 +79,7 @@ namespace DataProviders
 							}
 							PromotionProudctDiscountProvider.buildPromotion(promotionProductDiscountGroup, reader);
 							result.Add(promotionProductDiscountGroup);
-							dictionary[key] = promotionProductDiscountGroup;
+							groupsByRuleUid[ruleUid] = promotionProductDiscountGroup;
 						}
 						// Every row, including the first, adds one discount entry to its group.
 						PromotionProductDiscount promotionProductDiscount = new PromotionProductDiscount();
