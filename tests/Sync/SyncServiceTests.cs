@@ -29,7 +29,7 @@ namespace PeltaLin.Tests.Sync
         {
             private readonly List<Exception> logged;
             public RecordingLogger(List<Exception> logged) { this.logged = logged; }
-            public void logError(Exception expression) { logged.Add(expression); }
+            public void logError(Exception exception) { logged.Add(exception); }
         }
 
         /// <summary>A second consumer, registered after the client's: what it finds in the shared result.</summary>

@@ -6,9 +6,9 @@ namespace PeltaLin.Domain.Services.Implementations
 {
     public class SyncExceptionLogger : ExceptionLogger
     {
-        public void logError(Exception expression)
+        public void logError(Exception exception)
         {
-            Console.Error.WriteLine("sync error: " + expression.GetType().Name + ": " + expression.Message);
+            Console.Error.WriteLine("sync error: " + exception.GetType().Name + ": " + exception.Message);
         }
     }
 }

@@ -7,6 +7,6 @@ namespace cn.dalrerio.peltalin.sync
         /// <summary>
         /// Receives the exception to record.
         /// </summary>
-        void logError(Exception expression);
+        void logError(Exception exception);
     }
 }
