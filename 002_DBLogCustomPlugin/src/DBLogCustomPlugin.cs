@@ -94,8 +94,8 @@ namespace DBLogCustomPlugin
                     string zipFilePath = Path.Combine(PosClientContext.ApplicationPath, zipFileName);
                     ZipHelper.CompressFolder(Path.Combine(PosClientContext.ApplicationPath, "Logs"), zipFilePath);
                     string hosturl = "";
-                    var log = InstanceFactory.Current.GetInstance<IAreaDomainServices>();
-                    var urls = log.DispatchAreaDomains("/storeapi/");
+                    var areaDomainServices = InstanceFactory.Current.GetInstance<IAreaDomainServices>();
+                    var urls = areaDomainServices.DispatchAreaDomains("/storeapi/");
                     // A null result falls back to the fixed host. An empty list or a null first
                     // entry leaves hosturl empty, so the URL becomes the bare relative
                     // "pos/v1/Log/SendFile".
@@ -125,9 +125,9 @@ namespace DBLogCustomPlugin
                             postData.Append("&clientType=pc_touch");
                             postData.Append("&fileType=0");
                             postData.Append("&account=" + SecurityContext.Account.Account);
-                            string strdata = url + "?" + postData.ToString();
+                            string uploadUrl = url + "?" + postData.ToString();
 
-                            client.UploadFile(strdata, "POST", filePath);
+                            client.UploadFile(uploadUrl, "POST", filePath);
                         }
                         // Reached only after UploadFile returns, so a failed upload leaves the
                         // archive on disk.

@@ -12,34 +12,34 @@ namespace Woodpecker.Tools
         /// <returns></returns>
         public static Dictionary<string, string> GetScale(String elecScaleComBaudRate)
         {
-            int cj = 0;//电子秤是否启用 0为未启用  1为启用
-            string ScaleCom = "";
-            string ScaleSet = "";
-            Dictionary<string, string> array = new Dictionary<string, string>();
+            int isConnectScale = 0;//电子秤是否启用 0为未启用  1为启用
+            string baudRate = "";
+            string scalePort = "";
+            Dictionary<string, string> scaleSettings = new Dictionary<string, string>();
             if (!string.IsNullOrEmpty(elecScaleComBaudRate) && elecScaleComBaudRate.Contains("-") && elecScaleComBaudRate.Length >= 2)
             {
-                string[] wt = elecScaleComBaudRate.Split('-');
-                ScaleSet = wt[0];
-                ScaleCom = wt[1];
-                if (ScaleSet.Length > 2 && ScaleCom.Length > 2)
+                string[] parts = elecScaleComBaudRate.Split('-');
+                scalePort = parts[0];
+                baudRate = parts[1];
+                if (scalePort.Length > 2 && baudRate.Length > 2)
                 {
-                    if (!string.IsNullOrEmpty(ScaleSet))
+                    if (!string.IsNullOrEmpty(scalePort))
                     {
-                        cj = 1;//是否连接电子秤 0未连接 1连接
-                        array.Add("IsConnectScale", cj.ToString());
-                        array.Add("SelectedScalePort", ScaleSet);
-                        array.Add("SelectedBaudRate", ScaleCom);
+                        isConnectScale = 1;//是否连接电子秤 0未连接 1连接
+                        scaleSettings.Add("IsConnectScale", isConnectScale.ToString());
+                        scaleSettings.Add("SelectedScalePort", scalePort);
+                        scaleSettings.Add("SelectedBaudRate", baudRate);
                     }
                 }
                 else
                 {
-                    cj = 0;
-                    array.Add("IsConnectScale", cj.ToString());
-                    array.Add("SelectedScalePort", ScaleSet);
-                    array.Add("SelectedBaudRate", ScaleCom);
+                    isConnectScale = 0;
+                    scaleSettings.Add("IsConnectScale", isConnectScale.ToString());
+                    scaleSettings.Add("SelectedScalePort", scalePort);
+                    scaleSettings.Add("SelectedBaudRate", baudRate);
                 }
             }
-            return array;
+            return scaleSettings;
         }
         /// <summary>
         /// 根据电子秤端口和电子秤的保存数据将两个参数拼接成一个字符串
