@@ -427,9 +427,9 @@ namespace PeltaLin.PetFosterageModule.ViewModels
             }
             // The "not opened" filter (0) also accepts appointments with no tableState, so
             // bookings that never got a state show as unopened.
-            if (CurrentTableState.Value == 0)
+            if (CurrentTableState.Value == UnopenedTableState)
             {
-                return !appointment.tableState.HasValue || appointment.tableState.Value == 0;
+                return !appointment.tableState.HasValue || appointment.tableState.Value == UnopenedTableState;
             }
             return appointment.tableState.HasValue && appointment.tableState.Value == CurrentTableState.Value;
         }

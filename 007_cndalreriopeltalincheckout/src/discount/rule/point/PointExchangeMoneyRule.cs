@@ -187,7 +187,7 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule.point
 
 			// Exchange must be switched on, and the type must be 1, or 3 when the context also
 			// asks for point-to-money exchange.
-			if (!(customerPointRule.EnablePointExchange == 1 && (customerPointRule.PointExchangeType == 1 || (context.ApplyPointExchangeMoney && customerPointRule.PointExchangeType == 3))))
+			if (!(customerPointRule.EnablePointExchange == 1 && (customerPointRule.PointExchangeType == PointExchangeType.POINT_EXCHANGE_MONEY || (context.ApplyPointExchangeMoney && customerPointRule.PointExchangeType == PointExchangeType.POINT_EXCHANGE_MONEYANDPRODUCT))))
 			{
 				return false;
 			}

@@ -179,7 +179,7 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule.point
 			// Exchange is allowed only when EnablePointExchange is 1 and either PointExchangeType
 			// is 2, or PointExchangeType is 3 and points are not already being exchanged for money
 			// in this context. Any other type rejects the rule.
-			if (customerPointRule.EnablePointExchange != 1 || (customerPointRule.PointExchangeType != 2 && (context.ApplyPointExchangeMoney || customerPointRule.PointExchangeType != 3)))
+			if (customerPointRule.EnablePointExchange != 1 || (customerPointRule.PointExchangeType != PointExchangeType.POINT_EXCHANGE_PRODUCT && (context.ApplyPointExchangeMoney || customerPointRule.PointExchangeType != PointExchangeType.POINT_EXCHANGE_MONEYANDPRODUCT)))
 			{
 				return false;
 			}
