@@ -37,8 +37,8 @@ namespace PosUpdate
     {
         private ILog logger = LogManager.GetLogger(typeof(InstallPackage));
 
-        private ISystemServices ISystem;
-        private IOwnerRepository IOwner;
+        private ISystemServices systemServices;
+        private IOwnerRepository ownerRepository;
 
         private string[] MigrateFiles = new string[] {
             "host",
@@ -69,8 +69,8 @@ namespace PosUpdate
         public bool TestUpgradeDb(string OldDirectory,string NewPath, UpdateDbType type)
         {
             InitObjectMaps();
-            ISystem = ObjectsContainer.GetObject<ISystemServices>(false);
-            IOwner = ObjectsContainer.GetObject<IOwnerRepository>(false);
+            systemServices = ObjectsContainer.GetObject<ISystemServices>(false);
+            ownerRepository = ObjectsContainer.GetObject<IOwnerRepository>(false);
             return UpdateDatabase(OldDirectory,NewPath,type);
         }
 
@@ -127,8 +127,8 @@ namespace PosUpdate
             }
 
             // 初始化应用程序服务
-            ISystem = ObjectsContainer.GetObject<ISystemServices>(false);
-            IOwner = ObjectsContainer.GetObject<IOwnerRepository>(false);
+            systemServices = ObjectsContainer.GetObject<ISystemServices>(false);
+            ownerRepository = ObjectsContainer.GetObject<IOwnerRepository>(false);
 
             if (!UpdateDatabase(BackupPath, NewPath, UpdateDbType.PosTouch))
             {
@@ -809,9 +809,9 @@ namespace PosUpdate
                 // schema to write into.
                 if (type == UpdateDbType.PosTouch)
                 {
-                    ISystem.IfNotExitCreateDB(Databases.Pos);
-                    ISystem.IfNotExitCreateDB(Databases.Host);
-                    ISystem.IfNotExitCreateDB(Databases.Sync);
+                    systemServices.IfNotExitCreateDB(Databases.Pos);
+                    systemServices.IfNotExitCreateDB(Databases.Host);
+                    systemServices.IfNotExitCreateDB(Databases.Sync);
                 }
                 else if (type == UpdateDbType.Host)
                 {
@@ -830,15 +830,15 @@ namespace PosUpdate
                         }
                     }
                     logger.Info($"Host空数据库创建:{Databases.HostCorePosDb.ToString()}");
-                    ISystem.IfNotExitCreateDB(Databases.HostCorePosDb);
+                    systemServices.IfNotExitCreateDB(Databases.HostCorePosDb);
                     logger.Info($"Host空数据库创建:{Databases.HostConfiguration.ToString()}");
-                    ISystem.IfNotExitCreateDB(Databases.HostConfiguration);
+                    systemServices.IfNotExitCreateDB(Databases.HostConfiguration);
                     logger.Info($"Host空数据库创建:{Databases.HostCorePosTouchSyncDb.ToString()}");
-                    ISystem.IfNotExitCreateDB(Databases.HostCorePosTouchSyncDb);
+                    systemServices.IfNotExitCreateDB(Databases.HostCorePosTouchSyncDb);
                 }
 
                 string ConnectionString = DBConnectionFactory.CreateConnectionStringByDir(Databases.Owner, OldDirectory);
-                Owner owner = IOwner.Get(true, ConnectionString);
+                Owner owner = ownerRepository.Get(true, ConnectionString);
                 // With no owner row the old install was never logged in. There is no data to
                 // migrate, which counts as success and leaves the empty databases created above.
                 if (owner == null)
@@ -1010,7 +1010,7 @@ namespace PosUpdate
             // The dictionary collects table names that could not be migrated, mapped to their
             // error text. It compares names case-insensitively, so "PendingOrder" and
             // "pendingorder" are one entry.
-            if (!ISystem.UpdateDB(OldAppPath, NewAppPath, Databases.Pos, failedTables))
+            if (!systemServices.UpdateDB(OldAppPath, NewAppPath, Databases.Pos, failedTables))
             {
                 this.logger.Error("升级Pos库失败:" + OldAppPath + ", " + NewAppPath);
                 return false;
@@ -1034,7 +1034,7 @@ namespace PosUpdate
                 this.logger.Error(string.Format("升级Pos库时，表“{0}”迁移失败，即将重新从服务器拉取", (object) tableNames));
                 var pullStartTick = Environment.TickCount;
 
-                bool pullSuccess = ISystem.UpgradeSyncDataWithTables(owner, localTableNames, SyncUpdateSetup, ref resaon);
+                bool pullSuccess = systemServices.UpgradeSyncDataWithTables(owner, localTableNames, SyncUpdateSetup, ref resaon);
 
                 if (pullSuccess)
                     this.logger.Error(string.Format("对表“{0}”重新拉取成功（耗时：{1}ms）。", (object) tableNames, (object) (Environment.TickCount - pullStartTick)));
@@ -1060,7 +1060,7 @@ namespace PosUpdate
             this.logger.Info("升级Pos库完成, 耗时:" + costTickPos / 1000.0 + "秒");
 
             // The Sync database is migrated only after the Pos database has succeeded.
-            if (!this.ISystem.UpdateDB(OldAppPath, NewAppPath, Databases.Sync, null))
+            if (!this.systemServices.UpdateDB(OldAppPath, NewAppPath, Databases.Sync, null))
             {
                 this.logger.Error("升级Sync库失败:" + OldAppPath + ", " + NewAppPath);
                 return false;
@@ -1073,12 +1073,12 @@ namespace PosUpdate
 
             // The owner's version is written only after both databases migrated. If a step before
             // this fails, the stored version stays old and the next run upgrades again.
-            if (!this.IOwner.ModifyApplicationVersion(owner.Account, GetApplicationVersion()))
+            if (!this.ownerRepository.ModifyApplicationVersion(owner.Account, GetApplicationVersion()))
             {
                 this.logger.Error("升级数据库版本失败:" + OldAppPath + ", " + NewAppPath);
                 return false;
             }
-            else if (!this.ISystem.UpgradeSyncData(OldAppPath, owner, SyncUpdateSetup))
+            else if (!this.systemServices.UpgradeSyncData(OldAppPath, owner, SyncUpdateSetup))
             {
                 this.logger.Warn("升级拉取SYNC数据失败. 忽略错误继续运行.");
             }
@@ -1094,7 +1094,7 @@ namespace PosUpdate
 
             // The host path mirrors the Pos path: core database, then sync database, then the
             // version stamp, then a best-effort data pull.
-            if (!ISystem.UpdateDB(
+            if (!systemServices.UpdateDB(
                 OldAppPath,
                 NewAppPath,
                 Databases.HostCorePosDb))
@@ -1106,7 +1106,7 @@ namespace PosUpdate
             startTick = Environment.TickCount;
             logger.Info("升级Pos库完成, 耗时:" + costTickPos / 1000.0 + "秒");
 
-            if (!ISystem.UpdateDB(
+            if (!systemServices.UpdateDB(
                 OldAppPath,
                 NewAppPath,
                 Databases.HostCorePosTouchSyncDb))
@@ -1120,7 +1120,7 @@ namespace PosUpdate
 
             logger.Info($"owner.Account:" + owner.Account + ",ApplicationVersion:" + GetApplicationVersion());
 
-            if (!IOwner.ModifyHostApplicationVersion(
+            if (!ownerRepository.ModifyHostApplicationVersion(
                   owner.Account,
                   GetApplicationVersion(),
                   Databases.HostCorePosDb))
@@ -1130,7 +1130,7 @@ namespace PosUpdate
             }
 
             // As with PosTouch, a failed host sync pull does not fail the upgrade.
-            if (!ISystem.UpgradeHostSyncData(OldAppPath, owner, SyncUpdateSetup))
+            if (!systemServices.UpgradeHostSyncData(OldAppPath, owner, SyncUpdateSetup))
             {
                 logger.Warn("升级拉取SYNC数据失败. 忽略错误继续运行.");
             }

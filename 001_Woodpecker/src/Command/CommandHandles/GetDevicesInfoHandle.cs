@@ -20,11 +20,11 @@ namespace Woodpecker.Command.CommandHandles
         {
             Dictionary<string, string> infoDic = new Dictionary<string, string>();
             //小票打印驱动以及相关设备信息
-            GetDrivePrinterInfo tdm = new GetDrivePrinterInfo();
+            GetDrivePrinterInfo drivePrinterInfo = new GetDrivePrinterInfo();
             List<KeyValueItem> printPorts = GetDrivePrinterInfo.GetUSBRegistryList();
-            List<KeyValueItem> printfonts = tdm.GetFontsInfo();
-            List<KeyValueItem> printSizes = tdm.GetFontSizesInfo();
-            List<KeyValueItem> printDrives = tdm.GetPrintersInfo();
+            List<KeyValueItem> printfonts = drivePrinterInfo.GetFontsInfo();
+            List<KeyValueItem> printSizes = drivePrinterInfo.GetFontSizesInfo();
+            List<KeyValueItem> printDrives = drivePrinterInfo.GetPrintersInfo();
             string printPortsStr = Newtonsoft.Json.JsonConvert.SerializeObject(printPorts);
             string printfontsStr = Newtonsoft.Json.JsonConvert.SerializeObject(printfonts);
             string printSizesStr = Newtonsoft.Json.JsonConvert.SerializeObject(printSizes);
@@ -38,9 +38,9 @@ namespace Woodpecker.Command.CommandHandles
             // Label ports, fonts, sizes and drivers come from the same GetDrivePrinterInfo calls
             // as the receipt values. getTapDeviceInfo supplies only the three template lists.
             List<KeyValueItem> labalPrintPorts = GetDrivePrinterInfo.GetUSBRegistryList();
-            List<KeyValueItem> labalPrintfonts = tdm.GetFontsInfo();
-            List<KeyValueItem> labalPrintSizes = tdm.GetFontSizesInfo();
-            List<KeyValueItem> labalPrintDrives = tdm.GetPrintersInfo();
+            List<KeyValueItem> labalPrintfonts = drivePrinterInfo.GetFontsInfo();
+            List<KeyValueItem> labalPrintSizes = drivePrinterInfo.GetFontSizesInfo();
+            List<KeyValueItem> labalPrintDrives = drivePrinterInfo.GetPrintersInfo();
             string labalPrintPortsStr = Newtonsoft.Json.JsonConvert.SerializeObject(labalPrintPorts);
             string labalPrintfontsStr = Newtonsoft.Json.JsonConvert.SerializeObject(labalPrintfonts);
             string labalPrintSizesStr = Newtonsoft.Json.JsonConvert.SerializeObject(labalPrintSizes);
