@@ -221,11 +221,11 @@ namespace cn.dalrerio.peltalin.checkout.discount
             List<ThirdDiscount> useRules = new List<ThirdDiscount>();
             foreach (BasketItem basketItem in context.Basket.BasketItems)
             {
-                foreach (DiscountComposite dStuff in basketItem.DiscountComposites)
+                foreach (DiscountComposite discountComposite in basketItem.DiscountComposites)
                 {
-                    if (dStuff.ThirdDiscount != null && !useRules.Contains(dStuff.ThirdDiscount))
+                    if (discountComposite.ThirdDiscount != null && !useRules.Contains(discountComposite.ThirdDiscount))
                     {
-                        useRules.Add(dStuff.ThirdDiscount);
+                        useRules.Add(discountComposite.ThirdDiscount);
                     }
                 }
             }

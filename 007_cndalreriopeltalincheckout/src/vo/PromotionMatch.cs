@@ -246,18 +246,18 @@ namespace cn.dalrerio.peltalin.checkout.vo
 
         public bool containBasketItems(List<BasketItem> basketItems)
         {
-            Dictionary<long, decimal> cu;
+            Dictionary<long, decimal> basketQuantities;
             if (MatchType == ExpectMatchBasketType.ProductUid)
             {
-                cu = BasketItemUtil.groupQuantityByProductUid(basketItems);
+                basketQuantities = BasketItemUtil.groupQuantityByProductUid(basketItems);
             }
             else
             {
-                cu = BasketItemUtil.groupQuantityByBatchUid(basketItems);
+                basketQuantities = BasketItemUtil.groupQuantityByBatchUid(basketItems);
             }
             // Required quantities are summed per uid across all enjoy types. For example, an item
             // needed twice as one enjoy type and once as another requires 3 in the basket.
-            var bu = new Dictionary<long, decimal>();
+            var requiredQuantities = new Dictionary<long, decimal>();
             foreach (var item in this.BasketItems)
             {
                 var uid = item.Value.BatchUid;
@@ -267,18 +267,18 @@ namespace cn.dalrerio.peltalin.checkout.vo
                 }
 
                 decimal qty;
-                if (!bu.TryGetValue(uid, out qty))
+                if (!requiredQuantities.TryGetValue(uid, out qty))
                 {
                     qty = 0;
                 }
-                bu[uid] = item.Value.Quantity + qty;
+                requiredQuantities[uid] = item.Value.Quantity + qty;
             }
-            foreach (var item in bu)
+            foreach (var item in requiredQuantities)
             {
                 decimal q;
                 // A uid required by the rule but absent from the basket fails the check. An empty
                 // rule always passes.
-                if (!cu.TryGetValue(item.Key, out q))
+                if (!basketQuantities.TryGetValue(item.Key, out q))
                 {
                     return false;
                 }
@@ -562,12 +562,12 @@ namespace cn.dalrerio.peltalin.checkout.vo
         /// <param name="discountModel"></param>
         public virtual decimal getTotalOriginalMoney(DiscountModel discountModel, DiscountMode? discountMode, SubjectType? subjectType)
         {
-            var tom = default(decimal);
+            var totalOriginalMoney = default(decimal);
             foreach (var item in this.Items)
             {
-                tom += item.getTotalOriginalMoney(discountModel, discountMode, subjectType);
+                totalOriginalMoney += item.getTotalOriginalMoney(discountModel, discountMode, subjectType);
             }
-            return tom;
+            return totalOriginalMoney;
         }
 
         /// <summary>

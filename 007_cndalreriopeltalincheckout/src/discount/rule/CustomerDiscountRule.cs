@@ -191,12 +191,11 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule
 
         private bool isExeLowerCustomerPrice(BasketItem basketItem)
         {
-            var cpListAndCdList = basketItem.DiscountComposites;
             // This returns true when the item has no discounts yet, so a member price may then
             // apply even if it is not lower.
-            foreach (var coreCp in cpListAndCdList)
+            foreach (var discountComposite in basketItem.DiscountComposites)
             {
-                if (coreCp.DiscountCompositeGroup.ExeLowerCustomerPrice == false)
+                if (discountComposite.DiscountCompositeGroup.ExeLowerCustomerPrice == false)
                 {
                     return false;
                 }
