@@ -104,14 +104,14 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule
             decimal discountMoney = m - dm;
             // Discount is the ratio of batch price to current price, or 100 when the current price
             // is zero.
-            decimal Return = p == 0m ? 100m : NumberUtil.getRateAfterRound(productBatchPrice.BatchPrice / p);
+            decimal discountRate = p == 0m ? 100m : NumberUtil.getRateAfterRound(productBatchPrice.BatchPrice / p);
 
             var dc = new DiscountComposite(dcg, bi);
             dc.DiscountType = DiscountType.BATCH_PRICE_DISCOUNT;
             dc.CalculateType = CalculateType.Price;
             dc.SubjectType = SubjectType.Goods;
             dc.Quantity = bi.Quantity;
-            dc.Discount = Return;
+            dc.Discount = discountRate;
             dc.DiscountPrice = dp;
             dc.DiscountMoney = discountMoney;
 

@@ -102,7 +102,7 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule
                 var dm = m; // discount money
                 var dp = p; // discount price
 
-                var Return = 0m;
+                var discountRate = 0m;
                 // An amount already paid is subtracted from the free amount, so only the unpaid
                 // part is discounted. Discount then holds the rounded fraction of money that stays
                 // payable.
@@ -110,10 +110,10 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule
                 {
                     dm = dm - bi.PaidAmount;
                     dp = NumberUtil.getPriceAfterRound(dm / bi.Quantity);
-                    Return = m == 0m ? 0m : NumberUtil.getRateAfterRound((m - dm) / m);
+                    discountRate = m == 0m ? 0m : NumberUtil.getRateAfterRound((m - dm) / m);
                 }
                 dc.Quantity = bi.Quantity;
-                dc.Discount = Return;
+                dc.Discount = discountRate;
                 dc.CredentialPrice = p;
                 dc.CredentialMoney = m;
                 dc.DiscountPrice = dp;
