@@ -113,11 +113,7 @@ namespace DrataVel.Reader.Api.DAL
                     catch (Exception)
                     {
                         Log.Info("[udp]next network adapter...");
-                        UdpClient failed = udpClient;
-                        if (failed != null)
-                        {
-                            failed.Close();
-                        }
+                        udpClient?.Close();
                         if (needRecreate)
                         {
                             Thread.Sleep(1000);

@@ -51,7 +51,11 @@ namespace DrataVel.Reader.Api.Protocol.Gx {
 		
 		public string HexMatchTid {
 			get{ return hexMatchTid; }
-			set{ this.hexMatchTid = value; }
+			set{ this.hexMatchTid = value;
+				if (value != null) {
+					this.bMatchTid = Util.ConvertHexStringToByteArray(value);
+				}
+			}
 		}
 		
 		public byte[] BMatchTid {
@@ -93,15 +97,11 @@ namespace DrataVel.Reader.Api.Protocol.Gx {
 			}
 			// A TID match is sent only when exactly 8 bytes are given. Any other length drops tag
 			// 2 without an error.
-			byte[] matchTid = bMatchTid;
-			if ((matchTid == null) && !string.IsNullOrEmpty(hexMatchTid)) {
-				matchTid = Util.ConvertHexStringToByteArray(hexMatchTid);
-			}
-			if ((matchTid != null) && (8 == matchTid.Length)) {
+			if ((bMatchTid != null) && (8 == bMatchTid.Length)) {
 				Util.ConvertIntToBitArray(2, 8).CopyTo(boolArray, offset);
 				offset = offset + 8;
-				Util.ConvertByteArrayToBitArray(matchTid).CopyTo(boolArray, offset);
-				offset = offset + (8 * matchTid.Length);
+				Util.ConvertByteArrayToBitArray(bMatchTid).CopyTo(boolArray, offset);
+				offset = offset + (8 * bMatchTid.Length);
 			}
 			// A timeout of 0 omits tag 23. Otherwise it is sent as 32 bits, in milliseconds.
 			if (0 != timeout) {
