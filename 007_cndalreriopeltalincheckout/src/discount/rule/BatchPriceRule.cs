@@ -102,9 +102,9 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule
             decimal dp = p - productBatchPrice.BatchPrice.Value; // discount price;
 
             decimal discountMoney = m - dm;
-            // Discount is the ratio of batch price to current price, or 100 when the current price
-            // is zero.
-            decimal discountRate = p == 0m ? 100m : NumberUtil.getRateAfterRound(productBatchPrice.BatchPrice / p);
+            // Discount is the batch price as a percentage of the current price, or 100 when the
+            // current price is zero.
+            decimal discountRate = p == 0m ? 100m : NumberUtil.getRateAfterRound(productBatchPrice.BatchPrice / p * 100);
 
             var dc = new DiscountComposite(dcg, bi);
             dc.DiscountType = DiscountType.BATCH_PRICE_DISCOUNT;

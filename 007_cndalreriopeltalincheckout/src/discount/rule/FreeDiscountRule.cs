@@ -104,13 +104,13 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule
 
                 var discountRate = 0m;
                 // An amount already paid is subtracted from the free amount, so only the unpaid
-                // part is discounted. Discount then holds the rounded fraction of money that stays
-                // payable.
+                // part is discounted. Discount then holds the rounded percentage of money that
+                // stays payable.
                 if (bi.PaidAmount != 0m) // 部分退款
                 {
                     dm = dm - bi.PaidAmount;
                     dp = NumberUtil.getPriceAfterRound(dm / bi.Quantity);
-                    discountRate = m == 0m ? 0m : NumberUtil.getRateAfterRound((m - dm) / m);
+                    discountRate = m == 0m ? 0m : NumberUtil.getRateAfterRound((m - dm) / m * 100);
                 }
                 dc.Quantity = bi.Quantity;
                 dc.Discount = discountRate;

@@ -121,9 +121,9 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule {
             // portion's amount.
             decimal discountQuantity = basketItem.Quantity;
             decimal discountedMoney = moneyTotal - itemDiscountMoney;
-            // Discount is the rate remaining after the adjustment, e.g. 100 with -5 gives 105/100
-            // = 1.05 before rounding.
-            decimal discountRate = NumberUtil.getRateAfterRound(discountedMoney / moneyTotal);
+            // Discount is the rate remaining after the adjustment in percent, as the other rules
+            // store it, e.g. 100 with -5 gives 105.
+            decimal discountRate = NumberUtil.getRateAfterRound(discountedMoney / moneyTotal * 100);
             decimal discountPrice = NumberUtil.getPriceAfterRound(itemDiscountMoney / discountQuantity);
 
             DiscountComposite discountComposite = new DiscountComposite(discountCompositeGroup, basketItem);
