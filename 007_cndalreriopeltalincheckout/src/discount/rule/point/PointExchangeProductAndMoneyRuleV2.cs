@@ -225,11 +225,6 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule.point
 				// or rules sharing this list.
 				basketItems.Remove(exchangedBasketItem);
 				exchangeInfo.RemainCustomerPoint -= ruleItem.PointToExchange * exchangeTimes;
-				// Stop once the remaining points cannot pay for one more exchange of this item.
-				if (ruleItem.PointToExchange.HasValue && ruleItem.PointToExchange.GetValueOrDefault() > exchangeInfo.RemainCustomerPoint)
-				{
-					break;
-				}
 				if(exchangeInfo.RemainExchangeTimes != null)
 				{
                     exchangeInfo.RemainExchangeTimes-= exchangeTimes;
@@ -237,6 +232,11 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule.point
 					{
 						break;
 					}
+				}
+				// Stop once the remaining points cannot pay for one more exchange of this item.
+				if (ruleItem.PointToExchange.HasValue && ruleItem.PointToExchange.GetValueOrDefault() > exchangeInfo.RemainCustomerPoint)
+				{
+					break;
 				}
 			}
 		}
