@@ -174,12 +174,12 @@ namespace cn.dalrerio.peltalin.checkout.discount.rule.promotion.impl
                         continue;
                     }
                     CustomerPrivilegeLimit limit = promotionContext.Context.CustomerPrivilegeLimits.Find(i => i.CardItemId == cardItem.id);
-                    // Item times are further limited by the card-wide limit minus times already
-                    // used in the result when card limits exist.
+                    // Item times are further limited by the card-wide limit minus times this card
+                    // already used in the result when card limits exist.
                     int enableTimes = cardItem.getEnableTimes(limit);
                     if (limits.Any())
                     {
-                        int usedTimes = promotionContext.Result.getCustomerPrivilegeCardUsedResult().Sum(i => i.useTimes);
+                        int usedTimes = promotionContext.Result.getCustomerPrivilegeCardUsedResult().Where(i => i.cardUid == card.uid).Sum(i => i.useTimes);
                         enableTimes = Math.Min(enableTimes, card.getEnableTimes(limits, usedTimes));
                     }
                     promotionContext.PrivilegeCardItems.Add(new SelectPrivilegeCardItem(card, cardItem, enableTimes));
