@@ -152,6 +152,54 @@ namespace PeltaLin.Tests.Checkout
         }
 
         [Fact]
+        public void PointExchange_AnExchangeThatLeavesTooFewPointsStillCountsAgainstTheRulesLimit()
+        {
+            // One exchange per member; the first item takes 100 points, a second would take 10.
+            db.Execute("insert into customerpointexchangerule (uid, userId, giftType, giftUid, giftQuantity, exchangePersonLimit, enable) values (81, 1, 0, 1, 1, 1, 1);" +
+                       "insert into customerpointexchangeruleitem (uid, userId, customerPointExchangeRuleUid, giftQuantity, pointToExchange) values (91, 1, 81, 1, 100), (92, 1, 81, 1, 10);");
+            DiscountContext context = Context(Item(1, 10m, 3));
+            context.Customer.Uid = 501;
+            context.Customer.CustomerCategoryIsPoint = 1;
+            context.Customer.Point = 150;
+            context.ApplyCustomerPoint = true;
+            context.ApplyPointExchangeProductAndMoneyRule = true;
+            Assert.Equal(20m, Calculate(context).TotalAmount);
+        }
+
+        [Fact]
+        public void PrivilegeCard_OnlyTheCardsOwnUsesCountAgainstItsLimit()
+        {
+            // Two cards, each once a day and not used today, each for its own 80 percent rule.
+            db.Rule(101, "PrivilegeCardDiscount", "card one");
+            db.Rule(102, "PrivilegeCardDiscount", "card two");
+            db.Execute("insert into promotionproductdiscount (promotionRuleUid, productUid, discount, discountType, requireAmount) values (101, 1, 80, 1, 0), (102, 2, 80, 1, 0);");
+            DiscountContext context = Context(Item(1, 10m, 1), Item(2, 10m, 1));
+            context.Customer.Uid = 501;
+            context.CustomerPrivilegeLimits = new List<CustomerPrivilegeLimit>();
+            for (long card = 1; card <= 2; card++)
+            {
+                context.DiscountCredential.CustomerPrivilegeCards.Add(new CustomerPrivilegeCard
+                {
+                    uid = card, usageLimitType = 1, usageLimitTimes = 1,
+                    items = new List<CustomerPrivilegeCardItem> { new CustomerPrivilegeCardItem { id = 10 + card, cardUid = card, targetRuleUid = 100 + card } }
+                });
+                context.CustomerPrivilegeLimits.Add(new CustomerPrivilegeLimit { CardUid = card, CardItemId = 10 + card });
+            }
+            Assert.Equal(16m, Calculate(context).TotalAmount);
+        }
+
+        [Fact]
+        public void Payment_SurchargeRecordsItsRateInPercent()
+        {
+            DiscountContext context = Context(Item(1, 100m, 1));
+            context.AdditionalRatePriceItems = new List<AdditionalRatePriceItem> { new AdditionalRatePriceItem { Name = "card fee", Rate = 5 } };
+            DiscountResult result = Calculate(context);
+            Assert.Equal(105m, result.TotalAmount);
+            DiscountComposite surcharge = result.DiscountBasketItems.Single().DiscountComposites.Single(c => c.DiscountCompositeGroup.DiscountModel.DiscountModelType == DiscountModelType.PAYMENT_DISCOUNT);
+            Assert.Equal(105m, surcharge.Discount);
+        }
+
+        [Fact]
         public void Sharing_OrderShareRuleLetsCashBackJoinTheProductDiscount()
         {
             db.Rule(49, "PromotionProductDiscount", "coffee");
