@@ -68,6 +68,23 @@ namespace PeltaLin.Tests.ReaderApi
         }
 
         [Fact]
+        public void AGroupReportReadsTheCountsOfAntennas17To32AndTheFieldsAfterThem()
+        {
+            using (var h = new ReaderHarness(19054))
+            {
+                LogBaseEpcGroupReport report = null;
+                h.Client.OnEncapedTagEpcGroupReport += m => report = m.logBaseEpcGroupReport;
+                // EPC 3000, PC 3000, antenna 17 read 7 times (type 0x30), antenna 32 read 9 times (0x3F), RSSI 0x42 (0x01).
+                byte[] body = { 0, 2, 0x30, 0x00, 0x30, 0x00, 0x30, 0, 0, 0, 7, 0x3F, 0, 0, 0, 9, 0x01, 0x42 };
+                h.Session.Write(DeviceFrame.Upload("0010", 0x10, body).Bytes());
+                Assert.True(ReaderHarness.Until(() => report != null, 2000));
+                Assert.Equal(7u, report.Ant17);
+                Assert.Equal(9u, report.Ant32);
+                Assert.Equal(0x42, report.Rssi);
+            }
+        }
+
+        [Fact]
         public void AReplyIsMatchedToItsRequestAmongUploads()
         {
             using (var h = new ReaderHarness(19053))

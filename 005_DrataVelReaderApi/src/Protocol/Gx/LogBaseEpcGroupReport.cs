@@ -212,7 +212,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
         /// </summary>
         public uint Ant1
         {
-            // Ant1 to Ant16 come from types 0x20 to 0x2F. The antenna number is the type minus
+            // Ant1 to Ant32 come from types 0x20 to 0x3F. The antenna number is the type minus
             // 0x1F, so type 0x2A fills Ant11.
             get { return this.ant1; }
             set { this.ant1 = value; }
@@ -691,7 +691,7 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                         case 0x0C:
                             tagIndex = (uint)Util.CalculateVal(ref adata, ref offset, 32);
                             break;
-                        // Types 0x20 to 0x2F fill Ant1 to Ant16 in order, each with a 32-bit
+                        // Types 0x20 to 0x3F fill Ant1 to Ant32 in order, each with a 32-bit
                         // count.
                         case 0x20:
                             ant1 = (uint)Util.CalculateVal(ref adata, ref offset, 32);
@@ -740,6 +740,54 @@ namespace DrataVel.Reader.Api.Protocol.Gx
                             break;
                         case 0x2F:
                             ant16 = (uint)Util.CalculateVal(ref adata, ref offset, 32);
+                            break;
+                        case 0x30:
+                            ant17 = (uint)Util.CalculateVal(ref adata, ref offset, 32);
+                            break;
+                        case 0x31:
+                            ant18 = (uint)Util.CalculateVal(ref adata, ref offset, 32);
+                            break;
+                        case 0x32:
+                            ant19 = (uint)Util.CalculateVal(ref adata, ref offset, 32);
+                            break;
+                        case 0x33:
+                            ant20 = (uint)Util.CalculateVal(ref adata, ref offset, 32);
+                            break;
+                        case 0x34:
+                            ant21 = (uint)Util.CalculateVal(ref adata, ref offset, 32);
+                            break;
+                        case 0x35:
+                            ant22 = (uint)Util.CalculateVal(ref adata, ref offset, 32);
+                            break;
+                        case 0x36:
+                            ant23 = (uint)Util.CalculateVal(ref adata, ref offset, 32);
+                            break;
+                        case 0x37:
+                            ant24 = (uint)Util.CalculateVal(ref adata, ref offset, 32);
+                            break;
+                        case 0x38:
+                            ant25 = (uint)Util.CalculateVal(ref adata, ref offset, 32);
+                            break;
+                        case 0x39:
+                            ant26 = (uint)Util.CalculateVal(ref adata, ref offset, 32);
+                            break;
+                        case 0x3A:
+                            ant27 = (uint)Util.CalculateVal(ref adata, ref offset, 32);
+                            break;
+                        case 0x3B:
+                            ant28 = (uint)Util.CalculateVal(ref adata, ref offset, 32);
+                            break;
+                        case 0x3C:
+                            ant29 = (uint)Util.CalculateVal(ref adata, ref offset, 32);
+                            break;
+                        case 0x3D:
+                            ant30 = (uint)Util.CalculateVal(ref adata, ref offset, 32);
+                            break;
+                        case 0x3E:
+                            ant31 = (uint)Util.CalculateVal(ref adata, ref offset, 32);
+                            break;
+                        case 0x3F:
+                            ant32 = (uint)Util.CalculateVal(ref adata, ref offset, 32);
                             break;
                         // The per-cycle read count uses type 0xFF rather than a value next to the
                         // other cycle fields.
