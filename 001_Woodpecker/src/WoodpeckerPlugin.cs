@@ -85,19 +85,23 @@ namespace Woodpecker
             var installPath = new List<string>();
             var realInstallPath = new List<string>();
 
-            // Scans the 32-bit uninstall view of HKLM for entries whose name begins with the
-            // product prefix.
+            // Scans the 32-bit uninstall view of HKLM, where the machine has one, for entries whose
+            // name begins with the product prefix.
             using (var regkey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\WOW6432Node\\Microsoft\\Windows\\CurrentVersion\\Uninstall\\"))
             {
-                foreach (var info in regkey.GetSubKeyNames())
+                foreach (var info in regkey?.GetSubKeyNames() ?? new string[0])
                 {
                     if (info.StartsWith(PELTALIN_REGISTRY_PRE_NAME))
                     {
-                        // An entry that cannot be opened or read is skipped, and the scan goes on.
+                        // An entry that cannot be opened or read, or has no install location, is
+                        // skipped, and the scan goes on.
                         try
                         {
                             var value = regkey.OpenSubKey(info).GetValue(PELTALIN_REGISTRY_PATH_KEYNAME);
-                            installPath.Add(value as string);
+                            if (value is string location)
+                            {
+                                installPath.Add(location);
+                            }
                         }
                         catch (Exception e)
                         {

@@ -185,6 +185,17 @@ namespace PeltaLin.Tests.Woodpecker
         }
 
         [Fact]
+        public void BaseInfoWithoutARunningPosTouchOrAnUninstallKeySendsNoPath()
+        {
+            // The tests run in no PosTouch process, and this machine's registry has no 32-bit uninstall key.
+            var server = fixture.Server;
+            int seq = server.Send("GET_BASE_INFO");
+            var reply = server.NextReply(10000);
+            Assert.Equal(seq, (int)reply["seq"]);
+            Assert.Equal("", (string)reply["commandInfos"]["pathStr"]);
+        }
+
+        [Fact]
         public void CommandWhoseHandlerThrowsShowsExecuteError()
         {
             var cashier = Cashier.Current;
