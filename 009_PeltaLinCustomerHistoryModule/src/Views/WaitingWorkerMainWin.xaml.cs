@@ -93,8 +93,8 @@ namespace PeltaLin.CustomerHistoryModule.Views
                         {
                             if (!IsDisposed)
                             {
-                                // 由于异常，操作默认成功
-                                this.DialogResult = true;
+                                // A failed or aborted action reports failure, as a timeout does.
+                                this.DialogResult = false;
                                 this.Close();
                             }
                         }, true, DispatcherPriority.Background);
