@@ -134,16 +134,23 @@ namespace PeltaLin.Tests.Checkout
             Assert.Equal((decimal)pays, Calculate(context).TotalAmount);
         }
 
+        /// <summary>Three of product 1 at 10.00 for a member with the points, exchanging them for products and money.</summary>
+        private static DiscountContext PointExchangeContext(decimal points)
+        {
+            DiscountContext context = Context(Item(1, 10m, 3));
+            context.Customer.Uid = 501;
+            context.Customer.CustomerCategoryIsPoint = 1;
+            context.Customer.Point = points;
+            context.ApplyCustomerPoint = true;
+            context.ApplyPointExchangeProductAndMoneyRule = true;
+            return context;
+        }
+
         [Fact]
         public void PointExchange_ProductAndMoneyOnlyWhereThePointsPayTheWholeQuantity()
         {
             db.Execute("insert into customerpointexchangeproductandmoney (uid, userId, pointExchangeRuleUid, productUid, requirePoint, requireMoney, beginDateTime, endDateTime) values (61, 1, 71, 1, 100, 1, '2026-01-01 00:00:00', '2027-01-01 00:00:00');");
-            DiscountContext context = Context(Item(1, 10m, 3));
-            context.Customer.Uid = 501;
-            context.Customer.CustomerCategoryIsPoint = 1;
-            context.Customer.Point = 200;
-            context.ApplyCustomerPoint = true;
-            context.ApplyPointExchangeProductAndMoneyRule = true;
+            DiscountContext context = PointExchangeContext(200);
             ExpectedMatchingRuleItem exchange = context.ExpectedRule.addIfNotMatch(DiscountModelType.CUSTOMER_POINT_EXCHANGE_PRODUCT_AND_MONEY, 71);
             exchange.Selected = true;
             exchange.BindItems.Add(new ExpectedMatchingBindItem(1, new List<ExpectedMatchingBasketItem> { new ExpectedMatchingBasketItem(1, 1, 3) }));
@@ -157,12 +164,7 @@ namespace PeltaLin.Tests.Checkout
             // One exchange per member; the first item takes 100 points, a second would take 10.
             db.Execute("insert into customerpointexchangerule (uid, userId, giftType, giftUid, giftQuantity, exchangePersonLimit, enable) values (81, 1, 0, 1, 1, 1, 1);" +
                        "insert into customerpointexchangeruleitem (uid, userId, customerPointExchangeRuleUid, giftQuantity, pointToExchange) values (91, 1, 81, 1, 100), (92, 1, 81, 1, 10);");
-            DiscountContext context = Context(Item(1, 10m, 3));
-            context.Customer.Uid = 501;
-            context.Customer.CustomerCategoryIsPoint = 1;
-            context.Customer.Point = 150;
-            context.ApplyCustomerPoint = true;
-            context.ApplyPointExchangeProductAndMoneyRule = true;
+            DiscountContext context = PointExchangeContext(150);
             Assert.Equal(20m, Calculate(context).TotalAmount);
         }
 
